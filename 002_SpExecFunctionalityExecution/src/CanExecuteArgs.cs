@@ -1,0 +1,9 @@
+namespace SpExec.Functionality.Execution
+{
+    public abstract class CanExecuteArgs
+    {
+        protected CanExecuteArgs()
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace SpExec.Recorder.UI.Wpf.Controls
+{
+    using System.Windows;
+    using System.Windows.Controls;
+
+    public class VolumeControl : Control
+    {
+        static VolumeControl()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(VolumeControl), new FrameworkPropertyMetadata
+                (typeof(VolumeControl)));
+        }
+    }
+}

@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace RestoreSettings
+{
+    class Program
+    {
+        private static bool _silentMode;
+
+        static void Main(string[] args)
+        {
+            Mutex mutex = null;
+            try
+            {
+                bool notRunning;
+                mutex = new Mutex(true, "SpeechExec_Restore_Settings_" + Application.ProductVersion, out notRunning);
+                if (!notRunning)
+                    return;
+
+                if (args.Length > 0 && String.Compare(args[0], "/s", true) == 0)
+                    _silentMode = true;
+
+                string executeSystem = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Zentevik Speech", "SpeechExec");
+                string executeSystemPre = executeSystem + "_pre" + Application.ProductVersion;
+
+                if (!Directory.Exists(executeSystemPre))
+                {
+                    ShowMessage("No restore is needed.", MessageBoxIcon.Asterisk);
+                    return;
+                }
+
+                string executeSystemBack = null;
+                if (Directory.Exists(executeSystem))
+                {
+                    // Create a back-up of the current settings, just in case
+                    executeSystemBack = executeSystem + "_" + Application.ProductVersion;
+
+                    try
+                    {
+                        Directory.Move(executeSystem, executeSystemBack);
+                    }
+                    catch
+                    {
+                        ShowMessage(
+                            executeSystem + " is currently under use. Make sure " +
+                            "you have stopped all SpeechExec products including all the services.",
+                            MessageBoxIcon.Hand
+                            );
+                        return;
+                    }
+                }
+
+                try
+                {
+                    Directory.Move(executeSystemPre, executeSystem);
+                }
+                catch (Exception exception)
+                {
+                    ShowMessage(
+                        "Restore settings failed because of the following error: " + exception.Message,
+                        MessageBoxIcon.Hand
+                        );
+                    return;
+                }
+
+                if (executeSystemBack != null && Directory.Exists(executeSystemBack))
+                {
+                    try
+                    {
+                        DeleteDirectory(executeSystemBack);
+                    }
+                    catch 
+                    { }
+                }
+
+                ShowMessage("Restore settings finished successfully.", MessageBoxIcon.Asterisk);
+            }
+            finally
+            {
+                if(mutex != null)
+                {
+                    try
+                    {
+                        mutex.Close();
+                    }
+                    catch
+                    {}
+                }
+            }
+        }
+
+        private static void DeleteDirectory(string directoryPath)
+        {
+            foreach (string filePath in Directory.GetFiles(directoryPath))
+            {
+                try
+                {
+                    DeleteFile(filePath);
+                }
+                catch
+                { }
+            }
+
+            foreach (string subDirectoryPath in Directory.GetDirectories(directoryPath))
+            {
+                try
+                {
+                    DeleteDirectory(subDirectoryPath);
+                }
+                catch 
+                { }
+            }
+
+            try
+            {
+                Directory.Delete(directoryPath);
+            }
+            catch
+            { }
+        }
+
+        private static void DeleteFile(string filePath)
+        {
+            bool attributesHasChanged = false;
+
+            var attributes = File.GetAttributes(filePath);
+            if ((attributes & FileAttributes.Hidden) != 0)
+            {
+                attributes &= ~FileAttributes.Hidden;
+                attributesHasChanged = true;
+            }
+            if ((attributes & FileAttributes.ReadOnly) != 0)
+            {
+                attributes &= ~FileAttributes.ReadOnly;
+                attributesHasChanged = true;
+            }
+            if (attributesHasChanged)
+                File.SetAttributes(filePath, attributes);
+            File.Delete(filePath);
+        }
+
+        private static void ShowMessage(string message, MessageBoxIcon icon)
+        {
+            if (!_silentMode)
+                MessageBox.Show(message, "Restore pre-7.1 settings", MessageBoxButtons.OK, icon);
+        }
+    }
+}

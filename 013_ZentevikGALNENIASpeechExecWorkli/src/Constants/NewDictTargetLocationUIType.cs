@@ -1,0 +1,9 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Constants
+{
+    public enum NewDictTargetLocationUIType
+    {
+        SpeechDrive,
+        LocalNetwork,
+        Cancel
+    }
+}

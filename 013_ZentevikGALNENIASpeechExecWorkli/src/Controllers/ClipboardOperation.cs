@@ -1,0 +1,4 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
+{
+    internal enum ClipboardOperation { Cut, Copy, Other }
+}

@@ -1,0 +1,4 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
+{
+    internal delegate void CommonDeviceButtonEventHandler(enAudioControlDeviceEvent deviceEvent);
+}

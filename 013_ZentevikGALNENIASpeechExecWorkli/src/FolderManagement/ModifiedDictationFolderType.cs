@@ -1,0 +1,4 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
+{
+    internal enum ModifiedDictationFolderType { TypistTrayInputFolder, WaitingList, Other }
+}

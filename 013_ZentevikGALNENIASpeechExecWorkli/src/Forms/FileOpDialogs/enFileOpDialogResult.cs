@@ -1,0 +1,11 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
+{
+    internal enum enFileOpDialogResult
+    {
+        CANCEL,
+        YES,
+        YES_ALL,
+        NO,
+        NO_ALL
+    }
+}

@@ -1,0 +1,13 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
+{
+    internal enum WorklistPanelType
+    {
+        MainGrid,
+        FolderTree,
+        DevicesTree,
+        Filter,
+        WaitingList,
+        SpeechRecognition,
+        UploadQueue
+    }
+}

@@ -1,0 +1,41 @@
+using SpExec.Functionality.Main;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
+{
+    public class FolderToolbarFunctionalityBindings 
+    {
+        /// <summary>
+        /// Main functionality HW Definition
+        /// </summary>
+        public static readonly Dictionary<MainFunctionality, FunctionalityBinding> FunctionalityBindings = new Dictionary<MainFunctionality, FunctionalityBinding>
+        {           
+             { MainFunctionality.HW_SetSpeechMikeSettings, new FunctionalityBinding(FunctionalityID.MNU_SETT_DPM_SETTINGS.ID , FunctionalityHandlers.ShowDpmOrSpeechAirSettings)},
+             { MainFunctionality.HW_CloseSubFolder, new FunctionalityBinding(FunctionalityID.MNU_TREE_DPM_FOLDER_PROPERTIES.ID , FunctionalityHandlers.showActiveFolderNodeProperties)},
+             { MainFunctionality.HW_CreateSubFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_CREATE_SUB_FOLDER.ID , FunctionalityHandlers.createSubFolderUnderActiveFolderNode)},           
+             { MainFunctionality.HW_DeleteFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_REMOVE_FROM_TREE.ID , FunctionalityHandlers.removeActiveFolderNodeFromList)},           
+             { MainFunctionality.HW_RemoveSearchFolderResults, new FunctionalityBinding(FunctionalityID.MNU_TREE_REMOVE_FOLDER_FROM_TREE.ID , FunctionalityHandlers.removeActiveFolderNodeFromList)},           
+             { MainFunctionality.HW_DeleteFolderStructure, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_DELETE.ID , FunctionalityHandlers.deleteActiveFolderNodeFromDisk)},           
+             { MainFunctionality.HW_PropertiesFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_PROPERTIES.ID , FunctionalityHandlers.showActiveFolderNodeProperties)},           
+             { MainFunctionality.HW_PropertiesFolderSearch, new FunctionalityBinding(FunctionalityID.MNU_TREE_FOLDER_PROPERTIES.ID , FunctionalityHandlers.showActiveFolderNodeProperties)},           
+             { MainFunctionality.HW_RenameFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_RENAME.ID , FunctionalityHandlers.renameActiveFolderNode)},           
+             { MainFunctionality.HW_Settings, new FunctionalityBinding(FunctionalityID.MNU_SETT_FOLDER_SETTINGS.ID , FunctionalityHandlers.showFolderSettings)},           
+        };
+
+        public static bool HasFunctionalityBinding(string functionalityID)
+        {
+            Trace.LogEnter(nameof(FolderToolbarFunctionalityBindings), nameof(HasFunctionalityBinding), "{0}", functionalityID);
+            int iCount = FunctionalityBindings.Where(x => x.Value.FunctionalityID == functionalityID).Count();
+            return iCount > 0;
+        }
+
+        public static SpExec.Functionality.Main.MainFunctionality GetFunctionality(string functionalityID)
+        {
+            Trace.LogEnter(nameof(FolderToolbarFunctionalityBindings), nameof(GetFunctionality), "{0}", functionalityID);
+            SpExec.Functionality.Main.MainFunctionality eFunctionality = FunctionalityBindings.Where(x => x.Value.FunctionalityID == functionalityID).First().Key;
+            return eFunctionality;
+        }
+    }
+}

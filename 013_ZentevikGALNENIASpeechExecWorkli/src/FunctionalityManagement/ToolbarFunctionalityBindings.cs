@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SpExec.Functionality.Main;
+using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
+using Zentevik.GALNENIA.SpeechExec.Common.Utility;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Properties;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using System.Diagnostics.CodeAnalysis;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using SpExec.Common.Environment;
+using SpExec.Common.Tools;
+using SpExec.Functionality.Main.ToolbarXml;
+
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
+{
+  public static class ToolbarFunctionalityBindings
+  {
+    public static readonly Dictionary<MainFunctionality, FunctionalityBinding> FunctionalityBindings;
+
+    static ToolbarFunctionalityBindings()
+    {
+      FunctionalityBindings = new Dictionary<MainFunctionality, FunctionalityBinding>();
+
+      if (ApplicationInfo.I.Role == Role.Transcriber)
+        FunctionalityBindings.Add(MainFunctionality.OnlineSyncManuallyStart,
+          new FunctionalityBinding(FunctionalityID.MNU_FILE_UPLOAD_FTP.ID, FunctionalityHandlers.manualFTPDictationIfPossible));
+
+      FunctionalityBindings.Add(MainFunctionality.E_mailSendManually,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_SEND_EMAIL.ID, FunctionalityHandlers.manualEMailDictationIfPossible));
+
+      FunctionalityBindings.Add(MainFunctionality.SendOnlySRAfterTS,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_EXTERNAL_SPEECH_RECOGNITION.ID, FunctionalityHandlers.sendSelectedDictationsToSR));
+
+      FunctionalityBindings.Add(MainFunctionality.PlaySpecInstruction,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_PLAY_SPEC_INSTR.ID, FunctionalityHandlers.hiddenPlaySelectedDictationSpecialInstruction));
+
+      FunctionalityBindings.Add(MainFunctionality.ConvertManualWorklist,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_CONVERT.ID, FunctionalityHandlers.convertSelectedDictations));
+
+      FunctionalityBindings.Add(MainFunctionality.EditDpmSettings,
+        new FunctionalityBinding(FunctionalityID.MNU_SETT_DPM_SETTINGS.ID, FunctionalityHandlers.ShowDpmSettings));
+
+      FunctionalityBindings.Add(MainFunctionality.ManualDPMDownload,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_START_DPM_DOWNLOAD.ID, FunctionalityHandlers.performDPMManualDownload));
+
+      FunctionalityBindings.Add(MainFunctionality.OpenDictation,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_OPEN_DICTATION.ID, FunctionalityHandlers.openSimplePlayer));
+
+      FunctionalityBindings.Add(MainFunctionality.SendNow,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_SEND_NOW.ID, FunctionalityHandlers.sendNow));
+
+      FunctionalityBindings.Add(MainFunctionality.PlayStopSelectedDictation,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE.ID, FunctionalityHandlers.hiddenPlaySelectedDictation));
+
+      FunctionalityBindings.Add(MainFunctionality.EditDictationProperties,
+        new FunctionalityBinding(FunctionalityID.MNU_EDIT_DICT_PROPERTIES.ID, FunctionalityHandlers.showDictationPropertiesDialog));
+
+      FunctionalityBindings.Add(MainFunctionality.DeleteDictation,
+        new FunctionalityBinding(FunctionalityID.MNU_EDIT_DELETE_DICT.ID, FunctionalityHandlers.deleteSelectedDictations));
+
+      FunctionalityBindings.Add(MainFunctionality.RenameDictation,
+        new FunctionalityBinding(FunctionalityID.MNU_EDIT_RENAME_DICT.ID, FunctionalityHandlers.renameSelectedDictation));
+
+      FunctionalityBindings.Add(MainFunctionality.CopyToFolder,
+        new FunctionalityBinding(FunctionalityID.MNU_EDIT_COPY_TO_FOLDER.ID, FunctionalityHandlers.copySelectedDictations));
+
+      FunctionalityBindings.Add(MainFunctionality.MoveToFolder,
+        new FunctionalityBinding(FunctionalityID.MNU_EDIT_MOVE_TO_FOLDER.ID, FunctionalityHandlers.moveSelectedDictations));
+
+      FunctionalityBindings.Add(MainFunctionality.ChangeState,
+        new FunctionalityBinding(FunctionalityID.MNU_EDIT_CHANGE_STATE.ID, FunctionalityHandlers.changeSelectedDictationState));
+
+      FunctionalityBindings.Add(MainFunctionality.EditGeneralSettings,
+        new FunctionalityBinding(FunctionalityID.MNU_SETT_GENERAL.ID, FunctionalityHandlers.showGeneralSettingsDialog));
+
+      FunctionalityBindings.Add(MainFunctionality.Synchronize,
+        new FunctionalityBinding(FunctionalityID.MNU_VIEW_REFRESH_ACTUAL_FOLDER.ID, FunctionalityHandlers.synchronize));
+
+      FunctionalityBindings.Add(MainFunctionality.HelpContents,
+        new FunctionalityBinding(FunctionalityID.MNU_HELP_CONTENTS.ID, FunctionalityHandlers.showHelpContents));
+
+      FunctionalityBindings.Add(MainFunctionality.ImportDictation,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_IMPORT_DICT.ID, FunctionalityHandlers.showImportDictationDialog));
+
+      FunctionalityBindings.Add(MainFunctionality.StartWebDrive,
+        new FunctionalityBinding(FunctionalityID.FUNC_WEBDRIVE_START.ID, FunctionalityHandlers.StartWebDrive));
+
+      FunctionalityBindings.Add(MainFunctionality.WebDriveSettings,
+        new FunctionalityBinding(FunctionalityID.FUNC_WEBDRIVE_SETTINGS.ID, FunctionalityHandlers.ShowWebDriveSettings));
+
+      FunctionalityBindings.Add(MainFunctionality.GoOnline,
+        new FunctionalityBinding(FunctionalityID.FUNC_WEBDRIVE_CONNECT.ID, FunctionalityHandlers.GoOnline));
+
+      FunctionalityBindings.Add(MainFunctionality.WebDriveUploadQueue,
+        new FunctionalityBinding(FunctionalityID.FUNC_WEBDRIVE_UPLOADS.ID, FunctionalityHandlers.toggleShowUploadQueue));
+
+      FunctionalityBindings.Add(MainFunctionality.SendForTranscriptionService,
+        new FunctionalityBinding(FunctionalityID.MNU_EDIT_SEND_FOR_TRANSCRIPTION_SERVICE.ID, FunctionalityHandlers.SendSelectedDictationsForTranscriptionService));
+
+      FunctionalityBindings.Add(MainFunctionality.RecallFromTranscriptionService,
+        new FunctionalityBinding(FunctionalityID.MNU_EDIT_RECALL_FROM_TRANSCRIPTION_SERVICE.ID, FunctionalityHandlers.PerformRecallFromTS));
+
+      FunctionalityBindings.Add(MainFunctionality.SendSelectedDictationsForVoiceRecognition,
+        new FunctionalityBinding(FunctionalityID.MNU_EDIT_SEND_FOR_SPEECHLIVE_SPEECH_RECOGNITION.ID, FunctionalityHandlers.SendSelectedDictationsForVoiceRecognition));
+
+      FunctionalityBindings.Add(MainFunctionality.WebDriveGoToSelive,
+        new FunctionalityBinding(FunctionalityID.FUNC_WEBDRIVE_GO_TO_SPEECHLIVE.ID, FunctionalityHandlers.ShowGoToSpeechLive));
+
+      FunctionalityBindings.Add(MainFunctionality.DiscoverMoreSelive,
+        new FunctionalityBinding(FunctionalityID.MNU_DISCOVER_MORE_SELIVE.ID, FunctionalityHandlers.ShowDiscoverMore));
+    }
+
+    public static bool HasFunctionalityBinding(string functionalityID)
+    {
+      Trace.LogEnter(@"ToolbarFunctionalityBindings",@"HasFunctionalityBinding", "{0}", functionalityID);
+
+      return FunctionalityBindings.Where(x => x.Value.FunctionalityID == functionalityID).Count() > 0;
+    }
+
+    public static MainFunctionality GetFunctionality(string functionalityID)
+    {
+      Trace.LogEnter(@"ToolbarFunctionalityBindings", @"GetFunctionality", "{0}", functionalityID);
+
+      return FunctionalityBindings.Where(x => x.Value.FunctionalityID == functionalityID).First().Key;
+    }
+  }
+}

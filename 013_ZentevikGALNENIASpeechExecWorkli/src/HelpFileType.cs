@@ -1,0 +1,9 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist
+{
+    internal enum HelpFileType
+    {
+        WorklistDictate,
+        WorklistTranscribe,
+        SystemManagementCenter
+    }
+}

@@ -1,0 +1,7 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums
+{
+    public enum LicenseError
+    {
+        CheckPendingShortCodeFailed
+    }
+}

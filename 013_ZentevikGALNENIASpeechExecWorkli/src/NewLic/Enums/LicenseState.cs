@@ -1,0 +1,12 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums
+{
+    public enum LicenseState
+    {
+        NonExisting = 0,
+        Activated,
+        Trial,
+        Demo,
+        Expired,
+        ActivationPending
+    }
+}

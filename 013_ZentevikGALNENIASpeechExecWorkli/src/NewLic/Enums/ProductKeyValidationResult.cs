@@ -1,0 +1,9 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums
+{
+    public enum ProductKeyValidationResult
+    {
+        InvalidKey,
+        InvalidPrefix,
+        Valid
+    }
+}

@@ -1,0 +1,10 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums
+{
+    public enum ProductType
+    {
+        PD,
+        PT,
+        SD,
+        ST,
+    }
+}

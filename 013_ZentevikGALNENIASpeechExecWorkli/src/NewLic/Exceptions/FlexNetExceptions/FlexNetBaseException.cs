@@ -1,0 +1,31 @@
+using Zentevik.GALNENIA.SpeechExec.Core.Exceptions;
+using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing.Native;
+using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Resources;
+
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Exceptions.FlexNetExceptions
+{
+    public abstract class FlexNetBaseException : SpeechExecLocalizedException
+    {
+        internal FlexNetBaseException(FlexNetErrorCodes error, string message)
+            : this(error, message, message)
+        {
+        }
+
+        internal FlexNetBaseException(FlexNetErrorCodes error, string message, string localizedMessage)
+            : base(message, localizedMessage)
+        {
+            ErrorCodes = error;
+        }
+
+        public FlexNetErrorCodes ErrorCodes { get; private set; }
+
+        public string DetailedErrorMessage
+        {
+            get
+            {
+                return string.Format(Strings.TextFlexNetErrorDetails, LocalizedMessage,
+                    ErrorCodes.MajorError, ErrorCodes.MinorError, ErrorCodes.SystemError);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing
+{
+    public enum ActivationResult
+    {
+        Failed,
+        Ok
+    }
+}

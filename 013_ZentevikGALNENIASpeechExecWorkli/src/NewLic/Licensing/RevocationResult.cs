@@ -1,0 +1,8 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing
+{
+    public enum RevocationResult
+    {
+        Failed,
+        Ok
+    }
+}

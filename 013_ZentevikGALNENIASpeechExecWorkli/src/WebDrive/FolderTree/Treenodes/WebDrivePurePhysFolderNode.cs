@@ -1,0 +1,73 @@
+using Infragistics.Win;
+using Infragistics.Win.UltraWinTree;
+using Zentevik.GALNENIA.SpeechExec.Common;
+using Zentevik.GALNENIA.SpeechExec.Common.Helpers;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
+using Zentevik.GALNENIA.SpeechExec.SystemLibrary;
+using Zentevik.GALNENIA.SpeechExec.SystemLibrary.IOHelpers;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.DictListMisc;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Properties;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Settings;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Shortcuts;
+using SpExec.Common.Profiles.Misc;
+using SpeechExec.WebDrive.Client.Activation.ClientSettings;
+using SpeechExec.WebDrive.Client.Activation.Helpers;
+using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
+using SpExec.WebDrive.Client.Folders.Misc;
+
+
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.FolderTree.Treenodes
+{
+    internal class WebDrivePurePhysFolderNode : PurePhysFolderNode, IOnlineOfflineTreenode, ISELiveTreeNode
+    {
+        private OnlineOfflineTreenodeBehavior _OnlineOfflineBehavior;
+
+        public WebDrivePurePhysFolderNode() : base()
+        {
+            UseCustomImageSetter = true;
+            SetImage(null);
+            m_bDeletable = false;
+            m_bRemovable = false;
+            m_bRenamable = false;
+        }
+        protected override void determineImages()
+        {
+            // do nothing, these items cannot be accessed anyway
+        }
+
+        protected override void determineImages(bool? doesFolderExist)
+        {
+            // do nothing, these items cannot be accessed anyway
+        }
+
+        protected override void copyOwnMembers(ref object clone)
+        {
+            copyOwnMembers(ref clone, null);
+        }
+
+        protected override void copyOwnMembers(ref object clone, bool? doesFolderExist)
+        {
+            base.copyOwnMembers(ref clone, doesFolderExist);
+            WebDrivePurePhysFolderNode castedClone = (WebDrivePurePhysFolderNode)clone;
+            FolderTypedOnlineOfflineTreenodeBehavior behavior = new FolderTypedOnlineOfflineTreenodeBehavior(castedClone, this.FolderType)
+            {
+                IsOnline = this.OnlineOfflineBehavior.IsOnline
+            };
+            castedClone._OnlineOfflineBehavior = behavior;
+        }
+
+        public OnlineOfflineTreenodeBehavior OnlineOfflineBehavior
+        {
+            get { return _OnlineOfflineBehavior; }
+        }
+
+        public void AttachOnlineOfflineBehavior(OnlineOfflineTreenodeBehavior behavior)
+        {
+            _OnlineOfflineBehavior = behavior;
+        }
+    }
+}

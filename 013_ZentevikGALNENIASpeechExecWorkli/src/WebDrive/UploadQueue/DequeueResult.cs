@@ -1,0 +1,12 @@
+namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
+{
+    public enum DequeueResult
+    {
+        NotInQueue,
+        ExistsOnServer,
+        Dequeued,
+        CannotDequeueIsUploading,
+        CannotDequeueIsUploaded,
+        CannotDequeueIsInConflictState
+    }
+}

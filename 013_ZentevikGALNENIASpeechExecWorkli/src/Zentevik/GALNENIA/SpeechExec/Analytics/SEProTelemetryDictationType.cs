@@ -1,0 +1,10 @@
+namespace Zentevik.GALNENIA.SpeechExec.Analytics
+{
+    public enum SEProTelemetryDictationType
+    {
+        ClassicRecording,
+        SRDragonNaturallySpeaking,
+        SRSpeechKit,
+        DragonOfflineSR
+    }
+}

@@ -1,0 +1,30 @@
+using System.Runtime.CompilerServices;
+
+namespace Zentevik.GALNENIA.SpeechExec
+{
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal partial class Trace
+    {
+        internal static bool IsLogEnabled()
+        {
+            if (ModuleLogger != null
+                && ModuleLogger.IsInfoEnabled)
+            {
+                return true;
+            }
+            else
+            {
+                return false;
+            }
+        }
+
+        internal static void LogWarning(string message)
+        {
+            if (ModuleLogger != null
+                && ModuleLogger.IsWarnEnabled)
+            {
+                ModuleLogger.Warn(message);
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Zentevik.GALNENIA.SpeechExec
+{
+    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
+    internal partial class Trace
+    {
+        internal static void PublishException(Exception exception)
+        {
+            Zentevik.GALNENIA.SpeechExec.Internal.ExceptionManagement.ExceptionManager.Publish(exception);
+        }
+    }
+}

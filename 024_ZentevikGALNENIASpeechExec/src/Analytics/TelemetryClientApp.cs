@@ -1,0 +1,10 @@
+namespace Zentevik.GALNENIA.SpeechExec.Analytics
+{
+    public enum TelemetryClientApp
+    {
+        Dictate,
+        Transcribe,
+        ProDictate,
+        ProTranscribe
+    }
+}

@@ -1,0 +1,9 @@
+namespace SpExec.Controls.Wpf.Toolbar.Enums
+{
+    public enum WebDriveUploadsToolState
+    {
+        EmptyQueue,
+        NotEmptyQueue,
+        Conflict
+    }
+}

@@ -1,0 +1,8 @@
+namespace SpeechExec.Core.UI.Help
+{
+    public interface IHelp
+    {
+        HelpWrapper Help { get; set; }
+        void ShowHelp();
+    }
+}

@@ -1,0 +1,10 @@
+namespace SpExec.WebDrive.Client.ErrorHandling
+{
+    public enum DictationConflictResolveType
+    {
+        SaveAsNewDictation = 1,
+        ExportDictationLocally = 2,
+        TakeServerVersion = 3,
+        ResolveLater = 4
+    }
+}

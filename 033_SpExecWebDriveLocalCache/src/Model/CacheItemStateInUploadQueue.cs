@@ -1,0 +1,9 @@
+namespace SpExec.WebDrive.LocalCache.Model
+{
+    public enum CacheItemStateInUploadQueue
+    {
+        NotInUploadQueue,
+        ExistsOnServer,
+        OnlyExistsLocally
+    }
+}

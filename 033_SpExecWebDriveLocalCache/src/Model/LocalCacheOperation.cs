@@ -1,0 +1,9 @@
+namespace SpExec.WebDrive.LocalCache.Model
+{
+    public enum LocalCacheOperation
+    {
+        New,
+        Update,
+        Delete
+    }
+}

@@ -1,0 +1,8 @@
+namespace SpExec.WebDrive.LocalCache.Model.SQLite
+{
+    public enum SQLiteConnectionStrategy
+    {
+        Default,
+        GCCollectAtDispose
+    }
+}

@@ -1,0 +1,7 @@
+namespace SpExec.WebDrive.LocalCache.Model
+{
+    public enum UploadPriority : byte
+    {
+        Normal = 100
+    }
+}

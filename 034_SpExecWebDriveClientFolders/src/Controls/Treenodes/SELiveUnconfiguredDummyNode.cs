@@ -1,0 +1,24 @@
+using System.Windows.Forms;
+using Infragistics.Win;
+using Zentevik.GALNENIA.SpeechExec;
+using SpExec.WebDrive.Client.Properties;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
+
+namespace SpExec.WebDrive.Client.Folders.Controls.Treenodes
+{
+    public class SELiveUnconfiguredDummyNode : TreeNodeBase, ISELiveTreeNode
+    {
+        public const string KEY = "KEY_SELiveUnconfiguredDummyNode";
+
+        public SELiveUnconfiguredDummyNode()
+            : base(KEY)
+        {
+            Trace.LogEnter(nameof(SELiveUnconfiguredDummyNode), nameof(SELiveUnconfiguredDummyNode));
+
+            Text = SpExec.WebDrive.Client.Properties.Resources.WebDriveTreeNode_DummyForUnconfigured_Text;
+            Override.Multiline = DefaultableBoolean.True;
+            Override.NodeAppearance.ForeColor = System.Drawing.Color.Green;
+            Override.NodeAppearance.ForeColorDisabled = System.Drawing.Color.Green;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
+using Zentevik.GALNENIA.SpeechExec.Trace;
+using SpExec.WebDrive.Client.Activation.ClientSettings;
+
+namespace SpExec.WebDrive.Client.Folders.FolderTree
+{
+    public abstract class SELiveFolderItemBase : FolderItem
+    {
+        public SELiveFolderKey SELiveFolderKey { get; private set; }
+
+        public SELiveFolderItemBase(SELiveFolderKey seLiveFolderKey, FolderType folderType) : base(seLiveFolderKey.FolderKey, folderType, "", "")
+        {
+            LogAgent.Logger.LogEnter("SELiveFolderItemBase", "SELiveFolderItemBase");
+            SELiveFolderKey = seLiveFolderKey;
+        }
+    }
+}

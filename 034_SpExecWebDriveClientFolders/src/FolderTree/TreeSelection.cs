@@ -1,0 +1,8 @@
+namespace SpExec.WebDrive.Client.Folders.FolderTree
+{
+    public class TreeSelection
+    {
+        public string TopLevelParentNodeKey { get; set; }
+        public string SelectedNodeKey { get; set; }
+    }
+}
