@@ -8,6 +8,11 @@ namespace SpExec.Property.DataTypes
 {
     public class DatePropertyDataType : PropertyDataType
     {
+        public DatePropertyDataType()
+            : base(BasicTypes.DATE, System.DateTime.MinValue)
+        {
+        }
+
         public override string ToString()
         {
             // A fixed label that names the type and holds none of its values.

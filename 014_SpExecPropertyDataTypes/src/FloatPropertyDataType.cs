@@ -30,7 +30,7 @@ namespace SpExec.Property.DataTypes
 
         public override string ToString()
         {
-            return "Int PropertyDataType";
+            return "Float PropertyDataType";
         }
 
 
@@ -45,9 +45,11 @@ namespace SpExec.Property.DataTypes
 
             //validate float string
             float intToValidate;
-            // The parse result is ignored, so text that does not parse, such as "abc", becomes 0
-            // and fails MIN 1 with the min-value message. Parsing follows the current culture.
-            float.TryParse(propertyValue.ToString().Trim(), out intToValidate);
+            // Parsing follows the current culture.
+            if (!float.TryParse(propertyValue.ToString().Trim(), out intToValidate))
+            {
+                return new ValidationResult(false, Resources.ValidationErrorNumberFormat);
+            }
 
             //get constraint rule value
             float constraintValue;
@@ -58,7 +60,7 @@ namespace SpExec.Property.DataTypes
             //int using the min or max validation key
             switch (constraint.ValidationKey)
             {
-                case ValidationKey.MIN:
+                case ValidationKey.MinValue:
                     {
                         // The bound is inclusive: with MIN 2.5, 2.5 passes and 2.4 fails.
                         if (intToValidate < constraintValue)
@@ -67,7 +69,7 @@ namespace SpExec.Property.DataTypes
                         }
                     }
                     break;
-                case ValidationKey.MAX:
+                case ValidationKey.MaxValue:
                     {
                         if (intToValidate > constraintValue)
                         {

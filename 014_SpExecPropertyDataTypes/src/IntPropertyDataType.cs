@@ -42,9 +42,10 @@ namespace SpExec.Property.DataTypes
 
             //validate int string
             int intToValidate;
-            // A failed parse leaves 0: "4.5" and "3000000000", which is beyond int's range, both
-            // become 0, then pass MAX 10 and fail MIN 1.
-            int.TryParse(propertyValue.ToString().Trim(), out intToValidate);
+            if (!int.TryParse(propertyValue.ToString().Trim(), out intToValidate))
+            {
+                return new ValidationResult(false, Resources.ValidationErrorNumberFormat);
+            }
             
             //get constraint rule value
             int constraintValue;
@@ -55,13 +56,13 @@ namespace SpExec.Property.DataTypes
             //int using the min or max validation key
             switch (constraint.ValidationKey)
             {
-                case ValidationKey.MIN: {
+                case ValidationKey.MinValue: {
                         if (intToValidate < constraintValue) {
                             return new ValidationResult(false, Resources.ValidationErrorMinValue);
                         }
                     }
                     break;
-                case ValidationKey.MAX:
+                case ValidationKey.MaxValue:
                 {
                     // The bound is inclusive: with MAX 100, 100 passes and 101 returns the
                     // max-value message.

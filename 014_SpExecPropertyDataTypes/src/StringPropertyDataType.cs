@@ -49,7 +49,7 @@ namespace SpExec.Property.DataTypes
             {
                 // Only the trimmed length counts: with MAXLENGTH 5, "  abcde  " passes and
                 // "abcdef" fails.
-                case ValidationKey.MAXLENGTH: {
+                case ValidationKey.MaxLength: {
                         //validation rule string maximum length
                         if(stringToValidate.Length > constraintValue) {
                             return new ValidationResult(false, Resources.ValidationErrorMaxLength);

@@ -40,7 +40,7 @@ namespace SpExec.Common.Environment
         public void Initialize(Role role, AppId id, ApplicationLevel level, bool isAdmin)
         {
             Role = role;
-            WorklistRole = (role == Role.Author) ? enWorklistUserRoleEnum.AUTHOR : enWorklistUserRoleEnum.TRANSCRIPTIONIST;
+            WorklistRole = (role == Role.Author) ? enWorklistUserRoleEnum.Author : enWorklistUserRoleEnum.Transcriptioninst;
             Id = id;
             Level = level;
             IsInAdminMode = isAdmin;

@@ -1,0 +1,25 @@
+using System;
+using System.ComponentModel;
+using System.Linq.Expressions;
+using Zentevik.GALNENIA.SpeechExec.Core.Extensions;
+
+namespace SpExec.Core.UI.Wpf.Mvvm.Foundation
+{
+    public static class PropertyDependencyExtension
+    {
+        /// <summary>When the source's property changes, the target raises a change of its dependent property.</summary>
+        public static void AddPropertyDependecy<TTarget, TSource, TSourceProperty, TTargetProperty>(this TTarget target, TSource source,
+            Expression<Func<TSource, TSourceProperty>> sourceProperty, Expression<Func<TTarget, TTargetProperty>> dependentProperty)
+            where TTarget : ObservableObject
+            where TSource : INotifyPropertyChanged
+        {
+            string sourceName = sourceProperty.GetPropertyName();
+            string dependentName = dependentProperty.GetPropertyName();
+            source.PropertyChanged += (sender, e) =>
+            {
+                if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == sourceName)
+                    target.RaisePropertyChanged(dependentName);
+            };
+        }
+    }
+}
