@@ -543,13 +543,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             var applicationLevel = isWebDriveTranscriptionDevice
                 ? ApplicationLevel.WebDriveTranscriptionDevice
                 : AppType == WorklistAppType.Worklist
-                    ? ApplicationLevel.Professional
+                    ? ApplicationLevel.Pro
                     : ApplicationLevel.Standard;
 
             ApplicationInfo.I.Initialize(
                 RoleInfo.IsAuthor
-                    ? Role.Authoring
-                    : Role.Transcription
+                    ? Role.Author
+                    : Role.Transcriptionist
                 , RoleInfo.IsAuthor
                     ? AppId.Dictate
                     : AppId.Transcribe
@@ -1168,8 +1168,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
                 var applicationLevel = ApplicationLevel.Standard;
 
                 splashVM.Role = RoleInfo.IsAuthor
-                    ? Role.Authoring
-                    : Role.Transcription;
+                    ? Role.Author
+                    : Role.Transcriptionist;
 
                 splashVM.ApplicationLevel = applicationLevel;
                 

@@ -63,6 +63,13 @@ namespace SpExec.Functionality.Main
             WebDriveSendToSpeechLiveSR,
             DisplaySpeechAirSettings,
             WebDriveGoToSpeechLive,
-            DisplaySpeechOneSettings
+            DisplaySpeechOneSettings,
+            COPY_FOLDERS_FILES,
+            PASTE_FOLDERS_FILES,
+            DPMDL_DOWNLOADSETTING,
+            FUNC_MTB_WEBDRIVE_IMPORT,
+            FUNC_MTB_WEBDRIVE_UPLOAD,
+            FUNC_MTB_WEBDRIVE_COPY_TO_ANOTHER_ACC,
+            FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE
         }
 }

@@ -516,7 +516,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             Trace.LogEnter(GetType().Name, MethodBase.GetCurrentMethod().Name);
 
             FunctionalityController.setFunctionalityEnabledState(FunctionalityID.MNU_FILE_START_DPM_DOWNLOAD, IsDPMDownloadPossible, true);
-            WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.START_DOWNLOAD_DPMDL, IsDPMDownloadPossible);
+            WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.DownloadFilesFromDpm, IsDPMDownloadPossible);
         }
 
         internal void updateDPMNodeFolder()

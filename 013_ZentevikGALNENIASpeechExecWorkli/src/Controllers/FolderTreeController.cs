@@ -545,7 +545,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             FolderNodeBase preSelectedNode = null;
             bool startupFolderLoaded = false;
             if (!SpExec.Common.Environment.ApplicationInfo.I.IsStandard
-                && (SpExec.Common.Environment.ApplicationInfo.I.Role == SpExec.Common.Environment.Role.Dictator))
+                && (SpExec.Common.Environment.ApplicationInfo.I.Role == SpExec.Common.Environment.Role.Author))
             {
                 startupFolderLoaded = LoadStartupFolderUserSetting(ref preSelectedNode);
             }

@@ -643,45 +643,45 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers {
         /// returns the servers logon type needed to automatically login to the server
         /// </summary>
         internal string WL_LogonType {
-            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_LogonType : SettingIDs.WL_Standard_LogonType).Value; }
-            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_LogonType : SettingIDs.WL_Standard_LogonType, value, false); }
+            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LogonType : SettingIDs.WL_Standard_LogonType).Value; }
+            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LogonType : SettingIDs.WL_Standard_LogonType, value, false); }
         }
 
         /// <summary>
         /// returns the servers logon username needed to automatically login to the server
         /// </summary>
         internal string WL_LogonUserName {
-            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_LogonUserName : SettingIDs.WL_Standard_LogonUserName).Value; }
-            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_LogonUserName : SettingIDs.WL_Standard_LogonUserName, value, false); }
+            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LogonUserName : SettingIDs.WL_Standard_LogonUserName).Value; }
+            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LogonUserName : SettingIDs.WL_Standard_LogonUserName, value, false); }
         }
 
         /// <summary>
         /// returns the server's logon password needed to automatically login to the server
         /// </summary>
         internal string WL_LogonPassword {
-            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_LogonPassword : SettingIDs.WL_Standard_LogonPassword).Value; }
-            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_LogonPassword : SettingIDs.WL_Standard_LogonPassword, value, false); }
+            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LogonPassword : SettingIDs.WL_Standard_LogonPassword).Value; }
+            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LogonPassword : SettingIDs.WL_Standard_LogonPassword, value, false); }
         }
 
         /// <summary>
         /// returns the Server's product key needed to automatically login to the server
         /// </summary>
         internal string WL_ProductKey {
-            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_ProductKey : SettingIDs.WL_Standard_ProductKey).Value; }
-            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_ProductKey : SettingIDs.WL_Standard_ProductKey, value, false); }
+            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_ProductKey : SettingIDs.WL_Standard_ProductKey).Value; }
+            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_ProductKey : SettingIDs.WL_Standard_ProductKey, value, false); }
         }
 
         /// <summary>
         /// returns the last time when a successful logon has been performed to the speech live server.
         /// </summary>
         internal string WL_LastSpeechLiveLogonDate {
-            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_LastSpeechLiveLogonDate : SettingIDs.WL_Standard_LastSpeechLiveLogonDate).Value; }
-            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_LastSpeechLiveLogonDate : SettingIDs.WL_Standard_LastSpeechLiveLogonDate, value, false); }
+            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LastSpeechLiveLogonDate : SettingIDs.WL_Standard_LastSpeechLiveLogonDate).Value; }
+            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LastSpeechLiveLogonDate : SettingIDs.WL_Standard_LastSpeechLiveLogonDate, value, false); }
         }
 
         internal string WL_LastSpeechProfileLogonDate {
-            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_LastSpeechProfileLogonDate : SettingIDs.WL_Standard_LastSpeechProfileLogonDate).Value; }
-            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_LastSpeechProfileLogonDate : SettingIDs.WL_Standard_LastSpeechProfileLogonDate, value, false); }
+            get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LastSpeechProfileLogonDate : SettingIDs.WL_Standard_LastSpeechProfileLogonDate).Value; }
+            set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LastSpeechProfileLogonDate : SettingIDs.WL_Standard_LastSpeechProfileLogonDate, value, false); }
         }
 
         /// <summary>
@@ -689,8 +689,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers {
         /// when starting the application
         /// </summary>
         internal bool WL_AutoLogon {
-            get { return UserSettController.I.getBoolItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_AutoLogon : SettingIDs.WL_Standard_AutoLogon).BoolValue; }
-            set { UserSettController.I.setBoolItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Professional ? SettingIDs.WL_Pro_AutoLogon : SettingIDs.WL_Standard_AutoLogon, value, false); }
+            get { return UserSettController.I.getBoolItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_AutoLogon : SettingIDs.WL_Standard_AutoLogon).BoolValue; }
+            set { UserSettController.I.setBoolItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_AutoLogon : SettingIDs.WL_Standard_AutoLogon, value, false); }
         }
 
         /// <summary>

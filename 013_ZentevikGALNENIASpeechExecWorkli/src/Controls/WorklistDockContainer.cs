@@ -165,11 +165,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
             // same functionality bindings and resource strings. Each view model holds only the
             // tools added to it: six folder and file actions here, and two device actions below.
             FolderToolbarVM folderToolbarVM = new FolderToolbarVM(FolderToolbarFunctionalityBindings.FunctionalityBindings, WLStrings.ResourceManager);
-            folderToolbarVM.AddTool(MainFunctionality.ADD_FOLDER);
-            folderToolbarVM.AddTool(MainFunctionality.DELETE_FOLDER);
+            folderToolbarVM.AddTool(MainFunctionality.NewSubfolder);
+            folderToolbarVM.AddTool(MainFunctionality.DeleteFolder);
             folderToolbarVM.AddTool(MainFunctionality.PASTE_FOLDERS_FILES);
-            folderToolbarVM.AddTool(MainFunctionality.RENAME_FOLDER);
-            folderToolbarVM.AddTool(MainFunctionality.REMOVE_FILES);
+            folderToolbarVM.AddTool(MainFunctionality.RenameFolder);
+            folderToolbarVM.AddTool(MainFunctionality.HideTreeFolder);
             folderToolbarVM.AddTool(MainFunctionality.COPY_FOLDERS_FILES);
             // Subscribes the view model to global enabled-state changes before it is handed to the
             // panel, so the buttons track functionality availability from the start.
@@ -177,8 +177,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
             panFolderTree.FolderToolbarVM = folderToolbarVM;
 
             FolderToolbarVM deviceToolbarVM = new FolderToolbarVM(FolderToolbarFunctionalityBindings.FunctionalityBindings, WLStrings.ResourceManager);
-            deviceToolbarVM.AddTool(MainFunctionality.REMOVE_SPEECH_MIKE);
-            deviceToolbarVM.AddTool(MainFunctionality.DEVICE_SETTINGS);
+            deviceToolbarVM.AddTool(MainFunctionality.HideFolder);
+            deviceToolbarVM.AddTool(MainFunctionality.DisplayDpmSettings);
             AddFunctionalityEnabledChangedHandler(deviceToolbarVM);
             panDevicesTree.FolderToolbarVM = deviceToolbarVM;
         }

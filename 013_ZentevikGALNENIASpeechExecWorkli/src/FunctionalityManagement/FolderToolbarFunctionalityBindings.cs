@@ -12,16 +12,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
         /// </summary>
         public static readonly Dictionary<MainFunctionality, FunctionalityBinding> FunctionalityBindings = new Dictionary<MainFunctionality, FunctionalityBinding>
         {           
-             { MainFunctionality.HW_SetSpeechMikeSettings, new FunctionalityBinding(FunctionalityID.MNU_SETT_DPM_SETTINGS.ID , FunctionalityHandlers.ShowDpmOrSpeechAirSettings)},
-             { MainFunctionality.HW_CloseSubFolder, new FunctionalityBinding(FunctionalityID.MNU_TREE_DPM_FOLDER_PROPERTIES.ID , FunctionalityHandlers.showActiveFolderNodeProperties)},
-             { MainFunctionality.HW_CreateSubFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_CREATE_SUB_FOLDER.ID , FunctionalityHandlers.createSubFolderUnderActiveFolderNode)},           
-             { MainFunctionality.HW_DeleteFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_REMOVE_FROM_TREE.ID , FunctionalityHandlers.removeActiveFolderNodeFromList)},           
-             { MainFunctionality.HW_RemoveSearchFolderResults, new FunctionalityBinding(FunctionalityID.MNU_TREE_REMOVE_FOLDER_FROM_TREE.ID , FunctionalityHandlers.removeActiveFolderNodeFromList)},           
-             { MainFunctionality.HW_DeleteFolderStructure, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_DELETE.ID , FunctionalityHandlers.deleteActiveFolderNodeFromDisk)},           
-             { MainFunctionality.HW_PropertiesFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_PROPERTIES.ID , FunctionalityHandlers.showActiveFolderNodeProperties)},           
-             { MainFunctionality.HW_PropertiesFolderSearch, new FunctionalityBinding(FunctionalityID.MNU_TREE_FOLDER_PROPERTIES.ID , FunctionalityHandlers.showActiveFolderNodeProperties)},           
-             { MainFunctionality.HW_RenameFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_RENAME.ID , FunctionalityHandlers.renameActiveFolderNode)},           
-             { MainFunctionality.HW_Settings, new FunctionalityBinding(FunctionalityID.MNU_SETT_FOLDER_SETTINGS.ID , FunctionalityHandlers.showFolderSettings)},           
+             { MainFunctionality.DisplayDpmSettings, new FunctionalityBinding(FunctionalityID.MNU_SETT_DPM_SETTINGS.ID , FunctionalityHandlers.ShowDpmOrSpeechAirSettings)},
+             { MainFunctionality.DisplayTreeDpmFolderProperties, new FunctionalityBinding(FunctionalityID.MNU_TREE_DPM_FOLDER_PROPERTIES.ID , FunctionalityHandlers.showActiveFolderNodeProperties)},
+             { MainFunctionality.NewSubfolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_CREATE_SUB_FOLDER.ID , FunctionalityHandlers.createSubFolderUnderActiveFolderNode)},           
+             { MainFunctionality.HideFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_REMOVE_FROM_TREE.ID , FunctionalityHandlers.removeActiveFolderNodeFromList)},           
+             { MainFunctionality.HideTreeFolder, new FunctionalityBinding(FunctionalityID.MNU_TREE_REMOVE_FOLDER_FROM_TREE.ID , FunctionalityHandlers.removeActiveFolderNodeFromList)},           
+             { MainFunctionality.DeleteFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_DELETE.ID , FunctionalityHandlers.deleteActiveFolderNodeFromDisk)},           
+             { MainFunctionality.DisplayFolderProperties, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_PROPERTIES.ID , FunctionalityHandlers.showActiveFolderNodeProperties)},           
+             { MainFunctionality.DisplayTreeFolderProperties, new FunctionalityBinding(FunctionalityID.MNU_TREE_FOLDER_PROPERTIES.ID , FunctionalityHandlers.showActiveFolderNodeProperties)},           
+             { MainFunctionality.RenameFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_RENAME.ID , FunctionalityHandlers.renameActiveFolderNode)},           
+             { MainFunctionality.DisplayFolderSettings, new FunctionalityBinding(FunctionalityID.MNU_SETT_FOLDER_SETTINGS.ID , FunctionalityHandlers.showFolderSettings)},           
         };
 
         public static bool HasFunctionalityBinding(string functionalityID)

@@ -275,7 +275,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
     private static FolderNodeBase SelectAppDependentDefaultWebDriveFolder() {
       Trace.LogEnter(nameof(FunctionalityHandlers), "SelectAppDependentDefaultWebDriveFolder");
 
-      if (ApplicationInfo.I.Role == Role.AUTHOR && ApplicationInfo.I.Level == ApplicationLevel.ADVANCED) {
+      if (ApplicationInfo.I.Role == Role.Author && ApplicationInfo.I.Level == ApplicationLevel.ADVANCED) {
         foreach (UltraTreeNode node in FolderTreeController.PreferredTreeNodes) {
           if (node is WebDriveToDoFolderNode) {
             return (FolderNodeBase)node;
@@ -285,10 +285,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
 
       foreach (UltraTreeNode node in FolderTreeController.PreferredTreeNodes) {
         if (node is WebDriveSpecialPhysFolderNode specialNode) {
-          if (ApplicationInfo.I.Role == Role.TRANSCRIBER && specialNode.FolderType == FolderType.AUTH_FINISH_FOLDER) {
+          if (ApplicationInfo.I.Role == Role.Transcriptionist && specialNode.FolderType == FolderType.AUTH_FINISH_FOLDER) {
             return (FolderNodeBase)node;
           }
-          else if (ApplicationInfo.I.Role == Role.AUTHOR && (specialNode.FolderType == FolderType.TRAN_PENDING_FOLDER || FolderTreeController.PreferredTreeNodes.Count == 1 && specialNode.FolderType == FolderType.AUTH_FINISH_FOLDER)) {
+          else if (ApplicationInfo.I.Role == Role.Author && (specialNode.FolderType == FolderType.TRAN_PENDING_FOLDER || FolderTreeController.PreferredTreeNodes.Count == 1 && specialNode.FolderType == FolderType.AUTH_FINISH_FOLDER)) {
             return (FolderNodeBase)node;
           }
         }

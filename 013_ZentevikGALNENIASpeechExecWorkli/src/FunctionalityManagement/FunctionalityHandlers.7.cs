@@ -639,7 +639,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
         {
             Trace.LogEnter("FunctionalityHandlers", "ShowGoToSpeechLive");
 
-            bool showCreateAccount = ApplicationInfo.I.Level == ApplicationLevel.PlatformHost && ApplicationInfo.I.Role == SpExec.Common.Environment.Role.Author;
+            bool showCreateAccount = ApplicationInfo.I.Level == ApplicationLevel.Pro && ApplicationInfo.I.Role == SpExec.Common.Environment.Role.Author;
 
             AggregatedClientState state = ObjectFactory.GetInstance<ClientStateController>().ClientState;
 

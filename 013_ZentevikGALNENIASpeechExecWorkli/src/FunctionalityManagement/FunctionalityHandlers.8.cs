@@ -35,7 +35,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
             Trace.LogEnter("FunctionalityHandlers", "ShowSpeechLiveOrSRTeaser");
 
             bool isProDictate = ApplicationInfo.I.Level == ApplicationLevel.Pro &&
-                ApplicationInfo.I.Role == Role.ZentevikTranscriptionPlayer;
+                ApplicationInfo.I.Role == Role.Author;
 
             UICommon.Windows.Teaser.TeaserWindow win = new UICommon.Windows.Teaser.TeaserWindow();
             UICommon.Windows.Teaser.TeaserViewModel vm = new UICommon.Windows.Teaser.TeaserViewModel(teaserType, displayDoNotShowAgain);

@@ -24,26 +24,26 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
     {
       FunctionalityBindings = new Dictionary<MainFunctionality, FunctionalityBinding>();
 
-      if (ApplicationInfo.I.Role == Role.Transcriber)
-        FunctionalityBindings.Add(MainFunctionality.OnlineSyncManuallyStart,
+      if (ApplicationInfo.I.Role == Role.Transcriptionist)
+        FunctionalityBindings.Add(MainFunctionality.SubmitForFtp,
           new FunctionalityBinding(FunctionalityID.MNU_FILE_UPLOAD_FTP.ID, FunctionalityHandlers.manualFTPDictationIfPossible));
 
-      FunctionalityBindings.Add(MainFunctionality.E_mailSendManually,
+      FunctionalityBindings.Add(MainFunctionality.SubmitForEmail,
         new FunctionalityBinding(FunctionalityID.MNU_FILE_SEND_EMAIL.ID, FunctionalityHandlers.manualEMailDictationIfPossible));
 
-      FunctionalityBindings.Add(MainFunctionality.SendOnlySRAfterTS,
+      FunctionalityBindings.Add(MainFunctionality.SendSelectedDictationsToSR,
         new FunctionalityBinding(FunctionalityID.MNU_FILE_EXTERNAL_SPEECH_RECOGNITION.ID, FunctionalityHandlers.sendSelectedDictationsToSR));
 
-      FunctionalityBindings.Add(MainFunctionality.PlaySpecInstruction,
+      FunctionalityBindings.Add(MainFunctionality.PlaySpecialInstruction,
         new FunctionalityBinding(FunctionalityID.MNU_FILE_PLAY_SPEC_INSTR.ID, FunctionalityHandlers.hiddenPlaySelectedDictationSpecialInstruction));
 
-      FunctionalityBindings.Add(MainFunctionality.ConvertManualWorklist,
+      FunctionalityBindings.Add(MainFunctionality.Convert,
         new FunctionalityBinding(FunctionalityID.MNU_FILE_CONVERT.ID, FunctionalityHandlers.convertSelectedDictations));
 
-      FunctionalityBindings.Add(MainFunctionality.EditDpmSettings,
+      FunctionalityBindings.Add(MainFunctionality.DisplayDpmSettings,
         new FunctionalityBinding(FunctionalityID.MNU_SETT_DPM_SETTINGS.ID, FunctionalityHandlers.ShowDpmSettings));
 
-      FunctionalityBindings.Add(MainFunctionality.ManualDPMDownload,
+      FunctionalityBindings.Add(MainFunctionality.DownloadFilesFromDpm,
         new FunctionalityBinding(FunctionalityID.MNU_FILE_START_DPM_DOWNLOAD.ID, FunctionalityHandlers.performDPMManualDownload));
 
       FunctionalityBindings.Add(MainFunctionality.OpenDictation,
@@ -52,16 +52,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
       FunctionalityBindings.Add(MainFunctionality.SendNow,
         new FunctionalityBinding(FunctionalityID.MNU_FILE_SEND_NOW.ID, FunctionalityHandlers.sendNow));
 
-      FunctionalityBindings.Add(MainFunctionality.PlayStopSelectedDictation,
+      FunctionalityBindings.Add(MainFunctionality.PlayDictation,
         new FunctionalityBinding(FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE.ID, FunctionalityHandlers.hiddenPlaySelectedDictation));
 
-      FunctionalityBindings.Add(MainFunctionality.EditDictationProperties,
+      FunctionalityBindings.Add(MainFunctionality.ShowDictationProperties,
         new FunctionalityBinding(FunctionalityID.MNU_EDIT_DICT_PROPERTIES.ID, FunctionalityHandlers.showDictationPropertiesDialog));
 
-      FunctionalityBindings.Add(MainFunctionality.DeleteDictation,
+      FunctionalityBindings.Add(MainFunctionality.Delete,
         new FunctionalityBinding(FunctionalityID.MNU_EDIT_DELETE_DICT.ID, FunctionalityHandlers.deleteSelectedDictations));
 
-      FunctionalityBindings.Add(MainFunctionality.RenameDictation,
+      FunctionalityBindings.Add(MainFunctionality.Rename,
         new FunctionalityBinding(FunctionalityID.MNU_EDIT_RENAME_DICT.ID, FunctionalityHandlers.renameSelectedDictation));
 
       FunctionalityBindings.Add(MainFunctionality.CopyToFolder,
@@ -70,46 +70,46 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
       FunctionalityBindings.Add(MainFunctionality.MoveToFolder,
         new FunctionalityBinding(FunctionalityID.MNU_EDIT_MOVE_TO_FOLDER.ID, FunctionalityHandlers.moveSelectedDictations));
 
-      FunctionalityBindings.Add(MainFunctionality.ChangeState,
+      FunctionalityBindings.Add(MainFunctionality.ChangeDictationState,
         new FunctionalityBinding(FunctionalityID.MNU_EDIT_CHANGE_STATE.ID, FunctionalityHandlers.changeSelectedDictationState));
 
-      FunctionalityBindings.Add(MainFunctionality.EditGeneralSettings,
+      FunctionalityBindings.Add(MainFunctionality.DisplayGeneralSettings,
         new FunctionalityBinding(FunctionalityID.MNU_SETT_GENERAL.ID, FunctionalityHandlers.showGeneralSettingsDialog));
 
-      FunctionalityBindings.Add(MainFunctionality.Synchronize,
+      FunctionalityBindings.Add(MainFunctionality.Refresh,
         new FunctionalityBinding(FunctionalityID.MNU_VIEW_REFRESH_ACTUAL_FOLDER.ID, FunctionalityHandlers.synchronize));
 
-      FunctionalityBindings.Add(MainFunctionality.HelpContents,
+      FunctionalityBindings.Add(MainFunctionality.Help,
         new FunctionalityBinding(FunctionalityID.MNU_HELP_CONTENTS.ID, FunctionalityHandlers.showHelpContents));
 
-      FunctionalityBindings.Add(MainFunctionality.ImportDictation,
+      FunctionalityBindings.Add(MainFunctionality.ImportDictations,
         new FunctionalityBinding(FunctionalityID.MNU_FILE_IMPORT_DICT.ID, FunctionalityHandlers.showImportDictationDialog));
 
-      FunctionalityBindings.Add(MainFunctionality.StartWebDrive,
+      FunctionalityBindings.Add(MainFunctionality.WebDriveStart,
         new FunctionalityBinding(FunctionalityID.FUNC_WEBDRIVE_START.ID, FunctionalityHandlers.StartWebDrive));
 
       FunctionalityBindings.Add(MainFunctionality.WebDriveSettings,
         new FunctionalityBinding(FunctionalityID.FUNC_WEBDRIVE_SETTINGS.ID, FunctionalityHandlers.ShowWebDriveSettings));
 
-      FunctionalityBindings.Add(MainFunctionality.GoOnline,
+      FunctionalityBindings.Add(MainFunctionality.WebDriveConnect,
         new FunctionalityBinding(FunctionalityID.FUNC_WEBDRIVE_CONNECT.ID, FunctionalityHandlers.GoOnline));
 
-      FunctionalityBindings.Add(MainFunctionality.WebDriveUploadQueue,
+      FunctionalityBindings.Add(MainFunctionality.WebDriveUploads,
         new FunctionalityBinding(FunctionalityID.FUNC_WEBDRIVE_UPLOADS.ID, FunctionalityHandlers.toggleShowUploadQueue));
 
-      FunctionalityBindings.Add(MainFunctionality.SendForTranscriptionService,
+      FunctionalityBindings.Add(MainFunctionality.WebDriveSendToTS,
         new FunctionalityBinding(FunctionalityID.MNU_EDIT_SEND_FOR_TRANSCRIPTION_SERVICE.ID, FunctionalityHandlers.SendSelectedDictationsForTranscriptionService));
 
-      FunctionalityBindings.Add(MainFunctionality.RecallFromTranscriptionService,
+      FunctionalityBindings.Add(MainFunctionality.WebDriveRecallFromTS,
         new FunctionalityBinding(FunctionalityID.MNU_EDIT_RECALL_FROM_TRANSCRIPTION_SERVICE.ID, FunctionalityHandlers.PerformRecallFromTS));
 
-      FunctionalityBindings.Add(MainFunctionality.SendSelectedDictationsForVoiceRecognition,
+      FunctionalityBindings.Add(MainFunctionality.WebDriveSendToSpeechLiveSR,
         new FunctionalityBinding(FunctionalityID.MNU_EDIT_SEND_FOR_SPEECHLIVE_SPEECH_RECOGNITION.ID, FunctionalityHandlers.SendSelectedDictationsForVoiceRecognition));
 
-      FunctionalityBindings.Add(MainFunctionality.WebDriveGoToSelive,
+      FunctionalityBindings.Add(MainFunctionality.WebDriveGoToSpeechLive,
         new FunctionalityBinding(FunctionalityID.FUNC_WEBDRIVE_GO_TO_SPEECHLIVE.ID, FunctionalityHandlers.ShowGoToSpeechLive));
 
-      FunctionalityBindings.Add(MainFunctionality.DiscoverMoreSelive,
+      FunctionalityBindings.Add(MainFunctionality.DiscoverMoreSELive,
         new FunctionalityBinding(FunctionalityID.MNU_DISCOVER_MORE_SELIVE.ID, FunctionalityHandlers.ShowDiscoverMore));
     }
 

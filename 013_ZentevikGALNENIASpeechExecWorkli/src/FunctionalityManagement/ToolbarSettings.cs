@@ -40,13 +40,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
     {
       Trace.LogEnter(@"ToolbarSettings", @"GetAppSpecificSettingID");
 
-      if (ApplicationInfo.I.Level == ApplicationLevel.STANDARD)
+      if (ApplicationInfo.I.Level == ApplicationLevel.Standard)
         return SettingIDs.WL_ToolbarItemsVisibilityStandard;
 
-      if (ApplicationInfo.I.Level == ApplicationLevel.PRO)
+      if (ApplicationInfo.I.Level == ApplicationLevel.Pro)
         return SettingIDs.WL_ToolbarItemsVisibilityPro;
 
-      if (ApplicationInfo.I.Level == ApplicationLevel.ENTERPRISE)
+      if (ApplicationInfo.I.Level == ApplicationLevel.Enterprise)
         return SettingIDs.WL_ToolbarItemsVisibilityEnterprise;
 
       throw new InvalidOperationException("Unknown application type");

@@ -595,17 +595,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             // Therefore we want to know the exact device type of the connected device
             if (m_mikeWiz.IsSpeechMikeDevice(deviceInfo.LFHNumber) && !m_mikeWiz.IsSpeechOneDevice(deviceInfo.LFHNumber))
             {
-                Worklist.WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.ConnectSpeechMike, true);
+                Worklist.WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.DisplaySpeechMikeSettings, true);
             }
 
             if (m_mikeWiz.IsSpeechOneDevice(deviceInfo.LFHNumber))
             {
-                Worklist.WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.ConnectedSpeechOne, true);
+                Worklist.WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.DisplaySpeechOneSettings, true);
             }
 
             if (m_mikeWiz.IsFootControlDevice(deviceInfo.LFHNumber))
             {
-                WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.ConnectFootControl, true);
+                WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.DisplayFootControlSettings, true);
             }
 
             try
@@ -634,20 +634,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             PSPAM.Enums.SpeechMikeDeviceType noDeviceTypes = (PSPAM.Enums.SpeechMikeDeviceType)(-2);
             if (PSPAM.SpeechMikeManager.I.GetNumberOfDevices(noDeviceTypes) == 0)
             {
-                Worklist.WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.ConnectSpeechMike, false);
+                Worklist.WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.DisplaySpeechMikeSettings, false);
             }
             if (PSPAM.SpeechMikeManager.I.GetNumberOfDevices(PSPAM.Enums.SpeechMikeDeviceType.SpeechOneCombinedDevice) == 0)
             {
-                Worklist.WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.ConnectedSpeechOne, false);
+                Worklist.WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.DisplaySpeechOneSettings, false);
             }
 
             if (PSPAM.SpeechMikeManager.I.GetNumberOfDevices(PSPAM.Enums.SpeechMikeDeviceType.FootControlUsb) == 0)
             {
-                WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.ConnectFootControl, false);
+                WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.DisplayFootControlSettings, false);
             }
             else
             {
-                WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.ConnectFootControl, true);
+                WorklistMainClass.I.MainToolbarVM.SetFunctionalityVisibility(MainFunctionality.DisplayFootControlSettings, true);
             }
         }
     }

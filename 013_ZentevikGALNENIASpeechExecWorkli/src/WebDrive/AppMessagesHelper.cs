@@ -62,7 +62,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                 ProductKey = UserSettController.QuickAccess.WL_ProductKey,
                 IsTrial = false,
                 DaysBeforeExpiration = 0,
-                ApplicationLevel = SpExec.Common.Environment.ApplicationInfo.I.Level == SpExec.Common.Environment.ApplicationLevel.Level1 ? "Basic" : "Pro",
+                ApplicationLevel = SpExec.Common.Environment.ApplicationInfo.I.Level == SpExec.Common.Environment.ApplicationLevel.Standard ? "Basic" : "Pro",
                 ClientApplicationInformation = new ClientApplicationInformation
                 {
                     ExpirationDate = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"),

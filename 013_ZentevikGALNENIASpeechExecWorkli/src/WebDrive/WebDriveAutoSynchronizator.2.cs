@@ -305,7 +305,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                             break;
 
                         case FolderType.ArchiveFolder:
-                            if (ApplicationInfo.I.Level == ApplicationLevel.WorkstreamManager || ApplicationInfo.I.Role == Role.Transcriptionist)
+                            if (ApplicationInfo.I.Level == ApplicationLevel.Pro || ApplicationInfo.I.Role == Role.Transcriptionist)
                             {
                                 sortedFolders.Add(folder);
                             }
@@ -318,7 +318,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
 
                         case FolderType.EditFolder:
                         case FolderType.Reports:
-                            if (folder.FolderType == FolderType.Reports || ApplicationInfo.I.Level == ApplicationLevel.WorkstreamManager)
+                            if (folder.FolderType == FolderType.Reports || ApplicationInfo.I.Level == ApplicationLevel.Pro)
                             {
                                 int index = sortedFolders.FindLastIndex(x =>
                                     x.FolderType == FolderType.DictationFolder ||

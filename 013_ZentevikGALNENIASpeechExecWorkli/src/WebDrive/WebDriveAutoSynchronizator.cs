@@ -362,8 +362,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                             }
                         case UserFolderType.Archived:
                             {
-                                if (ApplicationInfo.I.Level != ApplicationLevel.LevelPro &&
-                                    ApplicationInfo.I.Role != Role.Management)
+                                if (ApplicationInfo.I.Level != ApplicationLevel.Pro &&
+                                    ApplicationInfo.I.Role != Role.Transcriptionist)
                                 {
                                     continue;
                                 }
@@ -392,7 +392,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                     // In case of Role Dictator/Editor/Management, 
                     // Development is issued
                     if ((folder.FolderType == UserFolderType.Development ||
-                        ApplicationInfo.I.Level == ApplicationLevel.LevelPro))
+                        ApplicationInfo.I.Level == ApplicationLevel.Pro))
                     {
                         // One is issued always just before Inbox/Priority found last
                         // or has the head position if Inbox/Priority aren't found.

@@ -156,9 +156,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             {
                 var useTranscriptionService = webDriveSettingsController.Settings.APPSETTINGS.GetSettingValue(
                     "WebDrive_UseTranscriptionService", false);
-                ((WebDriveSendToTSTool)_mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_TS])
+                ((WebDriveSendToTSTool)_mainToolbarVM[MainFunctionality.WebDriveSendToTS])
                     .IsAdditionalToolTipRequired = !useTranscriptionService;
-                _mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_TS].IsVisible = useTranscriptionService;
+                _mainToolbarVM[MainFunctionality.WebDriveSendToTS].IsVisible = useTranscriptionService;
                 _mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE].IsVisible = useTranscriptionService;
             }
             catch
@@ -168,9 +168,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             {
                 var useSpeechLiveSR = webDriveSettingsController.Settings.APPSETTINGS.GetSettingValue(
                     "WebDrive_UseVoiceRecognition", false);
-                ((WebDriveSendToTSTool)_mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_SLSR])
+                ((WebDriveSendToTSTool)_mainToolbarVM[MainFunctionality.WebDriveSendToSpeechLiveSR])
                     .IsAdditionalToolTipRequired = !useSpeechLiveSR;
-                _mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_SLSR].IsVisible = useSpeechLiveSR;
+                _mainToolbarVM[MainFunctionality.WebDriveSendToSpeechLiveSR].IsVisible = useSpeechLiveSR;
             }
             catch
             { }
@@ -274,7 +274,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                     webDriveSettingsController.Settings.APPSETTINGS.GetSettingValue(
                          "WebDrive_UseTranscriptionService", false);
 
-                var sendToTSTool = _mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_TS];
+                var sendToTSTool = _mainToolbarVM[MainFunctionality.WebDriveSendToTS];
                 var webDriveSendToTSTool = sendToTSTool as WebDriveSendToTSTool;
                 if (webDriveSendToTSTool != null)
                 {
@@ -301,7 +301,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                 var useVoiceRecognition =
                     webDriveSettingsController.Settings.APPSETTINGS.GetSettingValue(
                          "WebDrive_UseVoiceRecognition", false);
-                var speechLiveSRTool = _mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_SLSR];
+                var speechLiveSRTool = _mainToolbarVM[MainFunctionality.WebDriveSendToSpeechLiveSR];
                 var webDriveSendToTSTool = speechLiveSRTool as WebDriveSendToTSTool;
                 if (webDriveSendToTSTool != null)
                 {
@@ -328,9 +328,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                 FormManager.I.WLMain.refreshSELiveFolderGridLabelImage(
                     FolderTreeController.SelectedTree.SelectedFolderNode);
 
-                _mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_TS].IsVisible = args.IsTSEnabled;
+                _mainToolbarVM[MainFunctionality.WebDriveSendToTS].IsVisible = args.IsTSEnabled;
                 _mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE].IsVisible = args.IsTSEnabled;
-                _mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_SLSR].IsVisible = args.IsSREnabled;
+                _mainToolbarVM[MainFunctionality.WebDriveSendToSpeechLiveSR].IsVisible = args.IsSREnabled;
             }
         }
 
@@ -362,13 +362,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                     case AggregatedClientState.Green:
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_IMPORT, false);
 
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_UPLOAD_QUEUE, true);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveUploads, true);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_UPLOAD, true);
 
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_TS, true);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveSendToTS, true);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_COPY_TO_ANOTHER_ACC, true);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE, true);
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_SLSR, true);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveSendToSpeechLiveSR, true);
 
                         FunctionalityController.enableFunctionality(FunctionalityID.FUNC_WEBDRIVE_UPLOADS);
                         FunctionalityController.enableFunctionality(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE);
@@ -376,13 +376,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                     case AggregatedClientState.Yellow:
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_IMPORT, false);
 
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_UPLOAD_QUEUE, true);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveUploads, true);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_UPLOAD, false);
 
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_TS, true);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveSendToTS, true);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_COPY_TO_ANOTHER_ACC, true);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE, true);
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_SLSR, true);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveSendToSpeechLiveSR, true);
 
                         FunctionalityController.enableFunctionality(FunctionalityID.FUNC_WEBDRIVE_UPLOADS);
                         FunctionalityController.enableFunctionality(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE);
@@ -390,13 +390,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                     case AggregatedClientState.Red:
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_IMPORT, false);
 
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_UPLOAD_QUEUE, true);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveUploads, true);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_UPLOAD, false);
 
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_TS, false);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveSendToTS, false);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_COPY_TO_ANOTHER_ACC, false);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE, false);
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_SLSR, false);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveSendToSpeechLiveSR, false);
 
                         FunctionalityController.disableFunctionality(FunctionalityID.FUNC_WEBDRIVE_UPLOADS);
                         FunctionalityController.disableFunctionality(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE);
@@ -404,13 +404,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                     case AggregatedClientState.Gray:
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_IMPORT, true);
 
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_UPLOAD_QUEUE, false);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveUploads, false);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_UPLOAD, false);
 
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_TS, false);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveSendToTS, false);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_COPY_TO_ANOTHER_ACC, false);
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE, false);
-                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_SEND_TO_SLSR, false);
+                        _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveSendToSpeechLiveSR, false);
 
                         FunctionalityController.disableFunctionality(FunctionalityID.FUNC_WEBDRIVE_UPLOADS);
                         FunctionalityController.disableFunctionality(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE);

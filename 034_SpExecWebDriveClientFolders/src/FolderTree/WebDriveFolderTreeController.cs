@@ -302,7 +302,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
             // (Scribe clients are responsible for dictation distribution)
             try
             {
-                if (ApplicationInfo.I.Role == Role.Transcribe &&
+                if (ApplicationInfo.I.Role == Role.Transcriptionist &&
                     ApplicationInfo.I.Level == ApplicationLevel.Workstation)
                 {
                     isVisible = clientState.ClientSettings.FOLDERS.IsSELiveToDoVisible();

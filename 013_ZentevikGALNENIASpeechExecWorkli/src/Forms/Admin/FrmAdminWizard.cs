@@ -1625,7 +1625,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
             sett.AppType = WorklistAppType.Enterprise;
             sett.UserRole = userRole;
             Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.AppType.I.SetRole(userRole == enWorklistUserRoleEnum.Author);
-            SpExec.Common.Environment.ApplicationInfo.I.Initialize(userRole == enWorklistUserRoleEnum.Author ? Role.Author : Role.Typist, AppId.Worklist, ApplicationLevel.Enterprise, true);
+            SpExec.Common.Environment.ApplicationInfo.I.Initialize(userRole == enWorklistUserRoleEnum.Author ? Role.Author : Role.Transcriptionist, AppId.EnterpriseManager, ApplicationLevel.Enterprise, true);
 
             sett.EnabledCriteriaPropIdsForDpmSr = new List<string> { "Author", "Worktype", "Comments", "Transcriptionist" };
 

@@ -187,11 +187,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing
         {
             Trace.LogEnter("UserDemographicsHelper", "DetermineProductID");
             string productID = "";
-            if (ApplicationInfo.I.Level == ApplicationLevel.Dictate)
+            if (ApplicationInfo.I.Level == ApplicationLevel.Standard)
             {
                 productID = (ApplicationInfo.I.Role == SpExec.Common.Environment.Role.Author) ? "D" : "T";
             }
-            else if (ApplicationInfo.I.Level == ApplicationLevel.Premium)
+            else if (ApplicationInfo.I.Level == ApplicationLevel.Pro)
             {
                 productID = (ApplicationInfo.I.Role == SpExec.Common.Environment.Role.Author) ? "PD" : "PT";
             }

@@ -652,7 +652,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
             {
                 try
                 {
-                    ((WebDriveUploadsTool)WorklistMainClass.I.MainToolbarVM[SpExec.Functionality.Main.MainFunctionality.WebDriveUploadQueue]).HasConflict = conflict;
+                    ((WebDriveUploadsTool)WorklistMainClass.I.MainToolbarVM[SpExec.Functionality.Main.MainFunctionality.WebDriveUploads]).HasConflict = conflict;
                 }
                 catch { }
             }
@@ -672,7 +672,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
             {
                 try
                 {
-                    ((WebDriveUploadsTool)WorklistMainClass.I.MainToolbarVM[SpExec.Functionality.Main.MainFunctionality.WebDriveUploadQueue]).QueuedItemCount = (queueItemCount > 9) ? "9+" : queueItemCount.ToString();
+                    ((WebDriveUploadsTool)WorklistMainClass.I.MainToolbarVM[SpExec.Functionality.Main.MainFunctionality.WebDriveUploads]).QueuedItemCount = (queueItemCount > 9) ? "9+" : queueItemCount.ToString();
                 }
                 catch { }
             }

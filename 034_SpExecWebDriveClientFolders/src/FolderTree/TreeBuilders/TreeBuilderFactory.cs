@@ -24,7 +24,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree.TreeBuilders
         {
             Trace.LogEnter("TreeBuilderFactory", MethodInfo.GetCurrentMethod().Name);
 
-            if ((ApplicationInfo.I.Level == ApplicationLevel.Kis) && (ApplicationInfo.I.Role == Role.Transcribe))
+            if ((ApplicationInfo.I.Level == ApplicationLevel.Kis) && (ApplicationInfo.I.Role == Role.Transcriptionist))
             {
                 return new KisTranscribeTreeBuilder(appSettingsDS, treeNodeOperationPerformer);
             }
