@@ -921,7 +921,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             loadAudioFormats();
             //remove any delivered or transcribed tmp data
             DirectoryHelper.deleteTempDeliverySubDirs(Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.AppType.I.IsAuthor
-                ? enWorklistUserRoleEnum.WL_USERROLE_AUTHOR : enWorklistUserRoleEnum.WL_USERROLE_TRANSCRIBER, new TimeSpan(2, 0, 0, 0));
+                ? enWorklistUserRoleEnum.Author : enWorklistUserRoleEnum.Transcriptioninst, new TimeSpan(2, 0, 0, 0));
 
             Trace.Log("PlayRecController.initialize");
             m_Instance.setSplashScreenProgress(WLStrings.SPLASH_INIT_AUDIO_COMPONENTS, 60);

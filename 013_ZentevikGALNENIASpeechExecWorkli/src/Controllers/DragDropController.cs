@@ -162,7 +162,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             }
             catch (Exception e)
             {
-                Trace.LogError(Constants.StringConstants.ERR_CLIPBOARD_OPERATION_FAILED);
+                Trace.LogError(Common.Constants.StringConstants.ERR_CLIPBOARD_OPERATION_FAILED);
                 Trace.LogError(e);
             }
 

@@ -2532,7 +2532,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         {
             Trace.LogEnter("FolderTreeController", "createFolderNode", "{0}", createSELiveFolderNode);
             #region roles
-            if (RoleInfo.UserRole == enWorklistUserRoleEnum.Typist)
+            if (RoleInfo.UserRole == enWorklistUserRoleEnum.Transcriptioninst)
             {
                 if ((folderItem.Type == FolderType.TRAN_PENDING_FOLDER)
                     || (folderItem.Type == FolderType.TRAN_SUSPENDED_FOLDER)
@@ -2545,7 +2545,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 }
             }
 
-            if (RoleInfo.UserRole == enWorklistUserRoleEnum.Dictator)
+            if (RoleInfo.UserRole == enWorklistUserRoleEnum.Author)
             {
                 if ((folderItem.Type == FolderType.AUTH_SUSPENDED_FOLDER)
                     || (folderItem.Type == FolderType.AUTH_FINISH_FOLDER)

@@ -37,6 +37,8 @@ using Zentevik.GALNENIA.SpeechExec.Common;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 {
+    using Constants = Zentevik.GALNENIA.SpeechExec.Common.Constants;
+
     public sealed class UserSettController
     {
         #region Declarations

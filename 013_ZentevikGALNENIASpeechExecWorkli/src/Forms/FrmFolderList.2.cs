@@ -89,7 +89,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
    this.folderList.Folders = null;
    this.folderList.Name = "folderList";
    this.folderList.ReadOnly = true;
-   this.folderList.UserRole = Zentevik.GALNENIA.SpeechExec.Shared.enWorklistUserRoleEnum.None;
+   this.folderList.UserRole = Zentevik.GALNENIA.SpeechExec.Shared.enWorklistUserRoleEnum.Undefined;
    // 
    // FrmFolderList
    // 

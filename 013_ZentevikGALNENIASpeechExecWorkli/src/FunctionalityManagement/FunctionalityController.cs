@@ -231,7 +231,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
 		    var appDependentFunctionalities = m_AppDependentFunctionalities;
 
-		        if (userRole == enWorklistUserRoleEnum.TRANSCRIPT)
+		        if (userRole == enWorklistUserRoleEnum.Transcriptioninst)
 		        {
 		            appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_UPLOAD_FTP, false, FunctionalityHandlers.manualFTPDictationIfPossible);
 		        }

@@ -166,7 +166,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             }
             else
             {
-                FolderItem archiveFolder = UserSettController.I.getFolderItem((role == enWorklistUserRoleEnum.enAuthor) ? FolderType.AUTH_ARCHIVE_FOLDER
+                FolderItem archiveFolder = UserSettController.I.getFolderItem((role == enWorklistUserRoleEnum.Author) ? FolderType.AUTH_ARCHIVE_FOLDER
                                                                                     : FolderType.TRAN_ARCHIVE_FOLDER);
                 baseFolder = archiveFolder.Path;
                 folderID = archiveFolder.ID;

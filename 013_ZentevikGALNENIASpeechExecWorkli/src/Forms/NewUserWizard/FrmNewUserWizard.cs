@@ -209,7 +209,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
             this.newUserWizard.Name = "newUserWizard";
             this.newUserWizard.SettingsObject = null;
             this.newUserWizard.UserNameText = "";
-            this.newUserWizard.UserRole = Zentevik.GALNENIA.SpeechExec.Shared.enWorklistUserRoleEnum.enUnknown;
+            this.newUserWizard.UserRole = Zentevik.GALNENIA.SpeechExec.Shared.enWorklistUserRoleEnum.Undefined;
             this.newUserWizard.WorkingStyle = Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsWorkingStyleEnum.ssAny;
             // 
             // lblTitle

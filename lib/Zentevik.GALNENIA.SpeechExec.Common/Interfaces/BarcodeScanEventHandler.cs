@@ -1,0 +1,4 @@
+namespace Zentevik.GALNENIA.SpeechExec.Common.Interfaces
+{
+    public delegate void BarcodeScanEventHandler(BarcodeScanArgs args);
+}

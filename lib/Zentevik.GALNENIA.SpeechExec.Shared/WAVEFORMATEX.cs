@@ -1,0 +1,20 @@
+using System.Runtime.InteropServices;
+
+namespace Zentevik.GALNENIA.SpeechExec.Shared
+{
+    /// <summary>The format of waveform audio data, laid out as the Win32 structure.</summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 2)]
+    public struct WAVEFORMATEX
+    {
+        public ushort wFormatTag;
+        public ushort nChannels;
+        public uint nSamplesPerSec;
+        public uint nAvgBytesPerSec;
+        public ushort nBlockAlign;
+        public ushort wBitsPerSample;
+        /// <summary>Size of the extra format information after the structure (cbSize).</summary>
+        public ushort extraInfoSize;
+
+        public static readonly WAVEFORMATEX Empty = new WAVEFORMATEX();
+    }
+}
