@@ -6,6 +6,8 @@ cd "$(dirname "$0")"
 dotnet build SpeechExec.sln -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 export MONO_IOMAP=all
+# The programs write settings, logs and Mono's registry under the user's folders: give the tests their own.
+export HOME=$(mktemp -d); unset XDG_CONFIG_HOME
 out=$(mktemp)
 xvfb-run -a mono "$runner" tests/SpeechExec.Tests/bin/Debug/SpeechExec.Tests.dll -noshadow -nocolor "$@" 2>&1 | tee "$out"
 rc=${PIPESTATUS[0]}

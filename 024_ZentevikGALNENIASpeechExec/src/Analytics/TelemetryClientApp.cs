@@ -5,6 +5,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Analytics
         Dictate,
         Transcribe,
         ProDictate,
-        ProTranscribe
+        ProTranscribe,
+        SpeechExecSpeechMikeApp
     }
 }

@@ -52,6 +52,7 @@ namespace SqlCEScriptCreator {
 			}
 		}
 
+#if ERIKEJ_SQLCESCRIPTING // needs ErikEJ.SqlCeScripting, which no registry serves; never called
 		private static void GenerateScriptForSQLite(string sdfFilePath, string sqliteFilePath) {
 			Trace.LogEnterC();
 
@@ -65,6 +66,7 @@ namespace SqlCEScriptCreator {
 				generator.ScriptDatabaseToFile(ErikEJ.SqlCeScripting.Scope.SchemaDataSQLite);
 			}
 		}
+#endif
 
 		static private void CopyFromSQLCEToSQLite(string sdfFilePath, string sqliteFilePath) {
 			Trace.LogEnterC();

@@ -166,11 +166,11 @@ namespace Zentevik.GALNENIA.SpeechExec
         /// </summary>
         private static void innerLogStartupInfo()
         {
-            if (SELogging.StartupTimeLogFlag.AssemblyInfoHasBeenLogged)
+            if (Internal.SELogging.StartupTimeLogFlag.AssemblyInfoHasBeenLogged)
                 return;
             // The flag is set before the null check, so if the logger is missing the banner is
             // skipped for good.
-            SELogging.StartupTimeLogFlag.AssemblyInfoHasBeenLogged = true;
+            Internal.SELogging.StartupTimeLogFlag.AssemblyInfoHasBeenLogged = true;
             if (ModuleLogger != null)
             {
                 // The banner goes through the Fatal channel rather than the level of the

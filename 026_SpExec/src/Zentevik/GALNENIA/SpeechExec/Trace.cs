@@ -1,7 +1,7 @@
-using GALNENIA.SpeechExec.Internal;
-using GALNENIA.SpeechExec.Internal.ExceptionManagement;
-using GALNENIA.SpeechExec.Internal.Logging;
-using GALNENIA.SpeechExec.Internal.SELogging;
+using Zentevik.GALNENIA.SpeechExec.Internal;
+using Zentevik.GALNENIA.SpeechExec.Internal.ExceptionManagement;
+using Zentevik.GALNENIA.SpeechExec.Internal.Logging;
+using Zentevik.GALNENIA.SpeechExec.Internal.SELogging;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
