@@ -1095,7 +1095,7 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib
         /// </summary>
         public void Dispose()
         {
-            Finalize();
+            ReleaseSinks();
             System.GC.SuppressFinalize(this);
         }
     }

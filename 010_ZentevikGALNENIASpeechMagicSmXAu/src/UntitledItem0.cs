@@ -3,7 +3,6 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib
     using System;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
-    using System.Runtime.InteropServices.ComTypes;
 
     public enum SmXISmAudioDispIds
     {

@@ -80,10 +80,28 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(19)]
         void UndoLastDelete();
+        [DispId(27)]
+        int GlobalPlaybackSpeed { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(28)]
+        int GlobalTone { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(29)]
+        int GlobalWaveVolume { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(36)]
+        int SoundLength { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(38)]
+        SmXAudioState State { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(42)]
         void WindFromTo(int From, int To);
+        [DispId(46)]
+        bool OpenReadOnly { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [SpecialName]
@@ -93,10 +111,16 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(49)]
         void RecordPause();
+        [DispId(50)]
+        SmXAudioLEDState LEDState { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(51)]
         void RecordSpokenInstruction();
+        [DispId(52)]
+        object SpokenInstructionList { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [SpecialName]
@@ -125,6 +149,15 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(61)]
         void RecordIndexMarker();
+        [DispId(64)]
+        int GlobalWaveBalance { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(67)]
+        bool GlobalWaveInMute { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(68)]
+        int DefaultPlaybackDeviceVolume { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(70)]
@@ -221,10 +254,28 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(19)]
         public virtual extern void UndoLastDelete();
+        [DispId(27)]
+        public virtual extern int GlobalPlaybackSpeed { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(28)]
+        public virtual extern int GlobalTone { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(29)]
+        public virtual extern int GlobalWaveVolume { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(36)]
+        public virtual extern int SoundLength { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
+        [DispId(38)]
+        public virtual extern SmXAudioState State { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(42)]
         public virtual extern void WindFromTo(int From, int To);
+        [DispId(46)]
+        public virtual extern bool OpenReadOnly { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [SpecialName]
@@ -234,10 +285,16 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(49)]
         public virtual extern void RecordPause();
+        [DispId(50)]
+        public virtual extern SmXAudioLEDState LEDState { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(51)]
         public virtual extern void RecordSpokenInstruction();
+        [DispId(52)]
+        public virtual extern object SpokenInstructionList { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [SpecialName]
@@ -266,6 +323,15 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(61)]
         public virtual extern void RecordIndexMarker();
+        [DispId(64)]
+        public virtual extern int GlobalWaveBalance { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(67)]
+        public virtual extern bool GlobalWaveInMute { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
+        [DispId(68)]
+        public virtual extern int DefaultPlaybackDeviceVolume { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(70)]
@@ -282,6 +348,30 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(73)]
         public virtual extern SmXSessionType GetSessionType();
+
+        public virtual extern event _DSmAudioEvents_ControlDeviceEventHandler ControlDevice;
+
+        public virtual extern event _DSmAudioEvents_EOSEventHandler EOS;
+
+        public virtual extern event _DSmAudioEvents_ErrorEventHandler Error;
+
+        public virtual extern event _DSmAudioEvents_RecordModeEventHandler RecordMode;
+
+        public virtual extern event _DSmAudioEvents_SoundLengthEventHandler _DSmAudioEvents_Event_SoundLength;
+
+        public virtual extern event _DSmAudioEvents_SoundPositionEventHandler SoundPosition;
+
+        public virtual extern event _DSmAudioEvents_StateEventHandler _DSmAudioEvents_Event_State;
+
+        public virtual extern event _DSmAudioEvents_VolumeEventHandler Volume;
+
+        public virtual extern event _DSmAudioEvents_DownloadLengthEventHandler DownloadLength;
+
+        public virtual extern event _DSmAudioEvents_SpokenInstructionEventHandler SpokenInstruction;
+
+        public virtual extern event _DSmAudioEvents_VolumeStereoEventHandler VolumeStereo;
+
+        public virtual extern event _DSmAudioEvents_AppModeDataEventHandler AppModeData;
     }
 
     [Guid("B4EB4FF1-3EDF-4F08-ABE4-2057350E367F")]
@@ -580,6 +670,10 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib {
         smxaudCmd = 9,
         
         smxaudCmdPause = 10,
+
+        eModeOff = smxaudStop,
+
+        eModeRecord = smxaudRecordInsert,
     }
 
     [Guid("A8A528C3-3F32-4DDA-B503-EBE046CD846F")]
@@ -643,6 +737,8 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib {
         smxRecordPause = 8,
 
         smxRecordSpokenInstruction = 9,
+
+        Stopped = smxStop,
     }
 
     [StructLayout(LayoutKind.Sequential, Pack=4)]
@@ -662,7 +758,7 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib {
         
         public short cbSize;
         
-        [MarshalAs(UnmanagedType.ByValArray, ArraySubType=(UnmanagedType)80, SizeConst=100)]
+        [MarshalAs(UnmanagedType.ByValArray, ArraySubType=UnmanagedType.U1, SizeConst=100)]
         public byte[] cbExtra;
     }
 

@@ -8,13 +8,11 @@ using Infragistics.Win.UltraWinTabControl;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common;
-using Zentevik.GALNENIA.SpeechExec.Common.Common.Trace;
 using Zentevik.GALNENIA.SpeechExec.Common.Resources;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
 using Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard.Resources;
-using GALNENIA.SpeechExec.Common.Core;
 
 namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
 {

@@ -43,7 +43,7 @@ namespace SpeechExec.Core.UI.WinForms.Forms
 				/// Raised once, on the first OnPaint; any exception from its handlers is swallowed
 				/// by OnFirstPaint(PaintEventArgs).
 				/// </summary>
-				public event Zentevik.GALNENIA.SpeechExec.Core.EventHandling.VoidDelegate FirstPaint;
+				public event Zentevik.GALNENIA.SpeechExec.Common.EventHandling.VoidDelegate FirstPaint;
 				/// <summary>
 				/// Raised with this form as argument, after base.OnClosed has already run the
 				/// Closed handlers.

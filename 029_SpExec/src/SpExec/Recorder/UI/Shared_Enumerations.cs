@@ -26,6 +26,16 @@ namespace SpExec.Recorder.UI
         End,
         EndMouseOver,
         EndPressed,
+        // Names the recorder window uses: Enabled/Selected = the normal image, Over = MouseOver, Disabled = Pressed.
+        RecordEnabled = Record, RecordSelected = Record, RecordOver = RecordMouseOver, RecordDisabled = RecordPressed,
+        PlayEnabled = Play, PlaySelected = Play, PlayOver = PlayMouseOver, PlayDisabled = PlayPressed,
+        PauseEnabled = Pause, PauseSelected = Pause, PauseOver = PauseMouseOver, PauseDisabled = PausePressed,
+        StopEnabled = Stop, StopSelected = Stop, StopOver = StopMouseOver, StopDisabled = StopPressed,
+        RewindEnabled = FastRewind, RewindMouseOver = FastRewindMouseOver, RewindPressed = FastRewindPressed,
+        FastRewindSelected = FastRewind, FastRewindOver = FastRewindMouseOver, FastRewindDisabled = FastRewindPressed,
+        FastForwardEnabled = FastForward, FastForwardSelected = FastForward, FastForwardOver = FastForwardMouseOver, FastForwardDisabled = FastForwardPressed,
+        HomeEnabled = Home, HomeSelected = Home, HomeOver = HomeMouseOver, HomeDisabled = HomePressed,
+        EndEnabled = End, EndSelected = End, EndOver = EndMouseOver, EndDisabled = EndPressed,
     }
 
     public enum RecorderAudioFunctionalities
@@ -60,7 +70,12 @@ namespace SpExec.Recorder.UI
         Close,
         CompactMode,
         ExpandedMode,
-        Help
+        Help,
+        // Names the recorder window uses for the same functions.
+        MarkStart = MarkBeginning, DeleteSelectedAudio = DeleteSelection, UndoDeleteSelectedAudio = UndoDeleteSelection,
+        SpecialInstructionRecord = RecordSpecialInstruction, SpecialInstructionPlay = PlaySpecialInstruction, SpecialInstructionDelete = DeleteSpecialInstruction,
+        AddSpokenInstruction = RecordSpokenInstruction, NextSpokenInstruction = GoToNextSpokenInstruction, PreviousSpokenInstruction = GoToPreviousSpokenInstruction,
+        Settings = AudioSettings, Cancel = Close, Compact = CompactMode, Expand = ExpandedMode, SwitchToCompactMode = CompactMode, SwitchToExpandedMode = ExpandedMode
     }
 
     public enum SettingChangeType

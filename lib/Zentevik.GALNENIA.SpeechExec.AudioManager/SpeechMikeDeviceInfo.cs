@@ -1,0 +1,14 @@
+namespace Zentevik.GALNENIA.SpeechExec.AudioManager
+{
+    /// <summary>What a connected SpeechMike device reports about itself.</summary>
+    public class SpeechMikeDeviceInfo
+    {
+        public int LFHNumber { get; set; }
+
+        public int VendorID { get; set; }
+
+        public int InstanceID { get; set; }
+
+        public string FirmwareVersion { get; set; }
+    }
+}
