@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 
 namespace Zentevik.GALNENIA.SpeechExec
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal partial class Trace
     {
         internal static bool IsLogEnabled()

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 
 namespace Zentevik.GALNENIA.SpeechExec
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal partial class Trace
     {
         internal static void LogErrorC(Exception exception, [CallerMemberName] string functionName = "")

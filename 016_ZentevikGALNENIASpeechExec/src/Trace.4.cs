@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 
 namespace Zentevik.GALNENIA.SpeechExec
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal partial class Trace
     {
         internal static void LogEnter(string ClassName, String functionName, String argumentFormat, params object[] args)

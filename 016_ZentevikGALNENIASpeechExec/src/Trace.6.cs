@@ -2,7 +2,6 @@ using System;
 
 namespace Zentevik.GALNENIA.SpeechExec
 {
-    [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
     internal partial class Trace
     {
         internal static void PublishException(Exception exception)

@@ -84,7 +84,7 @@ namespace SELive.ActivationStarter.Activation
             {
                 sourceApplicationInfoList.ForEach(i =>
                 {
-                    if (i.ExecutableExists == ExecutableExistsStatus.Yes)
+                    if (i.ExecutableExists == SEAppFileExists.Exists)
                     {
                         _retVal.Add(i);
                     }

@@ -10,7 +10,7 @@ namespace SELive.ActivationStarter.Utility
         {
             Trace.LogEnter("SEAppTypeSupportedValidator", "IsAppTypeSupported");
 
-            return appType == SEAppType.None ||
+            return appType == SEAppType.Dictate ||
                    appType == SEAppType.Transcribe ||
                    appType == SEAppType.ProDictate ||
                    appType == SEAppType.ProTranscribe;

@@ -102,7 +102,7 @@ namespace SELive.ActivationStarter.Activation.InputArguments
             CommandLineElement element = null;
             try
             {
-                var splits = param.Split('=');
+                var splits = param.Split(new[] { '=' }, 2);
                 element = CommandLineElement.Create(splits[0], splits[1]);
             }
             catch (Exception e)

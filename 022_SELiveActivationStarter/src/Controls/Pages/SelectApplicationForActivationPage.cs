@@ -17,7 +17,6 @@ using Zentevik.GALNENIA.SpeechExec.Core.Threading;
 using SELive.ActivationStarter.Activation.InputArguments;
 using SELive.ActivationStarter.Constants;
 using SELive.ActivationStarter.Controls;
-using SELive.ActivationStarter.Controls.BaseClasses;
 using SELive.ActivationStarter.Controls.Factories;
 using SELive.ActivationStarter.Model;
 using SELive.ActivationStarter.Resources;

@@ -89,12 +89,12 @@ namespace Zentevik.GALNENIA.SpeechExec
 
 		private static void innerLogStartupInfo()
 		{
-			if (SELogging.StartupTimeLogFlag.AssemblyInfoHasBeenLogged)
+			if (Internal.SELogging.StartupTimeLogFlag.AssemblyInfoHasBeenLogged)
 			{
 				return;
 			}
 
-			SELogging.StartupTimeLogFlag.AssemblyInfoHasBeenLogged = true;
+			Internal.SELogging.StartupTimeLogFlag.AssemblyInfoHasBeenLogged = true;
 			if (ModuleLogger != null)
 			{
 				ModuleLogger.Fatal(m_sStartupInfo);
@@ -255,6 +255,11 @@ namespace Zentevik.GALNENIA.SpeechExec
 			}
 		}
 
+
+		internal static void LogEnter([CallerMemberName] string functionName = "")
+		{
+			LogEnterC("", "", functionName);
+		}
 
 		internal static void LogEnter(string ClassName, string functionName)
 		{

@@ -1,0 +1,15 @@
+using Zentevik.GALNENIA.SpeechExec.Recognition.Dragon;
+
+namespace Zentevik.GALNENIA.SpeechExec.Recognition.Helpers
+{
+    /// <summary>The single instances of the recognition engine's wrappers.</summary>
+    public static class SingletonManager
+    {
+        private static DragonWrapper s_dragonWrapper;
+
+        public static DragonWrapper DragonWrapper
+        {
+            get { return s_dragonWrapper ?? (s_dragonWrapper = new DragonWrapper()); }
+        }
+    }
+}

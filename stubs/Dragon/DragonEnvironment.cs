@@ -1,0 +1,49 @@
+// Plain stand-in for an installed Dragon speech engine environment (no speech recognition here).
+// An installed environment is a registry key HKLM\SOFTWARE\Dragon Stand-In\Environments\<name>;
+// the settings the suite changes are values under it.
+using System.Linq;
+using Microsoft.Win32;
+
+namespace Dragon.Engine
+{
+    public class DragonEnvironment
+    {
+        public const string ENVIRONMENTS_KEY = @"SOFTWARE\Dragon Stand-In\Environments";
+
+        public string Name { get; private set; }
+
+        private DragonEnvironment(string name)
+        {
+            Name = name;
+        }
+
+        /// <summary>Every environment installed on this machine, by name.</summary>
+        public static DragonEnvironment[] GetInstalled()
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ENVIRONMENTS_KEY))
+            {
+                if (key == null)
+                    return new DragonEnvironment[0];
+                return key.GetSubKeyNames().OrderBy(n => n).Select(n => new DragonEnvironment(n)).ToArray();
+            }
+        }
+
+        /// <summary>Turns the tracking of an application's user interface on or off (1 or 0 under UITracking).</summary>
+        public void SetApplicationUITracking(string application, bool enabled)
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ENVIRONMENTS_KEY + "\\" + Name + "\\UITracking"))
+            {
+                key.SetValue(application, enabled ? 1 : 0, RegistryValueKind.DWord);
+            }
+        }
+
+        /// <summary>Sets where the roaming user profiles are kept.</summary>
+        public void SetRoamingLocation(string location)
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ENVIRONMENTS_KEY + "\\" + Name))
+            {
+                key.SetValue("RoamingLocation", location);
+            }
+        }
+    }
+}
