@@ -1414,7 +1414,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
 
 			// Only hotkeys whose HotkeyTab includes every bit of InModuleActionsAndToolbars become
 			// shortcuts. All other hotkeys are skipped.
-			if ((hi.HotkeyTab & HotkeyTabs.InModuleActionsAndToolbars) != HotkeyTabs.InModuleActionsAndToolbars)
+			if ((hi.HotkeyTab & enHotkeyTab.InModuleActionsAndToolbars) != enHotkeyTab.InModuleActionsAndToolbars)
 				return;
 
             RecorderToolbarItems? recorderToolbarItem;

@@ -613,11 +613,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 		{
 			switch (propType)
 			{
-				case enBasicTypes.Boolean:	return typeof(bool);
-				case enBasicTypes.DateTime:
-				case enBasicTypes.Date:		return typeof(System.DateTime);			
-				case enBasicTypes.Float:	return typeof(float);
-				case enBasicTypes.Int:		return typeof(int);
+				case enBasicTypes.BOOLEAN:	return typeof(bool);
+				case enBasicTypes.DATETIME:
+				case enBasicTypes.DATE:		return typeof(System.DateTime);			
+				case enBasicTypes.FLOAT:	return typeof(float);
+				case enBasicTypes.INTEGER:		return typeof(int);
 			}
 			return typeof(String);
 		}

@@ -1263,7 +1263,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             {
                 if (griCol.DataType == typeof(DateTime))
                 {
-                    if (DictContWrapper.AllDictPropInfos.Where(dictPropInfo => String.Compare(dictPropInfo.PropertyIdentifier, griCol.Key, true) == 0 && dictPropInfo.Type == enBasicTypes.DateTime).FirstOrDefault() == null)
+                    if (DictContWrapper.AllDictPropInfos.Where(dictPropInfo => String.Compare(dictPropInfo.PropertyIdentifier, griCol.Key, true) == 0 && dictPropInfo.Type == enBasicTypes.DATETIME).FirstOrDefault() == null)
                     {
                         griCol.Format = DateHelper.SystemShortDateLongTimeFormat;
                     }
@@ -1851,7 +1851,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
             foreach (IDictationPropertyInformation dictPropInfo in dictPropInfos)
             {
-                if (dictPropInfo.Type == enBasicTypes.EnumMultiSelect)
+                if (dictPropInfo.Type == enBasicTypes.MULTIENUM)
                 {
                     try
                     {

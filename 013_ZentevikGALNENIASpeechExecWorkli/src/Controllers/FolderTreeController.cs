@@ -1559,7 +1559,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     string[] sKeyArray = tn.Key.Split(new char[] { '_' });
                     curProp.Value = sKeyArray[1].Remove(0, 1);
                     curProp.Name = WLStrings.DBCOL_NAME_PRG_ID;
-                    curProp.Type = enBasicTypes.enInt;
+                    curProp.Type = enBasicTypes.INTEGER;
 
                     propColl.Add(curProp);
                 }
@@ -1572,7 +1572,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 if (phyFolderNode != null)
                 {
                     curProp = new FolderNodeProperty(m_dtFolders.PATHColumn.ColumnName);
-                    curProp.Type = enBasicTypes.enString;
+                    curProp.Type = enBasicTypes.STRING;
                     curProp.Required = true;
                     curProp.Editable = enablePropertyEditing
                         && phyFolderNode.FolderPathModifiableByUser
@@ -1589,7 +1589,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             {
                 curProp = new FolderNodeProperty(m_dtFolders.VISIBLEColumn.ColumnName);
                 curProp.Required = true;
-                curProp.Type = enBasicTypes.enBool;
+                curProp.Type = enBasicTypes.BOOLEAN;
                 curProp.Editable = enablePropertyEditing && IsNodeDirectlyBelowRoot(folderNode);
                 curProp.EnumValues = Zentevik.GALNENIA.SpeechExec.Common.Enums.EnumHelper.YesNoEnumValues;
                 curProp.Value = Zentevik.GALNENIA.SpeechExec.Common.Enums.EnumHelper.getDbStringFromBool(folderNode.Visible);
@@ -1601,7 +1601,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             {
                 curProp = new FolderNodeProperty(m_dtFolders.ALLOW_SUBDIRS_IN_TREEColumn.ColumnName);
                 curProp.Required = true;
-                curProp.Type = enBasicTypes.enBool;
+                curProp.Type = enBasicTypes.BOOLEAN;
                 curProp.Editable = enablePropertyEditing
                     && !(folderNode is MailFolderNode);
                 curProp.EnumValues = Zentevik.GALNENIA.SpeechExec.Common.Enums.EnumHelper.YesNoEnumValues;
@@ -1614,7 +1614,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             {
                 curProp = new FolderNodeProperty(m_dtFolders.ALLOW_SUBFILES_IN_LISTColumn.ColumnName);
                 curProp.Required = true;
-                curProp.Type = enBasicTypes.enBool;
+                curProp.Type = enBasicTypes.BOOLEAN;
                 curProp.Editable = enablePropertyEditing;
                 curProp.EnumValues = Zentevik.GALNENIA.SpeechExec.Common.Enums.EnumHelper.YesNoEnumValues;
                 curProp.Value = Zentevik.GALNENIA.SpeechExec.Common.Enums.EnumHelper.getDbStringFromBool(folderNode.ShowSubfolderContentsInFileList);

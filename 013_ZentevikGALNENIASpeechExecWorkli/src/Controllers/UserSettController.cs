@@ -935,8 +935,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
                 if (!Worklist.Workflow.WorkflowManager.NotSupportedDictPropsForCommandLine.Contains(dictPropInfo.PropertyIdentifier))
                 {
-                    if ((dictPropInfo.Type == enBasicTypes.String) ||
-                        (dictPropInfo.Type == enBasicTypes.Integer))
+                    if ((dictPropInfo.Type == enBasicTypes.STRING) ||
+                        (dictPropInfo.Type == enBasicTypes.INTEGER))
                     {
                         selectableDictPropsForCommandLine.Add(dictPropInfo.PropertyIdentifier);
                     }

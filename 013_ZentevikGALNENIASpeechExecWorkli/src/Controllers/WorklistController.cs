@@ -41,7 +41,6 @@ using SpeechExec.Controls.Wpf.Skins.Styling;
 using SpeechExec.Core.UI.WinForms.Forms;
 using SpeechExec.Core.WinAPI.Native;
 
-using static Zentevik.GALNENIA.SpeechExec.Common.Utility.StringExtensions;
 using static Zentevik.GALNENIA.SpeechExec.Core.Trace;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers

@@ -1017,7 +1017,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
 
             foreach (IDictationPropertyInformation pi in DictContWrapper.AllDictPropInfos)
             {
-                if (pi.Type == enBasicTypes.t_Set)
+                if (pi.Type == enBasicTypes.MULTIENUM)
                 {
                     PropertyList.Clear();
                     vl = new ValueList();

@@ -14,7 +14,6 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.Errors;
-using LogMessages = Zentevik.GALNENIA.SpeechExec.Common.Errors.ErrorMessages.ApplicationMessagesEN;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
 {

@@ -85,7 +85,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
    // folderList
    // 
    resources.ApplyResources(this.folderList, "folderList");
-   this.folderList.AppType = Zentevik.GALNENIA.SpeechExec.Common.Enums.WorklistAppType.DssPro;
+   this.folderList.AppType = Zentevik.GALNENIA.SpeechExec.Common.Enums.WorklistAppType.Pro;
    this.folderList.Folders = null;
    this.folderList.Name = "folderList";
    this.folderList.ReadOnly = true;

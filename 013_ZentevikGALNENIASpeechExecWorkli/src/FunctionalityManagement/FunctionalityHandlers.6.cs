@@ -24,6 +24,7 @@ using Zentevik.GALNENIA.SpeechExec.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.DongleLicensing;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.DongleLicensing.Exceptions;
+using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Windows.EULA;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
@@ -64,7 +65,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                         MessageBoxButtons.YesNo,
                         MessageBoxIcon.Question) == DialogResult.Yes)
                 {
-                    UserSettController.QuickAccess.WL_LogonType = SpeechExecLicenseType.PerpetualLicense.ToString();
+                    UserSettController.QuickAccess.WL_LogonType = SpeechExecLicenseType.DongleBased.ToString();
                     UserSettController.QuickAccess.WL_AutoLogon = false;
 
                     FormManager.MsgBox(WLStrings.MESSAGE_CHANGE_LICENSING_MODE_RESULT, WLResourcesHelper.FORM_TITLE_APP_ROLE_SPECIFIC);
@@ -222,7 +223,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
                 int buttonNumber = 0;
 
-                if (UserSettController.QuickAccess.WL_LogonType == SpeechExecLicenseType.FloatingLicense.ToString())
+                if (UserSettController.QuickAccess.WL_LogonType == SpeechExecLicenseType.SiteLicensed.ToString())
                 {
                     taskDlg.SetButtonOptions(
                         buttonNumber++,

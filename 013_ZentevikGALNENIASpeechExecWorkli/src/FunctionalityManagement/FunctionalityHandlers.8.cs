@@ -365,7 +365,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
             SpeechExecLicenseType licenseType = lwVM.LoginPageVM.SelectedLicenseType;
 
-            if (updateStoredLicensingMode && (licenseType != SpeechExecLicenseType.NotSet))
+            if (updateStoredLicensingMode && (licenseType != SpeechExecLicenseType.None))
             {
                 UserSettController.QuickAccess.WL_LogonType = licenseType.ToString();
 

@@ -91,7 +91,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
 			foreach (IDictationPropertyInformation info in infos)
 			{
-				if (info.Type == Shared.enBasicTypes.BT_STRING || info.Type == Shared.enBasicTypes.BT_DATETIME) // only string and DateTime dictation properties can be used for selection
+				if (info.Type == Shared.enBasicTypes.STRING || info.Type == Shared.enBasicTypes.DATETIME) // only string and DateTime dictation properties can be used for selection
 				{
 					// allow all dictation properties that can be changed by the Author or the Transcriptionist
 					if ((info.EditableByAuthor && RoleInfo.IsAuthor)

@@ -83,7 +83,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             {
                 switch (WorklistMainClass.AppType)
                 {
-                    case WorklistAppType.ProdictateProtranscribe:
+                    case WorklistAppType.Pro:
                         if (RoleInfo.IsAuthor)
                         {
                             return "Galnenia.SpeechExec.Prodictate.update.config";
@@ -108,7 +108,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             {
                 switch (WorklistMainClass.AppType)
                 {
-                    case WorklistAppType.ProdictateProtranscribe:
+                    case WorklistAppType.Pro:
                         if (RoleInfo.IsAuthor)
                         {
                             return UPDATEINFO_PRODICTATE_ID;

@@ -109,10 +109,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			AllowedDictPropIDs.Add("ListColumn10Content");
 
 			Hashtable standardDictPropTypes = new Hashtable(4);
-			standardDictPropTypes.Add(enBasicTypes.BT_STRING, null);
-			standardDictPropTypes.Add(enBasicTypes.BT_INT, null);
-			standardDictPropTypes.Add(enBasicTypes.BT_BOOL, null);
-			standardDictPropTypes.Add(enBasicTypes.BT_DATETIME, null);
+			standardDictPropTypes.Add(enBasicTypes.STRING, null);
+			standardDictPropTypes.Add(enBasicTypes.INTEGER, null);
+			standardDictPropTypes.Add(enBasicTypes.BOOLEAN, null);
+			standardDictPropTypes.Add(enBasicTypes.DATETIME, null);
 
 			string[] customDictPropIds = DictContWrapper.CustomPropertyIdentifiers;
 			if (customDictPropIds == null || customDictPropIds.Length == 0)

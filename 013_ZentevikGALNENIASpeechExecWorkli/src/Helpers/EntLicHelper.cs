@@ -23,11 +23,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
         #region Methods
         public static DongleLicenseId GetRequestableLicenseId()
         {
-            if (WorklistMainClass.AppType == WorklistAppType.Dispatch)
+            if (WorklistMainClass.AppType == WorklistAppType.Dictate)
             {
                 return DongleLicenseId.RequestableLicenseIdDictate;
             }
-            else if (WorklistMainClass.AppType == WorklistAppType.Finalize)
+            else if (WorklistMainClass.AppType == WorklistAppType.Transcribe)
             {
                 if (!RoleInfo.IsAuthor)
                 {

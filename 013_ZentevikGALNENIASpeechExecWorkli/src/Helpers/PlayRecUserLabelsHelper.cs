@@ -53,27 +53,26 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 {
                     switch (info.Type)
                     {
-                        case enBasicTypes.hstring:
+                        case enBasicTypes.STRING:
                             if(info.PropertyIdentifier != "Delivery" &&
                                 info.PropertyIdentifier != "DictationHistory" &&
                                 info.PropertyIdentifier != "SRInformation")
                                 AllowedDictPropIDs.Add(info.PropertyIdentifier);
                             break;
-                        case enBasicTypes.dt:
-                        case enBasicTypes.flt:
-                        case enBasicTypes.num:
-                        case enBasicTypes.integer:
-                        case enBasicTypes.@enum:
+                        case enBasicTypes.DATETIME:
+                        case enBasicTypes.FLOAT:
+                        case enBasicTypes.INTEGER:
+                        case enBasicTypes.ENUM:
                             if (info.PropertyIdentifier != "DictationPosition" &&
                                 info.PropertyIdentifier != "TranscriptionPosition" &&
                                 info.PropertyIdentifier != "RecognitionPosition" &&
                                 info.PropertyIdentifier != "CorrectionPosition")
                                 AllowedDictPropIDs.Add(info.PropertyIdentifier);
                             break;
-                        case enBasicTypes.bit:
-                        case enBasicTypes.time:
-                        case enBasicTypes.date:
-                        case enBasicTypes.duration:
+                        case enBasicTypes.BOOLEAN:
+                        case enBasicTypes.TIME:
+                        case enBasicTypes.DATE:
+                        case enBasicTypes.DURATION:
                             AllowedDictPropIDs.Add(info.PropertyIdentifier);
                             break;
                     }

@@ -97,7 +97,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
 			foreach (IDictationPropertyInformation info in infos)
 			{
-				if (info.Type == Zentevik.GALNENIA.SpeechExec.Shared.enBasicTypes.BT_STRING) // handle only string dictation properties
+				if (info.Type == Zentevik.GALNENIA.SpeechExec.Shared.enBasicTypes.STRING) // handle only string dictation properties
 				{
 					// allow all dictation properties that can be changed by the Author or the Transcriptionist
 					if ((info.EditableByAuthor && RoleInfo.IsAuthor)

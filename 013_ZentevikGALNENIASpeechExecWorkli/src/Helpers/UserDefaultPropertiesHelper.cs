@@ -208,7 +208,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                         if (dictPropInfo == null)
                             continue;
 
-                        if (dictPropInfo.Type == Shared.enBasicTypes.TypeString)
+                        if (dictPropInfo.Type == Shared.enBasicTypes.STRING)
                         {
                             if (dictPropInfo.StringPropertyIsMandatoryAndHasReadonlyList() && dictPropInfo.EnumValues != null && dictPropInfo.EnumValues.Length == 1)
                             {
@@ -223,7 +223,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                         else
                         {
                             object actualMinimum = null;
-                            if (dictPropInfo.Type == Shared.enBasicTypes.TypeInt)
+                            if (dictPropInfo.Type == Shared.enBasicTypes.INTEGER)
                             {
                                 try
                                 {
@@ -237,7 +237,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                             if (oDictVal == null || (oDictVal as string == "") ||
                                 (actualMinimum != null && System.Convert.ToDouble(actualMinimum) == dictPropInfo.Min) || // because DictPropCont delivers by default a too large minimum
-                                (bForceOverwrite == true && (oDictVal.ToString().ToLower() != oDefaultVal.ToString().ToLower())) || dictPropInfo.Type == Shared.enBasicTypes.TypeDateTime)
+                                (bForceOverwrite == true && (oDictVal.ToString().ToLower() != oDefaultVal.ToString().ToLower())) || dictPropInfo.Type == Shared.enBasicTypes.DATETIME)
                             {
                                 bApplyDefaultDictProperty = true;
                             }

@@ -117,10 +117,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Licensing
 
                     switch (licenseType)
                     {
-                        case SpeechExecLicenseType.LicenseTypeSpeechLive:
+                        case SpeechExecLicenseType.SpeechLive:
                             await PingSpeechLiveService(loginResult);
                             break;
-                        case SpeechExecLicenseType.LicenseTypeSpeechProfile:
+                        case SpeechExecLicenseType.SpeechProfile:
                             await PingSpeechProfileService(loginResult, false);
                             break;
                         default:
@@ -130,7 +130,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Licensing
 
             }, _cancellation.Token, TaskCreationOptions.LongRunning);
 
-            if (licenseType == SpeechExecLicenseType.LicenseTypeSpeechProfile)
+            if (licenseType == SpeechExecLicenseType.SpeechProfile)
 			{
 				_logoutTask = new Task(() => { try { PingSpeechProfileService(loginResult, logout: true).Wait(); } catch(Exception ex) { Trace.LogDebug(ex); } });
 			}

@@ -101,7 +101,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                 }
                 // The query goes ahead only in Csv2 licensing mode or when a subscription id is
                 // present.
-                if (LicensingSettings.StoredLicensingMode != SpeechExecLicenseType.Csv2 && subscriptionId == -1)
+                if (LicensingSettings.StoredLicensingMode != SpeechExecLicenseType.SpeechLive && subscriptionId == -1)
                 {
                     return;
                 }

@@ -771,7 +771,7 @@
                                 sPropValueString = expArr[0];
                             }
                             break;
-                        case enBasicTypes.INT:
+                        case enBasicTypes.INTEGER:
                             try
                             {
                                 int iLookupValue = int.Parse(objPropValue.ToString());
@@ -1825,7 +1825,7 @@
                             var dictPropInfo = DictContWrapper.getDictationPropertyInfoObject(match.Groups[0].Value.Trim('%'));
                             if (dictPropInfo != null && !NotSupportedDictPropsForCommandLine.Contains(dictPropInfo.PropertyIdentifier))
                             {
-                                if (dictPropInfo.Type == enBasicTypes.STRING || dictPropInfo.Type == enBasicTypes.INT)
+                                if (dictPropInfo.Type == enBasicTypes.STRING || dictPropInfo.Type == enBasicTypes.INTEGER)
                                 {
                                     try
                                     {

@@ -8,6 +8,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Enums
         SiteLicensed,
         Trial,
         SpeechLive,
-        SpeechProfile
+        SpeechProfile,
+        /// <summary>Audio only: no SpeechLive services.</summary>
+        AudioMode
     }
 }

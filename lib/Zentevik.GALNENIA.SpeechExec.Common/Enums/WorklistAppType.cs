@@ -9,6 +9,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Enums
         Dictate = 3,
         Transcribe = 4,
         Pro = 5,
+        /// <summary>The administrator's Enterprise Manager.</summary>
+        Enterprise = 6,
         Umbrella = Worklist,
         Dictation = Dictate,
         Transcription = Transcribe

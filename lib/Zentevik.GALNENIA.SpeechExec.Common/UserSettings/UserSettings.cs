@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml;
+using SpExec.Common.Profiles;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
@@ -19,12 +20,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
     /// there holds for both roles. A default that is locked (or marked SYSOVERRIDE) wins over the user's value and
     /// can't be changed by the user.
     /// </summary>
-    public class UserSettings
+    public class UserSettings : UserSettingsBase
     {
         private const string ROOT = "DSSYSSETT";
 
         private readonly Dictionary<string, SettingItemBase> m_items = new Dictionary<string, SettingItemBase>(StringComparer.OrdinalIgnoreCase);
         private readonly List<KeyValuePair<int, FolderItem>> m_folders = new List<KeyValuePair<int, FolderItem>>();
+        private readonly List<KeyValuePair<int, HotkeyItem>> m_hotkeys = new List<KeyValuePair<int, HotkeyItem>>();
         private readonly bool m_useSystemDefaults;
         private readonly bool m_adminMode;
         private SettingsFile m_defaults;
@@ -63,6 +65,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
         {
             m_items.Clear();
             m_folders.Clear();
+            m_hotkeys.Clear();
             m_defaults = m_useSystemDefaults ? SettingsFile.Load(SpeechExecEnvironment.DefaultSettingsFilePath) : new SettingsFile();
             if (fileExists)
             {
@@ -70,10 +73,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
                 foreach (var entry in file.Settings)
                     m_items[Key(entry.Value.ID.ID, entry.Key.Item2)] = entry.Value;
                 m_folders.AddRange(file.Folders);
+                m_hotkeys.AddRange(file.Hotkeys);
             }
             else
             {
                 m_folders.AddRange(m_defaults.Folders.Select(f => new KeyValuePair<int, FolderItem>(f.Key, f.Value)));
+                m_hotkeys.AddRange(m_defaults.Hotkeys);
             }
             SettingItemBase deleted = getItem(SettingIDs.DeletedFoldersList);
             DeletedFoldersList = deleted.Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
@@ -99,6 +104,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
             }
             foreach (var folder in m_folders)
                 root.AppendChild(SettingsFile.WriteFolder(doc, folder.Key, folder.Value));
+            foreach (var hotkey in m_hotkeys)
+                root.AppendChild(SettingsFile.WriteHotkey(doc, hotkey.Key, hotkey.Value));
             string dir = Path.GetDirectoryName(Path.GetFullPath(fileSpec));
             Directory.CreateDirectory(dir);
             doc.Save(fileSpec);
@@ -129,7 +136,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
         }
 
         /// <summary>The setting for the role: a locked default, else the user's value, else the default, else the empty value of its kind.</summary>
-        public SettingItemBase getItem(SettingID id, int role)
+        public override SettingItemBase getItem(SettingID id, int role)
         {
             SettingItemBase def = m_defaults?.Get(id.ID, role);
             if (def != null && (def.Locked || def.SysOverride) && !m_adminMode)
@@ -186,12 +193,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
 
         #region folders
 
-        public FolderItem[] getFolderItems()
+        public override FolderItem[] getFolderItems()
         {
             return getFolderItems(RoleID);
         }
 
-        public FolderItem[] getFolderItems(int role)
+        public override FolderItem[] getFolderItems(int role)
         {
             return m_folders.Where(f => f.Key == role).Select(f => f.Value).ToArray();
         }
@@ -267,13 +274,78 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
             m_folders.RemoveAll(f => DeletedFoldersList.Contains(f.Value.ID) && !f.Value.LockedForCurrentUser);
         }
 
+        /// <summary>
+        /// Points the role's folders at <paramref name="placeholder"/> (e.g. %SE_LOCAL_DICT_ROOT%): each gets the placeholder
+        /// followed by the last directory name of the system default folder of its id (its own, when the system settings
+        /// have none). Local work folders keep their paths, and with <paramref name="skipLockedFolders"/> so do the folders
+        /// the administrator locked.
+        /// </summary>
+        public void PutPlaceholderPathsInFolderItemsPaths(SysSettings systemSettings, string placeholder, enWorklistUserRoleEnum role, bool skipLockedFolders)
+        {
+            FolderItem[] systemFolders = systemSettings != null ? systemSettings.getFolderItems((int)role) : new FolderItem[0];
+            foreach (FolderItem folder in getFolderItems((int)role))
+            {
+                if (folder.Type == FolderType.LOCAL_WORK_FOLDER || (skipLockedFolders && (folder.LockedByAdminForNewUser || folder.LockedByAdminForExistingUser)))
+                    continue;
+                FolderItem systemFolder = systemFolders.FirstOrDefault(f => f.ID == folder.ID);
+                string path = (systemFolder != null ? systemFolder.Path : folder.Path).TrimEnd('\\', '/');
+                string lastDirectory = path.Substring(Math.Max(path.LastIndexOfAny(new[] { '\\', '/' }), path.LastIndexOf('%')) + 1);
+                folder.Path = placeholder + lastDirectory + "\\";
+            }
+        }
+
         #endregion
 
-        /// <summary>The SETTING and FOLDER entries of one settings file.</summary>
-        private sealed class SettingsFile
+        #region author profiles
+
+        /// <summary>Adds the profile as the role's profile of <paramref name="authorName"/> (replacing one of that name) and can make it the active one.</summary>
+        public void AddAuthorProfile(AuthorProfile profile, string authorName, enWorklistUserRoleEnum role, bool setActive)
+        {
+            string stored = getItem(SettingIDs.Rules_AuthorProfiles, (int)role).Value;
+            ProfileCollection profiles = string.IsNullOrEmpty(stored) ? new ProfileCollection() : XMLProfileListHelper.fromBase64(stored);
+            profile.AuthorName = authorName;
+            profiles.RemoveAll(p => string.Equals(p.Key, authorName, StringComparison.OrdinalIgnoreCase));
+            profiles.Add(profile);
+            setItem(SettingIDs.Rules_AuthorProfiles, XMLProfileListHelper.toBase64(profiles), (int)role);
+            if (setActive)
+                setItem(SettingIDs.Rules_ActiveAuthorProfileName, authorName, (int)role);
+        }
+
+        #endregion
+
+        #region hotkeys
+
+        public HotkeyItem[] getAllHotkeyItems()
+        {
+            return m_hotkeys.Where(h => h.Key == RoleID).Select(h => h.Value).ToArray();
+        }
+
+        /// <summary>The hotkey of the function; null when none is assigned.</summary>
+        public HotkeyItem getHotkeyItem(HotkeyableFunctionID function)
+        {
+            return getAllHotkeyItems().FirstOrDefault(h => h.Function.FuncID == function.FuncID);
+        }
+
+        /// <summary>Sets the hotkeys of the role; with <paramref name="deleteExisting"/> the role's other hotkeys are removed.</summary>
+        public void setAllHotkeyItems(HotkeyItem[] items, bool deleteExisting, int role)
+        {
+            if (deleteExisting)
+                m_hotkeys.RemoveAll(h => h.Key == role);
+            foreach (HotkeyItem item in items)
+            {
+                m_hotkeys.RemoveAll(h => h.Key == role && h.Value.Function.FuncID == item.Function.FuncID);
+                m_hotkeys.Add(new KeyValuePair<int, HotkeyItem>(role, item));
+            }
+        }
+
+        #endregion
+
+        /// <summary>The SETTING, FOLDER and HOTKEY entries of one settings file.</summary>
+        internal sealed class SettingsFile
         {
             public readonly Dictionary<Tuple<string, int>, SettingItemBase> Settings = new Dictionary<Tuple<string, int>, SettingItemBase>();
             public readonly List<KeyValuePair<int, FolderItem>> Folders = new List<KeyValuePair<int, FolderItem>>();
+            public readonly List<KeyValuePair<int, HotkeyItem>> Hotkeys = new List<KeyValuePair<int, HotkeyItem>>();
 
             public static SettingsFile Load(string fileSpec)
             {
@@ -302,7 +374,38 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
                         folder.CreatedByAdmin = createdBy;
                     file.Folders.Add(new KeyValuePair<int, FolderItem>(int.Parse(e.GetAttribute("ROLE")), folder));
                 }
+                foreach (XmlElement e in doc.SelectNodes(ROOT + "/HOTKEY"))
+                {
+                    var hotkey = new HotkeyItem(new HotkeyableFunctionID((enHotkeyableFunctionIDs)Enum.Parse(typeof(enHotkeyableFunctionIDs), e.GetAttribute("FUNC"))))
+                    {
+                        HotkeyTab = (enHotkeyTab)int.Parse(e.GetAttribute("TAB")),
+                        ScanCode = int.Parse(e.GetAttribute("KEY")),
+                        Ctrl = e.GetAttribute("CTRL") == "true",
+                        Alt = e.GetAttribute("ALT") == "true",
+                        Shift = e.GetAttribute("SHIFT") == "true",
+                        IsSpeechMikeItem = e.GetAttribute("SPEECHMIKE") == "true",
+                        SpeechMikeCode = e.HasAttribute("SMCODE") ? int.Parse(e.GetAttribute("SMCODE")) : 0,
+                        DeviceButtonCode = e.HasAttribute("BUTTON") ? int.Parse(e.GetAttribute("BUTTON")) : 0
+                    };
+                    file.Hotkeys.Add(new KeyValuePair<int, HotkeyItem>(int.Parse(e.GetAttribute("ROLE")), hotkey));
+                }
                 return file;
+            }
+
+            public static XmlElement WriteHotkey(XmlDocument doc, int role, HotkeyItem h)
+            {
+                XmlElement e = doc.CreateElement("HOTKEY");
+                e.SetAttribute("ROLE", role.ToString());
+                e.SetAttribute("FUNC", h.Function.FuncID.ToString());
+                e.SetAttribute("TAB", ((int)h.HotkeyTab).ToString());
+                e.SetAttribute("KEY", h.ScanCode.ToString());
+                e.SetAttribute("CTRL", h.Ctrl ? "true" : "false");
+                e.SetAttribute("ALT", h.Alt ? "true" : "false");
+                e.SetAttribute("SHIFT", h.Shift ? "true" : "false");
+                e.SetAttribute("SPEECHMIKE", h.IsSpeechMikeItem ? "true" : "false");
+                e.SetAttribute("SMCODE", h.SpeechMikeCode.ToString());
+                e.SetAttribute("BUTTON", h.DeviceButtonCode.ToString());
+                return e;
             }
 
             public static XmlElement WriteFolder(XmlDocument doc, int role, FolderItem f)

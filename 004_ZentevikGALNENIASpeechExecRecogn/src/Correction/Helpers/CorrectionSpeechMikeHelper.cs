@@ -59,7 +59,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers
                 foreach (HotkeyItem hotkeyItem in userHotkeys)
                 {
                     if ((hotkeyItem != null) && (hotkeyItem.IsSpeechMikeItem) &&
-                        ((hotkeyItem.HotkeyTab & enHotkeyTab.Correction) == enHotkeyTab.Correction)
+                        ((hotkeyItem.HotkeyTab & enHotkeyTab.InModuleActionsAndToolbars) == enHotkeyTab.InModuleActionsAndToolbars)
                         && (hotkeyItem.SpeechMikeCode != 0))
                     {
                         _smFunctionHotkeys.Add(hotkeyItem.SpeechMikeCode, hotkeyItem);

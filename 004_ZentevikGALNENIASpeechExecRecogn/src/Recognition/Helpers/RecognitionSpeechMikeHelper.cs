@@ -67,7 +67,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers
                 foreach (HotkeyItem item in userHotkeys)
                 {
                     if (item != null && item.IsSpeechMikeItem &&
-                        (item.HotkeyTab & HotKeyTab.eSpeechMikeTab) == HotKeyTab.eSpeechMikeTab &&
+                        (item.HotkeyTab & enHotkeyTab.eSpeechMikeTab) == enHotkeyTab.eSpeechMikeTab &&
                         item.SpeechMikeCode != 0)
                     {
                         _smFunctionHotkeys.Add(item.DeviceButtonCode.ToDragonCommandBindingKeys(), item);

@@ -14,7 +14,6 @@ using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
-using LogMessages = Zentevik.GALNENIA.SpeechExec.Common.Errors.ErrorMessages.ApplicationMessagesEN;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
 {

@@ -1518,16 +1518,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 
 			switch(dictPropInfo.Type)
 			{
-				case enBasicTypes.Bool:
+				case enBasicTypes.BOOLEAN:
 					gridColumn.EnumValues = EnumHelper.YesNoEnumValues;
 					return;
-				case enBasicTypes.Enum:
+				case enBasicTypes.ENUM:
 					gridColumn.Datatype = enGridColumnDataTypes.String;
 					break;
 				case enBasicTypes.Strings1024:
 					gridColumn.Datatype = enGridColumnDataTypes.ByteFlags;
 					break;
-				case enBasicTypes.Date:
+				case enBasicTypes.DATE:
 					gridColumn.Datatype = enGridColumnDataTypes.DateTime;
 					break;
 			}
@@ -1559,25 +1559,25 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 				var dictPropInfo = DictContWrapper.getDictationPropertyInfoObject(dictPropId);
 				switch (dictPropInfo.Type)
 				{
-					case enBasicTypes.Bool:
+					case enBasicTypes.BOOLEAN:
 						emptyRow[dictPropId] = false;
 						break;
-					case enBasicTypes.Datetime:
+					case enBasicTypes.DATETIME:
 						emptyRow[dictPropId] = DateTime.Now;
 						break;
-					case enBasicTypes.Date:
+					case enBasicTypes.DATE:
 						emptyRow[dictPropId] = DateTime.Now.Date;
 						break;
-					case enBasicTypes.Directory:
+					case enBasicTypes.PATH:
 						emptyRow[dictPropId] = @"c:\";
 						break;
-					case enBasicTypes.Enum:
+					case enBasicTypes.ENUM:
 						emptyRow[dictPropId] = 0;
 						break;
 					case enBasicTypes.File:
 						emptyRow[dictPropId] = @"c:\x";
 						break;
-					case enBasicTypes.Int:
+					case enBasicTypes.INTEGER:
 						emptyRow[dictPropId] = 0;
 						break;
 					case enBasicTypes.Restrictions:

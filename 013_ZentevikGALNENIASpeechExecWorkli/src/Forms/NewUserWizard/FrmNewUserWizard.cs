@@ -205,7 +205,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
             // newUserWizard
             // 
             resources.ApplyResources(this.newUserWizard, "newUserWizard");
-            this.newUserWizard.AppType = Zentevik.GALNENIA.SpeechExec.Common.Enums.WorklistAppType.SpeechExec;
+            this.newUserWizard.AppType = Zentevik.GALNENIA.SpeechExec.Common.Enums.WorklistAppType.Worklist;
             this.newUserWizard.Name = "newUserWizard";
             this.newUserWizard.SettingsObject = null;
             this.newUserWizard.UserNameText = "";

@@ -350,13 +350,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
       if (RoleInfo.IsAuthor)
       {
         m_hshTabToHelpIDRelation.Add(tpDPMWizardSetting.Name, 93);
-        if (AppType.I.WorklistAppType == WorklistAppType.TrialOrCopSpeAuthor && tpSelectWorktype != null)
+        if (AppType.I.WorklistAppType == WorklistAppType.Standard && tpSelectWorktype != null)
           m_hshTabToHelpIDRelation.Add(tpSelectWorktype.Name, 92);
       }
       else
       {
         m_hshTabToHelpIDRelation.Add(tpFootControlWizardSetting.Name, 106);
-        if (AppType.I.WorklistAppType == WorklistAppType.TrialOrCopSpeAuthor)
+        if (AppType.I.WorklistAppType == WorklistAppType.Standard)
           m_hshTabToHelpIDRelation.Add(tpNotification.Name, 94);
       }
       m_hshTabToHelpIDRelation.Add(tpAdditionalInfos.Name, 95);
@@ -682,7 +682,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
       objProp.Required = true;
       objPropertyColl.Add(objProp);
       objProp = new FolderNodeProperty(m_dtFolders.PATHColumn.ColumnName);
-      objProp.Type = Zentevik.GALNENIA.SpeechExec.Shared.enBasicTypes.String;
+      objProp.Type = Zentevik.GALNENIA.SpeechExec.Shared.enBasicTypes.STRING;
       objProp.Value = folderItem.Path;
       objProp.Editable = overrideAllowed && !folderItem.LockedForCurrentUser;
       objProp.Required = true;

@@ -6,7 +6,7 @@ using SpExec.Property.Interface;
 using SpExec.Property.UI.UserProperty;
 using System.ComponentModel;
 using System.Linq;
-using UserDemographicsHelper = Zentevik.GALNENIA.SpeechExec.Common.Utility.UserDemographicsHelper;
+using UserDemographicsHelper = Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing.UserDemographicsHelper;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model
 {
@@ -204,7 +204,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model
             using (Trace.LogEnter())
             {
                 UserDemographicsHelper userDemographicsHelper = new UserDemographicsHelper();
-                Common.Utility.EULAProductInfo eULAProductInfo = userDemographicsHelper.ReadUserDemographicsFile();
+                NewLic.Licensing.EULAProductInfo eULAProductInfo = userDemographicsHelper.ReadUserDemographicsFile();
                 FirstName = eULAProductInfo.RegInfo.GetValueIfExist("FirstName");
                 LastName = eULAProductInfo.RegInfo.GetValueIfExist("LastName");
                 Email = eULAProductInfo.RegInfo.GetValueIfExist("Email");

@@ -1,0 +1,4 @@
+namespace Zentevik.GALNENIA.SpeechExec.Common.EventHandling
+{
+    public delegate void DpmConnectionStatusChangedEventHandler(DpmConnectionStatusArgs e);
+}
