@@ -1,10 +1,13 @@
 using System;
+using System.ComponentModel;
+using System.Linq.Expressions;
 using System.Windows.Input;
+using Zentevik.GALNENIA.SpeechExec.Core.Extensions;
 
 namespace SpExec.Core.UI.Wpf.Mvvm.Foundation
 {
     /// <summary>A command with a typed parameter.</summary>
-    public class RelayCommand<T> : ICommand
+    public class RelayCommand<T> : ICommand, IErrorHandler
     {
         private readonly Action<T> m_execute;
         private readonly Predicate<T> m_canExecute;
@@ -24,6 +27,8 @@ namespace SpExec.Core.UI.Wpf.Mvvm.Foundation
 
         public event EventHandler CanExecuteChanged;
 
+        public Action<Exception> ErrorHandlingFunc { get; set; }
+
         public bool CanExecute(object parameter)
         {
             return m_canExecute == null || m_canExecute((T)parameter);
@@ -31,7 +36,37 @@ namespace SpExec.Core.UI.Wpf.Mvvm.Foundation
 
         public void Execute(object parameter)
         {
-            m_execute((T)parameter);
+            if (ErrorHandlingFunc == null)
+            {
+                m_execute((T)parameter);
+                return;
+            }
+            try
+            {
+                m_execute((T)parameter);
+            }
+            catch (Exception ex)
+            {
+                ErrorHandlingFunc(ex);
+            }
+        }
+
+        public void RaiseCanExecuteChanged()
+        {
+            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Raises CanExecuteChanged whenever the source's property changes.</summary>
+        public RelayCommand<T> ListenOn<TSource, TProperty>(TSource source, Expression<Func<TSource, TProperty>> property)
+            where TSource : INotifyPropertyChanged
+        {
+            string name = property.GetPropertyName();
+            source.PropertyChanged += (sender, e) =>
+            {
+                if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == name)
+                    RaiseCanExecuteChanged();
+            };
+            return this;
         }
     }
 }

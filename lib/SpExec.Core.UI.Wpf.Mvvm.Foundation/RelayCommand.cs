@@ -7,7 +7,7 @@ using Zentevik.GALNENIA.SpeechExec.Core.Extensions;
 namespace SpExec.Core.UI.Wpf.Mvvm.Foundation
 {
     /// <summary>A command that runs an action, enabled as its predicate says; it tells of changes itself, without WPF's CommandManager.</summary>
-    public class RelayCommand : ICommand
+    public class RelayCommand : ICommand, IErrorHandler
     {
         private readonly Action m_execute;
         private readonly Func<bool> m_canExecute;
@@ -27,6 +27,8 @@ namespace SpExec.Core.UI.Wpf.Mvvm.Foundation
 
         public event EventHandler CanExecuteChanged;
 
+        public Action<Exception> ErrorHandlingFunc { get; set; }
+
         public bool CanExecute(object parameter)
         {
             return m_canExecute == null || m_canExecute();
@@ -34,7 +36,19 @@ namespace SpExec.Core.UI.Wpf.Mvvm.Foundation
 
         public void Execute(object parameter)
         {
-            m_execute();
+            if (ErrorHandlingFunc == null)
+            {
+                m_execute();
+                return;
+            }
+            try
+            {
+                m_execute();
+            }
+            catch (Exception ex)
+            {
+                ErrorHandlingFunc(ex);
+            }
         }
 
         /// <summary>Runs the command if it is enabled now.</summary>

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Controls;
 using Zentevik.GALNENIA.SpeechExec;
-using SpExec.Controls.Wpf.Common.Buttons;
 using SpExec.Recorder.UI.Wpf.Mvvm.Layout;
 
 namespace SpExec.Recorder.UI.Wpf.Controls

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Data;
 using Zentevik.GALNENIA.SpeechExec;
-using SpExec.Recorder.UI.Wpf.Commands;
 
 namespace SpExec.Recorder.UI.Wpf.Converters
 {

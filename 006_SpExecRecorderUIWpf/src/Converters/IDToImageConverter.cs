@@ -3,10 +3,9 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media.Imaging;
 using Zentevik.GALNENIA.SpeechExec;
-using SpExec.Core.UI.Wpf.Controls;
+using System.Windows.Controls;
 using SpExec.Recorder.Types.Audio;
 using SpExec.Recorder.Types.UI;
-using SpExec.Recorder.UI.Wpf.Commands;
 
 namespace SpExec.Recorder.UI.Wpf.Converters
 {

@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Interop;
+using Zentevik.GALNENIA.SpeechExec;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.ExtensionMethods;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
@@ -345,7 +346,8 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
                 .ListenOn(this, x => x.IsSpokenInstructionEnabled);
 
             RecordingVolumeCommand = new RelayCommand<SettingChangeType>(SetRecordingVolume);
-            AudioSettingsCommand = new RelayCommand<WindowInteropHelper>(SetAudioSettings);
+            // The window handle comes in as object, so the view model's type holds no WPF type and loads without WPF.
+            AudioSettingsCommand = new RelayCommand<object>(windowInteropHelper => SetAudioSettings((WindowInteropHelper)windowInteropHelper));
 
             FinishCommand = new RelayCommand(Finish, IsFinishEnabled)
                 .ListenOn(this, x => x.SoundPosition);
@@ -1320,8 +1322,8 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
             return functionality.IsPlaySpecialInstructionEnabled(
                  new SpecialInstructionCanExecuteArgs(
                      State,
-                     IsSpecialInstructionFileNameSet: true,
-                     DoesSpecialInstructionFileExist: DoesSpecialInstructionFileExist));
+                     isSpecialInstructionFileNameSet: true,
+                     specialInstructionFileExists: DoesSpecialInstructionFileExist));
         }
 
         /// <summary>
@@ -1346,8 +1348,8 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
             return functionality.IsDeleteSpecialInstructionEnabled(
                 new SpecialInstructionCanExecuteArgs(
                      State,
-                     IsSpecialInstructionFileNameSet: true,
-                     DoesSpecialInstructionFileExist: DoesSpecialInstructionFileExist));
+                     isSpecialInstructionFileNameSet: true,
+                     specialInstructionFileExists: DoesSpecialInstructionFileExist));
         }
 
         /// <summary>
@@ -1900,7 +1902,7 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
         public virtual RelayCommand<SettingChangeType> ToneCommand { get; private set; }
         public virtual RelayCommand RecordIndexMarkerCommand { get; private set; }
         public virtual RelayCommand<SettingChangeType> RecordingVolumeCommand { get; private set; }
-        public virtual RelayCommand<System.Windows.Interop.WindowInteropHelper> AudioSettingsCommand { get; private set; }
+        public virtual RelayCommand<object> AudioSettingsCommand { get; private set; }
         public virtual RelayCommand FinishCommand { get; private set; }
         public virtual RelayCommand SuspendCommand { get; private set; }
         public virtual RelayCommand ExitCommand { get; private set; }

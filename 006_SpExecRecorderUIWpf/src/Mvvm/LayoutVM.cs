@@ -13,10 +13,8 @@ using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Core.Extensions;
-using Zentevik.GALNENIA.SpeechExec.Core.Tools;
 
 using SpExec.Common.Tools;
-using SpExec.Controls.Wpf.Common.Util;
 using SpExec.Functionality.Recorder;
 using SpExec.Functionality.Recorder.Args;
 using SpExec.Recorder.Resources.Properties;

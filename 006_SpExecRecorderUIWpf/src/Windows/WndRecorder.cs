@@ -357,7 +357,7 @@ namespace SpExec.Recorder.UI.Wpf.Windows
             if (dictionary != null && styleKey != null)
             {
                 Resources.MergedDictionaries.Add(dictionary);
-                (FindName("recorderControl") as FrameworkElement).Style = (Style)Resources[styleKey];
+                FindRecorderControl().Style = (Style)Resources[styleKey];
             }
         }
 

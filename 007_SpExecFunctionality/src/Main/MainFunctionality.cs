@@ -70,6 +70,23 @@ namespace SpExec.Functionality.Main
             FUNC_MTB_WEBDRIVE_IMPORT,
             FUNC_MTB_WEBDRIVE_UPLOAD,
             FUNC_MTB_WEBDRIVE_COPY_TO_ANOTHER_ACC,
-            FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE
+            FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE,
+            // The worklist toolbar's device, licence and upload items.
+            RecordingControl,
+            PlaybackControl,
+            ESButton,
+            SpeechOneButton,
+            StartLicenseManagementTool,
+            RecorderSettings,
+            SpeechMicrophoneWithCommandMode,
+            SpeechMicrophoneHD,
+            InsertPreprocessingTags,
+            EnableWakeUpFromHibernateInAdmin,
+            WakeHibernatedSMMicrophone,
+            SendToTranscriptionSystemDrop,
+            WebDriveSendToTSDelayed,
+            WebDriveDownloadDictationFile,
+            WebDriveManageDictationFile,
+            WebDriveUploadWordTemplates
         }
 }

@@ -43,7 +43,7 @@ namespace SpExec.Property.UI.UserProperty
         private bool _isValidationNeeded;
         protected bool _valueCleared;
 
-        public RelayCommand<TextBox> GotFocusCommand { get; set; }
+        public RelayCommand<object> GotFocusCommand { get; set; }
 
         /// This event is fired, when the enum value has changed
         public event Action<object, bool> EnumValueChanged;
@@ -57,7 +57,8 @@ namespace SpExec.Property.UI.UserProperty
             Trace.LogEnter( "UserProperty", "UserProperty" );
             PreDefinedValues = new string[] { };
             IsEnabled = true;
-            GotFocusCommand = new RelayCommand<TextBox> ( (textBox) => { if ( IsFocused ) { textBox.SelectAll(); } } );
+            // The text box comes in as object, so the view model's type holds no WPF type and loads without WPF.
+            GotFocusCommand = new RelayCommand<object> ( (textBox) => { if ( IsFocused ) { ((TextBox)textBox).SelectAll(); } } );
         }
 
         /// Validate if the current property value if it matches the configured validation constraints

@@ -28,6 +28,13 @@ namespace SpExec.Property.UI.ViewModels
 
         private IPropertyValueFormatter _formatter;
 
+        public MultiEnumDictationProperty(string propertyId, SelectableEnumValuePair[] valuePairs, IPropertyValueFormatter formatter) : base(propertyId, new MultiEnumPropertyDataType(valuePairs))
+        {
+            Trace.LogEnter("MultiEnumDictationProperty", "MultiEnumDictationProperty", "{0}", new object[] { propertyId });
+            _enumDataType = (MultiEnumPropertyDataType)_dataType;
+            _formatter = formatter;
+        }
+
         protected override void ValidateValue()
         {
             Trace.LogEnter("MultiEnumDictationProperty", "ValidateValue");

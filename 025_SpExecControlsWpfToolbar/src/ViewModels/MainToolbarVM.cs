@@ -131,7 +131,7 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
                             ToolbarTool thisTool = null;
                             switch (functionality)
                             {
-                                case MainFunctionality.WebDriveUploadSpeechFile:
+                                case MainFunctionality.WebDriveUploads:
 
                                 case MainFunctionality.WebDriveDownloadDictationFile:
 
@@ -139,9 +139,9 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
 
                                 case MainFunctionality.WebDriveUploadWordTemplates:
 
-                                case MainFunctionality.WebDriveSendToTSNow:
+                                case MainFunctionality.WebDriveSendToTS:
 
-                                case MainFunctionality.WebDriveDiscardFromTS:
+                                case MainFunctionality.WebDriveRecallFromTS:
 
                                 case MainFunctionality.WebDriveSendToTSDelayed:
                                     var savedVisibility = userSetVisibilities.ContainsKey(functionality)
@@ -150,11 +150,11 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
 
                                     var saveVisibilityAfterRestarting = _resetWebDriveToolbarItems ? true : savedVisibility;
 
-                                    if (functionality == MainFunctionality.WebDriveUploadSpeechFile)
+                                    if (functionality == MainFunctionality.WebDriveUploads)
                                     {
                                         thisTool = new WebDriveUploadsTool(commandTool, caption, descriptor.IsAlwaysVisible) { IsVisible = saveVisibilityAfterRestarting};
                                     }
-                                    else if (functionality == MainFunctionality.WebDriveSendToTSNow || functionality == MainFunctionality.WebDriveSendToTSDelayed  || functionality ==   MainFunctionality.WebDriveDiscardFromTS)
+                                    else if (functionality == MainFunctionality.WebDriveSendToTS || functionality == MainFunctionality.WebDriveSendToTSDelayed  || functionality ==   MainFunctionality.WebDriveRecallFromTS)
                                     {
                                         thisTool = new WebDriveSendToTSTool(commandTool, caption, descriptor.IsAlwaysVisible) { IsVisible = savedVisibility, IsCustomizable = false };
                                     }
@@ -202,7 +202,7 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
         {
             Trace.LogEnter("MainToolbarVM", "InitializeDeviceDependentItemsVisibility", "{0}, {1}, {2}", isDpmConnected, isSpeechMikeConnected, isFootControlConnected);
 
-            if (!(ApplicationInfo.I.Level == ApplicationLevel.Application && ApplicationInfo.I.Role != Role.Recorder))
+            if (!(ApplicationInfo.I.Level == ApplicationLevel.Standard && ApplicationInfo.I.Role != Role.Author))
             {
                 SetFunctionalityVisibility(MainFunctionality.RecordingControl, isDpmConnected);
                 SetFunctionalityVisibility(MainFunctionality.PlaybackControl, isDpmConnected);
@@ -211,25 +211,25 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
                 _toolContainer[MainFunctionality.PlaybackControl].IsCustomizable = false;
             }
 
-            if (ApplicationInfo.I.Level != ApplicationLevel.Application && ApplicationInfo.I.Role == Role.Recorder)
+            if (ApplicationInfo.I.Level != ApplicationLevel.Standard && ApplicationInfo.I.Role == Role.Author)
             {
                 SetFunctionalityVisibility(MainFunctionality.ESButton, isSpeechMikeConnected);
 
                 _toolContainer[MainFunctionality.ESButton].IsCustomizable = false;
             }
 
-            if (!(ApplicationInfo.I.Level == ApplicationLevel.Application && ApplicationInfo.I.Role != Role.FOOT_S2W))
+            if (!(ApplicationInfo.I.Level == ApplicationLevel.Standard && ApplicationInfo.I.Role != Role.Transcriptionist))
             {
-                SetFunctionalityVisibility(MainFunctionality.FootController, isFootControlConnected);
+                SetFunctionalityVisibility(MainFunctionality.DisplayFootControlSettings, isFootControlConnected);
 
-                _toolContainer[MainFunctionality.FootController].IsCustomizable = false;
+                _toolContainer[MainFunctionality.DisplayFootControlSettings].IsCustomizable = false;
             }
-            if (!(ApplicationInfo.I.Level == ApplicationLevel.Application))
+            if (!(ApplicationInfo.I.Level == ApplicationLevel.Standard))
             {
-                SetFunctionalityVisibility(MainFunctionality.SpeechOneConfig, false);
-                _toolContainer[MainFunctionality.SpeechOneConfig].IsCustomizable = false;
+                SetFunctionalityVisibility(MainFunctionality.DisplaySpeechOneSettings, false);
+                _toolContainer[MainFunctionality.DisplaySpeechOneSettings].IsCustomizable = false;
             }
-            if (ApplicationInfo.I.Level != ApplicationLevel.Application && ApplicationInfo.I.Role == Role.Recorder)
+            if (ApplicationInfo.I.Level != ApplicationLevel.Standard && ApplicationInfo.I.Role == Role.Author)
             {
                 SetFunctionalityVisibility(MainFunctionality.SpeechOneButton, isSpeechOneConnected);
 
@@ -242,8 +242,8 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
         {
             Trace.LogEnter("MainToolbarVM", "InitializeLoginSettingsDependentItemsVisibility", "{0}", isLoginEnabled);
 
-            SetFunctionalityVisibility(MainFunctionality.Logout, isLoginEnabled);
-            _toolContainer[MainFunctionality.Logout].IsCustomizable = isLoginEnabled;
+            SetFunctionalityVisibility(MainFunctionality.LogOff, isLoginEnabled);
+            _toolContainer[MainFunctionality.LogOff].IsCustomizable = isLoginEnabled;
         }
 
         private static Dictionary<MainFunctionality, bool> GetVisibilities(string toolbarXml)
@@ -323,8 +323,8 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
          public List<MainFunctionality> DynamicallyVisibleFunctionalities
          {
              get { return new List<MainFunctionality>() {  MainFunctionality.PlaybackControl,    MainFunctionality.RecordingControl,                  
-                                                           MainFunctionality.ESButton,           MainFunctionality.FootController,
-                                                           MainFunctionality.SpeechOneConfig,    MainFunctionality.SpeechOneButton}; }
+                                                           MainFunctionality.ESButton,           MainFunctionality.DisplayFootControlSettings,
+                                                           MainFunctionality.DisplaySpeechOneSettings,    MainFunctionality.SpeechOneButton}; }
          }
     }
 }

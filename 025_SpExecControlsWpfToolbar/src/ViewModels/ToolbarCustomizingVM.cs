@@ -8,8 +8,6 @@ using SpExec.Common.Environment;
 using SpExec.Common.Tools;
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 using SpExec.Functionality.Main;
-using SpExec.Functionality.Main.Action;
-using SpExec.Functionality.Main.Menus;
 using AudioManager = Zentevik.GALNENIA.SpeechExec.AudioManager;
 
 
@@ -27,8 +25,10 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
       _defaultVisibilities = defaultVisibilities;
       _isSpeechLiveTSEnabled = isSpeechLiveTSEnabled;
       _isSpeechLiveSREnabled = isSpeechLiveSREnabled;
-      AddToVisibleCommand = new RelayCommand(AddToVisible, () => SelectedNotVisibleItem != null);
-      RemoveFromVisibleCommand = new RelayCommand(RemoveFromVisible, () => SelectedVisibleItem != null && !SelectedVisibleItem.IsAlwaysVisible);
+      AddToVisibleCommand = new RelayCommand(AddToVisible, () => SelectedNotVisibleItem != null)
+        .ListenOn(this, x => x.SelectedNotVisibleItem);
+      RemoveFromVisibleCommand = new RelayCommand(RemoveFromVisible, () => SelectedVisibleItem != null && !SelectedVisibleItem.IsAlwaysVisible)
+        .ListenOn(this, x => x.SelectedVisibleItem);
       ResetToStandardCommand = new RelayCommand(ResetToStandard);
     }
 
@@ -111,29 +111,29 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
         {
           switch((MainFunctionality)item.ID)
           {
-            case MainFunctionality.SpeechMicrophone:
+            case MainFunctionality.DisplaySpeechMikeSettings:
             case MainFunctionality.SpeechMicrophoneWithCommandMode:
-              item.IsVisible = (ApplicationInfo.I.Level != ApplicationLevel.Managed ||
+              item.IsVisible = (ApplicationInfo.I.Level != ApplicationLevel.Enterprise ||
                                 ApplicationInfo.I.Role == Role.Author) && !IsInAdminMode && AudioManager.SpeechMikeManager.I.GetNumberOfDevices(AudioManager.Enums.SpeechMikeDeviceType.DictationUnit) > 0;
               break;
             case MainFunctionality.SpeechMicrophoneHD:
-              item.IsVisible = (ApplicationInfo.I.Level != ApplicationLevel.Managed ||
-                                ApplicationInfo.I.Role == Role.TypeDictation) && !IsInAdminMode && AudioManager.SpeechMikeManager.I.GetNumberOfDevices(AudioManager.Enums.SpeechMikeDeviceType.PocketMemo) > 0;
+              item.IsVisible = (ApplicationInfo.I.Level != ApplicationLevel.Enterprise ||
+                                ApplicationInfo.I.Role == Role.Transcriptionist) && !IsInAdminMode && AudioManager.SpeechMikeManager.I.GetNumberOfDevices(AudioManager.Enums.SpeechMikeDeviceType.PocketMemo) > 0;
               break;
             case MainFunctionality.InsertPreprocessingTags:
-              item.IsVisible = ApplicationInfo.I.Level != ApplicationLevel.Managed && ApplicationInfo.I.Role == Role.Author && !IsInAdminMode && AudioManager.SpeechMikeManager.I.GetNumberOfDevices(AudioManager.Enums.SpeechMikeDeviceType.All) > 0;
+              item.IsVisible = ApplicationInfo.I.Level != ApplicationLevel.Enterprise && ApplicationInfo.I.Role == Role.Author && !IsInAdminMode && AudioManager.SpeechMikeManager.I.GetNumberOfDevices(AudioManager.Enums.SpeechMikeDeviceType.All) > 0;
               break;
             case MainFunctionality.EnableWakeUpFromHibernateInAdmin:
-              item.IsVisible = ApplicationInfo.I.Level != ApplicationLevel.Managed && !IsInAdminMode;
+              item.IsVisible = ApplicationInfo.I.Level != ApplicationLevel.Enterprise && !IsInAdminMode;
               break;
             case MainFunctionality.WakeHibernatedSMMicrophone:
-              item.IsVisible = ApplicationInfo.I.Level != ApplicationLevel.Managed && ApplicationInfo.I.Role == Role.Author && !IsInAdminMode && AudioManager.SpeechMikeManager.I.GetNumberOfDevices(AudioManager.Enums.SpeechMikeDeviceType.RemoteControl) > 0;
+              item.IsVisible = ApplicationInfo.I.Level != ApplicationLevel.Enterprise && ApplicationInfo.I.Role == Role.Author && !IsInAdminMode && AudioManager.SpeechMikeManager.I.GetNumberOfDevices(AudioManager.Enums.SpeechMikeDeviceType.RemoteControl) > 0;
               break;
-            case MainFunctionality.SendToTranscriptionSystem:
+            case MainFunctionality.WebDriveSendToTS:
             case MainFunctionality.SendToTranscriptionSystemDrop:
               item.IsVisible = _isSpeechLiveTSEnabled;
               break;
-            case MainFunctionality.SendToSpeechRecognition:
+            case MainFunctionality.WebDriveSendToSpeechLiveSR:
               item.IsVisible = _isSpeechLiveSREnabled;
               break;
             default:

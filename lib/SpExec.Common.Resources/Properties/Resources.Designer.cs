@@ -32,5 +32,9 @@ namespace SpExec.Common.Resources.Properties {
         public static string ValidationErrorMaxLength {
             get { return ResourceManager.GetString("ValidationErrorMaxLength", Culture); }
         }
+
+        public static string ValidationErrorMandatory {
+            get { return ResourceManager.GetString("ValidationErrorMandatory", Culture); }
+        }
     }
 }

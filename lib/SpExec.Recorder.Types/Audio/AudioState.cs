@@ -22,13 +22,14 @@ namespace SpExec.Recorder.Types.Audio
         SpecialInstructionStandbyRecording,
         SpecialInstructionStandbyPlayback,
         SpokenInstructionRecording,
-        DictationRecording,
-        DictationPaused,
-        DictationPlaying,
-        DictationFastForward,
-        DictationFastRewind,
-        SpecialInstructionsRecording,
-        SpecialInstructionsStopped,
-        SpecialInstructionsPlaying
+        // The names the recorder layout uses for the same states.
+        DictationRecording = Record,
+        DictationPaused = RecordPause,
+        DictationPlaying = Playback,
+        DictationFastForward = FastForwardControl,
+        DictationFastRewind = FastRewindControl,
+        SpecialInstructionsRecording = SpecialInstructionRecording,
+        SpecialInstructionsStopped = SpecialInstructionStandbyRecording,
+        SpecialInstructionsPlaying = SpecialInstructionPlayback
     }
 }

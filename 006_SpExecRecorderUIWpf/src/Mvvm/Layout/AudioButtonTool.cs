@@ -2,15 +2,11 @@ using System.ComponentModel;
 using System.Windows.Media;
 
 using Zentevik.GALNENIA.SpeechExec;
-using Zentevik.GALNENIA.SpeechExec.AudioBuffer;
 
 using SpExec.Common.Tools;
-using SpeechExec.CommonTools;
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 using SpExec.Core.UI.Wpf.Mvvm;
 using SpExec.Functionality.Recorder;
-using GALNENIA.SpeechExec.CoreUI.Wpf.Controls;
-using SpExec.Functionality.Common;
 
 namespace SpExec.Recorder.UI.Wpf.Mvvm.Layout
 {

@@ -1,12 +1,8 @@
 using SpExec.Core.UI.Wpf.Mvvm;
-using SpeechExec.Common.Resources.Properties;
 using SpExec.Common.Tools;
-using SpeechExec.CommonTools;
 using SpExec.Common.Utility;
-using SpExec.CoreUI.Wpf.Common;
 using Zentevik.GALNENIA.SpeechExec;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using GALNENIA.SpeechExec.CoreUI.Wpf.Controls;
 
 namespace SpExec.Recorder.UI.Wpf.Mvvm.Layout
 {

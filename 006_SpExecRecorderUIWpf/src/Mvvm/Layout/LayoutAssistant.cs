@@ -1,7 +1,6 @@
 using System;
 using Zentevik.GALNENIA.SpeechExec;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using SpeechExec.Common.Extensions;
 using SpExec.Common.Utility;
 using SpExec.Recorder.Resources.Properties;
 using SpExec.Recorder.Types.UI;

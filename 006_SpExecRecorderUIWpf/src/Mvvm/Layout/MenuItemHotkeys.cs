@@ -5,9 +5,7 @@ using Zentevik.GALNENIA.SpeechExec;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using GALNENIA.SpeechExec.CoreUI.Wpf.Common;
 using SpExec.Recorder.Types.UI;
-using SpeechExec.Common.Resources.Properties;
 
 namespace SpExec.Recorder.UI.Wpf.Mvvm.Layout
 {
@@ -155,7 +153,7 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm.Layout
                 case RecorderMenuItem.FilePlayerSpeed10Less:
                     return enHotkeyableFunctionIDs.ePlayerSpeed10Less;
                 case RecorderMenuItem.FilePlayerSpeed10More:
-                    return enHotkeyableFunctionIDs.ePlayerSpeed10Less;
+                    return enHotkeyableFunctionIDs.ePlayerSpeed10More;
                 case RecorderMenuItem.ShowRefLicenseDialog:
                     return enHotkeyableFunctionIDs.eShowRefSourceDlg;
                 case RecorderMenuItem.InsertRefLicenseCredits:

@@ -6,9 +6,6 @@ using Zentevik.GALNENIA.SpeechExec.Core.Extensions;
 using SpExec.Core.UI.Wpf.Mvvm;
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 using SpExec.Common.Tools;
-using Zentevik.GALNENIA.SpeechExec.ComponentRegistry.Activator;
-using SpeechExec.Common.Resources.Properties;
-using GALNENIA.SpeechExec.CoreUI.Wpf.Controls;
 using SpExec.Recorder.Types.UI;
 
 namespace SpExec.Recorder.UI.Wpf.Mvvm.Layout

@@ -5,9 +5,8 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm.Layout
 {
     public static class MenuItemToolExtension
     {
-        public static MenuItemTool AttachIsVisibleToProperty<ObservedType, PropertyType, Tool>(this MenuItemTool commandTool, ObservedType observedObject, Expression<System.Func<ObservedType, PropertyType>> propertyExpression, System.Predicate<ObservedType> isVisible)
+        public static MenuItemTool AttachIsVisibleToProperty<ObservedType, PropertyType>(this MenuItemTool commandTool, ObservedType observedObject, Expression<System.Func<ObservedType, PropertyType>> propertyExpression, System.Predicate<ObservedType> isVisible)
             where ObservedType : INotifyPropertyChanged
-            where Tool : MenuItemTool
         {
             var propertyName = Zentevik.GALNENIA.SpeechExec.Core.Extensions.ObjectExtension.GetPropertyName(propertyExpression);
 

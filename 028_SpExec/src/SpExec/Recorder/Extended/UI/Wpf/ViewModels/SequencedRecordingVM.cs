@@ -3,6 +3,7 @@ using Zentevik.GALNENIA.SpeechExec;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using SpExec.Common.Utility;
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
+using Zentevik.GALNENIA.SpeechExec.Dictation;
 
 namespace SpExec.Recorder.Extended.UI.Wpf.ViewModels
 {

@@ -1,0 +1,10 @@
+namespace SpExec.Recorder.Types.Audio
+{
+    public enum AudioChannelMode
+    {
+        Mono,
+        Stereo,
+        Left,
+        Right
+    }
+}

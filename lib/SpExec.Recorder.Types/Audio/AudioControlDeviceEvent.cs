@@ -1,0 +1,38 @@
+namespace SpExec.Recorder.Types.Audio
+{
+    public enum AudioControlDeviceEvent
+    {
+        FastForwardPress,
+        FastForwardRelease,
+        FastRewindClick,
+        FastRewindPress,
+        FastRewindRelease,
+        FastRewindReleaseAfterClick,
+        FileEndPress,
+        LaidDown,
+        PickedUp,
+        RecordClick,
+        RecordClickAndHold,
+        RecordModeChanged,
+        RecordPress,
+        RecordRelease,
+        RecordReleaseAfterClick,
+        RightRecordPress,
+        RightRecordReleaseAfterClickAndHold,
+        RightSpeedClick,
+        RightSpeedPress,
+        SpeedFastForwardPress,
+        SpeedFastForwardRelease,
+        SpeedRewindPress,
+        SpeedRewindRelease,
+        SpokenInstructionRecord,
+        SpokenInstructionStartStopMonitoring,
+        StartOrPauseClick,
+        StartOrPauseClickAndHold,
+        StartOrPausePress,
+        StartOrPauseRelease,
+        StartOrPauseReleaseAfterClickAndHold,
+        StopPress,
+        StopRecording
+    }
+}

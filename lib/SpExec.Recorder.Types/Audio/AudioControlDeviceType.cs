@@ -1,0 +1,7 @@
+namespace SpExec.Recorder.Types.Audio
+{
+    public enum AudioControlDeviceType
+    {
+        Plugged
+    }
+}

@@ -1,0 +1,9 @@
+namespace SpExec.Recorder.Types.Audio
+{
+    public enum RecordMode
+    {
+        Insert,
+        Overwrite,
+        Append
+    }
+}

@@ -1,0 +1,10 @@
+namespace SpExec.Recorder.Types.UI
+{
+    public enum TitleBarAdditionalInfoType
+    {
+        None,
+        CurrentPosition,
+        RemainingLength,
+        ProgressPercent
+    }
+}
