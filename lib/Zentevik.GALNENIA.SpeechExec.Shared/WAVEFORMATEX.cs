@@ -16,5 +16,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Shared
         public ushort extraInfoSize;
 
         public static readonly WAVEFORMATEX Empty = new WAVEFORMATEX();
+
+        public static bool operator ==(WAVEFORMATEX a, WAVEFORMATEX b)
+        {
+            return a.wFormatTag == b.wFormatTag && a.nChannels == b.nChannels && a.nSamplesPerSec == b.nSamplesPerSec
+                && a.nAvgBytesPerSec == b.nAvgBytesPerSec && a.nBlockAlign == b.nBlockAlign
+                && a.wBitsPerSample == b.wBitsPerSample && a.extraInfoSize == b.extraInfoSize;
+        }
+
+        public static bool operator !=(WAVEFORMATEX a, WAVEFORMATEX b) { return !(a == b); }
+
+        public override bool Equals(object obj) { return obj is WAVEFORMATEX && this == (WAVEFORMATEX)obj; }
+
+        public override int GetHashCode() { return (wFormatTag << 16) ^ (int)nSamplesPerSec ^ (nChannels << 8); }
     }
 }

@@ -41,7 +41,7 @@ using SpeechExec.Controls.Wpf.Skins.Styling;
 using SpeechExec.Core.UI.WinForms.Forms;
 using SpeechExec.Core.WinAPI.Native;
 
-using static Zentevik.GALNENIA.SpeechExec.Core.Trace;
+using static Zentevik.GALNENIA.SpeechExec.Trace;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 {

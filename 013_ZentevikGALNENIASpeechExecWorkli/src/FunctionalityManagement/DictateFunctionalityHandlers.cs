@@ -2,7 +2,7 @@ using System;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 
-using Trace = Zentevik.GALNENIA.SpeechExec.Core.Trace;
+using Trace = Zentevik.GALNENIA.SpeechExec.Trace;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 {

@@ -18,7 +18,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive;
-using Trace = Zentevik.GALNENIA.SpeechExec.Core.Trace;
+using Trace = Zentevik.GALNENIA.SpeechExec.Trace;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 {

@@ -182,7 +182,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 }
                 else
                 {
-                    return SupportedFormats.SupportedAudioFormats.GSM610_11025HzMono.WaveFormatEx;
+                    return Common.Audio.SupportedFormats.SupportedAudioFormats.GSM610_11025HzMono.WaveFormatEx;
                 }
             }
             set { m_ActualTargetWaveFormat = value; }

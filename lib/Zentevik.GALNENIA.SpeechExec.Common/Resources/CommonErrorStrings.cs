@@ -14,6 +14,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Resources
         public static CultureInfo Culture { get; set; }
 
         public static string ERROR_ACCESS_TO_THE_PATH_DENIED => ResourceManager.GetString("ERROR_ACCESS_TO_THE_PATH_DENIED", Culture);
+        public static string ERROR_AD_ACCESS_DENIED => ResourceManager.GetString("ERROR_AD_ACCESS_DENIED", Culture);
+        public static string ERROR_AD_NOT_REACHABLE => ResourceManager.GetString("ERROR_AD_NOT_REACHABLE", Culture);
         public static string ERROR_DEST_DIR_INACCESSIBLE_OR_NOT_EXIST => ResourceManager.GetString("ERROR_DEST_DIR_INACCESSIBLE_OR_NOT_EXIST", Culture);
         public static string ERROR_DICTATION_DELETE_HAS_FAILED => ResourceManager.GetString("ERROR_DICTATION_DELETE_HAS_FAILED", Culture);
         public static string ERROR_NO_DEFAULT_EMAIL_PROGRAM => ResourceManager.GetString("ERROR_NO_DEFAULT_EMAIL_PROGRAM", Culture);

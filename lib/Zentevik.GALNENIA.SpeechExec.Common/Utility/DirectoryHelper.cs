@@ -74,7 +74,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
             return s;
         }
 
-        public static bool CommonFastFileExists(string fileSpec)
+        public static bool CommonFastFileExists(this string fileSpec)
         {
             return !string.IsNullOrEmpty(fileSpec) && File.Exists(fileSpec);
         }
