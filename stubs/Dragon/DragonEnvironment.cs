@@ -17,6 +17,18 @@ namespace Dragon.Engine
             Name = name;
         }
 
+        /// <summary>The engine's major version (the MajorVersion value of the environment's key; 0 when it is not set).</summary>
+        public int MajorVersion
+        {
+            get
+            {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ENVIRONMENTS_KEY + "\\" + Name))
+                {
+                    return key?.GetValue("MajorVersion") is int version ? version : 0;
+                }
+            }
+        }
+
         /// <summary>Every environment installed on this machine, by name.</summary>
         public static DragonEnvironment[] GetInstalled()
         {

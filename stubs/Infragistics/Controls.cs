@@ -248,8 +248,10 @@ namespace Infragistics.Win.UltraWinEditors
     }
 
     /// <summary>A combo box whose selected item is a value list item carrying the bound list object.</summary>
-    public class UltraComboEditor : ComboBox, ISupportStyling
+    public class UltraComboEditor : ComboBox, ISupportStyling, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public Appearance Appearance { get; set; } = new Appearance();
         public new DropDownStyle DropDownStyle
         {

@@ -8,7 +8,6 @@ using Infragistics.Win.UltraWinToolbars;
 
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Properties;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Extensions;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms
@@ -46,11 +45,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms
         private void btnOK_Click(object sender, EventArgs e)
         {
             Trace.LogEnter();
-            if (_vm.SelectedExportOption.ID == Recognition.Enums.SRFinishExportMode.DocFile
-                || _vm.SelectedExportOption.ID == Recognition.Enums.SRFinishExportMode.RtfFile)
+            if (_vm.SelectedExportOption.ID == global::Zentevik.GALNENIA.SpeechExec.Recognition.Enums.SRFinishExportMode.DocFile
+                || _vm.SelectedExportOption.ID == global::Zentevik.GALNENIA.SpeechExec.Recognition.Enums.SRFinishExportMode.RtfFile)
             {
                 SaveFileDialog sfd = new SaveFileDialog();
-                sfd.Filter = (_vm.SelectedExportOption.ID == Recognition.Enums.SRFinishExportMode.DocFile) ? "*.doc|*.doc" : "*.rtf|*.rtf";
+                sfd.Filter = (_vm.SelectedExportOption.ID == global::Zentevik.GALNENIA.SpeechExec.Recognition.Enums.SRFinishExportMode.DocFile) ? "*.doc|*.doc" : "*.rtf|*.rtf";
                 sfd.OverwritePrompt = true; // to ask the user while overwriting existing files
                 sfd.FileName = Path.ChangeExtension(Path.ChangeExtension(Path.GetFileName(_vm.ExportPath), null), null);
                 if (sfd.ShowDialog() == DialogResult.OK)

@@ -6,7 +6,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
 {
   public class QuickCommandsXml
   {
-    public const string AttributeName = "Name";
+    public const string AttributeName = "name";
 
     public static void Parse(string xmlString, TreeNodesCollection nodes)
     {

@@ -6,10 +6,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Helpers
     public static class SingletonManager
     {
         private static DragonWrapper s_dragonWrapper;
+        private static DragonEnvironmentInfo s_dragonEnvironment;
 
         public static DragonWrapper DragonWrapper
         {
             get { return s_dragonWrapper ?? (s_dragonWrapper = new DragonWrapper()); }
+        }
+
+        public static DragonEnvironmentInfo DragonEnvironment
+        {
+            get { return s_dragonEnvironment ?? (s_dragonEnvironment = new DragonEnvironmentInfo()); }
         }
     }
 }

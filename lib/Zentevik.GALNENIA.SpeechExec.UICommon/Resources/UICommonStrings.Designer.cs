@@ -24,5 +24,21 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Resources {
         public static string MESSAGE_RESET_DEVICE_SUCCESSFUL {
             get { return ResourceManager.GetString("MESSAGE_RESET_DEVICE_SUCCESSFUL", Culture); }
         }
+
+        public static string SR_ONLINE_DICTATION_FINISH_OPTION_DoNotExport {
+            get { return ResourceManager.GetString("SR_ONLINE_DICTATION_FINISH_OPTION_DoNotExport", Culture); }
+        }
+
+        public static string SR_ONLINE_DICTATION_FINISH_OPTION_ExportToClipboard {
+            get { return ResourceManager.GetString("SR_ONLINE_DICTATION_FINISH_OPTION_ExportToClipboard", Culture); }
+        }
+
+        public static string SR_ONLINE_DICTATION_FINISH_OPTION_ExportToRtf {
+            get { return ResourceManager.GetString("SR_ONLINE_DICTATION_FINISH_OPTION_ExportToRtf", Culture); }
+        }
+
+        public static string SR_ONLINE_DICTATION_FINISH_OPTION_ExportToDoc {
+            get { return ResourceManager.GetString("SR_ONLINE_DICTATION_FINISH_OPTION_ExportToDoc", Culture); }
+        }
     }
 }

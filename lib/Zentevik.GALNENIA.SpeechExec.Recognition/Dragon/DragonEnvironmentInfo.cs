@@ -1,0 +1,19 @@
+using System.Linq;
+using Dragon.Engine;
+
+namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
+{
+    /// <summary>What is installed of the speech engine: the newest installed environment decides.</summary>
+    public class DragonEnvironmentInfo
+    {
+        public bool IsDragonAvailable
+        {
+            get { return DragonEnvironment.GetInstalled().Length > 0; }
+        }
+
+        public int DragonMajorVersion
+        {
+            get { return DragonEnvironment.GetInstalled().LastOrDefault()?.MajorVersion ?? 0; }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using SpeechExec.Core.UI.WinForms.Forms;
+
+namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
+{
+    /// <summary>The base of the program's windows. A window that places itself turns off the restoring of its stored position and size on its first paint.</summary>
+    public class FrmBase : FrmCoreBase
+    {
+        public bool RestorePositionInFirstPaint { get; set; } = true;
+
+        public bool RestoreSizeInFirstPaint { get; set; } = true;
+    }
+}
