@@ -69,7 +69,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
 using SpExec.Common.Environment;
 using SpExec.Controls.Wpf.Toolbar.ViewModels;
 using SpExec.Core.UI.Wpf.Extensions;
-using SpExec.Core.UI.Wpf.Messages;
 using SpExec.WebDrive.Client;
 using SpExec.WebDrive.Client.Activation;
 using SpExec.WebDrive.Client.Activation.Helpers;

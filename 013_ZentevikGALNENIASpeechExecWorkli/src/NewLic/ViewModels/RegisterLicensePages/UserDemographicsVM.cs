@@ -46,7 +46,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicens
 
             foreach (var propertyItem in items)
             {
-                if (propertyItem.Type == UserPropertyType.Text && propertyItem.Value == null)
+                if (propertyItem.Type == UserPropertyType.String && propertyItem.Value == null)
                 {
                     if (setStringValues)
                     {
@@ -82,7 +82,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicens
             {
                 if (propertyItem.IsValidationNeeded)
                 {
-                    if (propertyItem.Type == UserPropertyType.Text && propertyItem.Value == null)
+                    if (propertyItem.Type == UserPropertyType.String && propertyItem.Value == null)
                     {
                         propertyItem.Value = string.Empty;
                         rValue = false;
@@ -94,7 +94,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicens
                 }
                 else
                 {
-                    if (propertyItem.Type == UserPropertyType.Text && propertyItem.Value == null)
+                    if (propertyItem.Type == UserPropertyType.String && propertyItem.Value == null)
                     {
                         propertyItem.Value = string.Empty;
                     }
@@ -110,33 +110,33 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicens
             var propEmail = new MandatoryUserProperty()
             {
                 IsValidationNeeded = true,
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 PropertyName = CommonStrings.TextUserDemographicsEmail,
                 Value = regInfo.GetValueIfExist("Email"),
                 HintText = CommonStrings.TextUserDemographicsEmailHint,
                 Constraints = new List<UserPropertyValidationConstraint>()
                 {
-                    new UserPropertyValidationConstraint(UserPropertyValidationKey.IsEmail),
+                    new UserPropertyValidationConstraint(UserPropertyValidationKey.EmailSyntax, null),
                 }
             };
 
             var propConfirmEmail = new MandatoryUserProperty()
             {
                 IsValidationNeeded = true,
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 PropertyName = CommonStrings.TextUserDemographicsConfirmEmail,
                 Value = regInfo.GetValueIfExist("Email"),
                 HintText = CommonStrings.TextUserDemographicsConfirmEmailHint,
                 Constraints = new List<UserPropertyValidationConstraint>()
                 {
-                    new UserPropertyValidationConstraint(UserPropertyValidationKey.IsEmail),
-                    new UserPropertyValidationConstraint(UserPropertyValidationKey.IsEqualTo, propEmail.Value)
+                    new UserPropertyValidationConstraint(UserPropertyValidationKey.EmailSyntax, null),
+                    new UserPropertyValidationConstraint(UserPropertyValidationKey.EmailMatching, propEmail.Value)
                 }
             };
 
             Action<object> emailValidateAction = val =>
             {
-                UserPropertyValidationConstraint dr = propConfirmEmail.Constraints.SingleOrDefault(x => x.ValidationKey == UserPropertyValidationKey.IsEqualTo);
+                UserPropertyValidationConstraint dr = propConfirmEmail.Constraints.SingleOrDefault(x => x.ValidationKey == UserPropertyValidationKey.EmailMatching);
                 if (dr != null)
                 {
                     dr.ValidationValue = propEmail.Value;
@@ -153,14 +153,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicens
 
             var propTelephone = new UserProperty()
             {
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 PropertyName = CommonStrings.TextUserDemographicsTelephone,
                 Value = regInfo.GetValueIfExist("PhoneNr"),
                 HintText = CommonStrings.TextUserDemographicsTelephoneHint
             };
             var propAddress = new UserProperty()
             {
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 PropertyName = CommonStrings.TextUserDemographicsAddress,
                 Value = regInfo.GetValueIfExist("Address"),
                 HintText = CommonStrings.TextUserDemographicsAddressHint
@@ -168,7 +168,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicens
 
             var propFirstName = new UserProperty()
             {
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 PropertyName = CommonStrings.TextUserDemographicsFirstName,
                 Value = regInfo.GetValueIfExist("FirstName"),
                 HintText = CommonStrings.TextUserDemographicsFirstName
@@ -176,39 +176,39 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicens
 
             var propZipCode = new MandatoryUserProperty()
             {
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 PropertyName = CommonStrings.TextUserDemographicsZipPostalCode,
                 Value = regInfo.GetValueIfExist("ZipCode"),
                 HintText = CommonStrings.TextUserDemographicsZipPostalCode,
                 Constraints = new List<UserPropertyValidationConstraint>()
                 {
-                    new UserPropertyValidationConstraint(UserPropertyValidationKey.MinimumLength, 1)
+                    new UserPropertyValidationConstraint(UserPropertyValidationKey.MinLength, 1)
                 }
             }; 
             var propLastName = new UserProperty()
             {
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 PropertyName = CommonStrings.TextUserDemographicsLastName,
                 Value = regInfo.GetValueIfExist("LastName"),
                 HintText = CommonStrings.TextUserDemographicsLastName
             };
             var propCity = new UserProperty()
             {
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 PropertyName = CommonStrings.TextUserDemographicsCity,
                 Value = regInfo.GetValueIfExist("City"),
                 HintText = CommonStrings.TextUserDemographicsCity
             };
             var propCompanyName = new UserProperty()
             {
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 PropertyName = CommonStrings.TextUserDemographicsCompanyName,
                 Value = regInfo.GetValueIfExist("Company"),
                 HintText = CommonStrings.TextUserDemographicsCompanyName
             };
             var propStateProvince = new UserProperty()
             {
-                Type = UserPropertyType.SelectableEnum,
+                Type = UserPropertyType.Enum,
                 PropertyName = CommonStrings.TextUserDemographicsStateProvince,
                 PropertyDataType = new EnumPropertyDataType(UserDemographicsConstants.EmptyState),
                 EnumValue = UserDemographicsConstants.EmptyState[0]
@@ -220,7 +220,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicens
             }
             var propCountry = new MandatoryUserProperty()
             {
-                Type = UserPropertyType.SelectableEnum,
+                Type = UserPropertyType.Enum,
                 PropertyName = CommonStrings.TextUserDemographicsCountry,
                 PropertyDataType = new EnumPropertyDataType(tempCountriesList.ToArray())
             };   
@@ -298,7 +298,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicens
 
             var propIndustry = new UserProperty()
             {
-                Type = UserPropertyType.SelectableEnum,
+                Type = UserPropertyType.Enum,
                 PropertyName = CommonStrings.TextUserDemographicsIndustry,
                 PropertyDataType = new EnumPropertyDataType(UserDemographicsConstants.Industries)
             };
@@ -313,14 +313,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicens
             }
             var propPlaceOfPurchase = new UserProperty()
             {
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 PropertyName = CommonStrings.TextUserDemographicsPlaceOfPurchase,
                 Value = regInfo.GetValueIfExist("PlaceOfPurchase"),
                 HintText = CommonStrings.TextUserDemographicsPlaceOfPurchaseHint
             };
             var emptyField = new UserProperty()
             {
-                Type = UserPropertyType.Text,
+                Type = UserPropertyType.String,
                 Value = "",
                 PreDefinedValues = new string[] { "" }
             };
