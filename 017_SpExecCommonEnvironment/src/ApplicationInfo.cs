@@ -170,6 +170,16 @@ namespace SpExec.Common.Environment
         /// <summary>
         /// Enterprise mode
         /// </summary>
-        Enterprise = 3
+        Enterprise = 3,
+
+        /// <summary>
+        /// Workstation (scribe client) mode
+        /// </summary>
+        Workstation = 4,
+
+        /// <summary>
+        /// Hospital information system mode
+        /// </summary>
+        Kis = 5
     }
 }

@@ -3,7 +3,7 @@ using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Common;
 using System.Xml.XPath;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Zentevik.GALNENIA.SpeechExec;
 
 namespace SpExec.WebDrive.Client
 {
@@ -971,7 +971,7 @@ namespace SpExec.WebDrive.Client
         #region internal implementation
         public static WebDriveDictationProperty CreateFromXml(string xmlFilePath)
         {
-            Log.LogEnter("WebDriveDictationProperty", "CreateFromXml", "{0}", xmlFilePath);
+            Trace.LogEnter("WebDriveDictationProperty", "CreateFromXml", "{0}", xmlFilePath);
 
             string mainDocumentFileName = String.Empty;
 

@@ -118,7 +118,7 @@ namespace SpExec.WebDrive.Client
             string dictationSeLiveFolderRoot = GetLocalPathForWebfolderId(subscriptionId, seLiveFolderID);
             if (dictationSeLiveFolderRoot == null)
             {
-                throw new WebDriveFolderNotFoundException(string.Format("No SE Live folder with ID {0} was found.", GetWebfolderId(dictationFilePath)));
+                throw new WebDriveFolderNotFoundException(string.Format("No SE Live folder with ID {0} was found.", seLiveFolderID));
             }
             string dictationSeLiveFolderRootResolved = DirectoryHelper.resolvePath(dictationSeLiveFolderRoot);
 
@@ -126,7 +126,7 @@ namespace SpExec.WebDrive.Client
             string tempContainerPath = string.Empty;
             try
             {
-                tempContainerPath = relativeHierarchy.Remove(0, dictationSeLiveFolderRootResolved.Length).Trim('\\');
+                tempContainerPath = relativeHierarchy.Remove(0, dictationSeLiveFolderRootResolved.Length).Trim('\\', '/');
             }
             catch
             {

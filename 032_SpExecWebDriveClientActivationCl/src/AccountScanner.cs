@@ -13,7 +13,6 @@ using Zentevik.GALNENIA.SpeechExec.Core;
 using SpExec.Common.Environment;
 using SpExec.WebDrive.Client.Activation.Configuration.ViewModels;
 using SpExec.WebDrive.Client.Activation.Enums;
-using SpExec.WebDrive.Client.Activation.UI;
 using SpExec.WebDrive.Client.Controllers;
 using SpExec.WebDrive.Client.WebDriveServer;
 

@@ -18,6 +18,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Core
             return GetInstance<T>(false);
         }
 
+        /// <summary>An object built from constructor arguments is built anew in each call (unless an instance is registered).</summary>
+        public static T GetInstance<T>(params object[] args)
+        {
+            return GetInstance<T>(true, args);
+        }
+
         public static T GetInstance<T>(bool generateNewObjectInEachCall, params object[] args)
         {
             return (T)GetInstance(typeof(T), typeof(T), generateNewObjectInEachCall, args);

@@ -25,6 +25,7 @@ namespace Infragistics.Win.UltraWinTree
         public SelectType SelectionType { get; set; }
         public ShowExpansionIndicator ShowExpansionIndicator { get => m_indicator; set { m_indicator = value; Changed?.Invoke(); } }
         public DefaultableBoolean Multiline { get; set; }
+        public DefaultableBoolean HotTracking { get; set; }
         public NodeDoubleClickAction NodeDoubleClickAction { get; set; }
         public SortType Sort { get; set; }
         public IComparer SortComparer { get; set; }

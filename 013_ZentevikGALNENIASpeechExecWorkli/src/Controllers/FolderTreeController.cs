@@ -2925,7 +2925,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             {
                 InfragisticsWin.UltraWinTree.TreeNodesCollection rootNodes = TREE.RootLevelNodes;
 
-                if (!rootNodes.Exists(SELiveFoldersTopNode.Key))
+                if (!rootNodes.Exists(SELiveFoldersTopNode.KEY))
                 {
                     var sELiveFolderNode = new SELiveFoldersTopNode();
                     rootNodes.Add(sELiveFolderNode);

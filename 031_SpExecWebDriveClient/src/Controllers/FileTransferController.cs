@@ -13,11 +13,9 @@ using SpExec.WebDrive.LocalCache.Model;
 using SpExec.WebDrive.LocalCache.Model.SQLite;
 using SpExec.WebDrive.LocalCache.Repositories;
 using SpExec.WebDrive.Client.Controllers;
-using SpExec.WebDrive.Client.Enums;
 using SpExec.WebDrive.Client.Helpers;
 using SpExec.WebDrive.Client.Interfaces;
 using SpExec.WebDrive.Client.WebDriveServer;
-using VisibilityStatus=SpExec.WebDrive.Client.Enums.VisibilityStatus;
 
 #endregion
 
@@ -41,7 +39,7 @@ namespace SpExec.WebDrive.Client.Controllers
         /// <returns>Returns true if upload is complete, false if user cancelled it</returns>
         public virtual bool UploadDictation(Guid dictationId, Guid folderId, string localFolderPath, CacheItemChangeInfo[] dictationCacheItems, IWebDriveViewBase webDriveViewBase, bool isCancelable = false)
         {
-            Trace.LogEnter();
+            Trace.LogEnterC();
             var fileTransferControllerHelper = ObjectFactory.GetInstance<FileTransferControllerHelper>();
             fileTransferControllerHelper.TransferProgress += OnUploadDownloadTransferProgress;
 
@@ -64,7 +62,7 @@ namespace SpExec.WebDrive.Client.Controllers
 
         private bool UploadDictation(Guid dictationId, Guid sourceFolderId, Guid targetFolderId, string[] dictationFilePaths, WebDriveFileClientStatusForUpload[] dictationInfoForBeginUpload, FileTransferControllerHelper fileTransferControllerHelper, IWebDriveViewBase webDriveViewBase, bool isCancelable)
         {
-            Trace.LogEnter();
+            Trace.LogEnterC();
             var azureController = ObjectFactory.GetInstance<AzureController>();
             var localCacheRepository = ObjectFactory.GetInstance<ILocalCacheRepository,LocalCacheRepository>();
 
@@ -150,7 +148,7 @@ namespace SpExec.WebDrive.Client.Controllers
         /// <param name="dictationCacheItems">Contains the files corresponding to a dictation that are to be deleted with the ParentFolderId property set that indicates the folder it belongs to on the frontend</param>
         public virtual void DeleteDictation(Guid folderId, CacheItemChangeInfo[] dictationCacheItems)
         {
-            Trace.LogEnter();
+            Trace.LogEnterC();
             var fileTransferControllerHelper = ObjectFactory.GetInstance<FileTransferControllerHelper>();
             WebDriveFileInfoWithDictationId xmlFileInfo = null;
             WebDriveFileInfoWithHash[] otherFilesInfo = null;
@@ -160,7 +158,7 @@ namespace SpExec.WebDrive.Client.Controllers
 
         private void DeleteDictation(Guid folderId, WebDriveFileInfoWithDictationId xmlFileInfo, WebDriveFileInfoWithHash[] otherFilesInfo)
         {
-            Trace.LogEnter();
+            Trace.LogEnterC();
             if (xmlFileInfo != null)
             {
                 OnDeleteTransferProgress(Path.GetFileNameWithoutExtension(xmlFileInfo.Name));
@@ -183,7 +181,7 @@ namespace SpExec.WebDrive.Client.Controllers
 
         public virtual void CopyDictation(Guid sourceFolderId, CacheItemInfoWithHash[] sourceDictationCacheItems, CacheItemInfoWithHash targetDictationXmlCacheItem)
         {
-            Trace.LogEnter();
+            Trace.LogEnterC();
             FileTransferControllerHelper fileTransferControllerHelper = ObjectFactory.GetInstance<FileTransferControllerHelper>();
             WebDriveFileInfoWithDictationId xmlSourceFileInfo = null;
             WebDriveFileInfoWithHash[] otherSourceFilesInfo = null;
@@ -202,7 +200,7 @@ namespace SpExec.WebDrive.Client.Controllers
 
         public virtual DictationChangesResult GetDictationXmlChangesForFolder(Guid folderId, string[] xmlFileNamesWithFullPath, IWebDriveViewBase webDriveViewBase)
         {
-            Trace.LogEnter();
+            Trace.LogEnterC();
             List<XmlFileInfoWithHash> dictationInfo = new List<XmlFileInfoWithHash>();
             int subscriptionId = webDriveViewBase.SubscriptionId;
             var localCacheRepository = ObjectFactory.GetInstance<ILocalCacheRepository, LocalCacheRepository>();
@@ -235,7 +233,7 @@ namespace SpExec.WebDrive.Client.Controllers
 
         public virtual DictationChangesResult GetChangesForDictation(Guid folderId, CacheItemInfo[] dictationCacheItems, IWebDriveViewBase webDriveViewBase)
         {
-            Trace.LogEnter();
+            Trace.LogEnterC();
             FileTransferControllerHelper fileTransferControllerHelper = ObjectFactory.GetInstance<FileTransferControllerHelper>();
             WebDriveFileInfoWithDictationId xmlFileInfo = null;
             WebDriveFileInfoWithHash[] otherFilesInfo = null;
@@ -255,7 +253,7 @@ namespace SpExec.WebDrive.Client.Controllers
         /// <param name="localFolderPath">The local folder path where the file is to be downloaded to</param>
         public virtual void DownloadFile(CacheItemInfo cacheItemInfo, string localFolderPath, IWebDriveViewBase webDriveView)
         {
-            Trace.LogEnter();
+            Trace.LogEnterC();
             FileTransferControllerHelper fileTransferControllerHelper = ObjectFactory.GetInstance<FileTransferControllerHelper>();
             fileTransferControllerHelper.TransferProgress += OnUploadDownloadTransferProgress;
             try

@@ -5,6 +5,7 @@ namespace SpExec.WebDrive.Client.ErrorHandling
         SaveAsNewDictation = 1,
         ExportDictationLocally = 2,
         TakeServerVersion = 3,
-        ResolveLater = 4
+        ResolveLater = 4,
+        TakeServerVersionInMeanwhile = 5
     }
 }

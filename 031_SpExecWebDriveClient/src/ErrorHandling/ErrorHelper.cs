@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.ServiceModel;
 using Zentevik.GALNENIA.SpeechExec;
-using Zentevik.GALNENIA.SpeechExec.Common.ConfigurationUtil;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Core;
@@ -66,7 +65,7 @@ namespace SpExec.WebDrive.Client.ErrorHandling
             throw ex;
         }
 
-        public virtual bool HandleUploadDictationError(Exception ex, IWebDriveViewBase commonWebDriveView, bool canExportLocally, bool canAbortAlreadyExistsConflict = false)
+        public virtual bool HandleUploadDictationError(Exception ex, IWebDriveViewBase commonWebDriveView, bool canExportLocally = true, bool canAbortAlreadyExistsConflict = false)
         {
             Trace.LogEnter("ErrorHelper", "HandleUploadDictationError");
             if (ex is SynchronizeFromClientException && ex.InnerException != null)

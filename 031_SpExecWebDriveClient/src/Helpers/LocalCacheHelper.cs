@@ -60,7 +60,7 @@ namespace SpExec.WebDrive.Client.Helpers
 										continue;
 								}
 
-								if (cacheItemChangeInfo.Operation != LocalCacheOperation.Add__)
+								if (cacheItemChangeInfo.Operation != LocalCacheOperation.New)
 								{
 										allMatch = false;
 										break;
@@ -77,7 +77,7 @@ namespace SpExec.WebDrive.Client.Helpers
 						bool allMatch = true;
 						foreach (CacheItemInfo cacheItemInfo in dictationCacheItems)
 						{
-								if (localCacheRepository.GetCacheItem(cacheItemInfo).Operation != LocalCacheOperation.__Del_)
+								if (localCacheRepository.GetCacheItem(cacheItemInfo).Operation != LocalCacheOperation.Delete)
 								{
 										allMatch = false;
 										break;
@@ -511,13 +511,13 @@ namespace SpExec.WebDrive.Client.Helpers
 				{
 						Trace.LogEnter("LocalCacheHelper", "IsDictationInUploadQueue", "{0}", dictationPath);
 
-						return GetCacheItemStateInUploadQueue(dictationPath, webDriveViewBase) != CacheItemStateInUploadQueue.None;
+						return GetCacheItemStateInUploadQueue(dictationPath, webDriveViewBase) != CacheItemStateInUploadQueue.NotInUploadQueue;
 				}
 
 				public virtual bool IsDictationInUploadQueue(CacheItemInfo cacheItemInfo)
 				{
 						Trace.LogEnter("LocalCacheHelper", "IsDictationInUploadQueue");
-						return ObjectFactory.GetInstance<ILocalCacheRepository, LocalCacheRepository>().GetCacheItemStateInUploadQueue(cacheItemInfo) != CacheItemStateInUploadQueue.None;
+						return ObjectFactory.GetInstance<ILocalCacheRepository, LocalCacheRepository>().GetCacheItemStateInUploadQueue(cacheItemInfo) != CacheItemStateInUploadQueue.NotInUploadQueue;
 				}
 
 				public virtual bool IsFilePathTooLongForDownload(CacheItemInfo cacheItemInfo, string localFolderPathWithHierarchy)

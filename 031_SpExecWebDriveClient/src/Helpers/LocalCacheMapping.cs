@@ -3,7 +3,7 @@ namespace SpExec.WebDrive.Client.Helpers
   using System;
   using System.Collections.Generic;
   using Zentevik.GALNENIA.SpeechExec.Core;
-  using Zentevik.GALNENIA.SpeechExec.Trace;
+  using Zentevik.GALNENIA.SpeechExec;
   using SpExec.WebDrive.LocalCache.Interfaces;
   using SpExec.WebDrive.LocalCache.Model;
   using SpExec.WebDrive.LocalCache.Model.SQLite;

@@ -1,12 +1,11 @@
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Zentevik.GALNENIA.SpeechExec;
 using SpExec.WebDrive.Client.Exceptions;
 using SpExec.WebDrive.Client.WebDriveServer;
 using SpExec.WebDrive.LocalCache.Interfaces;
 using SpExec.WebDrive.LocalCache.Model;
 using SpExec.WebDrive.LocalCache.Repositories;
-using Zentevik.GALNENIA.SpeechExec.Exceptions;
 
 using System;
 using System.Collections.Generic;
@@ -34,7 +33,7 @@ namespace SpExec.WebDrive.Client.ViewModels
         /// <param name="refreshFolderView">The refresh folder view.</param>
         public RefreshFolderVM(IRefreshFolderView refreshFolderView)
         {
-            Log.LogEnter("RefreshFolderVM", "RefreshFolderVM");
+            Trace.LogEnter("RefreshFolderVM", "RefreshFolderVM");
 
             _refreshFolderView = refreshFolderView;
         }
@@ -51,7 +50,7 @@ namespace SpExec.WebDrive.Client.ViewModels
         /// <returns>List of files that was deleted.</returns>
         internal virtual ProcessFilesResult DeleteRemovedFilesWithNoOperation(WebDriveFileInfoWithHash[] filesToDelete, Guid folderId, int subscriptionId, string localFolderPath)
         {
-            Log.LogEnter("RefreshFolderVM", "DeleteRemovedFilesWithNoOperation");
+            Trace.LogEnter("RefreshFolderVM", "DeleteRemovedFilesWithNoOperation");
 
             ProcessFilesResult deletedFilesResult = new ProcessFilesResult();
             {
@@ -65,7 +64,7 @@ namespace SpExec.WebDrive.Client.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        Log.LogError(ex);
+                        Trace.LogError(ex);
                     }
                 }
             }
@@ -82,7 +81,7 @@ namespace SpExec.WebDrive.Client.ViewModels
         /// <returns>List of files that has been downloaded.</returns>
         internal virtual ProcessFilesResult DownloadNewAndChangedFiles(WebDriveFileInfoWithDictationId[] filesToDownload, Guid folderId, int subscriptionId, string localFolderPath)
         {
-            Log.LogEnter("RefreshFolderVM", "DownloadNewAndChangedFiles");
+            Trace.LogEnter("RefreshFolderVM", "DownloadNewAndChangedFiles");
 
             ProcessFilesResult downloadFilesResult = new ProcessFilesResult();
 
@@ -108,7 +107,7 @@ namespace SpExec.WebDrive.Client.ViewModels
                             continue;
                         else if (_LocalCacheHelper.IsFilePathTooLongForDownload(itemToDownload, pathToDownload))
                         {
-                            Log.LogError("File path is too long for download: " + System.IO.Path.Combine(pathToDownload, itemToDownload.FileName));
+                            Trace.LogError("File path is too long for download: " + System.IO.Path.Combine(pathToDownload, itemToDownload.FileName));
                             continue;
                         }
                        
@@ -129,7 +128,7 @@ namespace SpExec.WebDrive.Client.ViewModels
                         }
                         catch (Exception removalEx)
                         {
-                            Log.LogError(removalEx);
+                            Trace.LogError(removalEx);
                         }
 
                         downloadFilesResult.AddFile(System.IO.Path.Combine(pathToDownload, itemToDownload.FileName));
@@ -141,7 +140,7 @@ namespace SpExec.WebDrive.Client.ViewModels
                     }
                     catch (Exception ex)
                     {
-                        Log.LogError(ex);
+                        Trace.LogError(ex);
                     }
                 }
             }
@@ -154,7 +153,7 @@ namespace SpExec.WebDrive.Client.ViewModels
 
         private void OnTransferProgress(string fileName, int progress)
         {
-            Log.LogEnter("RefreshFolderVM", "OnTransferProgress");
+            Trace.LogEnter("RefreshFolderVM", "OnTransferProgress");
 
             _refreshFolderView.UpdateProgressText(String.Format(SpExec.WebDrive.Client.Properties.Resources.DownloadingFile, fileName));
             _refreshFolderView.UpdateProgressPercent(progress);
@@ -168,15 +167,15 @@ namespace SpExec.WebDrive.Client.ViewModels
         /// <param name="excludeItemsWithLocalOperation">if set to <c>true</c> [exclude items with local operation].</param>
         private DictationChangesResult GetDictationXmlChanges(Guid folderId, string localFolderPath, bool excludeItemsWithLocalOperation)
         {
-            Log.LogEnter("RefreshFolderVM", "GetDictationXmlChanges");
+            Trace.LogEnter("RefreshFolderVM", "GetDictationXmlChanges");
 
             // Get local file list info
-            Log.Log("GetXmlFilesInFolder START");
+            Trace.Log("GetXmlFilesInFolder START");
             string[] filesNamesAndHashes = _refreshFolderView.GetXmlFilesInFolder(localFolderPath);
-            Log.Log("GetXmlFilesInFolder END");
+            Trace.Log("GetXmlFilesInFolder END");
 
             DictationChangesResult dictChange = _FileTransferController.GetDictationXmlChangesForFolder(folderId, filesNamesAndHashes, _refreshFolderView);
-            Log.Log("GetDictationXmlChangesForFolder END");
+            Trace.Log("GetDictationXmlChangesForFolder END");
             return dictChange;
         }
 
@@ -186,7 +185,7 @@ namespace SpExec.WebDrive.Client.ViewModels
         /// <returns>The Usersettingscontext</returns>
         private UserSettingsContext ConnectToWebDrive(ErrorHandlingType errorHandlingType, bool synchronizeFromClient)
         {
-            Log.LogEnter("RefreshFolderVM", "ConnectToWebDrive");
+            Trace.LogEnter("RefreshFolderVM", "ConnectToWebDrive");
 
             MainController mainController = ObjectFactory.GetInstance<MainController>(generateNewObjectInEachCall: true);
 
@@ -206,7 +205,7 @@ namespace SpExec.WebDrive.Client.ViewModels
         /// <param name="localFolderPath">The path to the folder to refresh</param>
         public void Refresh(string localFolderPath)
         {
-            Log.LogEnter("RefreshFolderVM", "Refresh");
+            Trace.LogEnter("RefreshFolderVM", "Refresh");
 
             Refresh(new string[]{localFolderPath});
         }
@@ -217,7 +216,7 @@ namespace SpExec.WebDrive.Client.ViewModels
         /// <param name="localFolderPaths">The paths to the folders to refresh</param>
         public void Refresh(string[] localFolderPaths)
         {
-            Log.LogEnter("RefreshFolderVM", "Refresh");
+            Trace.LogEnter("RefreshFolderVM", "Refresh");
 
             Refresh(localFolderPaths, false);
         }
@@ -233,14 +232,14 @@ namespace SpExec.WebDrive.Client.ViewModels
         /// </returns>
         public RefreshFolderResult[] Refresh(string[] localFolderPaths, bool showError)
         {
-            Log.LogEnter("RefreshFolderVM", "Refresh");
+            Trace.LogEnter("RefreshFolderVM", "Refresh");
 
             List<RefreshFolderResult> refreshedFiles = new List<RefreshFolderResult>();
 
             try
             {
                 _refreshFolderView.UpdateProgressText(SpExec.WebDrive.Client.Properties.Resources.ConnectingToWebDrive);
-                ConnectToWebDrive(showError ? ErrorHandlingType.ShowErrorDialogs : ErrorHandlingType.DoNotShowErrorsAndIgnoreConnectionErrors, true);
+                ConnectToWebDrive(showError ? ErrorHandlingType.AlwaysShowErrors : ErrorHandlingType.DoNotShowErrorsAndIgnoreConnectionErrors, true);
 
                 if (localFolderPaths != null)
                 {
@@ -274,7 +273,7 @@ namespace SpExec.WebDrive.Client.ViewModels
                 if (showError)
                     _refreshFolderView.HandleExceptions(ex);
                 else
-                    Log.LogError(ex);
+                    Trace.LogError(ex);
             }
             finally
             {
@@ -290,7 +289,7 @@ namespace SpExec.WebDrive.Client.ViewModels
         /// <returns>Folders</returns>
         public WebDriveFolder[] GetFoldersForBackgroundSynchronization()
         {
-            Log.LogEnter("RefreshFolderVM", "GetFoldersForBackgroundSynchronization");
+            Trace.LogEnter("RefreshFolderVM", "GetFoldersForBackgroundSynchronization");
             
             try
             {
@@ -310,7 +309,7 @@ namespace SpExec.WebDrive.Client.ViewModels
             catch (OfflineModeException) { }
             catch (Exception ex)
             {
-                Log.LogError(ex);
+                Trace.LogError(ex);
             }
 
             return null;
@@ -318,7 +317,7 @@ namespace SpExec.WebDrive.Client.ViewModels
 
         public RefreshFolderResultWithOperation RefreshFolder(WebDriveFolder folder, string folderFriendlyName, int progressValue)
         {
-            Log.LogEnter("RefreshFolderVM", "RefreshFolder","{0}",folderFriendlyName);
+            Trace.LogEnter("RefreshFolderVM", "RefreshFolder","{0}",folderFriendlyName);
 
             RefreshFolderOperation operation = RefreshFolderOperation.Completed;
             RefreshFolderResult result = new RefreshFolderResult(); ;
@@ -363,7 +362,7 @@ namespace SpExec.WebDrive.Client.ViewModels
             }
             catch (Exception ex)
             {
-                Log.LogError(ex);
+                Trace.LogError(ex);
             }
 
             return new RefreshFolderResultWithOperation() { Result = result, Operation = operation };

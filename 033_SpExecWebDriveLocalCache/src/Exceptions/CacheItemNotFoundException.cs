@@ -13,7 +13,7 @@ namespace SpExec.WebDrive.LocalCache.Exceptions {
         }
 
         public CacheItemNotFoundException(CacheItemInfoWithoutId notFoundCacheItem) : base(string.Format("Cache item not found in local cache database! FileName: {0}, FolderID: {1}, SubscriptionID: {2}",
-                                                                                                 notFoundCacheItem.FileName, notFoundCacheItem.WebDriveFolderId, notFoundCacheItem.SubscriptionId)) {
+                                                                                                 notFoundCacheItem?.FileName, notFoundCacheItem?.WebDriveFolderId, notFoundCacheItem?.SubscriptionId)) {
             NotFoundCacheItem = notFoundCacheItem;
         }
 

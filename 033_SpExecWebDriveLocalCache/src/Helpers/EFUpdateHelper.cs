@@ -19,17 +19,17 @@ namespace SpExec.WebDrive.LocalCache.Helpers {
             try {
                 _ObjectContextHelper.SaveChanges(ctx);
             }
-            catch (OptimisticConcurrencyException e) {
+            catch (System.Data.Entity.Infrastructure.DbUpdateConcurrencyException e) {
 
                 if (retryCount > 0) {
                     _ObjectContextHelper.Refresh(ctx,System.Data.Entity.Core.Objects.RefreshMode.ClientWins,ctx.CacheItems);
                     SaveChangesOfContext(ctx, retryCount-1);
                 }
                 else {
-                    throw new LocalCacheRepositoryException("OptimisticConcurrencyException occured when updating local cache database!", e);
+                    throw new LocalCacheRepositoryException("DbUpdateConcurrencyException occured when updating local cache database!", e);
                 }
             }
-            catch (UpdateException e) {
+            catch (System.Data.Entity.Infrastructure.DbUpdateException e) {
 
                 if (e.InnerException is System.Data.Entity.Core.UpdateException) {
                     var updateException = e.InnerException as System.Data.Entity.Core.UpdateException;

@@ -4,6 +4,7 @@ namespace SpExec.WebDrive.LocalCache.Model
     {
         NotInUploadQueue,
         ExistsOnServer,
-        OnlyExistsLocally
+        OnlyExistsLocally,
+        WaitingForDeleteInUploadQueue
     }
 }

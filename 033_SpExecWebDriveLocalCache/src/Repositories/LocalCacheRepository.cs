@@ -4,7 +4,7 @@ using System.Data.Entity;
 using System.Linq;
 using System.IO;
 using System.Data.Common;
-using System.Data.EntityClient;
+using System.Data.Entity.Core.EntityClient;
 using System.Diagnostics;
 using System.Data.SQLite;
 using System.Reflection;
@@ -16,6 +16,7 @@ using Trace = Zentevik.GALNENIA.SpeechExec.Trace;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using SpExec.WebDrive.LocalCache.Model.SQLite;
 using SpExec.WebDrive.LocalCache.Model;
+using LastCacheItemOperation = SpExec.WebDrive.LocalCache.Model.LocalCacheOperation;
 using SpExec.WebDrive.LocalCache.Exceptions;
 using SpExec.WebDrive.LocalCache.Helpers;
 using SpExec.WebDrive.LocalCache.Interfaces;
@@ -183,8 +184,8 @@ namespace SpExec.WebDrive.LocalCache.Repositories
             Trace.LogEnter(nameof(LocalCacheRepository), nameof(GetOldCacheItemBeforeUpdate));
 
             OldCacheItemBeforeUpdate oldItem = ctx.OldCacheItemBeforeUpdates.Where(i =>
-                string.Compare(i.FileName, cacheItemIdentifier.FileName, true) == 0 &&
-                string.Compare(i.Hierarchy, cacheItemIdentifier.Hierarchy, true) == 0 &&
+                i.FileName.ToLower() == cacheItemIdentifier.FileName.ToLower() &&
+                i.Hierarchy.ToLower() == cacheItemIdentifier.Hierarchy.ToLower() &&
                 i.WebDriveFolderId == cacheItemIdentifier.WebDriveFolderId &&
                 i.SubscriptionId == cacheItemIdentifier.SubscriptionId
                 ).FirstOrDefault();
@@ -1673,9 +1674,9 @@ namespace SpExec.WebDrive.LocalCache.Repositories
 
             using (Entities ctx = new Entities(_EntityConnectionString, SQLiteConnectionStrategy.Default))
             {
-                foreach (var item in ctx.CacheItemToUploads.Where(c => string.Compare(c.AccountName, accountName, true) == 0 &&
-                                                                        c.CacheItem.SubscriptionId == subscriptionId ||
-                                                                        commonFolderIdSet.Contains(c.CacheItem.WebDriveFolderId)))
+                foreach (var item in ctx.CacheItemToUploads.Where(c => c.AccountName.ToLower() == accountName.ToLower() &&
+                                                                        (c.CacheItem.SubscriptionId == subscriptionId ||
+                                                                        commonFolderIdSet.Contains(c.CacheItem.WebDriveFolderId))))
                 {
                     infos.Add(item.GetItemInfoFromCacheItemToUpload());
                 }
@@ -1734,7 +1735,7 @@ namespace SpExec.WebDrive.LocalCache.Repositories
                     int value;
                     if (int.TryParse(reader.GetValue(0).ToString(), out value))
                     {
-                        return value == 0 ? CacheItemStateInUploadQueue.WaitingToUploadInUploadQueue : CacheItemStateInUploadQueue.WaitingForDeleteInUploadQueue;
+                        return value == 0 ? CacheItemStateInUploadQueue.OnlyExistsLocally : CacheItemStateInUploadQueue.WaitingForDeleteInUploadQueue;
                     }
                 }
                 return CacheItemStateInUploadQueue.ExistsOnServer;

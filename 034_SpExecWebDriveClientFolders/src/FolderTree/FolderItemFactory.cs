@@ -1,11 +1,12 @@
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Internal;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Zentevik.GALNENIA.SpeechExec;
 using SpExec.Common.Environment;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
 
 using SpExec.WebDrive.LocalCache;
+using FolderType = Zentevik.GALNENIA.SpeechExec.Common.IDs.FolderType;
 
 namespace SpExec.WebDrive.Client.Folders.FolderTree
 {
@@ -14,7 +15,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
     {
         public SELiveFolderItem CreateFolderItem(DSAPPSETTINGS.LIVEFOLDERSRow liveFolderRow)
         {
-            LogAgent.Logger.LogEnter("FolderItemFactory", "CreateFolderItem");
+            Trace.LogEnter("FolderItemFactory", "CreateFolderItem");
             var key = new SELiveFolderKey(liveFolderRow.SubscriptionID, liveFolderRow.FolderID);
 
             FolderType folderType = GetFolderItemType((WebDriveFolderTypes) liveFolderRow.FolderTypeForCurrentUser);
@@ -32,7 +33,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         public SELiveFolderItem CreateFolderItem(DSAPPSETTINGS.FOLDERSRow folderRow)
         {
-            LogAgent.Logger.LogEnter("FolderItemFactory", "CreateFolderItem");
+            Trace.LogEnter("FolderItemFactory", "CreateFolderItem");
 
             var key = new SELiveFolderKey(0, System.Guid.NewGuid());
             FolderType folderType = FolderType.VIRTUAL_FOLDER;
@@ -48,7 +49,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         private FolderType GetFolderItemType(WebDriveFolderTypes liveFolderTypeForCurrentUser)
         {
-            LogAgent.Logger.LogEnter("FolderItemFactory", "GetFolderItemType");
+            Trace.LogEnter("FolderItemFactory", "GetFolderItemType");
 
             FolderType result=null;
 

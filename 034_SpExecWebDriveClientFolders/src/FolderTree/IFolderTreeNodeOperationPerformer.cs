@@ -1,6 +1,4 @@
-using Zentevik.GALNENIA.SpeechExec.UICommon.Data;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Data.Servers;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
 

@@ -1,6 +1,7 @@
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Zentevik.GALNENIA.SpeechExec;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
+using FolderType = Zentevik.GALNENIA.SpeechExec.Common.IDs.FolderType;
 
 namespace SpExec.WebDrive.Client.Folders.FolderTree
 {
@@ -8,7 +9,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
     {
         public SELiveFolderItem(SELiveFolderKey seLiveFolderKey, FolderType folderType) : base(seLiveFolderKey, folderType)
         {
-            LogAgent.Logger.LogEnter("SELiveFolderItem", "SELiveFolderItem");
+            Trace.LogEnter("SELiveFolderItem", "SELiveFolderItem");
         }
     }
 }

@@ -1,7 +1,8 @@
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Zentevik.GALNENIA.SpeechExec;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
+using FolderType = Zentevik.GALNENIA.SpeechExec.Common.IDs.FolderType;
 
 namespace SpExec.WebDrive.Client.Folders.FolderTree
 {
@@ -11,7 +12,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         public SELiveFolderItemBase(SELiveFolderKey seLiveFolderKey, FolderType folderType) : base(seLiveFolderKey.FolderKey, folderType, "", "")
         {
-            LogAgent.Logger.LogEnter("SELiveFolderItemBase", "SELiveFolderItemBase");
+            Trace.LogEnter("SELiveFolderItemBase", "SELiveFolderItemBase");
             SELiveFolderKey = seLiveFolderKey;
         }
     }

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using Infragistics.Win.UltraWinTree;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Trace = Zentevik.GALNENIA.SpeechExec.Trace;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
 
@@ -13,7 +13,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         public TreeClearer(IFolderTreeNodeOperationPerformer treeNodeOperationPerformer)
         {
-            LogAgent.Logger.LogEnter("TreeClearer", "TreeClearer");
+            Trace.LogEnter("TreeClearer", "TreeClearer");
             if (treeNodeOperationPerformer == null)
             {
                 throw new ArgumentNullException("treeNodeOperationPerformer");
@@ -23,19 +23,19 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         public void ClearFullNodeTree(TreeNodesCollection treeNodesCollection)
         {
-            LogAgent.Logger.LogEnter("TreeClearer", "ClearFullNodeTree");
+            Trace.LogEnter("TreeClearer", "ClearFullNodeTree");
             var stopWatch = Stopwatch.StartNew();
 
             ClearNodeCollection(treeNodesCollection);
 
             stopWatch.Stop();
-            LogAgent.Logger.Log(string.Format("ClearFullNodeTree took {0} ms", stopWatch.ElapsedMilliseconds));
+            Trace.Log(string.Format("ClearFullNodeTree took {0} ms", stopWatch.ElapsedMilliseconds));
         }
 
 
         protected virtual void ClearNodeCollection(TreeNodesCollection treeNodesCollection)
         {
-            LogAgent.Logger.LogEnter("TreeClearer", "ClearNodeCollection");
+            Trace.LogEnter("TreeClearer", "ClearNodeCollection");
             if (treeNodesCollection == null || treeNodesCollection.Count == 0)
             {
                 return;
@@ -57,7 +57,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
                 }
                 catch (Exception exc)
                 {
-                    LogAgent.Logger.LogError(exc);
+                    Trace.LogError(exc);
                 }
                 if (treeNodeBase != null)
                 {
@@ -70,7 +70,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
                         }
                         catch (Exception exc)
                         {
-                            LogAgent.Logger.LogError(exc);
+                            Trace.LogError(exc);
                         }
                     }
                     RemoveNode(treeNodesCollection, treeNodeBase);
@@ -84,15 +84,15 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         protected virtual void RemoveNode(TreeNodesCollection treeNodesCollection, UltraTreeNode node)
         {
-            LogAgent.Logger.LogEnter("TreeClearer", "RemoveNode");
+            Trace.LogEnter("TreeClearer", "RemoveNode");
             if (node == null)
             {
-                LogAgent.Logger.LogError("Null node argument for TreeBuilder.RemoveNode!");
+                Trace.LogError("Null node argument for TreeBuilder.RemoveNode!");
                 return;
             }
             if (treeNodesCollection == null)
             {
-                LogAgent.Logger.LogError("Null nodecollection argument for TreeBuilder.RemoveNode!");
+                Trace.LogError("Null nodecollection argument for TreeBuilder.RemoveNode!");
                 return;
             }
             try
@@ -101,7 +101,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
             }
             catch (Exception exc)
             {
-                LogAgent.Logger.LogError("Exception in TreeBuilder.RemoveNode.", exc);
+                Trace.LogError("Exception in TreeBuilder.RemoveNode.", exc);
             }
         }
     }

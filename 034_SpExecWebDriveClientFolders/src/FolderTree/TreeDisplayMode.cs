@@ -1,4 +1,4 @@
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Zentevik.GALNENIA.SpeechExec;
 
 namespace SpExec.WebDrive.Client.Folders.FolderTree
 {
@@ -9,7 +9,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         public TreeDisplayMode(bool isOnline, bool isTodoVisible)
         {
-            LogAgent.Logger.LogEnter("TreeDisplayMode", "TreeDisplayMode", "{0}, {1}", isOnline, isTodoVisible);
+            Trace.LogEnter("TreeDisplayMode", "TreeDisplayMode", "{0}, {1}", isOnline, isTodoVisible);
             IsOnline = isOnline;
             IsTodoVisible = isTodoVisible;
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using Infragistics.Win.UltraWinTree;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Trace = Zentevik.GALNENIA.SpeechExec.Trace;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
@@ -14,7 +14,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
     {
         internal void ChangeNodesCollectionOnlineState(TreeNodesCollection treeNodesCollection, TreeDisplayMode treeDisplayMode)
         {
-            LogAgent.Logger.LogEnter("TreeOnlineStateChanger", "ChangeNodesCollectionOnlineState");
+            Trace.LogEnter("TreeOnlineStateChanger", "ChangeNodesCollectionOnlineState");
             foreach (UltraTreeNode node in treeNodesCollection)
             {
                 var onlineNode = node as IOnlineOfflineTreenode;
@@ -34,14 +34,14 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         internal void ChangeNodeOnlineState(IOnlineOfflineTreenode node, TreeDisplayMode treeDisplayMode)
         {
-            LogAgent.Logger.LogEnter("TreeOnlineStateChanger", "ChangeNodeOnlineState");
+            Trace.LogEnter("TreeOnlineStateChanger", "ChangeNodeOnlineState");
             node.OnlineOfflineBehavior.IsTodoVisible = treeDisplayMode.IsTodoVisible;
             node.OnlineOfflineBehavior.IsOnline = treeDisplayMode.IsOnline;
         }
 
         internal void Run(SELiveFoldersTopNode seLiveTopNode, TreeDisplayMode treeDisplayMode)
         {
-            LogAgent.Logger.LogEnter("TreeOnlineStateChanger", "Run");
+            Trace.LogEnter("TreeOnlineStateChanger", "Run");
             var stopWatch = Stopwatch.StartNew();
             ChangeNodesCollectionOnlineState(seLiveTopNode.Nodes, treeDisplayMode);
             seLiveTopNode.OnlineOfflineBehavior.IsOnline = treeDisplayMode.IsOnline;
@@ -52,12 +52,12 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
                 subscriptionName = settingsController.Settings.APPSETTINGS.GetSettingValue("WebDrive_SubscriptionName");
             }
             seLiveTopNode.Text = treeDisplayMode.IsOnline
-                                     ? string.IsNullOrEmpty(subscriptionName) ? Resources.WebDriveTreeNode_Top_Default : string.Format(Resources.WebDriveTreeNode_Top_Online, subscriptionName)
-                                     : Resources.WebDriveTreeNode_Top_Offline;
+                                     ? string.IsNullOrEmpty(subscriptionName) ? Properties.Resources.WebDriveTreeNode_Top_Default : string.Format(Properties.Resources.WebDriveTreeNode_Top_Online, subscriptionName)
+                                     : Properties.Resources.WebDriveTreeNode_Top_Offline;
             seLiveTopNode.Override.ShowExpansionIndicator = ShowExpansionIndicator.CheckOnExpand;
             seLiveTopNode.Override.HotTracking = Infragistics.Win.DefaultableBoolean.True;
             stopWatch.Stop();
-            LogAgent.Logger.Log(
+            Trace.Log(
                 string.Format("TreeOnlineStateChanger.Run for isOnline:{0} took {1} ms", treeDisplayMode.IsOnline, stopWatch.ElapsedMilliseconds));
         }
     }

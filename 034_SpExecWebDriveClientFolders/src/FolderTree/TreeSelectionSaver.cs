@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Infragistics.Win.UltraWinTree;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Zentevik.GALNENIA.SpeechExec;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
@@ -20,7 +20,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         public TreeSelectionSaver(SELiveFoldersTopNode SELiveTopNode, IFolderTreeNodeOperationPerformer folderTreeNodeOperationPerformer)
         {
-            LogAgent.Logger.LogEnter("TreeSelectionSaver", "TreeSelectionSaver");
+            Trace.LogEnter("TreeSelectionSaver", "TreeSelectionSaver");
             if (SELiveTopNode == null)
             {
                 throw new ArgumentNullException("SELiveTopNode");
@@ -36,7 +36,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         internal void ClearSelection()
         {
-            LogAgent.Logger.LogEnter("TreeSelectionSaver", "ClearSelection");
+            Trace.LogEnter("TreeSelectionSaver", "ClearSelection");
             StoredSelection = null;
         }
 
@@ -46,13 +46,13 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
         /// </summary>
         private string GetTopLevelNodeKey(UltraTreeNode node)
         {
-            LogAgent.Logger.LogEnter("TreeSelectionSaver", "GetTopLevelNodeKey");
+            Trace.LogEnter("TreeSelectionSaver", "GetTopLevelNodeKey");
             return (node.Parent == _SELiveTopNode) ? node.Key : GetTopLevelNodeKey(node.Parent);
         }
 
         internal void StoreSelection()
         {
-            LogAgent.Logger.LogEnter("TreeSelectionSaver", "StoreSelection");
+            Trace.LogEnter("TreeSelectionSaver", "StoreSelection");
             TreeNodeBase selectedNode = null;
             try
             {
@@ -74,7 +74,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         private UltraTreeNode GetNodeToReselect(UltraTreeNode parentNode)
         {
-            LogAgent.Logger.LogEnter("TreeSelectionSaver", "GetNodeToReselect");
+            Trace.LogEnter("TreeSelectionSaver", "GetNodeToReselect");
             if ((parentNode == null) || (parentNode.Nodes.Count == 0))
             {
                 return null;
@@ -98,7 +98,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         internal void RestoreSelection()
         {
-            LogAgent.Logger.LogEnter("TreeSelectionSaver", "RestoreSelection");
+            Trace.LogEnter("TreeSelectionSaver", "RestoreSelection");
             if (StoredSelection == null)
             {
                 return;
@@ -118,20 +118,20 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         protected virtual void LegacyRestorePreviouslySelectedNodeSafe()
         {
-            LogAgent.Logger.LogEnter("TreeSelectionSaver", "LegacyRestorePreviouslySelectedNodeSafe");
+            Trace.LogEnter("TreeSelectionSaver", "LegacyRestorePreviouslySelectedNodeSafe");
             try
             {
                 _folderTreeNodeOperationPerformer.LegacyRestorePreviouslySelectedNode();
             }
             catch(Exception exc)
             {
-                LogAgent.Logger.LogError(exc);
+                Trace.LogError(exc);
             }
         }
 
         private void MakeNodeSelectedSafe(UltraTreeNode node)
         {
-            LogAgent.Logger.LogEnter("TreeSelectionSaver", "MakeNodeSelectedSafe");
+            Trace.LogEnter("TreeSelectionSaver", "MakeNodeSelectedSafe");
             if (node != null)
             {
                 try
@@ -147,7 +147,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
 
         private bool IsNodeValidForSelectionRestore(UltraTreeNode node)
         {
-            LogAgent.Logger.LogEnter("TreeSelectionSaver", "IsNodeValidForSelectionRestore");
+            Trace.LogEnter("TreeSelectionSaver", "IsNodeValidForSelectionRestore");
             if (node == null)
             {
                 return false;

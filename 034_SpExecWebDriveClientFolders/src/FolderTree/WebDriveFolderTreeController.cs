@@ -366,7 +366,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
                 {
                     if (node.Value != null)
                     {
-                        SELiveTopNode.Nodes.Add(node.Value);
+                        SELiveTopNode.Nodes.Add((UltraTreeNode)node.Value);
                     }
                 }
 

@@ -514,7 +514,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
                 CacheItemStateInUploadQueue stateInQueue =
                     ObjectFactory.GetInstance<LocalCacheHelper>().GetCacheItemStateInUploadQueue(localPath, view);
 
-                if (stateInQueue == CacheItemStateInUploadQueue.NotExists)
+                if (stateInQueue == CacheItemStateInUploadQueue.NotInUploadQueue)
                 {
                     return true;
                 }

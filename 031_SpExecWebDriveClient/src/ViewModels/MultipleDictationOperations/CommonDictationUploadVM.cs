@@ -9,7 +9,6 @@ using SpExec.WebDrive.Client.Exceptions;
 using SpExec.WebDrive.Client.Helpers;
 using SpExec.WebDrive.Client.Interfaces;
 using SpExec.WebDrive.LocalCache.Model;
-using SpExec.WebDrive.Client.Model;
 
 namespace SpExec.WebDrive.Client.ViewModels.MultipleDictationOperations
 {

@@ -1,8 +1,6 @@
-using Zentevik.GALNENIA.SpeechExec.SpeechPlayer;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.Provider;
-using Zentevik.GALNENIA.SpeechExec.Trace;
+using Zentevik.GALNENIA.SpeechExec;
 using SpExec.WebDrive.Client.Exceptions;
 using SpExec.WebDrive.Client.Helpers;
 using SpExec.WebDrive.Client.Interfaces;
@@ -16,7 +14,7 @@ namespace SpExec.WebDrive.Client.ViewModels.SingleDictationOperations
     {
         public PlaybackDictationVM(IWebDriveViewBase playbackDictationView):base(playbackDictationView)
         {
-            Log.LogEnter("PlaybackDictationVM", "PlaybackDictationVM");
+            Trace.LogEnter("PlaybackDictationVM", "PlaybackDictationVM");
         }
         /// <summary>
         /// Plays a dictation
@@ -24,7 +22,7 @@ namespace SpExec.WebDrive.Client.ViewModels.SingleDictationOperations
         /// <param name="dictationFilePath">dictation file path</param>
         public bool Playback(string dictationFilePath)
         {
-            Log.LogEnter("PlaybackDictationVM", "Playback", "{0}", dictationFilePath);
+            Trace.LogEnter("PlaybackDictationVM", "Playback", "{0}", dictationFilePath);
 
             return DoOperation(dictationFilePath, OfflineFunction, OnlineFunction);
         }
@@ -40,7 +38,7 @@ namespace SpExec.WebDrive.Client.ViewModels.SingleDictationOperations
         /// <exception cref="OfflineModeException"></exception>
         public bool OfflineFunction(string dictationFilePath)
         {
-            Log.LogEnter("PlaybackDictationVM", "OfflineFunction", "{0}", dictationFilePath);
+            Trace.LogEnter("PlaybackDictationVM", "OfflineFunction", "{0}", dictationFilePath);
 
             if (ObjectFactory.GetInstance<LocalCacheHelper>().IsAudioFileProperlyDownloaded(dictationFilePath, _webDriveViewBase))
             {
@@ -65,7 +63,7 @@ namespace SpExec.WebDrive.Client.ViewModels.SingleDictationOperations
         /// </returns>
         public bool OnlineFunction(string dictationFilePath)
         {
-            Log.LogEnter("PlaybackDictationVM", "OnlineFunction", "{0}", dictationFilePath);
+            Trace.LogEnter("PlaybackDictationVM", "OnlineFunction", "{0}", dictationFilePath);
 
             dictationFilePath = ObjectFactory.GetInstance<WebDriveUtility>().ObtainMissingDictationFiles(dictationFilePath, _webDriveViewBase, true, GetWebDriveFileTypes.Xml | GetWebDriveFileTypes.Audio | GetWebDriveFileTypes.Document);
 

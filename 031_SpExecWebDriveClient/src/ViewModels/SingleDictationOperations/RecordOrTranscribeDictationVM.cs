@@ -57,7 +57,7 @@ namespace SpExec.WebDrive.Client.ViewModels.SingleDictationOperations
                 else
                 {
                     dictationFilePath = ObjectFactory.GetInstance<WebDriveUtility>().ObtainMissingDictationFiles(dictationFilePath,
-                        _recordOrTranscribeDictationView);
+                        _recordOrTranscribeDictationView, false);
                     if (string.IsNullOrEmpty(dictationFilePath))
                     {
                         _recordOrTranscribeDictationView.ShowErrorDialog(Resources.ErrorDictationDeleted);

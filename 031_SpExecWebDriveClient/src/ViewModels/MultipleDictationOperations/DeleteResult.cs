@@ -1,0 +1,9 @@
+namespace SpExec.WebDrive.Client.ViewModels.MultipleDictationOperations
+{
+    public enum DeleteResult
+    {
+        Success,
+        FailedBecauseBeingUploaded,
+        ErrorOccured
+    }
+}

@@ -1,0 +1,8 @@
+namespace SpExec.WebDrive.Client.ViewModels
+{
+    public enum RefreshFolderOperation
+    {
+        Completed,
+        Interrupted
+    }
+}

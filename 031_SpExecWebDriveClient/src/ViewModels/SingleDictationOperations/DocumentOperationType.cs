@@ -1,0 +1,9 @@
+namespace SpExec.WebDrive.Client.ViewModels.SingleDictationOperations
+{
+    public enum DocumentOperationType
+    {
+        Attach,
+        Detach,
+        Synchronize
+    }
+}
