@@ -3,7 +3,7 @@ using System;
 namespace Zentevik.GALNENIA.SpeechExec.DictController
 {
     /// <summary>The properties of a dictation, as its XML file holds them.</summary>
-    public interface IDictationProperty
+    public interface IDictationProperty : IDictationPropertyCustomGetSet
     {
         void GetDictationPropertyIdentifiers(ref string[] alProperties);
         void SaveDictationProperties();

@@ -4,7 +4,7 @@ using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing;
 namespace Zentevik.GALNENIA.SpeechExec.Dictation
 {
     /// <summary>The dictation module; its licensing decides whether the product may be used.</summary>
-    public class SpeechExecDictation
+    public partial class SpeechExecDictation
     {
         public LicenseController EnterpriseLicensing { get; } = new LicenseController();
 

@@ -19,5 +19,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation.Licensing
         {
             DongleLicenseManager.RequestLicense(m_licenseId);
         }
+
+        /// <summary>
+        /// Asks the enterprise licence server for a licence of the kind; true when it was denied. No licence
+        /// server can be reached from here, so every request is denied.
+        /// </summary>
+        public bool RequestLicenseEx(LicenseSubType subType)
+        {
+            return true;
+        }
     }
 }

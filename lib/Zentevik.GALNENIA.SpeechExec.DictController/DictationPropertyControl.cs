@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace Zentevik.GALNENIA.SpeechExec.DictController
+{
+    /// <summary>
+    /// Reads the properties of dictations (one at a time or a folder at once), keeps those it read in a cache,
+    /// gives the dictation property configuration and the folder watcher, and tells of dictations that change.
+    /// </summary>
+    public class DictationPropertyControl
+    {
+        private readonly Dictionary<string, IDictationProperty> m_cache = new Dictionary<string, IDictationProperty>(StringComparer.OrdinalIgnoreCase);
+        private DictationPropertyConfiguration m_configuration;
+        private DirectoryController m_directoryController;
+
+        public event NewDictationDelegate NewDictationEvent;
+        public event EditedDictationDelegate EditedDictationEvent;
+        public event LockedDictationDelegate LockedDictationEvent;
+        public event UnlockedDictationDelegate UnlockedDictationEvent;
+        public event DeletedDictationDelegate DeletedDictationEvent;
+        public event DeletedDirectoryDelegate DeletedDirectoryEvent;
+        public event ChangedStateDirectoryDelegate ChangedStateDirectoryEvent;
+        public event Action<int, enDirectoryEventType, string> SpeechExecLinkFileChangedEvent;
+
+        /// <summary>Reads the dictation property configuration file (ExInvalidPropertyConfig when it is corrupt).</summary>
+        public void Initialize(string dictPropConfigFile)
+        {
+            m_configuration = new DictationPropertyConfiguration(dictPropConfigFile);
+        }
+
+        /// <summary>The properties of the configuration, in its order.</summary>
+        public IDictationPropertyInformation[] PropertyInformations
+        {
+            get { return m_configuration == null ? new IDictationPropertyInformation[0] : m_configuration.Properties; }
+        }
+
+        public void GetDictationPropertyConfiguration(ref IDictationPropertyConfiguration configuration)
+        {
+            configuration = m_configuration;
+        }
+
+        public void GetDirectoryController(ref IDirectoryController directoryController)
+        {
+            if (m_directoryController == null)
+                m_directoryController = new DirectoryController(this);
+            directoryController = m_directoryController;
+        }
+
+        /// <summary>The properties of one dictation, from the cache when it holds them.</summary>
+        public void GetDictationProperty(string dictFileSpec, ref IDictationProperty properties)
+        {
+            lock (m_cache)
+            {
+                if (!m_cache.TryGetValue(dictFileSpec, out properties))
+                {
+                    properties = new DictationProperty(dictFileSpec);
+                    m_cache[dictFileSpec] = properties;
+                }
+            }
+        }
+
+        /// <summary>The dictations of a folder (and its subfolders when recursive) and the files it holds.</summary>
+        public GetDictationPropertiesOfAllFilesResult GetDictationPropertiesOfAllFiles(string folder, bool useCache, bool recursive, bool includeSpecialInstructionVersion)
+        {
+            List<IDictationProperty> properties = new List<IDictationProperty>();
+            foreach (string soundFile in DictFileMan.GetSoundFiles(folder, recursive))
+            {
+                IDictationProperty property = null;
+                if (!useCache)
+                    DeleteFileFromCache(soundFile);
+                GetDictationProperty(soundFile, ref property);
+                properties.Add(property);
+            }
+            SimpleFileInfo[] files = new DirectoryInfo(folder)
+                .GetFiles("*", recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
+                .Select(f => new SimpleFileInfo(f.FullName, f.LastWriteTime, f.Length))
+                .ToArray();
+            return new GetDictationPropertiesOfAllFilesResult { DictationProperties = properties.ToArray(), FileInfos = files };
+        }
+
+        public void GetDictationPropertiesOfAllFiles(string folder, out IDictationProperty[] properties)
+        {
+            properties = GetDictationPropertiesOfAllFiles(folder, false, true, false).DictationProperties;
+        }
+
+        public void SaveFileToCache(IDictationProperty properties)
+        {
+            lock (m_cache)
+                m_cache[properties.DictationFileName] = properties;
+        }
+
+        public void DeleteFileFromCache(string dictFileSpec)
+        {
+            lock (m_cache)
+                m_cache.Remove(dictFileSpec);
+        }
+
+        public void RefreshCacheForDirectory(string directory)
+        {
+            string folder = Path.GetFullPath(directory).TrimEnd(Path.DirectorySeparatorChar);
+            lock (m_cache)
+            {
+                foreach (string file in m_cache.Keys.Where(f => string.Equals(Path.GetDirectoryName(Path.GetFullPath(f)), folder, StringComparison.OrdinalIgnoreCase)).ToList())
+                    m_cache.Remove(file);
+            }
+        }
+
+        public void ClearCache()
+        {
+            lock (m_cache)
+                m_cache.Clear();
+        }
+
+        internal void RaiseFileEvent(int handle, string soundFile, WatcherChangeTypes change)
+        {
+            DeleteFileFromCache(soundFile);
+            switch (change)
+            {
+                case WatcherChangeTypes.Deleted:
+                    DeletedDictationEvent?.Invoke(handle, soundFile);
+                    break;
+                case WatcherChangeTypes.Created:
+                    NewDictationEvent?.Invoke(handle, new DictationProperty(soundFile));
+                    break;
+                default:
+                    EditedDictationEvent?.Invoke(handle, new DictationProperty(soundFile));
+                    break;
+            }
+        }
+
+        internal void RaiseDeletedDirectory(int handle, string directory)
+        {
+            DeletedDirectoryEvent?.Invoke(handle, directory);
+        }
+    }
+}

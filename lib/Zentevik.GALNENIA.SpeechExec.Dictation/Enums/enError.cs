@@ -1,0 +1,10 @@
+namespace Zentevik.GALNENIA.SpeechExec.Dictation
+{
+    /// <summary>Errors the recorder reports.</summary>
+    public enum enError
+    {
+        NO_AUDIO_DEVICE,
+        FILE_ERROR,
+        LICENSE_ERROR
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zentevik.GALNENIA.SpeechExec.Dictation
+{
+    /// <summary>The layout of the recorder window.</summary>
+    public enum enUIMode
+    {
+        STANDARD,
+        COMPACT
+    }
+}

@@ -1,0 +1,14 @@
+namespace Zentevik.GALNENIA.SpeechExec.Shared
+{
+    /// <summary>The audio format of a dictation's sound file.</summary>
+    public interface IDictationFileAudioInformation
+    {
+        int FormatTag { get; }
+        int Channels { get; }
+        int SamplesPerSec { get; }
+        int AvgBytesPerSec { get; }
+        int BlockAlign { get; }
+        int BitsPerSample { get; }
+        int Size { get; }
+    }
+}
