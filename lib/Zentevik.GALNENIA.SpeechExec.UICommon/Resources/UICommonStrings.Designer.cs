@@ -40,5 +40,129 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Resources {
         public static string SR_ONLINE_DICTATION_FINISH_OPTION_ExportToDoc {
             get { return ResourceManager.GetString("SR_ONLINE_DICTATION_FINISH_OPTION_ExportToDoc", Culture); }
         }
+
+        public static string DICT_STATE_DICTATION_INPROGRESS {
+            get { return ResourceManager.GetString("DICT_STATE_DICTATION_INPROGRESS", Culture); }
+        }
+
+        public static string DICT_STATE_DICTATION_SUSPENDED {
+            get { return ResourceManager.GetString("DICT_STATE_DICTATION_SUSPENDED", Culture); }
+        }
+
+        public static string DICT_STATE_TRANSCRIPTION_PENDING {
+            get { return ResourceManager.GetString("DICT_STATE_TRANSCRIPTION_PENDING", Culture); }
+        }
+
+        public static string DICT_STATE_TRANSCRIPTION_INPROGRESS {
+            get { return ResourceManager.GetString("DICT_STATE_TRANSCRIPTION_INPROGRESS", Culture); }
+        }
+
+        public static string DICT_STATE_TRANSCRIPTION_SUSPENDED {
+            get { return ResourceManager.GetString("DICT_STATE_TRANSCRIPTION_SUSPENDED", Culture); }
+        }
+
+        public static string DICT_STATE_TRANSCRIPTION_FINISHED {
+            get { return ResourceManager.GetString("DICT_STATE_TRANSCRIPTION_FINISHED", Culture); }
+        }
+
+        public static string DICT_STATE_CORRECTION_PENDING {
+            get { return ResourceManager.GetString("DICT_STATE_CORRECTION_PENDING", Culture); }
+        }
+
+        public static string DICT_STATE_CORRECTION_INPROGRESS {
+            get { return ResourceManager.GetString("DICT_STATE_CORRECTION_INPROGRESS", Culture); }
+        }
+
+        public static string DICT_STATE_CORRECTION_SUSPENDED {
+            get { return ResourceManager.GetString("DICT_STATE_CORRECTION_SUSPENDED", Culture); }
+        }
+
+        public static string DICT_STATE_WAITING_FOR_ADAPTATION {
+            get { return ResourceManager.GetString("DICT_STATE_WAITING_FOR_ADAPTATION", Culture); }
+        }
+
+        public static string DICT_STATE_ADAPTATION_IN_PROGRESS {
+            get { return ResourceManager.GetString("DICT_STATE_ADAPTATION_IN_PROGRESS", Culture); }
+        }
+
+        public static string DICT_STATE_QUEUED_FOR_TRANSCRIPTION_SERVICE {
+            get { return ResourceManager.GetString("DICT_STATE_QUEUED_FOR_TRANSCRIPTION_SERVICE", Culture); }
+        }
+
+        public static string DICT_STATE_TRANSCRIPTION_SERVICE_IN_PROGRESS {
+            get { return ResourceManager.GetString("DICT_STATE_TRANSCRIPTION_SERVICE_IN_PROGRESS", Culture); }
+        }
+
+        public static string LIST_ITEM_KEEP_STATE_UNCHANGED {
+            get { return ResourceManager.GetString("LIST_ITEM_KEEP_STATE_UNCHANGED", Culture); }
+        }
+
+        public static string ERROR_FILE_ALREADY_EXISTS {
+            get { return ResourceManager.GetString("ERROR_FILE_ALREADY_EXISTS", Culture); }
+        }
+
+        public static string ERROR_PIN_CODE_CANNOT_BE_CHANGED_WRONG_PUK_NO_MORE_ATTEMPT {
+            get { return ResourceManager.GetString("ERROR_PIN_CODE_CANNOT_BE_CHANGED_WRONG_PUK_NO_MORE_ATTEMPT", Culture); }
+        }
+
+        public static string MESSAGE_ENCR_CHANGES_WILL_BE_LOST {
+            get { return ResourceManager.GetString("MESSAGE_ENCR_CHANGES_WILL_BE_LOST", Culture); }
+        }
+
+        public static string MESSAGE_RESET_DEVICE_WARNING {
+            get { return ResourceManager.GetString("MESSAGE_RESET_DEVICE_WARNING", Culture); }
+        }
+
+        public static string MESSAGE_RESET_DEVICE_CONFIRMATION {
+            get { return ResourceManager.GetString("MESSAGE_RESET_DEVICE_CONFIRMATION", Culture); }
+        }
+
+        public static string NEW_FOLDER_DISPLAY_NAME {
+            get { return ResourceManager.GetString("NEW_FOLDER_DISPLAY_NAME", Culture); }
+        }
+
+        public static string TEXT_CANCELING {
+            get { return ResourceManager.GetString("TEXT_CANCELING", Culture); }
+        }
+
+        public static string TEXT_COPY_OF {
+            get { return ResourceManager.GetString("TEXT_COPY_OF", Culture); }
+        }
+
+        public static string TEXT_SHOW_DETAILS {
+            get { return ResourceManager.GetString("TEXT_SHOW_DETAILS", Culture); }
+        }
+
+        public static string TEXT_HIDE_DETAILS {
+            get { return ResourceManager.GetString("TEXT_HIDE_DETAILS", Culture); }
+        }
+
+        public static string TEXT_UPDATE_REGISTRATION_INFORMATION {
+            get { return ResourceManager.GetString("TEXT_UPDATE_REGISTRATION_INFORMATION", Culture); }
+        }
+
+        public static string TITLE_SELECT_VISIBLE_DICTATION_PROPERTIES_WITH_EYE {
+            get { return ResourceManager.GetString("TITLE_SELECT_VISIBLE_DICTATION_PROPERTIES_WITH_EYE", Culture); }
+        }
+
+        public static string MESSAGE_REQUIRED_PROPERTIES_MISSING {
+            get { return ResourceManager.GetString("MESSAGE_REQUIRED_PROPERTIES_MISSING", Culture); }
+        }
+
+        public static string MESSAGE_PROBLEMATIC_DIRECTORY_AND_FILE_PROPERTIES {
+            get { return ResourceManager.GetString("MESSAGE_PROBLEMATIC_DIRECTORY_AND_FILE_PROPERTIES", Culture); }
+        }
+
+        public static string EULA_TEXT {
+            get { return ResourceManager.GetString("EULA_TEXT", Culture); }
+        }
+
+        public static string EULA_ACCEPT {
+            get { return ResourceManager.GetString("EULA_ACCEPT", Culture); }
+        }
+
+        public static string EULA_DECLINE {
+            get { return ResourceManager.GetString("EULA_DECLINE", Culture); }
+        }
     }
 }

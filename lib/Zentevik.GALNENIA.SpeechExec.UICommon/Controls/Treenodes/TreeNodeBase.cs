@@ -18,5 +18,32 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes
         {
             Override.NodeAppearance.Image = image;
         }
+
+        /// <summary>The text the node was given, without what the node adds to show its state.</summary>
+        protected string m_sBaseText;
+
+        public string BaseText
+        {
+            get { return m_sBaseText ?? Text; }
+        }
+
+        public Image Image
+        {
+            get { return Override.NodeAppearance.Image as Image; }
+            set { Override.NodeAppearance.Image = value; }
+        }
+
+        /// <summary>Copies this node's own fields to a clone of it.</summary>
+        protected virtual void copyOwnMembers(ref object clone)
+        {
+            copyOwnMembers(ref clone, null);
+        }
+
+        protected virtual void copyOwnMembers(ref object clone, bool? doesFolderExist)
+        {
+            TreeNodeBase node = (TreeNodeBase)clone;
+            node.m_sBaseText = m_sBaseText;
+            node.UseCustomImageSetter = UseCustomImageSetter;
+        }
     }
 }

@@ -1,0 +1,282 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using SpExec.Common.Profiles;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.Common.Enums;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
+using Zentevik.GALNENIA.SpeechExec.Common.Interfaces;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
+using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
+using Zentevik.GALNENIA.SpeechExec.Shared;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Filtering;
+using Page = Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsPanel.TreeNodeKeysEnum;
+
+namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
+{
+    /// <summary>
+    /// The settings dialog. It edits the settings object it is given (a page per group of settings, the items of the page
+    /// listed with their values); the actions of a page (updates, recorder, SpeechMike, dictation property choices ...)
+    /// are raised as events for the Worklist to carry out. OK and Apply leave the saving to the caller.
+    /// </summary>
+    public class FrmPreferences : FrmBase
+    {
+        private static readonly Dictionary<Page, string[]> s_prefixes = new Dictionary<Page, string[]>
+        {
+            { Page.General, new[] { "WL_", "USER_", "NEW_", "NOTIF_", "LIST_", "UPD_", "ENCR_", "RULES_" } },
+            { Page.Folders, new[] { "FOLDER_", "DEL_", "DELETED_", "AUTO_", "MAN_" } },
+            { Page.Filters, new[] { "WL_FILTERS" } },
+            { Page.DPM, new[] { "DPM_" } },
+            { Page.DPM_AdvSettings, new[] { "DPM_" } },
+            { Page.FootControl, new[] { "FOOT_" } },
+            { Page.SpeechMike, new[] { "SPEECH_", "BAR_" } },
+            { Page.SoundsAndAudioDevices, new[] { "AUDIO_", "PR_" } },
+            { Page.SR, new[] { "SR_" } },
+            { Page.SR_DragonAndSpeechLive, new[] { "SR_" } },
+            { Page.SR_Troubleshooting, new[] { "SR_" } },
+            { Page.DeliverySpeechAirDownload, new[] { "WEB_", "DICT_" } },
+            { Page.DeliverySpeechOneDeviceConfig, new[] { "ENTERPRISE_" } },
+        };
+
+        private readonly SettingsPanel m_panel = new SettingsPanel { Dock = DockStyle.Fill };
+        private readonly Button m_apply = new Button { Text = "Apply", Enabled = false };
+        private readonly HashSet<string> m_changedIDs = new HashSet<string>();
+        private Page? m_pageAtNextShow;
+
+        public event EventHandler<StringEventArg> SynchronizeDpm;
+        public event EventHandler CreateSourceForDpm;
+        public event PurgeNowEventHandler PurgeNowButtonClicked;
+        public event EditUserDefaultDictationPropertiesEventHandler EditUserDefaultDictationProperties;
+        public event Action<RequestDictationPropertiesEventArgs> EditPlayRecUserLabels;
+        public event Action<EditRenameByDictationPropertiesEventArgs> EditRenameByDictationProperties;
+        public event Action<RequestDictationPropertiesEventArgs> EditCreateFinishedSubfolderPropertiesIDs;
+        public event Action<RequestDictationPropertiesEventArgs> EditAutoReusedDictationPropertiesIDs;
+        public event Action<RequestDictationPropertiesEventArgs> EditBarcodeTargetPropertiesIDs;
+        public event SWUpdaterConfigurationEventHandler CheckDPMUpdateNowButtonClicked;
+        public event SWUpdaterConfigurationEventHandler CheckSpeechExecUpdateNowButtonClicked;
+        public event EventHandler ConfigureDPMPinCodeButtonClicked;
+        public event EventHandler ConfigureDPMPukCodeButtonClicked;
+        public event DPMRelatedConfigurationEventHandler DPMRelatedConfiguration;
+        public event MasterPassword2AuthorProfileEventHandler MasterPasswordChanged;
+        public event EditDictationPropertiesVisibilityAndOrderEventHandler EditDictationPropertiesVisibilityAndOrder;
+        public event EditDictationPropertiesVisibilityAndOrderEventHandler EditDictationListColumnsVisibilityAndOrder;
+        public event EventHandler ApplyClicked;
+        public event SpeechMikeRelatedConfigurationEventHandler SpeechMikeRelatedConfiguration;
+        public event LinkLabelLinkClickedEventHandler SoundsAndAudioDevicesPropertiesLinkLabelClicked;
+        public event Action DPMDeviceReset;
+        public event Func<string, Image> GetTreeNodeImage;
+
+        public FrmPreferences()
+        {
+            var resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmPreferences));
+            Text = resources.GetString("$this.Text");
+            Size = new Size(760, 520);
+            StartPosition = FormStartPosition.CenterParent;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            m_apply.Click += (s, e) => ApplyClicked?.Invoke(this, EventArgs.Empty);
+            buttons.Controls.AddRange(new Control[] { m_apply, cancel, ok });
+            AcceptButton = ok;
+            CancelButton = cancel;
+            Controls.Add(m_panel);
+            Controls.Add(buttons);
+            m_panel.SelectedPageChanged += (s, e) => showPage(m_panel.SelectedTreeNodeKey);
+            m_panel.SettingChanged += (s, e) => onSettingChanged((SettingItemBase)s);
+        }
+
+        public Common.UserSettings.UserSettings SettingsObject { get; set; }
+        public WorklistAppType AppType { get; set; }
+        public enWorklistUserRoleEnum UserRole { get; set; }
+        public bool IsSRLicenseAvailable { get; set; }
+        public bool IsDRLicenseAvailable { get; set; }
+        public bool IsWebDriveEnabled { get; set; }
+        public bool IsTranscriptionServiceEnabled { get; set; }
+        public bool IsVoiceRecognitionEnabled { get; set; }
+        public bool DPMConfigLocked { get; set; }
+        public bool FolderConfigLocked { get; set; }
+        public bool PurgeNowEnabled { get; set; }
+        public bool IsDpmConnected { get; set; }
+        public IDpmAccessor DpmConnectionStatus { get; set; }
+        public System.Windows.Controls.UserControl ToolbarCustomizingControl { get; set; }
+        public List<string> EnabledCriteriaPropIdsForDpmSr { get; set; }
+        public string ActiveAuthorProfileText { get; set; }
+        public GridColumnCollection SelectableColumns { get; set; }
+        public string[] SelectableDictPropsForCommandLine { get; set; }
+        public VisPropCheckItem[] VisDictationProperties { get; set; }
+        public string[] DialupProfiles { get; set; }
+        public Dictionary<FolderType, Image> FolderIcons { get; set; }
+
+        public bool ApplyButtonEnabled
+        {
+            get { return m_apply.Enabled; }
+            set { m_apply.Enabled = value; }
+        }
+
+        /// <summary>Whether a folder setting changed in this dialog.</summary>
+        public bool FolderSettingsChanged
+        {
+            get { return m_changedIDs.Any(id => id.StartsWith("FOLDER_", StringComparison.Ordinal)); }
+        }
+
+        /// <summary>Whether the manual recorder path changed in this dialog.</summary>
+        public bool DpmManualPathSettingsChanged
+        {
+            get { return m_changedIDs.Any(id => id.StartsWith("DPM_MANUAL", StringComparison.Ordinal)); }
+        }
+
+        /// <summary>The master password as it stands in the edited settings.</summary>
+        public string MasterPassword
+        {
+            get { return SettingsObject?.getItem(SettingIDs.Encr_MasterPassword)?.Value ?? ""; }
+        }
+
+        /// <summary>The password of the author profile as it stands in the edited settings; empty when there is no such profile.</summary>
+        public string GetAuthorProfilePassword(string authorProfileName)
+        {
+            string profiles = SettingsObject?.getItem(SettingIDs.Rules_AuthorProfiles)?.Value;
+            if (string.IsNullOrEmpty(profiles))
+                return string.Empty;
+            return (XMLProfileListHelper.fromBase64(profiles).OfType<AuthorProfile>()
+                .FirstOrDefault(p => string.Equals(p.Key, authorProfileName, StringComparison.OrdinalIgnoreCase))?.Password) ?? string.Empty;
+        }
+
+        public void SelectNodeAtNextShow(Page page)
+        {
+            m_pageAtNextShow = page;
+        }
+
+        public void selectFiltersAtNextShow()
+        {
+            m_pageAtNextShow = Page.Filters;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            m_panel.SelectedTreeNodeKey = m_pageAtNextShow ?? Page.General;
+            showPage(m_panel.SelectedTreeNodeKey);
+            m_pageAtNextShow = null;
+        }
+
+        private void showPage(Page page)
+        {
+            int role = (int)UserRole;
+            SettingItemBase[] items = SettingsObject == null ? new SettingItemBase[0]
+                : SettingsObject.getItemArray(role).Where(i => s_prefixes[page].Any(p => i.ID.ID.StartsWith(p, StringComparison.Ordinal))).ToArray();
+            bool locked = (page == Page.DPM || page == Page.DPM_AdvSettings) && DPMConfigLocked || page == Page.Folders && FolderConfigLocked;
+            m_panel.showItems(locked ? items.Select(lockedCopy).ToArray() : items);
+            var proxy = new ProxySettings();
+            switch (page)
+            {
+                case Page.General:
+                    m_panel.addAction("Check for updates now", () => CheckSpeechExecUpdateNowButtonClicked?.Invoke(new SWUpdaterConfigurationEventArgs(proxy)));
+                    m_panel.addAction("Dictation properties...", () => editVisibility(EditDictationPropertiesVisibilityAndOrder, SettingIDs.Dict_HiddenDictPropIDs, SettingIDs.Dict_DictPropsOrder));
+                    m_panel.addAction("Default properties...", editUserDefaults);
+                    m_panel.addAction("Rename by properties...", () => requestProperties(EditRenameByDictationProperties, new EditRenameByDictationPropertiesEventArgs { NeedSeparator = true }));
+                    m_panel.addAction("Recorder labels...", () => requestProperties(EditPlayRecUserLabels, new RequestDictationPropertiesEventArgs()));
+                    m_panel.addAction("Barcode properties...", () => requestProperties(EditBarcodeTargetPropertiesIDs, new RequestDictationPropertiesEventArgs()));
+                    m_panel.addAction("Reused properties...", () => requestProperties(EditAutoReusedDictationPropertiesIDs, new RequestDictationPropertiesEventArgs()));
+                    break;
+                case Page.Folders:
+                    m_panel.addAction("Subfolders by properties...", () => requestProperties(EditCreateFinishedSubfolderPropertiesIDs, new RequestDictationPropertiesEventArgs()));
+                    m_panel.addAction("List columns...", () => editVisibility(EditDictationListColumnsVisibilityAndOrder, null, null));
+                    m_panel.addAction("Purge now", () => PurgeNowButtonClicked?.Invoke(true, 30, false, true, 30, false), PurgeNowEnabled);
+                    break;
+                case Page.DPM:
+                case Page.DPM_AdvSettings:
+                    m_panel.addAction("Configure device...", () => dpm(DPMRelatedConfigurationTypeEnum.ConfigureDevice, true), !DPMConfigLocked);
+                    m_panel.addAction("Configuration wizard...", () => dpm(DPMRelatedConfigurationTypeEnum.RunDpmConfigurationWizard, true), !DPMConfigLocked);
+                    m_panel.addAction("Import settings...", () => dpm(DPMRelatedConfigurationTypeEnum.ImportDpmSettingsFile, false), !DPMConfigLocked);
+                    m_panel.addAction("Export settings...", () => dpm(DPMRelatedConfigurationTypeEnum.ExportDpmSettingsFile, false));
+                    m_panel.addAction("PIN...", () => ConfigureDPMPinCodeButtonClicked?.Invoke(this, EventArgs.Empty), IsDpmConnected);
+                    m_panel.addAction("PUK...", () => ConfigureDPMPukCodeButtonClicked?.Invoke(this, EventArgs.Empty), IsDpmConnected);
+                    m_panel.addAction("Reset device", () => DPMDeviceReset?.Invoke(), IsDpmConnected);
+                    m_panel.addAction("Synchronize", () => SynchronizeDpm?.Invoke(this, new StringEventArg(ActiveAuthorProfileText)), IsDpmConnected);
+                    m_panel.addAction("New source...", () => CreateSourceForDpm?.Invoke(this, EventArgs.Empty));
+                    m_panel.addAction("Check for device updates", () => CheckDPMUpdateNowButtonClicked?.Invoke(new SWUpdaterConfigurationEventArgs(proxy)), IsDpmConnected);
+                    break;
+                case Page.SpeechMike:
+                    m_panel.addAction("Configure SpeechMike...", () => SpeechMikeRelatedConfiguration?.Invoke(new SpeechMikeRelatedConfigurationEventArgs(SpeechMikeRelatedConfigurationTypeEnum.ConfigureSpeechMike)));
+                    m_panel.addAction("Reset SpeechMike", () => SpeechMikeRelatedConfiguration?.Invoke(new SpeechMikeRelatedConfigurationEventArgs(SpeechMikeRelatedConfigurationTypeEnum.ResetSpeechMike)));
+                    break;
+                case Page.FootControl:
+                    m_panel.addAction("Configure foot control...", () => SpeechMikeRelatedConfiguration?.Invoke(new SpeechMikeRelatedConfigurationEventArgs(SpeechMikeRelatedConfigurationTypeEnum.ConfigureFootControl)));
+                    break;
+                case Page.SoundsAndAudioDevices:
+                    m_panel.addAction("Sounds and audio devices...", () => SoundsAndAudioDevicesPropertiesLinkLabelClicked?.Invoke(this, new LinkLabelLinkClickedEventArgs(new LinkLabel.Link())));
+                    break;
+            }
+        }
+
+        private static SettingItemBase lockedCopy(SettingItemBase item)
+        {
+            SettingItemBase copy = item.Clone();
+            copy.Locked = true;
+            return copy;
+        }
+
+        private void onSettingChanged(SettingItemBase item)
+        {
+            m_changedIDs.Add(item.ID.ID);
+            ApplyButtonEnabled = true;
+            if (item.ID.ID == SettingIDs.Encr_MasterPassword.ID && MasterPasswordChanged != null)
+            {
+                string active = SettingsObject.getItem(SettingIDs.Rules_ActiveAuthorProfileName)?.Value;
+                string profiles = SettingsObject.getItem(SettingIDs.Rules_AuthorProfiles)?.Value;
+                AuthorProfile profile = string.IsNullOrEmpty(profiles) ? null
+                    : XMLProfileListHelper.fromBase64(profiles).OfType<AuthorProfile>().FirstOrDefault(p => p.Key == active);
+                if (profile != null)
+                    MasterPasswordChanged(profile, item.Value);
+            }
+        }
+
+        private void dpm(DPMRelatedConfigurationTypeEnum type, bool needDevice)
+        {
+            DPMRelatedConfiguration?.Invoke(new DPMRelatedConfigurationEventArgs(type,
+                m_panel.SelectedTreeNodeKey == Page.DPM_AdvSettings ? DPMAdvancedSettingsPage.GeneralSettingsPage : DPMAdvancedSettingsPage.Unknown, needDevice));
+        }
+
+        private void requestProperties<T>(Action<T> handler, T e) where T : RequestDictationPropertiesEventArgs
+        {
+            if (handler == null)
+                return;
+            handler(e);
+            if (!e.Cancel)
+                ApplyButtonEnabled = true;
+        }
+
+        private void editVisibility(EditDictationPropertiesVisibilityAndOrderEventHandler handler, SettingID hiddenID, SettingID orderID)
+        {
+            if (handler == null)
+                return;
+            var e = new EditDictationPropertiesVisibilityAndOrderEventArgs
+            {
+                HiddenProperties = hiddenID == null ? "" : SettingsObject?.getItem(hiddenID)?.Value ?? "",
+                PropertiesOrder = orderID == null ? "" : SettingsObject?.getItem(orderID)?.Value ?? "",
+                GridColumns = SelectableColumns
+            };
+            handler(e);
+            if (e.Cancel || hiddenID == null)
+                return;
+            SettingsObject.setItem(hiddenID, e.HiddenProperties);
+            SettingsObject.setItem(orderID, e.PropertiesOrder);
+            onSettingChanged(SettingsObject.getItem(hiddenID));
+        }
+
+        private void editUserDefaults()
+        {
+            string active = SettingsObject?.getItem(SettingIDs.Rules_ActiveAuthorProfileName)?.Value;
+            var e = new EditUserDefaultDictationPropertiesEventArgs { AuthorProfileName = active };
+            EditUserDefaultDictationProperties?.Invoke(e);
+            if (!e.Cancel)
+                ApplyButtonEnabled = true;
+        }
+    }
+}

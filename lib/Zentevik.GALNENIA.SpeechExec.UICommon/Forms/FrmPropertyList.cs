@@ -1,0 +1,92 @@
+using System.Collections.Specialized;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Zentevik.GALNENIA.SpeechExec.Common.Property;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.Classes;
+
+namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
+{
+    /// <summary>
+    /// Edits a list of properties, one row each (name, value). On OK the edits go to a copy of the properties,
+    /// which <see cref="OKButtonClick"/> checks; if it cancels, the dialog stays open. The properties that changed are listed.
+    /// </summary>
+    public class FrmPropertyList : FrmBase
+    {
+        private readonly DataGridView m_grid = new DataGridView
+        {
+            Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false,
+            AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, SelectionMode = DataGridViewSelectionMode.CellSelect
+        };
+        private PropertyColl m_properties = new PropertyColl();
+
+        public event PropertyListCancelEventHandler OKButtonClick;
+
+        public FrmPropertyList()
+        {
+            Size = new Size(480, 360);
+            StartPosition = FormStartPosition.CenterParent;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            RestorePositionInFirstPaint = false;
+            m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Property", ReadOnly = true });
+            m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Value" });
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
+            var ok = new Button { Text = "OK" };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            ok.Click += (s, e) => CloseWithOK();
+            buttons.Controls.AddRange(new Control[] { cancel, ok });
+            CancelButton = cancel;
+            Controls.Add(m_grid);
+            Controls.Add(buttons);
+        }
+
+        public PropertyColl Properties
+        {
+            get { return m_properties; }
+            set
+            {
+                m_properties = value ?? new PropertyColl();
+                m_grid.Rows.Clear();
+                foreach (Property p in m_properties)
+                {
+                    int i = m_grid.Rows.Add(p.Name ?? p.UniqueID, p.Value);
+                    m_grid.Rows[i].Tag = p;
+                    m_grid.Rows[i].Cells[1].ReadOnly = !p.Editable;
+                }
+            }
+        }
+
+        public StringCollection ChangedPropertyIDs { get; } = new StringCollection();
+
+        /// <summary>Puts the cursor into the value of the given property.</summary>
+        public void editProperty(string propertyID)
+        {
+            DataGridViewRow row = m_grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => ((Property)r.Tag).UniqueID == propertyID);
+            if (row != null)
+                m_grid.CurrentCell = row.Cells[1];
+        }
+
+        /// <summary>Takes the edits as if OK was clicked.</summary>
+        public void CloseWithOK()
+        {
+            m_grid.EndEdit();
+            var edited = new PropertyColl();
+            foreach (DataGridViewRow row in m_grid.Rows)
+            {
+                Property p = (Property)row.Tag;
+                edited.Add(new Property(p.UniqueID) { Name = p.Name, Value = row.Cells[1].Value as string ?? "", Type = p.Type, Editable = p.Editable, Required = p.Required, EnumValues = p.EnumValues });
+            }
+            var args = new PropertyListCancelEventArgs(edited);
+            OKButtonClick?.Invoke(args);
+            if (args.Cancel)
+                return;
+            ChangedPropertyIDs.Clear();
+            for (int i = 0; i < edited.Count; i++)
+                if (edited[i].Value != (m_properties[i].Value ?? ""))
+                    ChangedPropertyIDs.Add(edited[i].UniqueID);
+            m_properties = edited;
+            DialogResult = DialogResult.OK;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.Enums
+{
+    public enum LicensingOperationType
+    {
+        NewLicense,
+        ReactivateExpired,
+        RepairLicense
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zentevik.GALNENIA.SpeechExec.UICommon.Windows
+{
+    public enum DetailedMsgBoxButtons
+    {
+        Ok,
+        OkCancel,
+        YesNo
+    }
+}

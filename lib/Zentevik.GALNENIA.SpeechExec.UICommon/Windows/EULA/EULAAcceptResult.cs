@@ -1,0 +1,8 @@
+namespace Zentevik.GALNENIA.SpeechExec.UICommon.Windows.EULA
+{
+    public enum EULAAcceptResult
+    {
+        Accepted,
+        Declined
+    }
+}

@@ -1,0 +1,11 @@
+namespace Zentevik.GALNENIA.SpeechExec.UICommon.Windows.Teaser
+{
+    public enum TeaserResult
+    {
+        Neither,
+        CreateSpeechLive,
+        TryNow,
+        BuyNow,
+        DoNotShowAgain
+    }
+}

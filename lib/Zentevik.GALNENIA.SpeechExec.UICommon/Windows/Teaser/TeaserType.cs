@@ -1,0 +1,7 @@
+namespace Zentevik.GALNENIA.SpeechExec.UICommon.Windows.Teaser
+{
+    public enum TeaserType
+    {
+        SpeechLive
+    }
+}
