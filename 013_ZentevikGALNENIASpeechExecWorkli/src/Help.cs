@@ -35,7 +35,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
                   break;
           }
 
-          Help.I.SetHelpFileName(HELP_FILE_NAME);
+          I.SetHelpFileName(HELP_FILE_NAME);
       }
       #endregion // Static Methods
 

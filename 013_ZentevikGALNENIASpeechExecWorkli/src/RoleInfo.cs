@@ -2,7 +2,6 @@ using System.Security.Principal;
 using System.Xml.Serialization;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
-using Zentevik.GALNENIA.SpeechExec.Common.XMLHelpers;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist
 {

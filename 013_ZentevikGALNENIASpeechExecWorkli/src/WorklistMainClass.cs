@@ -23,7 +23,6 @@ using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.GroupSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.GroupSettings.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Common.Resources;
-using Zentevik.GALNENIA.SpeechExec.Common.ResourceStrings;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
@@ -32,13 +31,10 @@ using Zentevik.GALNENIA.SpeechExec.Core.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing;
 using Zentevik.GALNENIA.SpeechExec.DictController.WebDrive;
 using Zentevik.GALNENIA.SpeechExec.Internal.Dictation;
-using Zentevik.GALNENIA.SpeechExec.Internal.Dictation.Generic;
 using Zentevik.GALNENIA.SpeechExec.Recognition;
-using Zentevik.GALNENIA.SpeechExec.Recorder.Types;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
-using Zentevik.GALNENIA.SpeechExec.UICommon.AdaptationUI.Classes;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.Enums;
@@ -552,7 +548,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
                 , RoleInfo.IsAuthor
                     ? AppId.Dictate
                     : AppId.Transcribe
-                , applicationLevel);
+                , applicationLevel
+                , m_bAdminMode);
 
             if(!bQuitAfterPreLoad && performEULAShow(fakeSplash) != EULAAcceptResult.Accepted)
             {

@@ -88,7 +88,7 @@ namespace Infragistics.Win.UltraWinTree
         public bool IsSelectable => m_enabled && m_visible && (Parent == null || Parent.Expanded);
         public bool Enabled { get => m_enabled; set { m_enabled = value; Control?.Invalidate(); } }
 
-        public bool Visible
+        public virtual bool Visible
         {
             get => m_visible;
             set

@@ -29,7 +29,6 @@ using global::SpeechExec.Core.UI.WinForms.UserSettingsMapping;
 using global::SpExec.Functionality.Main;
 using global::SpExec.Common.Profiles;
 
-using SpeechMike2Configuration;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 {

@@ -11,16 +11,12 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
-using Zentevik.GALNENIA.SpeechExec.Worklist.UISupport;
-using Zentevik.GALNENIA.SpeechExec.Worklist.UserOptions;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow;
 using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.Resources;
-using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement.Functionalities;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Property;
 using System.Collections;
 using System.Data;
 using System.Drawing;
@@ -35,7 +31,6 @@ using SpExec.WebDrive.Client;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
 using SpExec.WebDrive.Client.Activation.ClientState;
 using SpExec.WebDrive.Client.Helpers;
-using Zentevik.GALNENIA.SpeechExec.Functionality.Main;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 {

@@ -41,6 +41,7 @@ using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
 using SpExec.WebDrive.Client.Folders.Controls.Contexts;
 using SpExec.WebDrive.Client.Properties;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
+using FolderType = Zentevik.GALNENIA.SpeechExec.Common.IDs.FolderType;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.FolderTree;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.FolderTree.Treenodes;

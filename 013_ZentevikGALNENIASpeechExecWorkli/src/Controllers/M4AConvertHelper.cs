@@ -4,7 +4,6 @@ using System.IO;
 
 using Microsoft.Win32;
 
-using Zentevik.GALNENIA.SpeechExec.Recorder.Types.SpeechMike;
 
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;

@@ -4,7 +4,6 @@ using System.Data.OleDb;
 using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Win.UltraWinGrid;
-using GALNENIA.SpeechExec.Dictation.Interfaces;
 
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;

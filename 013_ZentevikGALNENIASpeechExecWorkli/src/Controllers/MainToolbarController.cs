@@ -14,9 +14,7 @@ using System.Drawing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools;
-using Zentevik.GALNENIA.SpeechExec.Common.Psing.DomainProvider;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Tools;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 {

@@ -1,5 +1,4 @@
 using System.Collections.Specialized;
-using Zentevik.GALNENIA.BaseLib.Util;
 using Zentevik.GALNENIA.SpeechExec.Common.Property;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers

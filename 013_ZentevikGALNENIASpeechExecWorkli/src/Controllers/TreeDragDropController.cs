@@ -3,7 +3,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
     using System.Collections.Generic;
     using Zentevik.GALNENIA.SpeechExec.Common.Constants;
     using Zentevik.GALNENIA.SpeechExec.DictController;
-    using Zentevik.GALNENIA.SpeechExec.DPM.Forms.DeliveryListControls;
     using Zentevik.GALNENIA.SpeechExec.Shared;
     using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
     using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;

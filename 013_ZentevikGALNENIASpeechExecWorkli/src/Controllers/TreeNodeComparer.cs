@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using Zentevik.GALNENIA.BaseLib.Util;
-using Zentevik.GALNENIA.SpeechExec.SEDict.Core;
 
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 

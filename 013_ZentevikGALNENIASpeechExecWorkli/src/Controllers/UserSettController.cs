@@ -12,6 +12,7 @@ using SpExec.Controls.Wpf.Toolbar.Controls;
 using SpExec.Controls.Wpf.Toolbar.ViewModels;
 using SpExec.Functionality.Main;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
+using FolderType = Zentevik.GALNENIA.SpeechExec.Common.IDs.FolderType;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;

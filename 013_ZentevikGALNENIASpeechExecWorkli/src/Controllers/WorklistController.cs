@@ -4,42 +4,14 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 
-using Zentevik.GALNENIA.SpeechExec.PropertyControls.ExtensionMethods;
-using Zentevik.GALNENIA.SpeechExec.Shared.DataStructures;
 
-using Zentevik.GALNENIA.SpeechExec.AudioManager.Interfaces;
-using Zentevik.GALNENIA.SpeechExec.Common.DataStructures.ValueTypes;
-using Zentevik.GALNENIA.SpeechExec.Common.Profiles.StateManagement.Interfaces.BOs;
-using Zentevik.GALNENIA.SpeechExec.Common.Profiles.StateManagement;
-using Zentevik.GALNENIA.SpeechExec.Common.Shared.Common;
-using Zentevik.GALNENIA.SpeechExec.Controls.Wpf.Common.Interfaces;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Core.Exceptions;
-using Zentevik.GALNENIA.SpeechExec.Delivery.Interfaces;
-using Zentevik.GALNENIA.SpeechExec.Dictation.Exceptions;
-using Zentevik.GALNENIA.SpeechExec.Dictcontroller;
-using Zentevik.GALNENIA.SpeechExec.DPM.Enumeration;
-using Zentevik.GALNENIA.SpeechExec.InterfaceLib.FormTags;
-using Zentevik.GALNENIA.SpeechExec.Shared.Constants.ActionIds;
-using Zentevik.GALNENIA.SpeechExec.Shared.Constants.DataFields;
-using Zentevik.GALNENIA.SpeechExec.Shared.Constants.Files_and_Folders;
 using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions;
-using Zentevik.GALNENIA.SpeechExec.Shared.Interfaces;
-using Zentevik.GALNENIA.SpeechExec.SR.Interfaces.Training;
-using Zentevik.GALNENIA.SpeechExec.Utilities;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Dto;
-using Zentevik.GALNENIA.SpeechExec.Worklist.ExtensionMethods;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.UiDto;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Utils;
-using Zentevik.GALNENIA.SpeechExec.Worklist.WorklistDto;
 
-using SpeechExec.Common.Environment;
-using SpeechExec.Common.Styles;
-using SpeechExec.Controls.Wpf.Skins.Styling;
 using SpeechExec.Core.UI.WinForms.Forms;
-using SpeechExec.Core.WinAPI.Native;
 
 using static Zentevik.GALNENIA.SpeechExec.Trace;
 

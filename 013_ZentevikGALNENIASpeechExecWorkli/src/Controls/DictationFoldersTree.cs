@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 

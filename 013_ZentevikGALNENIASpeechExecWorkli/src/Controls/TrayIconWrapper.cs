@@ -5,7 +5,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
   using System.Drawing;
   using System.Windows.Forms;
   using Resources;
-  using SpeechExec.Common.Profiles;
 
   public class TrayIconWrapper
   {

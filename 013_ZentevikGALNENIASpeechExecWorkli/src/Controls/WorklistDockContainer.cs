@@ -24,7 +24,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
 using SpExec.Controls.Wpf.Toolbar.ViewModels;
 using SpExec.Functionality.Main;
-using SpeechExec.Common.Environment;
 using System;
 using System.Drawing;
 using System.IO;

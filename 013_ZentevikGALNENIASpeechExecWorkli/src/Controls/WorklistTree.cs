@@ -8,18 +8,15 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinEditors;
 
 using Zentevik.GALNENIA.SpeechExec.Common;
-using Zentevik.GALNENIA.SpeechExec.Common.UI;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
-using Zentevik.GALNENIA.SpeechExec.WebDrive.Interfaces;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using DSFILELIST = Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DSFILELIST;
-using Zentevik.GALNENIA.SpeechExec.FileManagement.Interfaces;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
 {

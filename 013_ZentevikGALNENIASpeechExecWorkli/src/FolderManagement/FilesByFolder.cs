@@ -7,7 +7,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
     using Zentevik.GALNENIA.SpeechExec.Common;
     using Zentevik.GALNENIA.SpeechExec.Common.Utility;
-    using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.ServerWorkList;
 
     /// <summary>
     /// Summary description for FilesInFolder.

@@ -8,7 +8,6 @@ using System.Collections.Specialized;
 
 
 using Zentevik.GALNENIA.SpeechExec.Common;
-using Zentevik.GALNENIA.SpeechExec.Common.Config;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
@@ -16,8 +15,6 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Filtering;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Filtering;
 
 
-using Zentevik.Framework.GALNENIACommon.D;
-using Zentevik.Framework.GALNENIACommon.UI;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;

@@ -3,11 +3,9 @@ using System.IO;
 
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
-using Zentevik.GALNENIA.SpeechExec.Common.Device;
 
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement

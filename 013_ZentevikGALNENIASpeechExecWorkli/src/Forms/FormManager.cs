@@ -15,7 +15,6 @@ using System.Windows.Forms;
 
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Internal;
-using Zentevik.GALNENIA.SpeechExec.Internal.Worklist;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.Recognition;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Windows;
@@ -26,7 +25,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using SpeechExec.Core.UI.Help;
 using SpeechExec.Core.UI.WinForms.Forms;
 using SpeechExec.Core.UI.WinForms.Windows;
-using SpeechExec.Property.Interface.PropertySheet;
 
 using SpExec.Core.UI;
 using SpExec.Core.UI.Wpf.Windows;

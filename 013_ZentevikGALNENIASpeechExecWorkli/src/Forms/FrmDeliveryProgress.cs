@@ -14,7 +14,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Delivery;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
 
 

@@ -24,7 +24,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
-using SpeechExec.Common.Tools;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using SpExec.WebDrive.Client;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;

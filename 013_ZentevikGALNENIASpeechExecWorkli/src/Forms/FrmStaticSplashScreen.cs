@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Zentevik.GALNENIA.SpeechExec.Common.ExceptionHandling;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GALNENIA.SpeechExec.Internal;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 {

@@ -7,47 +7,30 @@ using System.Windows.Forms;
 
 using Infragistics.Win.UltraWinGrid;
 
-using Zentevik.GALNENIA.Dictation;
-using Zentevik.GALNENIA.Hub;
 using Zentevik.GALNENIA.SpeechExec.Analytics;
 using Zentevik.GALNENIA.SpeechExec.Common;
-using Zentevik.GALNENIA.SpeechExec.Common.Profiles;
-using Zentevik.GALNENIA.SpeechExec.Controls.Wpf.Toolbar;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.CTIController;
 using Zentevik.GALNENIA.SpeechExec.Delivery;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.DPM;
 using Zentevik.GALNENIA.SpeechExec.DPMPathWatcher;
-using Zentevik.GALNENIA.SpeechExec.DriverController;
-using Zentevik.GALNENIA.SpeechExec.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-using Zentevik.GALNENIA.SpeechExec.Modules;
 
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.DictPropUI;
 using Zentevik.GALNENIA.SpeechExec.PropertyControls.Classes;
 using Zentevik.GALNENIA.SpeechExec.Recognition;
-using Zentevik.GALNENIA.SpeechExec.Recorder;
-using Zentevik.GALNENIA.SpeechExec.RecorderController;
-using Zentevik.GALNENIA.SpeechExec.SpcLoader;
-using Zentevik.GALNENIA.SpeechExec.SR;
-using Zentevik.GALNENIA.SpeechExec.SRWrapper;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions.FileOperation;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.Classes;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
-using Zentevik.GALNENIA.SpeechExec.WebDrive.Client.Properties;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.Functionality;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
-using Zentevik.GALNENIA.SpeechExec.Worklist.UI;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
-using Zentevik.GALNENIA.SpeechExec.Writer;
 
 using SpExec.WebDrive.Client.ThreadParams;
 using SpExec.WebDrive.Client.ViewModels.MultipleDictationOperations;

@@ -278,7 +278,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
                     { }
                 }
 
-            } catch (Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.ConvertM4AException ex) {
+            } catch (Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.ConvertM4AException ex) {
                 new M4AConvertHelper().ShowHelp(ex.LocalizedMessage);
             }
             catch (Exception ex) {

@@ -15,12 +15,8 @@ using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Common.Resources;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.ExtensionMethods;
-using Zentevik.GALNENIA.SpeechExec.Common.SharedMemorySettings;
-using Zentevik.GALNENIA.SpeechExec.Core.SpecialFolders;
-using Zentevik.GALNENIA.SpeechExec.Core.SpecialFolders.Interfaces;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 
-using Zentevik.GALNENIA.SpeechExec.Worklist.AppTypeSpecific;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
@@ -29,7 +25,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Licensing;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
-using Zentevik.GALNENIA.SpeechExec.WorklistControls.Components;
 
 using SpExec.Common.Environment;
 using SpExec.Core.UI.Wpf.Windows;

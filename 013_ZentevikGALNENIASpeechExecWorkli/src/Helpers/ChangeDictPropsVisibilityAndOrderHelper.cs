@@ -13,7 +13,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
-using Zentevik.GALNENIA.SpeechExec.Worklist.ToolBars;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Filtering;

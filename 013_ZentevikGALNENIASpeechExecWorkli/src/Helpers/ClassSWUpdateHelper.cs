@@ -1,7 +1,6 @@
 using System;
 using Zentevik.GALNENIA.SpeechExec.Common;
 using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
-using Zentevik.GALNENIA.SpeechExec.Common.DataDefinitions;
 using Zentevik.GALNENIA.SpeechExec.Updater;
 using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.Resources;
@@ -15,11 +14,9 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.DPM.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
-using Zentevik.GALNENIA.SpeechExec.Common.Performers;
 using Zentevik.GALNENIA.SpeechExec.DPMPathWatcher;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using Zentevik.GALNENIA.SpeechExec.Common.Authorization;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 {

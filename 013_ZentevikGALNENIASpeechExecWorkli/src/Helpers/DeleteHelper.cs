@@ -17,7 +17,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Common.Resources;
-using Zentevik.GALNENIA.SpeechExec.Recorder.Types;
 using SpExec.WebDrive.Client;
 using SpExec.WebDrive.Client.Controllers;
 using SpExec.WebDrive.Client.Interfaces;

@@ -14,7 +14,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using SpeechExec.WebDrive.LocalCache.Foldering;
-using WindowsClasses;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 {

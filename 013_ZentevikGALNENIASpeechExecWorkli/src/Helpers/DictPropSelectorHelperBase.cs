@@ -3,8 +3,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
     using Zentevik.GALNENIA.SpeechExec.Common.Utility;
     using Zentevik.GALNENIA.SpeechExec.Core;
     using Zentevik.GALNENIA.SpeechExec.DictController;
-    using Zentevik.GALNENIA.SpeechExec.DictController.API;
-    using Zentevik.GALNENIA.SpeechExec.Dictcontroller.Config;
     using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions;
     using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
     using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;

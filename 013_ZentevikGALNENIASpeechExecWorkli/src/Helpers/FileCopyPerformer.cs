@@ -2,11 +2,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 {
     using global::SpExec.WebDrive.Client;
     using global::SpExec.WebDrive.Client.ViewModels.MultipleDictationOperations;
-    using Zentevik.GALNENIA.SpeechExec.Shared.Utility;
     using Zentevik.GALNENIA.SpeechExec.Common.Utility;
     using Zentevik.GALNENIA.SpeechExec.Core;
-    using Zentevik.GALNENIA.SpeechExec.DictController.API;
-    using Zentevik.GALNENIA.SpeechExec.Dictcontroller.Config;
     using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions;
     using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
     using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;

@@ -14,15 +14,11 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
-using Zentevik.GALNENIA.SpeechExec.Common.Intr.Services;
 
 using Zentevik.GALNENIA.SpeechExec.DictController;
 
-using Zentevik.GALNENIA.SpeechExec.SR;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.ServiceWrappers;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
-using Zentevik.GALNENIA.SpeechExec.Worklist.SettingsUI;
 using System.Collections.Specialized;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers

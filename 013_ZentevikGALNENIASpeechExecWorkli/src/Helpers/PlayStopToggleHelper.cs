@@ -37,7 +37,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			}
 			catch (System.Exception e)
 			{
-				Trace.Trace.LogError(e);
+				Trace.LogError(e);
 			}
 			finally
 			{
@@ -47,14 +47,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 		////////////////////////
 		static internal void playSelectedDictation(bool isSpecialInstruction)
 		{
-			Trace.Trace.LogEnter("PlayStopToggleHelper", "playSelectedDictation");
+			Trace.LogEnter("PlayStopToggleHelper", "playSelectedDictation");
 
 			playSelectedDictation(null, isSpecialInstruction);
 		}
 		////////////////////////
 		static internal void playSelectedDictation(string sDictFileSpec, bool isSpecialInstruction)
 		{
-			Trace.Trace.LogEnter("PlayStopToggleHelper", "playSelectedDictation");
+			Trace.LogEnter("PlayStopToggleHelper", "playSelectedDictation");
 
 			if (PlayRecController.I.IsPlayerVisible)
 			{
@@ -195,7 +195,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 		//Webdrive download progress before playing
 		private static void PlaybackDictationOnWebDrive(object threadParam)
 		{
-			Trace.Trace.LogEnter("PlayStopToggleHelper", "PlaybackDictationOnWebDrive");
+			Trace.LogEnter("PlayStopToggleHelper", "PlaybackDictationOnWebDrive");
 			var userParam = (SpExec.WebDrive.Client.ThreadParams.SingleDictationOperationThreadParam)threadParam;
 			try
 			{

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using Zentevik.GALNENIA.SpeechExec.Common.Trace;
 using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;

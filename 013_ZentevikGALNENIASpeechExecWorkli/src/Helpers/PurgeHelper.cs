@@ -17,7 +17,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 		///////////////////////////////////////////////////////////////////
 		internal static void startPurge(bool bPurgeArchive, int iArchiveDays, bool bArchiveKeepDocs, bool bPurgeBackup, int iBackupDays, bool bBackupKeepDocs)
 		{
-			Trace.Trace.LogEnter("PurgeHelper", "startPurge");
+			Trace.LogEnter("PurgeHelper", "startPurge");
 
 			// prepare purge thread parameters
 			PurgeThreadParam objThreadParam = new PurgeThreadParam();
@@ -50,7 +50,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 				string folderPath = objThreadParam.Folders[i].FolderPath;
 				if (folderPath != null && !DirectoryHelper.directoryExists(folderPath))
 				{
-					Trace.Trace.LogWarning(string.Format("PurgeHelper.startPurge: directory \"{0}\" doesn't exist!", folderPath));
+					Trace.LogWarning(string.Format("PurgeHelper.startPurge: directory \"{0}\" doesn't exist!", folderPath));
 				}
 				else
 				{
@@ -63,7 +63,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 				return;
 			}
 
-			Trace.Trace.Log("startPurge");
+			Trace.Log("startPurge");
 			using (FrmProgressWindow pw = new FrmProgressWindow())
 			{
 				pw.CancelButtonEnabled = true;
@@ -90,7 +90,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			DateTime deleteBefore,
 			bool deleteRootDirectory)
 		{
-			Trace.Trace.LogEnter("PurgeHelper", "deleteDictationDirectory");
+			Trace.LogEnter("PurgeHelper", "deleteDictationDirectory");
 
 			string[] subDirectories = Directory.GetDirectories(dirPath);
 			foreach (string subDirectory in subDirectories)
@@ -140,7 +140,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 		///////////////////////////////////////////////////////////////////
 		private static void Purge(object threadParam)
 		{
-			Trace.Trace.LogEnter("PurgeHelper", "Purge");
+			Trace.LogEnter("PurgeHelper", "Purge");
 			PurgeThreadParam objThreadParam = threadParam as PurgeThreadParam;
 			if (objThreadParam == null)
 				return;
@@ -185,13 +185,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 				}
 
 				if (objThreadParam.ProgressCallback.IsAborting)
-					Trace.Trace.LogUsage("Purging has been aborted.");
+					Trace.LogUsage("Purging has been aborted.");
 
 				objThreadParam.PurgeFinished = true;
 			}
 			catch (System.Exception exc)
 			{
-				Trace.Trace.LogError(exc);
+				Trace.LogError(exc);
 			}
 			finally
 			{
@@ -205,7 +205,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
 			try
 			{
-				Trace.Trace.LogEnter("PurgeHelper", "PurgeArchiveDirectory");
+				Trace.LogEnter("PurgeHelper", "PurgeArchiveDirectory");
 
 				if (folderData == null || folderData.FolderType != PurgeThreadParam.FolderType.Archive)
 					return;
@@ -251,13 +251,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 					}
 					catch (System.Exception exc)
 					{
-						Trace.Trace.LogError(exc);
+						Trace.LogError(exc);
 					}
 				}
 			}
 			catch (System.Exception exc)
 			{
-				Trace.Trace.LogError(exc);
+				Trace.LogError(exc);
 			}
 		}
 		///////////////////////////////////////////////////////////////////
@@ -265,7 +265,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 		{
 			try
 			{
-				Trace.Trace.LogEnter("PurgeHelper", "PurgeBackupDirectory");
+				Trace.LogEnter("PurgeHelper", "PurgeBackupDirectory");
 
 				if (folderData == null || folderData.FolderType != PurgeThreadParam.FolderType.Backup)
 					return;
@@ -281,13 +281,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			}
 			catch (System.Exception exc)
 			{
-				Trace.Trace.LogError(exc);
+				Trace.LogError(exc);
 			}
 		}
 		///////////////////////////////////////////////////////////////////
 		private static DateTime GetLatestModificationTimeOfDictation(IDictationProperty dictProp, string dirPath)
 		{
-			Trace.Trace.LogEnter("PurgeHelper", "GetLatestModificationTimeOfDictation");
+			Trace.LogEnter("PurgeHelper", "GetLatestModificationTimeOfDictation");
 
 			DateTime latestModificationTime = File.GetLastWriteTime(dictProp.DictationFileName);
 			if (!string.IsNullOrEmpty(dictProp.XMLFileName) && DirectoryHelper.CommonFastFileExists(dictProp.XMLFileName))

@@ -1,6 +1,5 @@
 using Zentevik.GALNENIA.SpeechExec.PropertyControls.VolumeMeter;
 
-using Zentevik.GALNENIA.SpeechExec.Worklist.ViewModel.HelperClasses;
 
 using Zentevik.GALNENIA.SpeechExec.Analytics;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
@@ -8,7 +7,6 @@ using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using SpExec.Common.Environment;
 using SpExec.Core.UI;
 using SpExec.Functionality.Main;
-using SpeechExec.Recorder.Types;
 
 using System;
 using System.Collections.Generic;

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
-using Zentevik.GALNENIA.SpeechExec.Common.Core;
-using Zentevik.GALNENIA.SpeechExec.Common.Enumeration;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.Core;

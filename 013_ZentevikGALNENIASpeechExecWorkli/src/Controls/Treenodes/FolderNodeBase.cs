@@ -6,7 +6,6 @@ using Infragistics.Win.UltraWinTree;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Common;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Common.Errors;

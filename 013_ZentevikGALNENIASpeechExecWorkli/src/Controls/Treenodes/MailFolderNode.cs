@@ -2,7 +2,6 @@ using System.Drawing; //V2353
 using System.Windows.Forms;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
-using NetworkModeEnum = Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement.PhysFolderData.NetworkModeEnum;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility; //V2365
 
 

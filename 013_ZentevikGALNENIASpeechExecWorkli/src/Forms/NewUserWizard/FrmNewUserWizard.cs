@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
-using Zentevik.GALNENIA.SpeechExec.Controls.WPF;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;

@@ -6,7 +6,7 @@ using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DSFILELIST;
+using static Zentevik.GALNENIA.SpeechExec.Worklist.Controllers.DSFILELIST;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using SpExec.WebDrive.Client;
 using static Zentevik.GALNENIA.SpeechExec.Common.Utility.DirectoryHelper;

@@ -1,7 +1,6 @@
 using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.Server;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Versioning;

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Zentevik.GALNENIA.SpeechExec.Controls.Wpf.Common;
 
 using Zentevik.GALNENIA.SpeechExec.Core;
 

@@ -1,4 +1,3 @@
-using Zentevik.GALNENIA.SpeechExec.Controls.Wpf.Common;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using System.Windows.Controls;
 

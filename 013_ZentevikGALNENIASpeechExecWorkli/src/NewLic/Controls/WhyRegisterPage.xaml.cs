@@ -1,4 +1,3 @@
-using Zentevik.GALNENIA.SpeechExec.Controls.Wpf.Common;
 using System.Windows.Controls;
 
 using Zentevik.GALNENIA.SpeechExec.Core;

@@ -1,7 +1,6 @@
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
 using SpExec.WebDrive.Client.Folders.FolderTree;
-using SpExec.WebDrive.Client.Folders.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;

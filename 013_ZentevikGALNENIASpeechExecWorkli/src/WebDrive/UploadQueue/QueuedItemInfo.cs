@@ -2,7 +2,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
 {
     using System;
 
-    using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue.DSUploadQueueTableAdapters;
 
     public class QueuedItemInfo
     {

@@ -14,7 +14,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
     using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
     using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
     using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
-    using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue.DSUploadQueueTableAdapters;
     using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views;
 
     using SpExec.Controls.Wpf.Toolbar.ViewModels;
@@ -27,8 +26,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
     using SpExec.WebDrive.Client.Exceptions;
     using SpExec.WebDrive.Client.Helpers;
     using SpExec.WebDrive.Client.Interfaces;
-    using SpExec.WebDrive.Client.Progress;
-    using SpExec.WebDrive.Client.SqlServerSync.Exceptions;
     using SpExec.WebDrive.Client.ThreadParams;
     using SpExec.WebDrive.LocalCache;
     using SpExec.WebDrive.LocalCache.Interfaces;

@@ -22,7 +22,6 @@ using System.Resources;
 using Zentevik.GALNENIA.SpeechExec.Common;
 using Zentevik.GALNENIA.SpeechExec.Common.Interfaces;
 using Zentevik.GALNENIA.SpeechExec.Common.Resources;
-using Zentevik.GALNENIA.SpeechExec.Core.Resources;
 using Zentevik.GALNENIA.SpeechExec.Internal;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
@@ -30,11 +29,9 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
 using Zentevik.GALNENIA.SpeechExec.Worklist;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.CustomWorklistFilter;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Properties;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Worklist;
 
 using Infragistics.Win;
 using Infragistics.Win.UltraWinProgressBar;
@@ -42,7 +39,6 @@ using Infragistics.Win.UltraWinEditors;
 
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
 using Infragistics.Win.UltraWinGrid;
-using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.FileTransfer;
 using System.Drawing.Drawing2D;
 using SpeechExec.Core.UI.WinForms.Styling;
 

@@ -8,10 +8,9 @@ using Zentevik.GALNENIA.SpeechExec.Common.Resources;
 using Zentevik.GALNENIA.SpeechExec.Core.Extensions;
 using SpExec.Property.DataTypes;
 using SpExec.Property.Interface;
-using Zentevik.GALNENIA.SpeechExec.Common.Registry;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Versioning;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
-using SpExec.Common.Resources.Resources.RegisterLicensePages;
+using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Resources.RegisterLicensePages;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicensePages
 {

@@ -2,7 +2,7 @@ using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 using System;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Exceptions;
 using SpExec.Core.UI.Wpf;
-using SpExec.Common.Resources.Resources.RegisterLicensePages;
+using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Resources.RegisterLicensePages;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels.RegisterLicensePages
 {

@@ -1,22 +1,14 @@
 using Zentevik.GALNENIA.SpeechExec.Common;
-using Zentevik.GALNENIA.SpeechExec.Common.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Delivery;
-using Zentevik.GALNENIA.SpeechExec.SystemLibrary;
-using Zentevik.GALNENIA.SpeechExec.SystemLibrary.IOHelpers;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Misc;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Properties;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Settings;
-using SpeechExec.WebDrive.Client.Activation.ClientSettings;
-using SpeechExec.WebDrive.Client.Activation.Helpers;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
-using SpExec.WebDrive.Client.Folders.Misc;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.FolderTree.Treenodes
 {

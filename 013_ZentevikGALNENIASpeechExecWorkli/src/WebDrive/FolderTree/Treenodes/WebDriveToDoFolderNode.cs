@@ -2,20 +2,13 @@ using System.Data;
 using Zentevik.GALNENIA.SpeechExec.Common;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
-using Zentevik.GALNENIA.SpeechExec.Delivery.WebDrive.Config;
-using Zentevik.GALNENIA.SpeechExec.Functionality;
-using Zentevik.GALNENIA.SpeechExec.SystemLibrary.IOHelpers;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Settings;
-using SpeechExec.WebDrive.Client.Activation.Helpers;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
-using SpExec.WebDrive.Client.Folders.HttpReading;
-using SpExec.WebDrive.Client.Folders.Misc;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.FolderTree.Treenodes
 {

@@ -271,6 +271,15 @@ namespace Zentevik.GALNENIA.SpeechExec
             }
         }
 
+        internal static void LogEnter([CallerMemberName] string functionName = "")
+        {
+            if (ModuleLogger != null && ModuleLogger.IsDebugEnabled)
+            {
+                innerLogStartupInfo();
+                ModuleLogger.Debug(functionName + "()");
+            }
+        }
+
         internal static void LogEnter(string ClassName, string functionName)
         {
             if (ModuleLogger != null && ModuleLogger.IsDebugEnabled)
