@@ -29,6 +29,30 @@ namespace Dragon.Engine
             }
         }
 
+        /// <summary>The engine's minor version (the MinorVersion value of the environment's key; 0 when it is not set).</summary>
+        public int MinorVersion
+        {
+            get
+            {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ENVIRONMENTS_KEY + "\\" + Name))
+                {
+                    return key?.GetValue("MinorVersion") is int version ? version : 0;
+                }
+            }
+        }
+
+        /// <summary>The engine's edition (the Product value of the environment's key; "" when it is not set).</summary>
+        public string Product
+        {
+            get
+            {
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ENVIRONMENTS_KEY + "\\" + Name))
+                {
+                    return key?.GetValue("Product") as string ?? "";
+                }
+            }
+        }
+
         /// <summary>Every environment installed on this machine, by name.</summary>
         public static DragonEnvironment[] GetInstalled()
         {

@@ -11,5 +11,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Property
         {
             return FindIndex(item => item.Value.Id == value.Id);
         }
+
+        /// <summary>A new collection with the same choices.</summary>
+        public EnumValueCollection Clone()
+        {
+            var ret = new EnumValueCollection();
+            ret.AddRange(this);
+            return ret;
+        }
     }
 }

@@ -15,5 +15,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
         {
             get { return DragonEnvironment.GetInstalled().LastOrDefault()?.MajorVersion ?? 0; }
         }
+
+        public bool IsDragonInstalled
+        {
+            get { return IsDragonAvailable; }
+        }
+
+        public int DragonMinorVersion
+        {
+            get { return DragonEnvironment.GetInstalled().LastOrDefault()?.MinorVersion ?? 0; }
+        }
+
+        public DragonProductInfo DragonProductInfo
+        {
+            get { return new DragonProductInfo(DragonEnvironment.GetInstalled().LastOrDefault()?.Product ?? ""); }
+        }
     }
 }

@@ -1,0 +1,4 @@
+namespace Zentevik.GALNENIA.SpeechExec.DPM
+{
+    public delegate void DeviceDisconnectedEvent(long Id);
+}

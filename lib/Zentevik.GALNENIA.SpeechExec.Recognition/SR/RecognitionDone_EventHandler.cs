@@ -1,0 +1,4 @@
+namespace Zentevik.GALNENIA.SpeechExec.SR
+{
+    public delegate void RecognitionDone_EventHandler(RecognitionDoneEventArg a_oEventArg);
+}

@@ -1,0 +1,8 @@
+namespace Zentevik.GALNENIA.SpeechExec.Updater
+{
+    /// <summary>Why the last update check failed.</summary>
+    public enum UpdaterErrorInformation
+    {
+        None,
+    }
+}
