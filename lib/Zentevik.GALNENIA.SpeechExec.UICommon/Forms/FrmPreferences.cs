@@ -104,6 +104,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         public bool PurgeNowEnabled { get; set; }
         public bool IsDpmConnected { get; set; }
         public IDpmAccessor DpmConnectionStatus { get; set; }
+        public IWorklistFunctionality WorklistFunctionality { get; set; }
         public System.Windows.Controls.UserControl ToolbarCustomizingControl { get; set; }
         public List<string> EnabledCriteriaPropIdsForDpmSr { get; set; }
         public string ActiveAuthorProfileText { get; set; }

@@ -164,5 +164,17 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Resources {
         public static string EULA_DECLINE {
             get { return ResourceManager.GetString("EULA_DECLINE", Culture); }
         }
+
+        public static string MESSAGE_SERVICE_REQUEST_REFUSED {
+            get { return ResourceManager.GetString("MESSAGE_SERVICE_REQUEST_REFUSED", Culture); }
+        }
+
+        public static string MESSAGE_INVALID_PRODUCT_KEY {
+            get { return ResourceManager.GetString("MESSAGE_INVALID_PRODUCT_KEY", Culture); }
+        }
+
+        public static string ERROR_CODE_MUST_BE_DIGITS {
+            get { return ResourceManager.GetString("ERROR_CODE_MUST_BE_DIGITS", Culture); }
+        }
     }
 }

@@ -1,0 +1,9 @@
+namespace Zentevik.GALNENIA.SpeechExec.UICommon.Windows.SpeechLiveExpirationPopup
+{
+    public enum SpeechLiveExpirationResult
+    {
+        OK,
+        DoNotShowAgain,
+        VisitWebSite
+    }
+}
