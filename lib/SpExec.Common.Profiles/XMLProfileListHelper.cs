@@ -2,13 +2,14 @@ using System;
 using System.IO;
 using System.Text;
 using System.Xml.Serialization;
+using SpExec.Common.Profiles.Delivery;
 
 namespace SpExec.Common.Profiles
 {
     /// <summary>Stores a profile collection in a setting as Base64 of its XML.</summary>
     public static class XMLProfileListHelper
     {
-        private static readonly XmlSerializer s_serializer = new XmlSerializer(typeof(ProfileCollection), new[] { typeof(AuthorProfile) });
+        private static readonly XmlSerializer s_serializer = new XmlSerializer(typeof(ProfileCollection), new[] { typeof(AuthorProfile), typeof(FTPProfile), typeof(MAPIProfile), typeof(SMTPProfile), typeof(GroupWiseProfile), typeof(LotusNotesProfile) });
 
         public static string toBase64(ProfileCollection profiles)
         {

@@ -1,0 +1,4 @@
+namespace Zentevik.GALNENIA.SpeechExec.Delivery
+{
+    public delegate void RequestWindowHandleEventHandler(RequestWindowHandleEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace Zentevik.GALNENIA.SpeechExec.Delivery.Templates
+{
+    public enum enMsgTypes
+    {
+        EMail
+    }
+}
