@@ -87,20 +87,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel
             var displayedState = Zentevik.GALNENIA.SpeechExec.Recognition.Enums.RecognitionState.Unknown;
             switch (this.State)
             {
-                case AudioState.Stopped:
-                    displayedState = Zentevik.GALNENIA.SpeechExec.Recognition.Enums.RecognitionState.AudioStopped;
+                case AudioState.Stop:
+                    displayedState = Zentevik.GALNENIA.SpeechExec.Recognition.Enums.RecognitionState.Stopped;
                     break;
 
-                case AudioState.Paused:
+                case AudioState.Pause:
                     displayedState = Zentevik.GALNENIA.SpeechExec.Recognition.Enums.RecognitionState.AudioPaused;
                     break;
 
-                case AudioState.NotInitialized:
+                case AudioState.Unknown:
                     displayedState = RecognitionState.NotInitialized;
                     break;
 
-                case AudioState.Recording:
-                    displayedState = Zentevik.GALNENIA.SpeechExec.Recognition.Enums.RecognitionState.AudioRecording;
+                case AudioState.Record:
+                    displayedState = Zentevik.GALNENIA.SpeechExec.Recognition.Enums.RecognitionState.Recording;
                     break;
 
                 default:            

@@ -70,7 +70,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel
             string retStateText = ToolbarStrings.ResourceManager.GetString("AUDIO_STATE_" + displayedState.ToString().ToUpper());
             if (string.IsNullOrEmpty(retStateText))
             {
-                displayedState = RecognitionState.AudioStopped;
+                displayedState = RecognitionState.Stopped;
                 retStateText = ToolbarStrings.ResourceManager.GetString("AUDIO_STATE_" + displayedState.ToString().ToUpper());
             }
 

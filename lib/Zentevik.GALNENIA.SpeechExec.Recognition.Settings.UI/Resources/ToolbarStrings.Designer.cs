@@ -1,0 +1,48 @@
+namespace Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Resources {
+    /// <summary>The texts of the recognition and correction toolbars and status bars.</summary>
+    public class ToolbarStrings {
+        private static global::System.Resources.ResourceManager resourceMan;
+
+        internal ToolbarStrings() {
+        }
+
+        public static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    resourceMan = new global::System.Resources.ResourceManager("Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Resources.ToolbarStrings", typeof(ToolbarStrings).Assembly);
+                }
+                return resourceMan;
+            }
+        }
+
+        public static global::System.Globalization.CultureInfo Culture { get; set; }
+
+        public static string AUDIO_STATE_STOP {
+            get { return ResourceManager.GetString("AUDIO_STATE_STOP", Culture); }
+        }
+
+        public static string AUDIO_STATE_RECORDING {
+            get { return ResourceManager.GetString("AUDIO_STATE_RECORDING", Culture); }
+        }
+
+        public static string AUDIO_STATE_RECORDSTANDBY {
+            get { return ResourceManager.GetString("AUDIO_STATE_RECORDSTANDBY", Culture); }
+        }
+
+        public static string AUDIO_STATE_PLAYBACK {
+            get { return ResourceManager.GetString("AUDIO_STATE_PLAYBACK", Culture); }
+        }
+
+        public static string AUDIO_STATE_FASTFORWARD {
+            get { return ResourceManager.GetString("AUDIO_STATE_FASTFORWARD", Culture); }
+        }
+
+        public static string AUDIO_STATE_FASTREWIND {
+            get { return ResourceManager.GetString("AUDIO_STATE_FASTREWIND", Culture); }
+        }
+
+        public static string AUDIO_STATE_WAITINGFORRECOGNITION {
+            get { return ResourceManager.GetString("AUDIO_STATE_WAITINGFORRECOGNITION", Culture); }
+        }
+    }
+}
