@@ -10,5 +10,12 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
         public int InstanceID { get; set; }
 
         public string FirmwareVersion { get; set; }
+
+        public SpeechMikeFirmware Firmware { get; set; } = new SpeechMikeFirmware();
+
+        /// <summary>The serial number; null when the device reports none.</summary>
+        public string SerialNumber { get; set; }
+
+        public bool IsSpeechMikeOrFootControlOrSpeechOne { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using SpeechMikeDevices;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
 
@@ -17,6 +18,21 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             get { return s_instance; }
         }
 
+        // The device SDK here has a fixed device list and no barcode scanner: these are never raised.
+        public event Action<string> BarcodeScanned;
+        public event Action<SpeechMikeDeviceInfo> DeviceConnected;
+        public event Action DeviceDisconnected;
+
+        /// <summary>Takes the devices back after Deactivate; the stand-in SDK holds no device, so there is nothing to take.</summary>
+        public void Activate()
+        {
+        }
+
+        /// <summary>Lets another program (a device configuration tool) use the devices; nothing to release here.</summary>
+        public void Deactivate()
+        {
+        }
+
         public int GetNumberOfDevices(SpeechMikeDeviceType deviceType)
         {
             switch (deviceType)
@@ -26,7 +42,8 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
                 case SpeechMikeDeviceType.All:
                     return FootControlDevice.Connected.Count;
                 default:
-                    return 0;
+                    // Callers pass -1 and -2 for "every device type".
+                    return (int)deviceType < 0 ? FootControlDevice.Connected.Count : 0;
             }
         }
 
@@ -44,6 +61,9 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
                 VendorID = device.VendorID,
                 InstanceID = device.InstanceID,
                 FirmwareVersion = device.FirmwareVersion,
+                Firmware = new SpeechMikeFirmware { Main = Version.TryParse(device.FirmwareVersion, out Version main) ? main : null },
+                SerialNumber = device.SerialNumber,
+                IsSpeechMikeOrFootControlOrSpeechOne = true,
             };
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for a foot control reached through the SpeechMike device SDK (a USB device that is not
-// here): it reports its LFH number, vendor, instance and firmware, and keeps the event assigned to
+// here): it reports its LFH number, vendor, instance, firmware and serial number, and keeps the event assigned to
 // each pedal of each configuration, as the real device's memory does.
 using System;
 using System.Collections.Generic;
@@ -43,6 +43,9 @@ namespace SpeechMikeDevices
         public int InstanceID { get; set; }
 
         public string FirmwareVersion { get; set; }
+
+        /// <summary>The serial number the device reports; null for models that have none.</summary>
+        public string SerialNumber { get; set; }
 
         /// <summary>The event code stored for the pedal (1 to 4) of a configuration; 0 when none was written.</summary>
         public int GetPedalEvent(int configuration, int pedal)

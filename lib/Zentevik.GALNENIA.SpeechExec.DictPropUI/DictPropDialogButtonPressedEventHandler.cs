@@ -1,0 +1,4 @@
+namespace Zentevik.GALNENIA.SpeechExec.DictPropUI
+{
+    public delegate void DictPropDialogButtonPressedEventHandler(DictPropDialogButtonPressedEventArgs e);
+}
