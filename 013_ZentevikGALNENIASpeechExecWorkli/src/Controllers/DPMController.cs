@@ -25,7 +25,6 @@ using global::Zentevik.GALNENIA.SpeechExec.Analytics;
 using global::SpeechExec.Common.Tools;
 
 using global::Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
-using global::SpeechExec.Core.UI.WinForms.UserSettingsMapping;
 using global::SpExec.Functionality.Main;
 using global::SpExec.Common.Profiles;
 

@@ -27,6 +27,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow;
+using UserSettings = Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 {

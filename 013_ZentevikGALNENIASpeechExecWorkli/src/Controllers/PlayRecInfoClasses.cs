@@ -5,6 +5,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
     using GALNENIA.SpeechExec.Common.Interfaces;
     using GALNENIA.SpeechExec.DictController;
     using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow;
+    using Zentevik.GALNENIA.SpeechExec.Dictation;
 
     #region Communication classes
     // *************************************************************************

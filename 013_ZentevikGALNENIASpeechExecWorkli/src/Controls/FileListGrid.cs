@@ -6,7 +6,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
     using Microsoft.Win32;
     using Zentevik.GALNENIA.SpeechExec.Common;
     using Zentevik.GALNENIA.SpeechExec.Common.Enums;
-    using Zentevik.GALNENIA.SpeechExec.Common.ExtensionMethods;
     using Zentevik.GALNENIA.SpeechExec.Common.Resources;
     using Zentevik.GALNENIA.SpeechExec.Common.Utility;
     using Zentevik.GALNENIA.SpeechExec.DictController;
@@ -19,8 +18,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
     using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
     using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
     using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views;
-    using SpExec.Common.Resources.Resources;
-    using SpeechExec.Core.UI.WinForms.Styling;
+    using global::SpeechExec.Core.UI.WinForms.Styling;
     using SpExec.WebDrive.Client.Helpers;
     using SpExec.WebDrive.Client.Interfaces;
     using System;
@@ -34,7 +32,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
     using System.Windows.Forms;
     using Zentevik.GALNENIA.SpeechExec.UICommon.Properties;
     using Zentevik.GALNENIA.SpeechExec.Common.Utility;
-    using SpeechExec.Core.UI.WinForms.Styling;
+    using global::SpeechExec.Core.UI.WinForms.Styling;
     
     public class FileListGrid : WorklistGrid
     {

@@ -13,7 +13,6 @@ using Zentevik.GALNENIA.SpeechExec.UICommon;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
-using Zentevik.GALNENIA.SpeechExec.Common.Errors;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
 {

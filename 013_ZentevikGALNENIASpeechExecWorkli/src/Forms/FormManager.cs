@@ -24,7 +24,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 
 using SpeechExec.Core.UI.Help;
 using SpeechExec.Core.UI.WinForms.Forms;
-using SpeechExec.Core.UI.WinForms.Windows;
 
 using SpExec.Core.UI;
 using SpExec.Core.UI.Wpf.Windows;

@@ -6,7 +6,6 @@ using Infragistics.Win.UltraWinEditors;
 
 using Zentevik.GALNENIA.SpeechExec.Common;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
-using Zentevik.GALNENIA.SpeechExec.Common.Profiles;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.UICommon;

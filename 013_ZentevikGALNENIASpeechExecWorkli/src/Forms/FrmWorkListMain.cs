@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs;
@@ -104,6 +105,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             m_dock.InitializeFolderToolbars();
             m_dock.InitializeDockLayout();
             m_dock.InitializeGridCaptionTooltip();
+            MainGridController.addGridController(FileListController.Instance);
+            FileListController.Instance.attachGrid(m_dock.FileGrid);
             resetStatusBarPanels();
         }
 

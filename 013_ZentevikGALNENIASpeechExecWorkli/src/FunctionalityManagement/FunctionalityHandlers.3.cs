@@ -36,14 +36,10 @@ using WL = Zentevik.GALNENIA.SpeechExec.Worklist;
 using SpExec.Common.Environment;
 using SpExec.WebDrive.Client;
 using SpExec.WebDrive.Client.BackupWebDriveFolder;
-using SpExec.WebDrive.Client.Events;
-using SpExec.WebDrive.Client.FolderSync.Asynchronously;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
 using SpExec.WebDrive.Client.Controllers;
-using SpExec.WebDrive.Client.Folders.Controls.Labeling;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
 using SpExec.WebDrive.Client.ThreadParams;
-using SpExec.WebDrive.Client.Utility;
 using SpExec.WebDrive.Client.ViewModels;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {

@@ -14,7 +14,6 @@ using Zentevik.GALNENIA.SpeechExec.Common;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Common.Resources;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
-using Zentevik.GALNENIA.SpeechExec.Common.ExtensionMethods;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;

@@ -18,7 +18,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow;
 
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 
-using Trace = Zentevik.GALNENIA.SpeechExec.Analytics.Trace;
 using CommonResources = Zentevik.GALNENIA.SpeechExec.Common.Resources;
 using CoreStrings = SpExec.Core.UI.Resources.Strings;
 

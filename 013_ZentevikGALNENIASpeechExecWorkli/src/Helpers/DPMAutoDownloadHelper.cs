@@ -10,7 +10,6 @@ using System.Windows.Forms;
 
 using Microsoft.Win32;
 
-using SpeechExec.Core.UI.Resources;
 using SpeechExec.Core.UI.WinForms;
 using SpeechExec.Core.UI.WinForms.Forms;
 using SpeechExec.Core.WinAPI;

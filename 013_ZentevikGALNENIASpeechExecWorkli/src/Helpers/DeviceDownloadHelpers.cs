@@ -1,7 +1,6 @@
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.DPM;
 using Zentevik.GALNENIA.SpeechExec.DPM.Enums;
-using Zentevik.GALNENIA.SpeechExec.DPM.EventArgs;
 using Zentevik.GALNENIA.SpeechExec.DPM.Helpers;
 using Zentevik.GALNENIA.SpeechExec.DPM.Interfaces;
 using Zentevik.GALNENIA.SpeechExec.Shared;

@@ -13,7 +13,6 @@ using Zentevik.GALNENIA.SpeechExec.DPM.Enums;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
-using SpeechExec.WebDrive.LocalCache.Foldering;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 {

@@ -6,6 +6,7 @@ using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.DongleLicensing.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.EnterpriseLicensing.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Dictation.Resources;
+using Zentevik.GALNENIA.SpeechExec.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions.FileOperation;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;

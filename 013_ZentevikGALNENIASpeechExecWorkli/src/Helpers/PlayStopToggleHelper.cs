@@ -3,6 +3,7 @@ using System.Collections.Specialized;
 using System.Windows.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using LMP = Zentevik.GALNENIA.SpeechExec.Dictation;
 
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers

@@ -1,16 +1,11 @@
 using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.Login;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.SR.PLPlugIn;
-using Zentevik.GALNENIA.SpeechExec.UIAuthentication;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Login.Helpers;
 using Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.Data;
-using Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.Data.LicensingWizardTypes;
 using Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.Data.SpeechProfile;
 using Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.Enums;
 using Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.Extensions;
 using Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.Helpers;
-using Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.UI;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using System;

@@ -8,7 +8,6 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
 using Zentevik.GALNENIA.SpeechExec.Common;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
-using Zentevik.GALNENIA.SpeechExec.Common.Errors;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;

@@ -18,6 +18,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Common.Property;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
+using SettingItems = Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Enums;

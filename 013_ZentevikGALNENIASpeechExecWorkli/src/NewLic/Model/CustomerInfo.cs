@@ -1,5 +1,6 @@
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Core.Extensions;
+using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Resources;
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
 using SpExec.Property.Interface;

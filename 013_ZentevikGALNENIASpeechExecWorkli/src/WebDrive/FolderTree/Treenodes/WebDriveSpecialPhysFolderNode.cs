@@ -9,6 +9,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Properties;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
+using SELiveFolderKey = SpExec.WebDrive.Client.Activation.ClientSettings.SELiveFolderKey;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.FolderTree.Treenodes
 {

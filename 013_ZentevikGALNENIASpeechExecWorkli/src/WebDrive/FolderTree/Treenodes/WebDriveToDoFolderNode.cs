@@ -9,6 +9,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.FolderTree.Treenodes
 {

@@ -1,0 +1,8 @@
+using System;
+
+namespace Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.EnterpriseLicensing.Exceptions
+{
+    public class ExInvalidSiteLicense : Exception
+    {
+    }
+}
