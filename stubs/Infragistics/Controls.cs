@@ -22,7 +22,7 @@ namespace Infragistics.Win.Misc
         public Size ImageSize { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
         protected override void OnPaint(PaintEventArgs e)
         {
             AppearancePainter.Apply(this, Appearance);
@@ -60,7 +60,7 @@ namespace Infragistics.Win.Misc
         public DefaultableBoolean UseOsThemes { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
         bool m_hot;
         protected override void OnMouseEnter(EventArgs e) { m_hot = true; Invalidate(); base.OnMouseEnter(e); }
         protected override void OnMouseLeave(EventArgs e) { m_hot = false; Invalidate(); base.OnMouseLeave(e); }
@@ -88,7 +88,7 @@ namespace Infragistics.Win.Misc
         }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
         protected override void OnPaint(PaintEventArgs e)
         {
             AppearancePainter.Apply(this, Appearance);
@@ -106,7 +106,7 @@ namespace Infragistics.Win.Misc
         public Appearance Appearance { get; set; } = new Appearance();
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
     }
 
     /// <summary>A splitter that can also collapse the control it sizes.</summary>
@@ -121,7 +121,7 @@ namespace Infragistics.Win.Misc
         public new UIElementBorderStyle BorderStyle { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
         public bool Collapsed
         {
             get => m_collapsed;
@@ -221,7 +221,7 @@ namespace Infragistics.Win.UltraWinEditors
         public DefaultableBoolean UseFlatMode { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
         protected override void OnCreateControl() { base.OnCreateControl(); Misc.AppearancePainter.Apply(this, Appearance); }
     }
 
@@ -230,7 +230,7 @@ namespace Infragistics.Win.UltraWinEditors
         public Appearance Appearance { get; set; } = new Appearance();
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
     }
 
     public class UltraNumericEditor : NumericUpDown, ISupportStyling
@@ -244,7 +244,7 @@ namespace Infragistics.Win.UltraWinEditors
         public MaskedEditTabNavigation TabNavigation { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
     }
 
     /// <summary>A combo box whose selected item is a value list item carrying the bound list object.</summary>
@@ -267,7 +267,7 @@ namespace Infragistics.Win.UltraWinEditors
         protected override void OnSelectedIndexChanged(EventArgs e) { base.OnSelectedIndexChanged(e); SelectionChanged?.Invoke(this, e); }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
     }
 
     /// <summary>Hosts a control as the editor of grid cells; the grid reads which controls it names.</summary>
@@ -367,7 +367,7 @@ namespace Infragistics.Win.UltraWinTabControl
         }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
         public UltraTab SelectedTab
         {
             get => (base.SelectedTab as UltraTabPageControl)?.Tab;
@@ -465,7 +465,7 @@ namespace Infragistics.Win.UltraWinStatusBar
         public ViewStyle ViewStyle { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
     }
 }
 
@@ -477,7 +477,7 @@ namespace Infragistics.Win.UltraWinProgressBar
         public DefaultableBoolean UseOsThemes { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
     }
 }
 

@@ -225,7 +225,7 @@ namespace Infragistics.Win.UltraWinDock
         public DefaultableBoolean UseOsThemes { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
 
         public event PaneEventHandler AfterDockChange;
         public event BeforeDockChangeEventHandler BeforeDockChange;

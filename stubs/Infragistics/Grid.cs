@@ -698,7 +698,7 @@ namespace Infragistics.Win.UltraWinGrid
         public object DrawFilter { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
 
         public event InitializeLayoutEventHandler InitializeLayout;
         public event InitializeRowEventHandler InitializeRow;

@@ -105,7 +105,12 @@ namespace Infragistics.Win.UltraWinToolbars
         public bool EnabledResolved => SharedProps.Enabled && (!(Owner is ToolBase p) || p.EnabledResolved);
         public bool VisibleResolved => SharedProps.Visible && InstanceProps.Visible;
         public string CaptionResolved => InstanceProps.Caption ?? SharedProps.Caption;
-        public bool IsActiveTool => Item != null && (Item.Selected || Item.Pressed);
+        /// <summary>Selected or pressed; setting it selects the tool's item, or clearing it hands the focus back to the strip's container.</summary>
+        public bool IsActiveTool
+        {
+            get => Item != null && (Item.Selected || Item.Pressed);
+            set { if (Item == null) return; if (value) Item.Select(); else Item.Owner?.Parent?.Focus(); }
+        }
 
         public event ToolClickEventHandler ToolClick { add => S.Click += value; remove => S.Click -= value; }
 
@@ -525,7 +530,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public int DesignerFlags { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
         public Control DockWithinContainer { get => m_container; set { m_container = value; RebuildAll(); } }
         internal bool Updating => m_updateLevel > 0;
 

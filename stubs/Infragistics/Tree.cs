@@ -309,7 +309,7 @@ namespace Infragistics.Win.UltraWinTree
         public bool ActivateNodeOnRightClick { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
-        public DefaultableBoolean UseAppStyling { get; set; }
+        public bool UseAppStyling { get; set; }
 
         public UltraTreeNode ActiveNode
         {

@@ -162,7 +162,7 @@ namespace Infragistics.Win
     {
         string StyleLibraryName { get; set; }
         string StyleSetName { get; set; }
-        DefaultableBoolean UseAppStyling { get; set; }
+        bool UseAppStyling { get; set; }
     }
 
     public static class Office2007ColorTable

@@ -1,6 +1,7 @@
 namespace SpeechExec.Recognition.Settings.UI.Enums
 {
-    /// <summary>The recorder actions of the recognition window: its toolbar and menu tools (keyed by name) and the SpeechMike events.</summary>
+    /// <summary>The recorder actions of the recognition window: its toolbar and menu tools (keyed by name) and the SpeechMike events;
+    /// after them the lowercase tool keys of the correction window's toolbar.</summary>
     public enum RecorderToolbarItems
     {
         Nothing = 0,
@@ -72,6 +73,29 @@ namespace SpeechExec.Recognition.Settings.UI.Enums
         MikeDisconnected,
         DeviceBatteryLow,
         DeviceControlRemoteOn,
-        DeviceKillApps
+        DeviceKillApps,
+        // Correction toolbar tools
+        statePlayPause,
+        stop,
+        home,
+        end,
+        rwd,
+        ffwd,
+        volume,
+        volumeIncrease,
+        volumeDecrease,
+        volumeBar,
+        speed,
+        speedIncrease,
+        speedDecrease,
+        tone,
+        toneIncrease,
+        toneDecrease,
+        infodictation,
+        save,
+        finish,
+        suspend,
+        close,
+        help
     }
 }

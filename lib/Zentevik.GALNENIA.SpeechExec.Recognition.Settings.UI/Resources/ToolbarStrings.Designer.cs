@@ -44,5 +44,53 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Resources {
         public static string AUDIO_STATE_WAITINGFORRECOGNITION {
             get { return ResourceManager.GetString("AUDIO_STATE_WAITINGFORRECOGNITION", Culture); }
         }
+
+        public static string TOOL_CAPTION_FONTNAME {
+            get { return ResourceManager.GetString("TOOL_CAPTION_FONTNAME", Culture); }
+        }
+
+        public static string TOOL_CAPTION_FONTSIZE {
+            get { return ResourceManager.GetString("TOOL_CAPTION_FONTSIZE", Culture); }
+        }
+
+        public static string TOOL_CAPTION_FONTCOLOR {
+            get { return ResourceManager.GetString("TOOL_CAPTION_FONTCOLOR", Culture); }
+        }
+
+        public static string TOOL_CAPTION_VOLUME {
+            get { return ResourceManager.GetString("TOOL_CAPTION_VOLUME", Culture); }
+        }
+
+        public static string TOOL_CAPTION_SPEED {
+            get { return ResourceManager.GetString("TOOL_CAPTION_SPEED", Culture); }
+        }
+
+        public static string TOOL_CAPTION_TONE {
+            get { return ResourceManager.GetString("TOOL_CAPTION_TONE", Culture); }
+        }
+
+        public static string MENU_CAPTION_FILE {
+            get { return ResourceManager.GetString("MENU_CAPTION_FILE", Culture); }
+        }
+
+        public static string MENU_CAPTION_EDIT {
+            get { return ResourceManager.GetString("MENU_CAPTION_EDIT", Culture); }
+        }
+
+        public static string MENU_CAPTION_DICTATION {
+            get { return ResourceManager.GetString("MENU_CAPTION_DICTATION", Culture); }
+        }
+
+        public static string MENU_CAPTION_SR {
+            get { return ResourceManager.GetString("MENU_CAPTION_SR", Culture); }
+        }
+
+        public static string MENU_CAPTION_SETTINGS {
+            get { return ResourceManager.GetString("MENU_CAPTION_SETTINGS", Culture); }
+        }
+
+        public static string MENU_CAPTION_HELP {
+            get { return ResourceManager.GetString("MENU_CAPTION_HELP", Culture); }
+        }
     }
 }

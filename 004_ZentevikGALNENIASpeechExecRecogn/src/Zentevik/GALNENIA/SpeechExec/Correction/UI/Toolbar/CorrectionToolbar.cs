@@ -571,11 +571,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar
           rtfToolbarItem = RTFToolbarItems.underline;
           break;
 
-        // Any function ID not listed above throws. ApplyHotkey calls this for every hotkey that
-        // passes its tab filter, so one unmapped function ends ApplyHotkeys before the remaining
-        // hotkeys and the hard-coded print and find shortcuts are applied.
+        // A function the correction window has no tool for leaves both outputs null.
         default:
-          throw new NotImplementedException(String.Format("The FuncID {0} has no assigned item", funcID));
+          break;
       }
     }
     #endregion

@@ -1,0 +1,89 @@
+using System.Drawing;
+using Infragistics.Win;
+using Infragistics.Win.UltraWinToolbars;
+using SpeechExec.Recognition.Settings.UI.Enums;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Resources;
+
+namespace SpeechExec.Recognition.Settings.UI.Toolbar
+{
+    /// <summary>Builds the tools of the recognition and correction toolbars and applies their common settings.</summary>
+    public static class ToolbarHelper
+    {
+        public static ButtonTool CreateButtonToolForInfraToolbar(RTFToolbarItems item)
+        {
+            return Caption(new ButtonTool(item.ToString()));
+        }
+
+        public static ButtonTool CreateButtonToolForInfraToolbar(RecorderToolbarItems item)
+        {
+            return Caption(new ButtonTool(item.ToString()));
+        }
+
+        /// <summary>A button in the category (group of tools) of another item, e.g. the volume steps under Volume.</summary>
+        public static ButtonTool CreateButtonToolForInfraToolbar(RecorderToolbarItems item, RecorderToolbarItems category)
+        {
+            ButtonTool tool = CreateButtonToolForInfraToolbar(item);
+            tool.SharedProps.Category = category.ToString();
+            return tool;
+        }
+
+        public static StateButtonTool CreateStateButtonToolForInfraToolbar(RTFToolbarItems item)
+        {
+            return Caption(new StateButtonTool(item.ToString()));
+        }
+
+        public static StateButtonTool CreateStateButtonToolForInfraToolbar(RecorderToolbarItems item)
+        {
+            return Caption(new StateButtonTool(item.ToString()));
+        }
+
+        /// <summary>The caption is the text TOOL_CAPTION_&lt;KEY&gt;, else the key itself.</summary>
+        private static T Caption<T>(T tool) where T : ToolBase
+        {
+            tool.SharedProps.Caption = ToolbarStrings.ResourceManager.GetString("TOOL_CAPTION_" + tool.Key.ToUpperInvariant(), ToolbarStrings.Culture) ?? tool.Key;
+            tool.SharedProps.ToolTipText = tool.SharedProps.Caption;
+            return tool;
+        }
+
+        /// <summary>Menu entries show the small picture of a tool; one that has only a large picture gets it there.</summary>
+        public static void ApplySmallImagesForMenuAppearance(PopupMenuTool menu)
+        {
+            foreach (ToolBase tool in menu.Tools)
+            {
+                ToolAppearances small = tool.SharedProps.AppearancesSmall;
+                if (small.Appearance.Image == null)
+                    small.Appearance.Image = tool.SharedProps.AppearancesLarge.Appearance.Image;
+                if (tool is PopupMenuTool)
+                    ApplySmallImagesForMenuAppearance((PopupMenuTool)tool);
+            }
+        }
+
+        /// <summary>Docks the toolbars side by side, in the given order, on the top row below the menu bar and the recording toolbar.</summary>
+        public static void SetToolbarPositions(UltraToolbar[] toolbars)
+        {
+            for (int i = 0; i < toolbars.Length; i++)
+            {
+                toolbars[i].DockedPosition = DockedPosition.Top;
+                toolbars[i].DockedRow = 2;
+                toolbars[i].DockedColumn = i;
+            }
+        }
+
+        /// <summary>The settings every recognition and correction toolbar manager shares: fixed toolbars that the user does not customize.</summary>
+        public static void CustomToolbarInitialize(UltraToolbarsManager manager)
+        {
+            manager.ShowQuickCustomizeButton = false;
+            manager.LockToolbars = true;
+            manager.ToolbarSettings.AllowCustomize = DefaultableBoolean.False;
+            manager.ToolbarSettings.AllowHiding = DefaultableBoolean.False;
+        }
+
+        /// <summary>A state button whose pressed (checked) state stands out from its normal one.</summary>
+        public static void SetPressedToolAppearance(StateButtonTool tool, string key)
+        {
+            tool.SharedProps.AppearancesSmall.PressedAppearance.BackColor = SystemColors.Highlight;
+            tool.SharedProps.AppearancesLarge.PressedAppearance.BackColor = SystemColors.Highlight;
+        }
+    }
+}
