@@ -3,16 +3,15 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
     /// <summary>What the workflow state of a dictation allows.</summary>
     public static class Utilities
     {
-        public static bool isDictationInProgress(enDictationState state)
+        public static bool isDictationInProgress(this enDictationState state)
         {
             return state == enDictationState.DictationInProgress || state == enDictationState.TranscriptionInProgress
                 || state == enDictationState.SpeechRecognitionInProgress || state == enDictationState.CorrectionInProgress;
         }
 
-        /// <summary>The states have no adaptation step: no dictation is one.</summary>
         public static bool isAdaptationDictation(enDictationState state)
         {
-            return false;
+            return state == enDictationState.AdaptationPending || state == enDictationState.AdaptationInProgress;
         }
 
         /// <summary>Sent to the transcription service: waiting for or in transcription.</summary>

@@ -17,6 +17,11 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
         CorrectionSuspended,
         Sent,
         Done,
-        Archived
+        Archived,
+        AdaptationPending,
+        AdaptationInProgress,
+        TranscriptionServiceInProgress,
+        /// <summary>No state: not set, kept as it is, or any state where a filter is meant.</summary>
+        None
     }
 }

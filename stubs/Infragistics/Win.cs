@@ -115,7 +115,9 @@ namespace Infragistics.Win
     }
     public class ValueListItemsCollection : List<ValueListItem>
     {
-        public ValueListItem Add(object dataValue, string displayText) { var i = new ValueListItem(dataValue, displayText); Add(i); return i; }
+        public ValueListItem Add(object dataValue, string displayText) { var i = new ValueListItem(dataValue, displayText); base.Add(i); return i; }
+        /// <summary>Adds an item for the value (an item itself is added as it is).</summary>
+        public ValueListItem Add(object dataValue) { var i = dataValue as ValueListItem ?? new ValueListItem(dataValue, null); base.Add(i); return i; }
     }
     /// <summary>Maps cell values to the text and picture shown for them.</summary>
     public class ValueList

@@ -9,7 +9,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
     {
         internal string ReceivingPath = "";
         internal string DictationName = "";
-        internal enDictationState DictationState = enDictationState.dictationStateUnknown;
+        internal enDictationState DictationState = enDictationState.None;
         internal string[] Attachments;
         internal bool SaveAttachmentsEnabled;
 

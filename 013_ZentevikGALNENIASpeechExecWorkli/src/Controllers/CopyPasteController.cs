@@ -539,7 +539,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 {
                     // WebDrive and not connected
                     if ((ObjectFactory.GetInstance<WebDriveUtility>().IsWebDrivePath(physFolder.FolderPath))
-                        && ((ObjectFactory.GetInstance<ClientStateController>().ClientState != AggregatedClientState.Started)))
+                        && ((ObjectFactory.GetInstance<ClientStateController>().ClientState != AggregatedClientState.InOnlineMode)))
                     {
                         return false;
                     }

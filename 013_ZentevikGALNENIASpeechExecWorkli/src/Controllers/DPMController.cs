@@ -22,7 +22,6 @@ using global::SpeechExec.Core.UI.WinForms.Dialogs;
 using global::System.Threading;
 
 using global::Zentevik.GALNENIA.SpeechExec.Analytics;
-using global::SpeechExec.Common.Tools;
 
 using global::Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using global::SpExec.Functionality.Main;

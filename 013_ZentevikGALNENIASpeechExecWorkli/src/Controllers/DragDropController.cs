@@ -176,7 +176,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         {
             var lstDisabledForDrag = new List<Type> { typeof(OutboxFolderNode) };
             //allow dragging from remote folders while online
-            if (ObjectFactory.GetInstance<ClientStateController>().ClientState != AggregatedClientState.Online)
+            if (ObjectFactory.GetInstance<ClientStateController>().ClientState != AggregatedClientState.InOnlineMode)
             {
                 lstDisabledForDrag.Add(typeof(IOnlineOfflineTreenode));
             }
@@ -188,7 +188,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         {
             var lstDisabledForDrop = new List<Type>{ typeof(VirtualFolderNode), typeof(OutboxFolderNode), typeof(SentItemsFolderNode)};
             //allow dropping to remote folders while online
-            if (ObjectFactory.GetInstance<ClientStateController>().ClientState != AggregatedClientState.Online)
+            if (ObjectFactory.GetInstance<ClientStateController>().ClientState != AggregatedClientState.InOnlineMode)
             {
                 lstDisabledForDrop.Add(typeof(IOnlineOfflineTreenode));
             }

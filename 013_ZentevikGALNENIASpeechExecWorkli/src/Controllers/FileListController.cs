@@ -650,7 +650,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     isWebDriveFolder = false;
                 }
 
-                bool isProfileStateAllowingEditGeneralDictationCommands = Zentevik.GALNENIA.SpeechExec.Core.ObjectFactory.GetInstance<ClientStateController>().ClientState == AggregatedClientState.Connected;
+                bool isProfileStateAllowingEditGeneralDictationCommands = Zentevik.GALNENIA.SpeechExec.Core.ObjectFactory.GetInstance<ClientStateController>().ClientState == AggregatedClientState.InOnlineMode;
                 bool isEditGeneralDictationCommandsAllowed = (!isWebDriveFolder || (isWebDriveFolder && isProfileStateAllowingEditGeneralDictationCommands));
 
                 if (CopyPasteController.I.HasValidClipboardData() && isEditGeneralDictationCommandsAllowed)
@@ -772,7 +772,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                                 {
                                     FunctionalityController.enableFunctionality(FunctionalityID.MNU_EDIT_SEND_FOR_TRANSCRIPTION_SERVICE);
                                 }
-                                else if (dictObj.State == enDictationState.DownloadedForTSInProgress)
+                                else if (dictObj.State == enDictationState.TranscriptionServiceInProgress)
                                 {
                                     FunctionalityController.enableFunctionality(FunctionalityID.MNU_EDIT_RECALL_FROM_TRANSCRIPTION_SERVICE);
                                 }
@@ -820,15 +820,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         FunctionalityController.enableFunctionality(FunctionalityID.MNU_FILE_PLAY_SPEC_INSTR);
                     }
 
-                    if ((RoleInfo.IsAuthor && dictObj.State == enDictationState.New) ||
-                        dictObj.State == enDictationState.DownloadedForTransInProgress ||
-                        (RoleInfo.IsTranscriptionist && dictObj.State == enDictationState.WaitingForTranscription ||
-                        dictObj.State == enDictationState.DownloadedForTSInProgress))
+                    if ((RoleInfo.IsAuthor && dictObj.State == enDictationState.TranscriptionPending) ||
+                        dictObj.State == enDictationState.TranscriptionInProgress ||
+                        (RoleInfo.IsTranscriptionist && dictObj.State == enDictationState.TranscriptionPending ||
+                        dictObj.State == enDictationState.TranscriptionServiceInProgress))
                     {
                         FunctionalityController.enableFunctionality(FunctionalityID.MNU_EDIT_TAKE_OVER_DICTATION);
                     }
 
-                    if (isRowDeletable && (dictObj.State == enDictationState.DownloadedForTSInProgress))
+                    if (isRowDeletable && (dictObj.State == enDictationState.TranscriptionServiceInProgress))
                     {
                         FunctionalityController.enableFunctionality(FunctionalityID.MNU_EDIT_DELETE_DICT);
                     }

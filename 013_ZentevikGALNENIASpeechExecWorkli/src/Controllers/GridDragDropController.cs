@@ -213,7 +213,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 //restricted drag drop if it is webdrive and client is not allowing DragDrop
                 string[] files = (string[])arrFiles.ToArray(typeof(string));
                 if (ObjectFactory.GetInstance<WebDriveUtility>().IsWebDrivePath(files[0]) &&
-                    ObjectFactory.GetInstance<ClientStateController>().ClientState != AggregatedClientState.Configured)
+                    ObjectFactory.GetInstance<ClientStateController>().ClientState != AggregatedClientState.InOnlineMode)
                     return;
 
                 System.Windows.Forms.DataObject dataObj = new System.Windows.Forms.DataObject();

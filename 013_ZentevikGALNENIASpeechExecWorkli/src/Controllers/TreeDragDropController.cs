@@ -67,7 +67,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             }
             else
             {
-                DictCopyHelper.copyDictations(sDestPath, fileNames, deleteSourceFiles, true, deleteSourceFiles ? WLStrings.PROGRESS_TITLE_MOVING : WLStrings.PROGRESS_TITLE_COPYING, true, false, enDictationState.DS_INVALID, enDictationRefreshMode.REFRESH_WHEN_ALL_COPIED, true, enWebDriveSynchronizationMode.UploadInQueue);
+                DictCopyHelper.copyDictations(sDestPath, fileNames, deleteSourceFiles, true, deleteSourceFiles ? WLStrings.PROGRESS_TITLE_MOVING : WLStrings.PROGRESS_TITLE_COPYING, true, false, enDictationState.None, enDictationRefreshMode.REFRESH_WHEN_ALL_COPIED, true, enWebDriveSynchronizationMode.UploadInQueue);
             }
 
             FileListController.Instance.updateRowRelatedFunctionality();

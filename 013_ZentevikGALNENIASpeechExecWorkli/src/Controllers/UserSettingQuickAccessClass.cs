@@ -1883,19 +1883,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers {
 
         private SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes GetWebDriveFolderTypeByLocalFolderType(FolderType localFolderType) {
             if (localFolderType == FolderType.AUTH_ARCHIVE_FOLDER || localFolderType == FolderType.TRAN_ARCHIVE_FOLDER)
-                return SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.SpeechLiveArchive;
+                return SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.Archive;
 
             if (localFolderType == FolderType.AUTH_FINISH_FOLDER || localFolderType == FolderType.TRANSCRIBE_FINISHED_FOLDER)
-                return SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.SpeechLiveFinish;
+                return SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.TodoFinish;
 
             if (localFolderType == FolderType.GENERIC_FOLDER)
-                return SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.SpeechLiveGeneric;
+                return SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.Generic;
 
             if (localFolderType == FolderType.TRAN_PENDING_FOLDER)
-                return SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.SpeechLiveTransPending;
+                return SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.Pending;
 
             if (localFolderType == FolderType.AUTH_SUSPENDED_FOLDER || localFolderType == FolderType.TRAN_SUSPENDED_FOLDER)
-                return SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.SpeechLiveSuspend;
+                return SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.TodoSuspended;
 
             throw new Exception("Unsupported folder type: " + localFolderType);
         }

@@ -106,7 +106,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
         {
             Trace.LogEnter("DictationFoldersTree", "IsDraggedFileValid", "{0}", draggedFileName);
             if (ObjectFactory.GetInstance<SpExec.WebDrive.Client.WebDriveUtility>().IsWebDrivePath(draggedFileName) &&
-                ObjectFactory.GetInstance<SpExec.WebDrive.Client.Activation.ClientState.ClientStateController>().ClientState != SpExec.WebDrive.Client.Activation.ClientState.AggregatedClientState.Activated)
+                ObjectFactory.GetInstance<SpExec.WebDrive.Client.Activation.ClientState.ClientStateController>().ClientState != SpExec.WebDrive.Client.Activation.ClientState.AggregatedClientState.InOnlineMode)
             {
                 // accepting files from WebDrive if not activated may lead to sync/transcription rule matching 
                 // failures due to missing TYPIST_ID key in se01 footer expanded data. 

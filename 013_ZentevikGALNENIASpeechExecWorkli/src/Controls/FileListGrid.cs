@@ -7,6 +7,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
     using Zentevik.GALNENIA.SpeechExec.Common;
     using Zentevik.GALNENIA.SpeechExec.Common.Enums;
     using Zentevik.GALNENIA.SpeechExec.Common.Resources;
+    using SpExec.Common.Resources.Resources;
     using Zentevik.GALNENIA.SpeechExec.Common.Utility;
     using Zentevik.GALNENIA.SpeechExec.DictController;
     using Zentevik.GALNENIA.SpeechExec.Shared;
@@ -869,63 +870,63 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
             Image imgRightsNoSoundFileEdit = Zentevik.GALNENIA.SpeechExec.UICommon.Properties.Resources.RightsNoSoundFileEdit;
             Image imgRightsNoDelete = Zentevik.GALNENIA.SpeechExec.UICommon.Properties.Resources.RightsNoDelete;
             vl = new ValueList();
-            vli = vl.ValueListItems.Add(((int)DictationRight.FullAccess).ToString());
+            vli = vl.ValueListItems.Add(((int)enRestriction.None).ToString());
             try
             {
                 vli.Appearance.Image = Zentevik.GALNENIA.SpeechExec.UICommon.Properties.Resources.RightsNone;
             }
             catch { }
             vli.DisplayText = "All";
-            vli = vl.ValueListItems.Add(((int)DictationRight.DenyEditingDictationProperties).ToString());
+            vli = vl.ValueListItems.Add(((int)enRestriction.NoDictPropEdit).ToString());
             try
             {
                 vli.Appearance.Image = imgRightsNoDictPropEdit;
             }
             catch { }
             vli.DisplayText = "NoDictProp";
-            vli = vl.ValueListItems.Add(((int)DictationRight.DenyEditingSoundFile).ToString());
+            vli = vl.ValueListItems.Add(((int)enRestriction.NoSoundEdit).ToString());
             try
             {
                 vli.Appearance.Image = imgRightsNoSoundFileEdit;
             }
             catch { }
             vli.DisplayText = "NoSoundFile";
-            vli = vl.ValueListItems.Add(((int)DictationRight.DenyDeletion).ToString());
+            vli = vl.ValueListItems.Add(((int)enRestriction.NoDelete).ToString());
             try
             {
                 vli.Appearance.Image = imgRightsNoDelete;
             }
             catch { }
             vli.DisplayText = "NotDeletable";
-            vli = vl.ValueListItems.Add(((int)(DictationRight.DenyEditingSoundFile | DictationRight.DenyDeletion)).ToString());
+            vli = vl.ValueListItems.Add(((int)(enRestriction.NoSoundEdit | enRestriction.NoDelete)).ToString());
             try
             {
                 vli.Appearance.Image = ImageHelper.CombineImages(imgRightsNoSoundFileEdit, imgRightsNoDelete);
             }
             catch { }
             vli.DisplayText = "NoSoundFile|NotDeletable";
-            vli = vl.ValueListItems.Add(((int)(DictationRight.DenyEditingDictationProperties | DictationRight.DenyEditingSoundFile)).ToString());
+            vli = vl.ValueListItems.Add(((int)(enRestriction.NoDictPropEdit | enRestriction.NoSoundEdit)).ToString());
             try
             {
                 vli.Appearance.Image = ImageHelper.CombineImages(imgRightsNoSoundFileEdit, imgRightsNoDictPropEdit);
             }
             catch { }
             vli.DisplayText = "NoDictProp|NoSoundFile";
-            vli = vl.ValueListItems.Add(((int)(DictationRight.DenyEditingDictationProperties | DictationRight.DenyDeletion)).ToString());
+            vli = vl.ValueListItems.Add(((int)(enRestriction.NoDictPropEdit | enRestriction.NoDelete)).ToString());
             try
             {
                 vli.Appearance.Image = ImageHelper.CombineImages(imgRightsNoDictPropEdit, imgRightsNoDelete);
             }
             catch { }
             vli.DisplayText = "NoDictProp|NotDeletable";
-            vli = vl.ValueListItems.Add(((int)(DictationRight.DenyEditingDictationProperties | DictationRight.DenyEditingSoundFile | DictationRight.DenyDeletion)).ToString());
+            vli = vl.ValueListItems.Add(((int)(enRestriction.NoDictPropEdit | enRestriction.NoSoundEdit | enRestriction.NoDelete)).ToString());
             try
             {
                 vli.Appearance.Image = ImageHelper.CombineImages(ImageHelper.CombineImages(imgRightsNoSoundFileEdit, imgRightsNoDictPropEdit), imgRightsNoDelete);
             }
             catch { }
             vli.DisplayText = "NoDictProp|NoSoundFile|NotDeletable";
-            vli = vl.ValueListItems.Add(((int)DictationRight.ReadOnly).ToString());
+            vli = vl.ValueListItems.Add(((int)enRestriction.All).ToString());
             vli.DisplayText = "None";
             vl.DisplayStyle = ValueListDisplayStyle.Picture;
             m_valueLists.Add("WL_RESTRICTION", vl);

@@ -44,43 +44,43 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Dictation
                 _state = value;
                 switch (value)
                 {
-                    case enDictationState.IN_PROGRESS:
+                    case enDictationState.DictationInProgress:
                         _name = UICommonStrings.DICT_STATE_DICTATION_INPROGRESS;
                         break;
-                    case enDictationState.SUSPENDED:
+                    case enDictationState.DictationSuspended:
                         _name = UICommonStrings.DICT_STATE_DICTATION_SUSPENDED;
                         break;
-                    case enDictationState.TS_PENDING:
+                    case enDictationState.TranscriptionPending:
                         _name = UICommonStrings.DICT_STATE_TRANSCRIPTION_PENDING;
                         break;
-                    case enDictationState.TS_IN_PROGRESS:
+                    case enDictationState.TranscriptionInProgress:
                         _name = UICommonStrings.DICT_STATE_TRANSCRIPTION_INPROGRESS;
                         break;
-                    case enDictationState.TS_SUSPENDED:
+                    case enDictationState.TranscriptionSuspended:
                         _name = UICommonStrings.DICT_STATE_TRANSCRIPTION_SUSPENDED;
                         break;
-                    case enDictationState.TS_FINISHED:
+                    case enDictationState.TranscriptionFinished:
                         _name = UICommonStrings.DICT_STATE_TRANSCRIPTION_FINISHED;
                         break;
-                    case enDictationState.CO_PENDING:
+                    case enDictationState.SpeechRecognitionFinished:
                         _name = UICommonStrings.DICT_STATE_CORRECTION_PENDING;
                         break;
-                    case enDictationState.CO_IN_PROGRESS:
+                    case enDictationState.CorrectionInProgress:
                         _name = UICommonStrings.DICT_STATE_CORRECTION_INPROGRESS;
                         break;
-                    case enDictationState.CO_SUSPENDED:
+                    case enDictationState.CorrectionSuspended:
                         _name = UICommonStrings.DICT_STATE_CORRECTION_SUSPENDED;
                         break;
-                    case enDictationState.ADAPT_PENDING:
+                    case enDictationState.AdaptationPending:
                         _name = UICommonStrings.DICT_STATE_WAITING_FOR_ADAPTATION;
                         break;
-                    case enDictationState.ADAPT_IN_PROGRESS:
+                    case enDictationState.AdaptationInProgress:
                         _name = UICommonStrings.DICT_STATE_ADAPTATION_IN_PROGRESS;
                         break;
-                    case enDictationState.TS_ROUTING_IN_PROGRESS:
+                    case enDictationState.Sent:
                         _name = UICommonStrings.DICT_STATE_QUEUED_FOR_TRANSCRIPTION_SERVICE;
                         break;
-                    case enDictationState.TS_ROUTED_NUANCE:
+                    case enDictationState.TranscriptionServiceInProgress:
                         _name = UICommonStrings.DICT_STATE_TRANSCRIPTION_SERVICE_IN_PROGRESS;
                         break;
                 }

@@ -557,7 +557,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                     _dictPropByFilePath[arr[i].DictationFileName] = (arr[i]);
                     if (enforceTranPendingStateForDPMDownloadedFiles)                    
                     {
-                        arr[i].State = enDictationState.TranPending;                        
+                        arr[i].State = enDictationState.TranscriptionPending;                        
                     }
 
                     bool skip = false;

@@ -334,14 +334,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 						// HideAnySpeechDriveNodes is set.
 						bool canShow = !(folderNodeDisplayType == FolderNodeDisplayType.HideAnySpeechDriveNodes
 							|| (folderNodeDisplayType == FolderNodeDisplayType.HideOfflineSpeechDriveNodes
-								&& aggClientState == SpExec.WebDrive.Client.Activation.ClientState.AggregatedClientState.PROTECTED_OFFLINE)
-							|| (aggClientState != SpExec.WebDrive.Client.Activation.ClientState.AggregatedClientState.ACTIVATED
-							&& aggClientState != SpExec.WebDrive.Client.Activation.ClientState.AggregatedClientState.PROTECTED_OFFLINE));
+								&& aggClientState == SpExec.WebDrive.Client.Activation.ClientState.AggregatedClientState.InOfflineMode)
+							|| (aggClientState != SpExec.WebDrive.Client.Activation.ClientState.AggregatedClientState.InOnlineMode
+							&& aggClientState != SpExec.WebDrive.Client.Activation.ClientState.AggregatedClientState.InOfflineMode));
 						if (canShow)
 						{
 							topNode = new SpExec.WebDrive.Client.Folders.Controls.Treenodes.SELiveFoldersTopNode();
 							// Only an activated client gets the account name in the top node text.
-							if (aggClientState == SpExec.WebDrive.Client.Activation.ClientState.AggregatedClientState.ACTIVATED)
+							if (aggClientState == SpExec.WebDrive.Client.Activation.ClientState.AggregatedClientState.InOnlineMode)
 							{
 								topNode.Text = FolderTreeController.SpeechLiveTopNodeWithAccountName;
 							}

@@ -41,7 +41,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 
     private string _destinationFolderPath = string.Empty;
 
-    private enDictationState m_eNewDictState = enDictationState.InvalidState;
+    private enDictationState m_eNewDictState = enDictationState.None;
 
     /// <summary>
     /// Raised whenever the user has clicked on the change destination folder button.
@@ -69,7 +69,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
       cbChangeStateTo.Items.Add(new DictStateComboItem
       {
         Name = SpeechLiveUI.LIST_ITEM_KEEP_STATE_UNCHANGED,
-        State = enDictationState.InvalidState
+        State = enDictationState.None
       });
 
       if (SystemSettings.AppType.I.IsAuthor)
@@ -80,7 +80,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         cbChangeStateTo.Items.Add(new DictStateComboItem
         {
           Name = sSuspendedLabel,
-          State = enDictationState.Suspended
+          State = enDictationState.DictationSuspended
         });
 
         cbChangeStateTo.SelectedIndex = cbChangeStateTo.Items.Add(new DictStateComboItem

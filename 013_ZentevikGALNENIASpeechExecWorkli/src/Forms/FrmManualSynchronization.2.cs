@@ -471,7 +471,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 			FileOpThreadParam fileOpTool = null;
 			// Files and destination folders are passed as parallel arrays, each file going to the
 			// folder at the same index.
-			fileOpTool = DictCopyHelper.copyDictations(files.ToArray(), destinationFolders.ToArray(), true, enCopyDictationsCreateTargetFolders.NO , true, WLStrings.SYNCHRONIZE_TASK_DIALOG_CAPTION, false, enDictationState.ANY_DICTATION_STATE, enDictationRefreshMode.REFRESH_ONE_BY_ONE,false,false);
+			fileOpTool = DictCopyHelper.copyDictations(files.ToArray(), destinationFolders.ToArray(), true, enCopyDictationsCreateTargetFolders.NO , true, WLStrings.SYNCHRONIZE_TASK_DIALOG_CAPTION, false, enDictationState.None, enDictationRefreshMode.REFRESH_ONE_BY_ONE,false,false);
 			
 			int rowCount = dsManualSync.SYNCFILES.Rows.Count;
 			dsManualSync.UpdateFileList(fileOpTool);

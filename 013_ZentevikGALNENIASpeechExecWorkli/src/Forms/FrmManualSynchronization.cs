@@ -613,7 +613,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                 forceCopyWithoutQuestion: true,
                 ThreadCaption: WL.WLStrings.SYNCHRONIZE_TASK_DIALOG_CAPTION,
                 showSplash: false,
-                onlyInThisState: enDictationState.__ANY,
+                onlyInThisState: enDictationState.None,
                 refreshSectionV2: enDictationRefreshMode.REFRESH_ONE_BY_ONE,
                 updateDictationSaveTime: false,
                 setDictationOpenOnClosedThisDictation: false

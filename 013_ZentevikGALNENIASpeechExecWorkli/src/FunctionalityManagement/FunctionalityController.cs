@@ -171,7 +171,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 			appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_VIEW_TREE, true, FunctionalityHandlers.toggleShowFolderTree);
 			appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_VIEW_DEVICES_TREE, true, FunctionalityHandlers.toggleShowDevicesTree);
 		    appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE,
-		        ObjectFactory.GetInstance<ClientStateController>(true).ClientState != AggregatedClientState.WebDriveNotInstalled	// show this functionality only if WebDrive is installed
+		        ObjectFactory.GetInstance<ClientStateController>(true).ClientState != AggregatedClientState.Undefined	// show this functionality only if WebDrive is installed
 		        , FunctionalityHandlers.toggleShowUploadQueue);
 		    appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_VIEW_RESET_UI, true, FunctionalityHandlers.resetUIToDefaults);
 			appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_VIEW_STATUSBAR, true, FunctionalityHandlers.toggleShowStatusbar);

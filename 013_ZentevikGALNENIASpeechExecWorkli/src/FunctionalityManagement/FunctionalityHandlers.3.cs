@@ -301,8 +301,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
       }
       else if (selectedNode is WebDriveToDoFolderNode) {
         WebDriveSettingsController settingsController1 = ObjectFactory.GetInstance<WebDriveSettingsController>();
-        List<string> allPhysFolderPaths = settingsController1.GetSELiveFolderPaths(WebDriveFolderTypes.TranscriberToDo);
-        List<string> authorFinishedPhysFolderPaths = settingsController1.GetSELiveFolderPaths(WebDriveFolderTypes.Finished);
+        List<string> allPhysFolderPaths = settingsController1.GetSELiveFolderPaths(WebDriveFolderTypes.Pending);
+        List<string> authorFinishedPhysFolderPaths = settingsController1.GetSELiveFolderPaths(WebDriveFolderTypes.TodoFinish);
         folderPaths = allPhysFolderPaths.Union(authorFinishedPhysFolderPaths).ToArray();
       }
       else if (selectedNode is WebDriveSpecialPhysFolderNode specialPhysFolderNode) {
@@ -330,7 +330,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
             int subscriptionId = settingsController2.Settings.APPSETTINGS.GetSettingValue("WebDrive_SubscriptionId", 0);
             string accountName = settingsController2.Settings.APPSETTINGS.GetSettingValue("WebDrive_AccountName", (string)null);
             string encryptedAccountPassword = settingsController2.Settings.APPSETTINGS.GetSettingValue("WebDrive_AccountPassword", (string)null);
-            SpExec.WebDrive.Client.WebDriveServer.UserRole useRole = RoleInfo.IsAuthor ? SpExec.WebDrive.Client.WebDriveServer.UserRole.Author : SpExec.WebDrive.Client.WebDriveServer.UserRole.Transcriber;
+            SpExec.WebDrive.Client.WebDriveServer.UserRole useRole = RoleInfo.IsAuthor ? SpExec.WebDrive.Client.WebDriveServer.UserRole.Author : SpExec.WebDrive.Client.WebDriveServer.UserRole.Secretary;
 
             IEnumerable<SpExec.WebDrive.Client.Broker.SubscriptionContext> associatedSubscriptions =
                 azureController.GetAssociatedSubscriptionList(
@@ -365,7 +365,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
           string userName = webDriveSettings.APPSETTINGS.GetSettingValue("WebDrive_AccountName", (string)null);
           string password = webDriveSettings.APPSETTINGS.GetSettingValue("WebDrive_AccountPassword", (string)null);
 
-          SpExec.WebDrive.Client.Activation.ClientSettings.ClientEndpointBehavior endpointBahavior = new ClientEndpointBehavior(new ClientMessageInspector(new SpExec.WebDrive.Client.ClientSettings.UserAccount(subscriptionId, userName, password, Common.SystemSettings.AppType.I.IsAuthor ? SpExec.WebDrive.Client.WebDriveServer.UserRole.Author : SpExec.WebDrive.Client.WebDriveServer.UserRole.Transcriber)));
+          SpExec.WebDrive.Client.Activation.ClientSettings.ClientEndpointBehavior endpointBahavior = new ClientEndpointBehavior(new ClientMessageInspector(new SpExec.WebDrive.Client.ClientSettings.UserAccount(subscriptionId, userName, password, Common.SystemSettings.AppType.I.IsAuthor ? SpExec.WebDrive.Client.WebDriveServer.UserRole.Author : SpExec.WebDrive.Client.WebDriveServer.UserRole.Secretary)));
 
           try {
             azureController.ReinitializeSELiveServiceClients(subscriptionId, endpointBahavior);

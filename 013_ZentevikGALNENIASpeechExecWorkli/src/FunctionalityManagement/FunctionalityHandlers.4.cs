@@ -212,7 +212,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
             if (synchronizeFromSpeechDrive && isWebDrivePath)
             {
                 RecordOrTranscribeDictationThreadParam uploadParam = 
-                    new RecordOrTranscribeDictationThreadParam(dictFileSpec, RecordOrTranscribeDictationType.MoveSingleDictationToSource);
+                    new RecordOrTranscribeDictationThreadParam(dictFileSpec, RecordOrTranscribeDictationType.SynchronizeSource);
                 new WebDriveProcess().Start(WorkflowManager.UploadDictationToWebDrive, uploadParam);
                 if(uploadParam.IsAborted)
                 {
@@ -397,7 +397,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
                                                       bDeleteSourceFiles, true,
                                                       bDeleteSourceFiles ? WLStrings.PROGRESS_TITLE_MOVING : WLStrings.PROGRESS_TITLE_COPYING,
                                                       true, false,
-                                                      enDictationState.Any,
+                                                      enDictationState.None,
                                                       enDictationRefreshMode.REFRESH_WHEN_ALL_COPIED);
                     }
                     else

@@ -301,7 +301,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
             if (Zentevik.GALNENIA.SpeechExec.Worklist.ViewModel.ChangeDictationStateVM.I.StateOptions == null || Zentevik.GALNENIA.SpeechExec.Worklist.ViewModel.ChangeDictationStateVM.I.StateOptions.Count == 0)
             {
-                FormManager.MsgBoxError(String.Format(Zentevik.GALNENIA.SpeechExec.Worklist.Resources.WLStrings.MESSAGE_ERROR_DICT_STATE_CHANGE_NOT_POSSIBLE, new DictationStateOption(enDictationState.DTEmergencyPathologist).Name, new DictationStateOption(enDictationState.DTNeedService).Name));
+                FormManager.MsgBoxError(String.Format(Zentevik.GALNENIA.SpeechExec.Worklist.Resources.WLStrings.MESSAGE_ERROR_DICT_STATE_CHANGE_NOT_POSSIBLE, new DictationStateOption(enDictationState.AdaptationPending).Name, new DictationStateOption(enDictationState.AdaptationInProgress).Name));
                 return;
             }
 

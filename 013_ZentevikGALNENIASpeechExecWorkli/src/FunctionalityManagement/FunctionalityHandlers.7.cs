@@ -430,7 +430,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                 encryptedLicensePassword = Encryption.I.EncryptString(loginCredentials.Item2);
             }
 
-            using (var wizardVM = new ConfigurationWizardVM(RoleInfo.IsAuthor ? UserRole.Author : UserRole.Typist, licenseLoginName, encryptedLicensePassword, System.Windows.Threading.Dispatcher.CurrentDispatcher))
+            using (var wizardVM = new ConfigurationWizardVM(RoleInfo.IsAuthor ? UserRole.Author : UserRole.Secretary, licenseLoginName, encryptedLicensePassword, System.Windows.Threading.Dispatcher.CurrentDispatcher))
             {
                 if (openedFromNewUserWizard)
                 {
@@ -637,7 +637,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
             AggregatedClientState state = ObjectFactory.GetInstance<ClientStateController>().ClientState;
 
-            if (showCreateAccount && state == AggregatedClientState.NoAccount)
+            if (showCreateAccount && state == AggregatedClientState.UnConfigured)
             {
                 ShowCreateSpeechLiveAccountWizardAndStoreAccountIfNeeded(null);
             }

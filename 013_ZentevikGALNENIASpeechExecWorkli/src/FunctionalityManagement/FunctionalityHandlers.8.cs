@@ -139,8 +139,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                 WorklistMainClass.I.MainForm.Cursor = Cursors.WaitCursor;
 
                 AggregatedClientState aggregatedWebDriveClientState = ObjectFactory.GetInstance<ClientStateController>().ClientState;
-                if ((aggregatedWebDriveClientState == AggregatedClientState.Authorized) ||
-                    (aggregatedWebDriveClientState == AggregatedClientState.Connected))
+                if ((aggregatedWebDriveClientState == AggregatedClientState.InOnlineMode) ||
+                    (aggregatedWebDriveClientState == AggregatedClientState.InOfflineMode))
                 {
                     WebDriveAutoSynchronizator.I.InterruptSynchronizationAndWaitForExitIfRunning();
 

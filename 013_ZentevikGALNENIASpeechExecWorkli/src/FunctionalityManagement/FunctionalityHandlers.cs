@@ -489,7 +489,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
         //clear old last errors before sending for transcription
         new FunctionalityHandlersHelpers().ClearSELiveLastDictationErrors(selectedDictations);
 
-        DictStateHelper.ChangeDictationState(selectedDictations, enDictationState.SentForTrancribing, false);
+        DictStateHelper.ChangeDictationState(selectedDictations, enDictationState.Sent, false);
         theCtrl.updateRowRelatedFunctionality();
       }
       catch (Exception theException)
@@ -589,7 +589,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
         new FunctionalityHandlersHelpers().ClearSELiveLastDictationErrors(selectedDictations);
 
-        DictStateHelper.ChangeDictationState(selectedDictations, enDictationState.SentForVoiceRecognition, false);
+        DictStateHelper.ChangeDictationState(selectedDictations, enDictationState.SpeechRecognitionPending, false);
         theCtrl.updateRowRelatedFunctionality();
       }
       catch (Exception theException)

@@ -160,7 +160,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             if (forWebDrive)
             {
                 baseFolder = ObjectFactory.GetInstance<SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveSettingsController>()
-                    .GetSELiveFolderPath(SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.WebDriveFolderArchive);
+                    .GetSELiveFolderPath(SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveFolderTypes.Archive);
             }
             else
             {

@@ -330,8 +330,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 if (threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.Off)
                 {
                     view = new WebDriveViewBase(threadParam.ProgressCallback, arrFileSpecs.Length == 1);
-                    viewModel = new CommonDictationUploadVM(view, GetWebDriveFileTypes.WebDrive | GetWebDriveFileTypes.DPMCompliant);
-                    if (!viewModel.TryLoginToWebDriveIfNeeded(arrFileSpecs, SpExec.WebDrive.Client.Controllers.ErrorHandlingType.ErrorHandling))
+                    viewModel = new CommonDictationUploadVM(view, GetWebDriveFileTypes.Xml | GetWebDriveFileTypes.Audio | GetWebDriveFileTypes.Document);
+                    if (!viewModel.TryLoginToWebDriveIfNeeded(arrFileSpecs, SpExec.WebDrive.Client.Controllers.ErrorHandlingType.ShowOnlyConnectionErrors))
                     {
                         // Cancel, user data is invalidated
                         return;
@@ -516,7 +516,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                     else
                                     {
                                         destinationFile = "";
-                                        string sErrorMessage = string.Format(WLStrings.ERROR_OCCURED_DURING_CONVERSION_WITH_TWO_REASON, WLStrings.MESSAGE_ERROR_UNSUPPORTED_CONVERSION_TARGET_FORMAT, Dictation.Resources.ErrorStrings.WebLicenseNotFound);
+                                        string sErrorMessage = string.Format(WLStrings.ERROR_OCCURED_DURING_CONVERSION_WITH_TWO_REASON, WLStrings.MESSAGE_ERROR_UNSUPPORTED_CONVERSION_TARGET_FORMAT, SpeechExec.Dictation.Resources.ErrorStrings.WebLicenseNotFound);
                                         DialogResult res = FormManager.MsgBox(sErrorMessage, SpExec.Core.UI.Resources.Strings.ERROR_GENERIC_TITLE,
                                                                               isMultipleSelection ? MessageBoxButtons.OKCancel : MessageBoxButtons.OK, MessageBoxIcon.Error);
                                         if (DialogResult.Cancel == res)

@@ -1027,7 +1027,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                 {
                                     sDestFolder = GetWebDriveDpmDownloadDestinationFolder(dictationProperty, subfolderStructure, true);
                                 }
-                                else if ((RoleInfo.IsAuthor) && (dictationProperty.State == enDictationState.New) && downloadThreadParam.SuccessfullyQueuedFiles.Contains(item.DownloadedFilePath))
+                                else if ((RoleInfo.IsAuthor) && (dictationProperty.State == enDictationState.TranscriptionPending) && downloadThreadParam.SuccessfullyQueuedFiles.Contains(item.DownloadedFilePath))
                                 {
                                     DictContWrapper.deleteDictation(item.DownloadedFilePath);
                                     sDestFolder = "";
@@ -1192,12 +1192,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                         dictProp = DictContWrapper.getDictationPropertyObject(item.DestinationFilePath);
                     }
 
-                    if (dictProp == null || dictProp.State != enDictationState.New)    // it must be the only one check
+                    if (dictProp == null || dictProp.State != enDictationState.TranscriptionPending)    // it must be the only one check
                     {
                         return;
                     }
 
-                    dictProp.State = enDictationState.QueueForTranscriptionservice;
+                    dictProp.State = enDictationState.Sent;
                     dictProp.DictationType = DictationType.TypeWITranscriptionService;
 
                     // Multi speaker TS is only possible if NumberOfSpeakers is not set
@@ -1247,12 +1247,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                         dictProp = DictContWrapper.getDictationPropertyObject(item.DestinationFilePath);
                     }
 
-                    if (dictProp == null || dictProp.State != enDictationState.New)    // it must be the only one check
+                    if (dictProp == null || dictProp.State != enDictationState.TranscriptionPending)    // it must be the only one check
                     {
                         return;
                     }
 
-                    dictProp.State = enDictationState.QueueForSpechLiveSR;
+                    dictProp.State = enDictationState.SpeechRecognitionPending;
                     dictProp.DictationType = DictationType.TypeSpeechLiveSR;
 
                     if ((item.DPMDownloadDeliveryType & enDPMDownloadDeliveryType.SpeechLive_SR_CZ) != 0)
@@ -1704,7 +1704,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                         {
                             // Note:    Two cases:  1. Author-DSS, UseTransferQueue (acts like transcriptionist) 
                             //          2. Transcriptionist-DSS (transcriptionist role)
-                            enDictationState dictState = bEnforceTranPendingStateForDPMDownloadedFiles ? enDictationState.New : dictProp.State;
+                            enDictationState dictState = bEnforceTranPendingStateForDPMDownloadedFiles ? enDictationState.TranscriptionPending : dictProp.State;
 
                             // #15845: Do not delete jobticket even if a job gets transferred back from the recorder
                             dictProp.State = dictState;

@@ -112,7 +112,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 if (webDriveSyncMode != enWebDriveSynchronizationMode.Off)
                 {
                     deleteViewModel = new DeleteDictationVM(view);
-                    if (!deleteViewModel.TryLoginToWebDriveIfNeeded(arrFileSpecs, ErrorHandlingType.InteractiveSpeechExecErrorControlled))
+                    if (!deleteViewModel.TryLoginToWebDriveIfNeeded(arrFileSpecs, ErrorHandlingType.AlwaysShowErrors))
                         return;
                 }
 
@@ -151,10 +151,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                 && ObjectFactory.GetInstance<WebDriveUtility>().IsWebDrivePath(fileSpec))
                             {
                                 DeleteResult result = deleteViewModel.Delete(fileSpec);
-                                if (result == DeleteResult.InitialDeleteCanceled)
-                                    return; // user has canceled the operation
-                                if (result == DeleteResult.SingleDeleteSucceeded)
-                                    continue; // user has force deleted local file
+                                if (result == DeleteResult.ErrorOccured)
+                                    return; // the error was shown, the operation stops
+                                if (result == DeleteResult.FailedBecauseBeingUploaded)
+                                    continue; // it is being uploaded, so it stays
                             }
                             else
                             {

@@ -55,7 +55,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
     /// <remarks>If thread param returned is not <c>null</c>, we know how many dictations were successfully copied</remarks>
     internal static FileOpThreadParam copyDictations(string sDestFolder, String[] arrFileSpecs, bool bDeleteSourceFiles, bool bRunInNewThread, string sProgressDialogText)
     {
-      return copyDictations(sDestFolder, arrFileSpecs, bDeleteSourceFiles, bRunInNewThread, sProgressDialogText, enDictationState.NotSet);
+      return copyDictations(sDestFolder, arrFileSpecs, bDeleteSourceFiles, bRunInNewThread, sProgressDialogText, enDictationState.None);
     } // copyDictations
 
     /// <summary>
@@ -209,7 +209,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
     internal static FileOpThreadParam copyDictations(String[] arrFileSpecs, String[] arrDestFolders, bool bDeleteSourceFiles, bool bRunInNewThread,
                                                   string sProgressDialogText, bool bAutoDismiss)
     {
-      return copyDictations(arrFileSpecs, arrDestFolders, bDeleteSourceFiles, bRunInNewThread, sProgressDialogText, bAutoDismiss, enDictationState.NotSet, enDictationRefreshMode.REFRESH_ONE_BY_ONE);
+      return copyDictations(arrFileSpecs, arrDestFolders, bDeleteSourceFiles, bRunInNewThread, sProgressDialogText, bAutoDismiss, enDictationState.None, enDictationRefreshMode.REFRESH_ONE_BY_ONE);
     } // copyDictations
 
     /// <summary>
@@ -220,7 +220,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
     internal static FileOpThreadParam copyDictations(String[] arrFileSpecs, String[] arrDestFolders, bool bDeleteSourceFiles, bool bRunInNewThread,
                                                   string sProgressDialogText, bool bAutoDismiss, enWebDriveSynchronizationMode webDriveSyncMode, Func<string, string, bool> actionToPerformBeforeAddingToUploadQueue)
     {
-      return copyDictations(arrFileSpecs, arrDestFolders, bDeleteSourceFiles, enCopyDictationsCreateTargetFolders.NO, bRunInNewThread, sProgressDialogText, bAutoDismiss, enDictationState.NotSet,
+      return copyDictations(arrFileSpecs, arrDestFolders, bDeleteSourceFiles, enCopyDictationsCreateTargetFolders.NO, bRunInNewThread, sProgressDialogText, bAutoDismiss, enDictationState.None,
                             enDictationRefreshMode.REFRESH_WHEN_ALL_COPIED, true, true, webDriveSyncMode, actionToPerformBeforeAddingToUploadQueue);
     } // copyDictations
     /// <summary>
@@ -320,7 +320,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
     internal static FileOpThreadParam copyDictations(string sDestFolder, String[] arrFileSpecs, bool bDeleteSourceFiles, bool bRunInNewThread)
     {
       return copyDictations(sDestFolder, arrFileSpecs, bDeleteSourceFiles, bRunInNewThread, 
-                           bDeleteSourceFiles ? WLStrings.PROGRESS_TITLE_MOVING : WLStrings.PROGRESS_TITLE_COPYING, enDictationState.NotSet);
+                           bDeleteSourceFiles ? WLStrings.PROGRESS_TITLE_MOVING : WLStrings.PROGRESS_TITLE_COPYING, enDictationState.None);
     } // copyDictations
 
     /// <summary>
@@ -367,7 +367,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
         return null;
 
       enDictationState eNewState = (RoleInfo.IsTranscriptionist && UserSettController.QuickAccess != null && UserSettController.QuickAccess.WL_DragDropDictOutsideEnforceStateChange) ? 
-                                    enDictationState.Transcribing : enDictationState.NotSet;
+                                    enDictationState.TranscriptionInProgress : enDictationState.None;
 
       return copyDictations(sDestFolder, arrFileSpecs, bDeleteSourceFiles, bRunInNewThread,
                             bDeleteSourceFiles ? WLStrings.PROGRESS_TITLE_MOVING : WLStrings.PROGRESS_TITLE_COPYING, true, false, eNewState, enDictationRefreshMode.REFRESH_WHEN_ALL_COPIED, true,

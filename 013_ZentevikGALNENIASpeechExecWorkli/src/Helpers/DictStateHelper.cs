@@ -112,7 +112,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 							switch (result)
 							{
 								case DequeueResult.NotInQueue:
-									if (!vm.TryLoginToWebDriveIfNeeded(fileSpecs, ErrorHandlingType.ShowError))
+									if (!vm.TryLoginToWebDriveIfNeeded(fileSpecs, ErrorHandlingType.AlwaysShowErrors))
 										return;
 									break;
 								case DequeueResult.Dequeued:
@@ -147,10 +147,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 										loginChecked = true;
 										if (par.ExitAtFirstSpeechDriveError)
 										{
-											if (!vm.TryLoginToWebDriveIfNeeded(fileSpecs, ErrorHandlingType.ShowError))
+											if (!vm.TryLoginToWebDriveIfNeeded(fileSpecs, ErrorHandlingType.AlwaysShowErrors))
 												return;
 										}
-										else if (!vm.TryLoginToWebDriveIfNeeded(fileSpecs, ErrorHandlingType.ShowErrorAndContinue))
+										else if (!vm.TryLoginToWebDriveIfNeeded(fileSpecs, ErrorHandlingType.ShowOnlyConnectionErrors))
 										{
 											continue;
 										}
@@ -242,29 +242,29 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
 			switch (currState)
 			{
-				case enDictationState.dsNew:
+				case enDictationState.TranscriptionPending:
 					if (isAuthor)
 					{
 						if (!isDragon)
 						{
-							stateOptions.Add(new DictationStateOption(enDictationState.dsInProgress));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDictated));//not as in dictcontroller explanation, but SE does it like that
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDicDeleted));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+							stateOptions.Add(new DictationStateOption(enDictationState.DictationInProgress));
+							stateOptions.Add(new DictationStateOption(enDictationState.DictationSuspended));//not as in dictcontroller explanation, but SE does it like that
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionSuspended));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 						}
 						else
 						{
 							if (dragonAvailableAndEnabled)
 							{
-								stateOptions.Add(new DictationStateOption(enDictationState.dsInProgress));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsRecordingCanceled, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsReadyForSr, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+								stateOptions.Add(new DictationStateOption(enDictationState.DictationInProgress));
+								stateOptions.Add(new DictationStateOption(enDictationState.CorrectionSuspended, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
+								stateOptions.Add(new DictationStateOption(enDictationState.SpeechRecognitionPending, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 							}
 							else//if not available or not enabled, only allow revert to NEW, no extraction
 							{
-								stateOptions.Add(new DictationStateOption(enDictationState.dsInProgress));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+								stateOptions.Add(new DictationStateOption(enDictationState.DictationInProgress));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 							}
 						}
 					}
@@ -272,40 +272,40 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 					{
 						if (!isDragon)
 						{
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDictated));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDicDeleted));//not as in dictcontroller explanation, but SE does it like that
-							stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+							stateOptions.Add(new DictationStateOption(enDictationState.DictationSuspended));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionSuspended));//not as in dictcontroller explanation, but SE does it like that
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 						}
 						else
 						{
 							//It has been discussed not to convert DRA if the dictation was moved to In progress
-							stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 						}
 					}
 					break;
-				case enDictationState.dsInProgress://on resetall, move to In work new
+				case enDictationState.DictationInProgress://on resetall, move to In work new
 					if (isAuthor)
 					{
 						if (!isDragon)
 						{
-							stateOptions.Add(new DictationStateOption(enDictationState.dsInProgress));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDictated));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDicDeleted));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+							stateOptions.Add(new DictationStateOption(enDictationState.DictationInProgress));
+							stateOptions.Add(new DictationStateOption(enDictationState.DictationSuspended));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionSuspended));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 						}
 						else//we can not get back desktop recording, because most likely it is deleted on file system level
 						{
 							if (dragonAvailableAndEnabled)
 							{
-								stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsInProgress));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsRecordingCanceled, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsReadyForSr, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
+								stateOptions.Add(new DictationStateOption(enDictationState.DictationInProgress));
+								stateOptions.Add(new DictationStateOption(enDictationState.CorrectionSuspended, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
+								stateOptions.Add(new DictationStateOption(enDictationState.SpeechRecognitionPending, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
 							}
 							else
 							{
-								stateOptions.Add(new DictationStateOption(enDictationState.dsInProgress));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+								stateOptions.Add(new DictationStateOption(enDictationState.DictationInProgress));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 							}
 						}
 					}
@@ -313,78 +313,78 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 					{
 						if (!isDragon)
 						{
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDictated));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDicDeleted));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+							stateOptions.Add(new DictationStateOption(enDictationState.DictationSuspended));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionSuspended));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 						}
 						else//we can not get back desktop recording, because most likely it is deleted on file system level
 						{
-							stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 						}
 					}
 					break;
-				case enDictationState.dsEndOfDictation:
-				case enDictationState.dsDictated:
-				case enDictationState.dsDicDeleted:
+				case enDictationState.DictationFinished:
+				case enDictationState.DictationSuspended:
+				case enDictationState.TranscriptionSuspended:
 					if (isAuthor)
 					{
 						if (!isDragon)
 						{
-							stateOptions.Add(new DictationStateOption(enDictationState.dsInProgress));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDictated));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDicDeleted));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+							stateOptions.Add(new DictationStateOption(enDictationState.DictationInProgress));
+							stateOptions.Add(new DictationStateOption(enDictationState.DictationSuspended));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionSuspended));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 						}
 					}
 					else
 					{
 						if (!isDragon)
 						{
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDictated));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsDicDeleted));
-							stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+							stateOptions.Add(new DictationStateOption(enDictationState.DictationSuspended));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionSuspended));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 						}
 					}
 					break;
-				case enDictationState.dsRecordingCanceled:
-				case enDictationState.dsPartiallyRecorded:
-				case enDictationState.dsReadyForSr:
-					stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
-					stateOptions.Add(new DictationStateOption(enDictationState.dsRecordingCanceled));
-					stateOptions.Add(new DictationStateOption(enDictationState.dsReadyForSr));
+				case enDictationState.CorrectionSuspended:
+				case enDictationState.CorrectionInProgress:
+				case enDictationState.SpeechRecognitionPending:
+					stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
+					stateOptions.Add(new DictationStateOption(enDictationState.CorrectionSuspended));
+					stateOptions.Add(new DictationStateOption(enDictationState.SpeechRecognitionPending));
 					break;
-				case enDictationState.dsEdited:
+				case enDictationState.TranscriptionFinished:
 					if (isAuthor)
 					{
 						if (!isDragon)
 						{
 							if (!isSR)
 							{
-								stateOptions.Add(new DictationStateOption(enDictationState.dsInProgress));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsDictated));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsDicDeleted));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+								stateOptions.Add(new DictationStateOption(enDictationState.DictationInProgress));
+								stateOptions.Add(new DictationStateOption(enDictationState.DictationSuspended));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionSuspended));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 							}
 							else
 							{
-								stateOptions.Add(new DictationStateOption(enDictationState.dsRecordingCanceled));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsReadyForSr));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+								stateOptions.Add(new DictationStateOption(enDictationState.CorrectionSuspended));
+								stateOptions.Add(new DictationStateOption(enDictationState.SpeechRecognitionPending));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 							}
 						}
 						else
 						{
 							if (dragonAvailableAndEnabled)
 							{
-								stateOptions.Add(new DictationStateOption(enDictationState.dsInProgress));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsRecordingCanceled, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsReadyForSr, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+								stateOptions.Add(new DictationStateOption(enDictationState.DictationInProgress));
+								stateOptions.Add(new DictationStateOption(enDictationState.CorrectionSuspended, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
+								stateOptions.Add(new DictationStateOption(enDictationState.SpeechRecognitionPending, WLStrings.MESSAGE_WARNING_CHANGING_STATE_WILL_CONVERT_DRA_TO_WAV));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 							}
 							else
 							{
-								stateOptions.Add(new DictationStateOption(enDictationState.dsInProgress));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+								stateOptions.Add(new DictationStateOption(enDictationState.DictationInProgress));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 							}
 						}
 					}
@@ -394,21 +394,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 						{
 							if (!isSR)
 							{
-								stateOptions.Add(new DictationStateOption(enDictationState.dsDictated));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsDicDeleted));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+								stateOptions.Add(new DictationStateOption(enDictationState.DictationSuspended));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionSuspended));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 							}
 							else
 							{
-								stateOptions.Add(new DictationStateOption(enDictationState.dsRecordingCanceled));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsReadyForSr));
-								stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+								stateOptions.Add(new DictationStateOption(enDictationState.CorrectionSuspended));
+								stateOptions.Add(new DictationStateOption(enDictationState.SpeechRecognitionPending));
+								stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 							}
 						}
 						else
 						{
 							//It has been discussed not to convert DRA if the dictation was moved to In progress
-							stateOptions.Add(new DictationStateOption(enDictationState.dsEdited));
+							stateOptions.Add(new DictationStateOption(enDictationState.TranscriptionFinished));
 						}
 					}
 					break;
@@ -436,9 +436,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 				return 0;
 			}
 
-			if (s1.State == enDictationState.dsEdited)
+			if (s1.State == enDictationState.TranscriptionFinished)
 			{
-				if (s2.State == enDictationState.dsNewReceived)
+				if (s2.State == enDictationState.TranscriptionPending)
 				{
 					return -1; // edited first, then new
 				}
@@ -446,9 +446,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 				return 1;// edited last but new
 			}
 
-			if (s2.State == enDictationState.dsEdited)
+			if (s2.State == enDictationState.TranscriptionFinished)
 			{
-				if (s1.State == enDictationState.dsNewReceived)
+				if (s1.State == enDictationState.TranscriptionPending)
 				{
 					return 1; //edited first, then new
 				}

@@ -113,8 +113,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 }
 
                 dictationProperty.State = !dictationProperty.IsSrDictation && !unarchiveToSuspFolder
-                                              ? enDictationState.FINISHED
-                                              : unarchiveToSuspFolder ? enDictationState.SUSPENDED : enDictationState.SR_CANCELLED;
+                                              ? enDictationState.DictationFinished
+                                              : unarchiveToSuspFolder ? enDictationState.DictationSuspended : enDictationState.SpeechRecognitionFinished;
                 dictationProperty.SaveDictationProperties();
 
                 if (isWebDrivePath)
@@ -132,7 +132,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 //Move the dictation back to its active folder
                 DictCopyHelper.copyDictations(pathToMoveDictation, new[] { selectedDictationFileSpec }, true, true,
                                               WLStrings.PROGRESS_TITLE_MOVING, true, false,
-                                              enDictationState.NOT_READY_YET /*Source state for new state is not usable */,
+                                              enDictationState.None /*Source state for new state is not usable */,
                                               enDictationRefreshMode.REFRESH_ONE_BY_ONE, true, enWebDriveSynchronizationMode.UploadSynchronously);
 
                 FolderManagement.FolderDSManager.I.refreshDictationEntry(destFileSpec);
@@ -174,7 +174,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                 IDictationProperty dictationProperty = Controllers.DictContWrapper.GetDictationPropertyObjectWithSoundFileReloaded(selectedDictationFileSpec);
 
-                enDictationState newState = enDictationState.EDITING;
+                enDictationState newState = enDictationState.TranscriptionInProgress;
 
                 int formResult = (int)ResultIDs.RESULT_IGNORE;
                 if (recallFromTS)
@@ -256,7 +256,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 threadParams.ProgressForm.Begin();
                 var webDriveView = new WebDriveViewBase(threadParams.ProgressForm);
                 var commonDictationUploadVm =
-                    new CommonDictationUploadVM(webDriveView, GetWebDriveFileTypes.DictationAndBookmarkFiles);
+                    new CommonDictationUploadVM(webDriveView, GetWebDriveFileTypes.Xml | GetWebDriveFileTypes.Audio | GetWebDriveFileTypes.Document);
                 webDriveView.InterruptBackgroundSynchronizationAndWaitForExitIfRunning();
                 if (!commonDictationUploadVm.SynchronizeSourceDictation(threadParams.DictationFileSpec))
                 {
@@ -278,7 +278,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             {
                 threadParams.ProgressForm.Begin();
                 var webDriveView = new WebDriveViewBase(threadParams.ProgressForm);
-                if (!new CommonDictationUploadVM(webDriveView, GetWebDriveFileTypes.DictationAndBookmarkFiles)
+                if (!new CommonDictationUploadVM(webDriveView, GetWebDriveFileTypes.Xml | GetWebDriveFileTypes.Audio | GetWebDriveFileTypes.Document)
                         .UploadChangedDictation(threadParams.DictationFileSpec, false))
                 {
                     threadParams.IsAborted = true;

@@ -11,11 +11,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
     {
         public static DocumentDetachOption GetDictationStateOptionForDocumentDetach(enDictationState state)
         {
-            if (state == enDictationState.esDone || state == enDictationState.esTransPending)
+            if (state == enDictationState.Done || state == enDictationState.TranscriptionPending)
             {
                 string warningMessage = string.Format(WLStrings.MESSAGE_WARNING_DETACH_CHANGES_DICT_STATE,
                            UICommonStrings.DICT_STATE_TRANSCRIPTION_PENDING.Replace("&", ""));
-                return new DocumentDetachOption(enDictationState.esRecorded, warningMessage, true);
+                return new DocumentDetachOption(enDictationState.DictationFinished, warningMessage, true);
             }
 
             return new DocumentDetachOption(state);

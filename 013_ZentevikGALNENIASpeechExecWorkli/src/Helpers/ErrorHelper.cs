@@ -47,6 +47,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             FormManager.MsgBox(strMessage, strCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
+        /// <summary>The text that tells the user about the error.</summary>
+        internal static string ErrorString(Exception ex)
+        {
+            if (ex is SpeechExecLocalizedException)
+                return (ex as SpeechExecLocalizedException).LocalizedMessage;
+            if (ex is FileOperationException)
+                return (ex as FileOperationException).LocalizedMessage;
+            return ex.Message;
+        }
+
         internal static void ShowErrorMessage(Exception ex)
         {
             ShowErrorMessage(ex, WLResourcesHelper.FORM_TITLE_APP_ROLE_SPECIFIC);

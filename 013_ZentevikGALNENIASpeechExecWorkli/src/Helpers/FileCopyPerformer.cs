@@ -71,10 +71,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                 if (m_threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.NoSynchronization)
                 {
-                    uploadVM = new CommonDictationUploadVM(webDriveView, GetWebDriveFileTypes.Dictations);
+                    uploadVM = new CommonDictationUploadVM(webDriveView, GetWebDriveFileTypes.Xml | GetWebDriveFileTypes.Audio | GetWebDriveFileTypes.Document);
 					if (!uploadVM.TryLoginToWebDriveIfNeeded(
 						m_threadParam.FileSpecificDestFolders,
-						global::SpExec.WebDrive.Client.Controllers.ErrorHandlingType.BreakProcessIfIPSAuthFailed))
+						global::SpExec.WebDrive.Client.Controllers.ErrorHandlingType.AlwaysShowErrors))
 					{
 						return;
 					}
@@ -368,11 +368,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                         && !webDriveUtility.IsWebDrivePath(fileResult.DestinationFileInfo.FullName))
                                     {
                                         var result = deletingVM.Delete(sFileToDelete);
-                                        if (result == DeleteResult.StopOperation)
+                                        if (result == DeleteResult.ErrorOccured)
                                         {
                                             return;
                                         }
-                                        if (result == DeleteResult.SkipFile)
+                                        if (result == DeleteResult.FailedBecauseBeingUploaded)
                                         {
                                             continue;
                                         }

@@ -58,7 +58,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                         if (dictProp == null)
                             continue;
 
-                        if (dictProp.State == enDictationState.Deleted || dictProp.State == enDictationState.MovedIntoArchive)
+                        if (dictProp.State == enDictationState.Done || dictProp.State == enDictationState.Archived)
                         {
                             DictContWrapper.deleteDictation(dictProp.DictationFileName);
                         }
@@ -99,17 +99,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                     switch (dictProp.State)
                     {
-                        case enDictationState.Imported:
+                        case enDictationState.DictationSuspended:
                             if (RoleInfo.IsAuthor)
                                 filesToMoveProgrammatically.Add(dictProp.DictationFileName, suspendedFolder);
                             else
                             {
-                                if (dictProp.State == enDictationState.Imported)
+                                if (dictProp.State == enDictationState.DictationSuspended)
                                     dsManualSync.AddFileToSynchronizeManually(dictProp, "");
                             }
                             break;
-                        case enDictationState.Authorized:
-                        case enDictationState.Transcribing:
+                        case enDictationState.TranscriptionFinished:
+                        case enDictationState.TranscriptionInProgress:
                             string transcriptionFolderPath = (RoleInfo.IsAuthor) ? finishedFolder : ""; //if Author -> move the files to the finished folder, otherwise display message
                             if (transcriptionFolderPath != "") //Author
                             {
@@ -124,7 +124,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                 dsManualSync.AddFileToSynchronizeManually(dictProp, "");
                             }
                             break;
-                        case enDictationState.Finished:
+                        case enDictationState.DictationFinished:
                             if (RoleInfo.IsAuthor)
                             {
                                 dsManualSync.AddFileToSynchronizeManually(dictProp, "");
@@ -200,7 +200,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                             true, enCopyDictationsCreateTargetFolders.YES, true,
                             WLStrings.SYNCHRONIZE_TASK_DIALOG_CAPTION,
-                            false, enDictationState.Any, enDictationRefreshMode.REFRESH_ONE_BY_ONE, false, false);
+                            false, enDictationState.None, enDictationRefreshMode.REFRESH_ONE_BY_ONE, false, false);
 
                         //if user aborted copying then don't show successfully moved files in the form FrmManualSynchronization
                         if (iofops != null && iofops.UserAborted)
@@ -241,7 +241,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                             true, true,
                             WLStrings.PROGRESS_TITLE_ARCHIVING,
-                            false, false, enDictationState.Any, enDictationRefreshMode.REFRESH_ONE_BY_ONE, false);
+                            false, false, enDictationState.None, enDictationRefreshMode.REFRESH_ONE_BY_ONE, false);
 
                         //if user aborted copying then don't show successfully moved files in the form FrmManualSynchronization
                         if (iofops != null && iofops.UserAborted)

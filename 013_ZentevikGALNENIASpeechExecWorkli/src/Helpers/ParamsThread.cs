@@ -88,7 +88,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
     internal class ChangeDictationStateThreadParam : ProgressOpThreadParamBase
     {
         //Required param
-        internal enDictationState NewState = enDictationState.KeepState;
+        internal enDictationState NewState = enDictationState.None;
 
         /// <summary>
         /// Always reset dictation position
@@ -127,7 +127,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
         /// ChangeState and KeepState (the default) are valid values for this member, any other value will result in
         /// no changes for the affected dictation, only if the FileOperationRequest is either Copy or Move
         /// </summary>
-        internal enDictationState NewDictationState = enDictationState.KeepState;
+        internal enDictationState NewDictationState = enDictationState.None;
 
         internal enCopyDictationsCreateTargetFolders CreateDestinationFolders;
 

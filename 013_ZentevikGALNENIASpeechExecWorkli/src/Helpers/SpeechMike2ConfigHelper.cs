@@ -1,4 +1,3 @@
-using Zentevik.GALNENIA.SpeechExec.PropertyControls.VolumeMeter;
 
 
 using Zentevik.GALNENIA.SpeechExec.Analytics;

@@ -47,7 +47,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
             AggregatedClientState currentClientState = ObjectFactory.GetInstance<ClientStateController>(false).ClientState;
 
-            if (currentClientState == AggregatedClientState.ClientOfflineNoConnection || currentClientState == AggregatedClientState.ClientOfflineInternetAccess)
+            if (currentClientState == AggregatedClientState.UnConfigured || currentClientState == AggregatedClientState.InDisabledMode)
             {
                 FunctionalityHandlers.ShowSpeechLiveOrSRTeaser(TeaserType.SpeechLive, true);
             }

@@ -136,7 +136,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                 // real top-most window should be ignored.
                 if ((FormManager.I.TopMostForm != WorklistMainClass.I.MainForm && !IsPlayerOrCorrectionWindowOpen) ||
                     ObjectFactory.GetInstance<ClientStateController>().ClientState !=
-                    AggregatedClientState.Authenticated)
+                    AggregatedClientState.InOnlineMode)
                 {
                     return false;
                 }

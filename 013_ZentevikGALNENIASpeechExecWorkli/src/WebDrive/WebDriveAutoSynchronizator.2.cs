@@ -250,7 +250,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                         folder.GetFriendlyName(),
                         _synchronizingFolders[_synchronizingFolders.Length-1] == folder ? 90 : 60).Operation;
 
-                    if (operation == RefreshFolderOperation.Interrupt)
+                    if (operation == RefreshFolderOperation.Interrupted)
                     {
                         _currentSynchronizingFolderId = folder.FolderId;
                         IsInterrupted = true;

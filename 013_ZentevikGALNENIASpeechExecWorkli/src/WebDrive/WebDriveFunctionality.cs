@@ -109,7 +109,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                     new ClientMessageInspector(new SpExec.WebDrive.Client.ClientSettings.UserAccount(subscriptionId, userName, encryptedPassword,
                                          Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.AppType.I.IsAuthor
                                              ? UserRole.Author
-                                             : UserRole.Typist)));
+                                             : UserRole.Secretary)));
 
                 try
                 {
@@ -357,7 +357,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             {
                 switch (args.ClientState)
                 {
-                    case AggregatedClientState.Green:
+                    case AggregatedClientState.InOnlineMode:
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_IMPORT, false);
 
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveUploads, true);
@@ -371,7 +371,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                         FunctionalityController.enableFunctionality(FunctionalityID.FUNC_WEBDRIVE_UPLOADS);
                         FunctionalityController.enableFunctionality(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE);
                         break;
-                    case AggregatedClientState.Yellow:
+                    case AggregatedClientState.InOfflineMode:
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_IMPORT, false);
 
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveUploads, true);
@@ -385,7 +385,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                         FunctionalityController.enableFunctionality(FunctionalityID.FUNC_WEBDRIVE_UPLOADS);
                         FunctionalityController.enableFunctionality(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE);
                         break;
-                    case AggregatedClientState.Red:
+                    case AggregatedClientState.InDisabledMode:
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_IMPORT, false);
 
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveUploads, true);
@@ -399,7 +399,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                         FunctionalityController.disableFunctionality(FunctionalityID.FUNC_WEBDRIVE_UPLOADS);
                         FunctionalityController.disableFunctionality(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE);
                         break;
-                    case AggregatedClientState.Gray:
+                    case AggregatedClientState.UnConfigured:
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.FUNC_MTB_WEBDRIVE_IMPORT, true);
 
                         _mainToolbarVM.SetFunctionalityVisibilityTemporary(MainFunctionality.WebDriveUploads, false);
@@ -413,7 +413,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                         FunctionalityController.disableFunctionality(FunctionalityID.FUNC_WEBDRIVE_UPLOADS);
                         FunctionalityController.disableFunctionality(FunctionalityID.MNU_VIEW_UPLOAD_QUEUE);
                         break;
-                    case AggregatedClientState.White:
+                    case AggregatedClientState.Undefined:
                         //There is no need for a state which disables everything.
                         break;               
                 }

@@ -66,7 +66,7 @@
             /// </summary>
             internal class SetDictationStateReturnValue
             {
-                internal enDictationState OldDictationState = enDictationState.DictateUnknown;
+                internal enDictationState OldDictationState = enDictationState.None;
                 internal string OldLastUserName;
             }
 
@@ -132,7 +132,7 @@
                                         , performDictationEqualityCheck
                                         , deleteSourceFile
                                         , multipleFiles);
-                return copyFile(sourceDict, destDir, performDictationEqualityCheck, deleteSourceFile, AlwaysOverwriteExistingDestination, multipleFiles, false, enDictationState.DictateUnknown, enDictationRefreshMode.REFRESH_ONE_BY_ONE);
+                return copyFile(sourceDict, destDir, performDictationEqualityCheck, deleteSourceFile, AlwaysOverwriteExistingDestination, multipleFiles, false, enDictationState.None, enDictationRefreshMode.REFRESH_ONE_BY_ONE);
             }
 
 
@@ -562,7 +562,7 @@
                                     // perform webdrive copy overwrite preprocess
                                     if (boolWebDriveFlagForOneFile && DirectoryHelper.CommonFastFileExists(sTargetName + ".xml") && !Thread.CurrentThread.IsBackground)
                                     {
-                                        RecordOrTranscribeDictationThreadParam tp = new RecordOrTranscribeDictationThreadParam(sTargetName, RecordOrTranscribeDictationType.SynchronizeSourceDictation);
+                                        RecordOrTranscribeDictationThreadParam tp = new RecordOrTranscribeDictationThreadParam(sTargetName, RecordOrTranscribeDictationType.SynchronizeSource);
                                         new WebDrive.WebDriveProcess().Start(sTargetName, UploadDictationToWebDrive, tp);
                                         if (tp.IsAborted)
                                             return retInfo;
@@ -578,7 +578,7 @@
 
                                     newDictProp = DictContWrapper.getDictationPropertyObject(sTargetName);
                                     finalDictState = newDictationState;
-                                    if (finalDictState != enDictationState.DictateUnknown)
+                                    if (finalDictState != enDictationState.None)
                                     {
                                         bool bTranSuspendAtTheEndSet = false;
                                         if (newDictProp.State != finalDictState || bTranSuspendAtTheEndSet)
@@ -594,8 +594,8 @@
                                         }
                                     }
                                     // (4) if really needed perform a pre-delete
-                                    if ((newDictProp.State == enDictationState.DictUploadedToHP ||
-                                        newDictProp.State == enDictationState.DictUploadedAndSentToSR))
+                                    if ((newDictProp.State == enDictationState.Sent ||
+                                        newDictProp.State == enDictationState.SpeechRecognitionPending))
                                     {
                                         if (DirectoryHelper.CommonFastFileExists(sTargetName))
                                         {
@@ -843,8 +843,8 @@
             private static bool isStateInFinish(enDictationState state)
             {
                 Trace.LogEnter("WorkflowManager", "isStateInFinish");
-                return (state == enDictationState.DictateFinished ||
-                        state == enDictationState.TranscribeFinished);
+                return (state == enDictationState.DictationFinished ||
+                        state == enDictationState.TranscriptionFinished);
             }
 
             /// <summary>
@@ -866,8 +866,8 @@
             internal static bool isStateInSuspended(enDictationState state)
             {
                 Trace.LogEnter("WorkflowManager", "isStateInSuspended");
-                return (state == enDictationState.DictateSuspended ||
-                        state == enDictationState.TranscribeSuspended ||
+                return (state == enDictationState.DictationSuspended ||
+                        state == enDictationState.TranscriptionSuspended ||
                         state == enDictationState.CorrectionSuspended);
             }
 
@@ -1026,7 +1026,7 @@
 
                 bool bCanAccess = false;
 
-                if (newState == enDictationState.DictateUnknown)
+                if (newState == enDictationState.None)
                 {
                     Trace.LogError("WorkflowManager.setDictationState: Dictation state cannot be set to UNKNOWN: " + sDictFileSpec);
                     return new SetDictationStateReturnValue();
@@ -1068,11 +1068,11 @@
                     dictPropObj.State = newState;
 
                     // setting the dictation type according to the dictation state
-                    if (newState == enDictationState.TranscribeCheckedOut)
+                    if (newState == enDictationState.TranscriptionInProgress)
                     {
                         dictPropObj.DictationType = DictationType.Transcribing;
                     }
-                    else if (newState == enDictationState.DictateCheckedOut)
+                    else if (newState == enDictationState.DictationInProgress)
                     {
                         dictPropObj.DictationType = DictationType.Dictate;
                     }
@@ -1298,34 +1298,34 @@
                 bool bRetVal = false;
                 if (bDictating)
                 {
-                    if (nextDictState == enDictationState.DictateInProgress)
+                    if (nextDictState == enDictationState.DictationInProgress)
                     {
                         userSetID = bNew ? SettingIDs.Dict_DispDictPropDialogBeforeNewDictAuth : SettingIDs.Dict_DispDictPropDialogBeforeEditDictAuth;
                     }
-                    else if (nextDictState == enDictationState.DictateSuspended)
+                    else if (nextDictState == enDictationState.DictationSuspended)
                     {
                         userSetID = SettingIDs.Dict_DispDictPropDialogWhenSuspendDictAuth;
                     }
-                    else if (nextDictState == enDictationState.DictateFinished)
+                    else if (nextDictState == enDictationState.DictationFinished)
                     {
                         userSetID = SettingIDs.Dict_DispDictPropDialogWhenFinishDictAuth;
                     }
-                    else if (dictPropObj.IsSrDictation && (nextDictState == enDictationState.TranscribeFinished || nextDictState == enDictationState.RecognitionFinished))
+                    else if (dictPropObj.IsSrDictation && (nextDictState == enDictationState.TranscriptionFinished || nextDictState == enDictationState.SpeechRecognitionFinished))
                     {
                         userSetID = SettingIDs.Dict_DispDictPropDialogWhenFinishDictAuth;
                     }
                 }
                 else //tran
                 {
-                    if (nextDictState == enDictationState.TranscribeInProgress || (dictPropObj.IsSrDictation && nextDictState == enDictationState.CorrectionInProgress))
+                    if (nextDictState == enDictationState.TranscriptionInProgress || (dictPropObj.IsSrDictation && nextDictState == enDictationState.CorrectionInProgress))
                     {
                         userSetID = SettingIDs.Dict_DispDictPropDialogBeforeStartTran;
                     }
-                    else if (nextDictState == enDictationState.TranscribeSuspended || (dictPropObj.IsSrDictation && nextDictState == enDictationState.CorrectionSuspended))
+                    else if (nextDictState == enDictationState.TranscriptionSuspended || (dictPropObj.IsSrDictation && nextDictState == enDictationState.CorrectionSuspended))
                     {
                         userSetID = SettingIDs.Dict_DispDictPropDialogAtSuspendTran;
                     }
-                    else if (nextDictState == enDictationState.TranscribeFinished)
+                    else if (nextDictState == enDictationState.TranscriptionFinished)
                     {
                         userSetID = SettingIDs.Dict_DispDictPropDialogAtFinishTran;
                     }
@@ -1692,7 +1692,7 @@
 
                     switch (tp.OperationType)
                     {
-                    case RecordOrTranscribeDictationType.SynchronizeSourceDictation:
+                    case RecordOrTranscribeDictationType.SynchronizeSource:
                         boolExecutionResult = cloudSrvDictationRecorderVM.SynchronizeSourceDictation(tp.DictationFileSpec);
                         tp.SimplePlayerRequested = webDriveDictationRecorderOrTrancriptionWindowView.SimplePlayerRequested;
                         break;
@@ -1710,11 +1710,11 @@
                         boolExecutionResult = cloudSrvDictationRecorderVM.FinishOrSuspendWithNewName(tp.DictationFileSpec, tp.NewDictationFileSpec);
                         break;
 
-                    case RecordOrTranscribeDictationType.DeleteDictationByOverwrite:
+                    case RecordOrTranscribeDictationType.Delete:
                         boolExecutionResult = cloudSrvDictationRecorderVM.Delete(tp.DictationFileSpec);
                         break;
 
-                    case RecordOrTranscribeDictationType.CancelCheckedOut:
+                    case RecordOrTranscribeDictationType.Cancel:
                         boolExecutionResult = cloudSrvDictationRecorderVM.Cancel(tp.DictationFileSpec);
                         break;
 

@@ -1,7 +1,7 @@
 namespace Zentevik.GALNENIA.SpeechExec.Common.Interfaces
 {
     /// <summary>Shows the progress of a long operation and tells whether the user aborts it.</summary>
-    public interface IProgressCallback
+    public interface IProgressCallback : IBeginEndCallback
     {
         void Begin(int minimum, int maximum);
 

@@ -18,6 +18,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Core.Exceptions
         }
 
         /// <summary>The text shown to the user.</summary>
-        public string LocalizedMessage { get; private set; }
+        public string LocalizedMessage { get; set; }
     }
 }

@@ -30,6 +30,18 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
         /// <summary>Whether the last double click hit a row.</summary>
         public bool IsValidDoubleClick { get; private set; }
 
+        /// <summary>The selected rows (the grid's selection, not the underlying list's).</summary>
+        public new SelectedRowsCollection SelectedRows
+        {
+            get { return Selected.Rows; }
+        }
+
+        /// <summary>The columns of the grid's only band.</summary>
+        public new ColumnsCollection Columns
+        {
+            get { return DisplayLayout.Bands[0].Columns; }
+        }
+
         /// <summary>The first selected row, else the active row.</summary>
         public UltraGridRow SelectedRow
         {

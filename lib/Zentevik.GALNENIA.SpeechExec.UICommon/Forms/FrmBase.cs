@@ -8,5 +8,11 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         public bool RestorePositionInFirstPaint { get; set; } = true;
 
         public bool RestoreSizeInFirstPaint { get; set; } = true;
+
+        /// <summary>The window's class name, as the trace names it.</summary>
+        protected string ClassName
+        {
+            get { return GetType().Name; }
+        }
     }
 }

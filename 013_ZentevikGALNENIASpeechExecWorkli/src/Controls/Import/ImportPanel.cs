@@ -277,8 +277,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Import
                         if (dictationProperty != null)
                         {
                             // skip final and edited dictations
-                            if (dictationProperty.State != enDictationState.Final &&
-                                dictationProperty.State != enDictationState.Edited)
+                            if (dictationProperty.State != enDictationState.Done &&
+                                dictationProperty.State != enDictationState.TranscriptionFinished)
                             {
 
                                 // create a new datarow for the file

@@ -692,7 +692,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
     private void UpdateCurrentAdvertImage()
     {
       Trace.LogEnter(GetType().Name, MethodInfo.GetCurrentMethod().Name);
-      currentAdvertImage = Advertiser.I.GetCurrentAdImage(SEADPlacementType.NEW_USER_WIZARD);
+      currentAdvertImage = Advertiser.I.GetCurrentAdImage(SEADPlacementType.NewUserWizard);
       if (currentAdvertImage != null)
       {
         try
@@ -703,7 +703,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
         catch
         {
           picAdvert.Image = GetDefaultAdImage();
-          UpdateAdvertImageTooltip(Advertiser.I.GetDefaultAdUrl(SEADPlacementType.NEW_USER_WIZARD));
+          UpdateAdvertImageTooltip(Advertiser.I.GetDefaultAdUrl(SEADPlacementType.NewUserWizard));
 
           currentAdvertImage = null;
         }
@@ -711,7 +711,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
       else
       {
         picAdvert.Image = GetDefaultAdImage();
-        UpdateAdvertImageTooltip(Advertiser.I.GetDefaultAdUrl(SEADPlacementType.NEW_USER_WIZARD));
+        UpdateAdvertImageTooltip(Advertiser.I.GetDefaultAdUrl(SEADPlacementType.NewUserWizard));
       }
     }
 
@@ -759,7 +759,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
     {
       Trace.LogEnter(GetType().Name, MethodInfo.GetCurrentMethod().Name);
       AggregatedClientState clientState = ObjectFactory.GetInstance<ClientStateController>().ClientState;
-      return clientState != AggregatedClientState.NotConfigured && clientState != AggregatedClientState.MigrationFailure;
+      return clientState != AggregatedClientState.UnConfigured && clientState != AggregatedClientState.Undefined;
     }
 
     private void ShowSpeechLiveConnectionConfirmationMessage()
@@ -914,7 +914,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
     private void pictAdvert_Click(object sender, EventArgs e)
     {
       Trace.LogEnter(GetType().Name, MethodInfo.GetCurrentMethod().Name);
-      Advertiser.I.OpenAdUrl(currentAdvertImage, SEADPlacementType.NEW_USER_WIZARD);
+      Advertiser.I.OpenAdUrl(currentAdvertImage, SEADPlacementType.NewUserWizard);
     }
 
     private void btnNewDragonProfile_Click(object sender, EventArgs e)

@@ -87,15 +87,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
         )
         {
             Trace.LogEnter("WorkflowHelper", "GetWorkflowAction");
-            if (state.isDictationInProgress() || state == Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.adaptation)//dictation in progress by someone else
+            if (state.isDictationInProgress() || state == Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.AdaptationInProgress)//dictation in progress by someone else
             {
-                string message = state == Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.adaptation ? WLStrings.MESSAGE_DICT_IN_USE_FOR_ADAPTATION : WLStrings.MESSAGE_DICT_IN_USE_BY_OTHER_USER;
+                string message = state == Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.AdaptationInProgress ? WLStrings.MESSAGE_DICT_IN_USE_FOR_ADAPTATION : WLStrings.MESSAGE_DICT_IN_USE_BY_OTHER_USER;
                 return new WorkflowDetails(WorkflowAction.None_DictationUsedBySomeoneElse, false, message);
             }
 
             if (//not started yet || error state
-                state == Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.notStarted ||
-                state == Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.error)
+                state == Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.None ||
+                state == Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.None)
             {
                 return new WorkflowDetails(WorkflowAction.None);
             }
@@ -105,7 +105,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
 
             switch (state)
             {
-                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.suspended:
+                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.DictationSuspended:
                     if (isStandard)
                     {
                         if (isDictate && !isDragonDictation)
@@ -142,7 +142,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
                     }
                     return new WorkflowDetails(WorkflowAction.None);
 
-                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.recorded:
+                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.DictationFinished:
                     if (isStandard)
                     {
                         if (isDictate)
@@ -161,7 +161,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
                     }
                     return isDragonDictation ? new WorkflowDetails(WorkflowAction.None) : new WorkflowDetails(WorkflowAction.Player);
 
-                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.transcripted:
+                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.TranscriptionFinished:
                     if (isStandard)
                     {
                         if (isDictate)
@@ -192,7 +192,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
                     }
                     return new WorkflowDetails(WorkflowAction.None);
 
-                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.corrected:
+                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.CorrectionInProgress:
                     if (!isStandard)
                     {
                         if (isDictate)
@@ -230,7 +230,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
                     }
                     return new WorkflowDetails(WorkflowAction.None);
 
-                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.proofread:
+                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.Done:
                     if (!isStandard)
                     {
                         if (isDictate)
@@ -280,7 +280,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
                     }
                     return new WorkflowDetails(WorkflowAction.None);
 
-                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.recognized:
+                case Zentevik.GALNENIA.SpeechExec.DictController.enDictationState.SpeechRecognitionFinished:
                     if (isStandard)
                     {
                         if (isDictate)

@@ -88,7 +88,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
             {
                 foreach (var node in archiveSpeechDriveFolderNodes)
                 {
-                    var folderId = ClientSettings.SELiveFolderKey.GetSELiveFolderIDFromKey(node.Key);
+                    var folderId = SELiveFolderKey.GetSELiveFolderIDFromKey(node.Key);
                     if (folderId != Guid.Empty)
                     {
                         speechDriveFolderIds.Add(folderId);
@@ -302,7 +302,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
                 controller.CreateCacheItemsOfDictation(
                     dictationFullPath,
                     new WebDriveViewBase(),
-                    RecalculateHashFileTypes.All);
+                    RecalculateHashFileTypes.Xml | RecalculateHashFileTypes.Audio | RecalculateHashFileTypes.Document);
 
             controller.AddDictationToUploadQueue(
                 cacheItemInfos,

@@ -38,7 +38,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
                 case DequeueResult.Dequeued:
                     return DequeueForDeleteResult.Dequeued;
                 default:
-                    return DequeueForDeleteResult.Uploading;
+                    return DequeueForDeleteResult.CannotDequeue;
             }
         }
 

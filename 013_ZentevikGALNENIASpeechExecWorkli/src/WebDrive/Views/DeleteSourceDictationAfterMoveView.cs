@@ -46,7 +46,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
                 case Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue.DequeueResult.Dequeued:
                     return DequeueForDeleteResult.Dequeued;
                 default:
-                    return DequeueForDeleteResult.Uploading;
+                    return DequeueForDeleteResult.CannotDequeue;
             }
         }
     }

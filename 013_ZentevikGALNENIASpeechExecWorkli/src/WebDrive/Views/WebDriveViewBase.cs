@@ -252,11 +252,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
 				if (canExportLocally)
 				{
 					dialog.SetButtonOptions(1, Resources.ErrorConflictResolverOptionExportLocally, Resources.ErrorConflictResolverOptionExportLocallyDescription, string.Empty, ExportDictationLocallyInner);
-					dialog.SetButtonOptions(2, Resources.ErrorConflictResolverOptionTakeServer, Resources.ErrorConflictResolverOptionTakeServerDescription, (int)DictationConflictResolveType.Overwrite, null);
+					dialog.SetButtonOptions(2, Resources.ErrorConflictResolverOptionTakeServer, Resources.ErrorConflictResolverOptionTakeServerDescription, (int)DictationConflictResolveType.TakeServerVersion, null);
 				}
 				else
 				{
-					dialog.SetButtonOptions(1, Resources.ErrorConflictResolverOptionTakeServer, Resources.ErrorConflictResolverOptionTakeServerDescription, (int)DictationConflictResolveType.Overwrite, null);
+					dialog.SetButtonOptions(1, Resources.ErrorConflictResolverOptionTakeServer, Resources.ErrorConflictResolverOptionTakeServerDescription, (int)DictationConflictResolveType.TakeServerVersion, null);
 				}
 
 				return (DictationConflictResolveType)dialog.ShowDialog(FormManager.I.TopMostForm);
@@ -408,7 +408,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
                                 }
                                 catch { }
                             }
-                            return (int)DictationConflictResolveType.ExportSucess;
+                            return (int)DictationConflictResolveType.ExportDictationLocally;
                         }
                     }
                     else
@@ -712,7 +712,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
                 }
                 if ((availableActions & ActionsToProvide.OpenAsReadOnly) == ActionsToProvide.OpenAsReadOnly)
                 {
-                    dialog.SetButtonOptions(buttonCounter, Resources.ErrorConflictResolverOptionTakeServer, Resources.ErrorConflictResolverOptionTakeServerDescription, (int)DictationConflictResolveType.Overwrite, null);
+                    dialog.SetButtonOptions(buttonCounter, Resources.ErrorConflictResolverOptionTakeServer, Resources.ErrorConflictResolverOptionTakeServerDescription, (int)DictationConflictResolveType.TakeServerVersion, null);
                     buttonCounter++;
                 }
 

@@ -308,23 +308,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue
         }
 
         /// <summary>
-        /// Data values are the state enum cast to byte. WaitForUpload and ReadyForUpload share one
+        /// Data values are the state enum cast to byte. NotUploadedAndExistsOnlyLocally and NotUploadedAndExistsOnServer share one
         /// "not uploaded" text and the default fore color, so both look the same on screen.
         /// </summary>
         private ValueList createStateColumnValueList()
         {
             //state to color equation is derived from designs
             ValueList result = new ValueList();
-            result.ValueListItems.Add((byte)UploadItemState.WaitForUpload, WLStrings.UploadItemState_NotUploaded).Appearance.ForeColor = StyleConstants2019.ForeColor;
-            result.ValueListItems.Add((byte)UploadItemState.ReadyForUpload, WLStrings.UploadItemState_NotUploaded).Appearance.ForeColor = StyleConstants2019.ForeColor;
+            result.ValueListItems.Add((byte)UploadState.NotUploadedAndExistsOnlyLocally, WLStrings.UploadItemState_NotUploaded).Appearance.ForeColor = StyleConstants2019.ForeColor;
+            result.ValueListItems.Add((byte)UploadState.NotUploadedAndExistsOnServer, WLStrings.UploadItemState_NotUploaded).Appearance.ForeColor = StyleConstants2019.ForeColor;
 
             // In-progress rows use one fixed RGB color in italic; conflicting rows below use
             // another fixed color in bold.
-            ValueListItem uploadInProgress = result.ValueListItems.Add((byte)UploadItemState.UploadingInProgress, WLStrings.UploadItemState_UploadInProgress);
+            ValueListItem uploadInProgress = result.ValueListItems.Add((byte)UploadState.UploadInProgress, WLStrings.UploadItemState_UploadInProgress);
             uploadInProgress.Appearance.ForeColor = System.Drawing.Color.FromArgb(233, 131, 0);
             uploadInProgress.Appearance.FontData.Italic = DefaultableBoolean.True;
 
-            ValueListItem uploadConflicting = result.ValueListItems.Add((byte)UploadItemState.ReadyForUploadConflicting, WLStrings.UploadItemState_Conflicted);
+            ValueListItem uploadConflicting = result.ValueListItems.Add((byte)UploadState.Conflicted, WLStrings.UploadItemState_Conflicted);
             uploadConflicting.Appearance.ForeColor = System.Drawing.Color.FromArgb(205, 32, 44);
             uploadConflicting.Appearance.FontData.Bold = DefaultableBoolean.True;
             return result;

@@ -271,12 +271,30 @@ namespace Zentevik.GALNENIA.SpeechExec
             }
         }
 
-        internal static void LogEnter([CallerMemberName] string functionName = "")
+        /// <summary>Logs the entry; disposing the result logs the return (<c>using (Trace.LogEnter()) { ... }</c>).</summary>
+        internal static IDisposable LogEnter([CallerMemberName] string functionName = "")
         {
             if (ModuleLogger != null && ModuleLogger.IsDebugEnabled)
             {
                 innerLogStartupInfo();
                 ModuleLogger.Debug(functionName + "()");
+            }
+            return new ReturnLogger(functionName);
+        }
+
+        private sealed class ReturnLogger : IDisposable
+        {
+            private readonly string m_functionName;
+
+            internal ReturnLogger(string functionName)
+            {
+                m_functionName = functionName;
+            }
+
+            public void Dispose()
+            {
+                if (ModuleLogger != null && ModuleLogger.IsDebugEnabled)
+                    ModuleLogger.Debug(m_functionName + "() returns");
             }
         }
 
