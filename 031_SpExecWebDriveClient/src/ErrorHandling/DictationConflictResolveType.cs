@@ -6,6 +6,7 @@ namespace SpExec.WebDrive.Client.ErrorHandling
         ExportDictationLocally = 2,
         TakeServerVersion = 3,
         ResolveLater = 4,
-        TakeServerVersionInMeanwhile = 5
+        TakeServerVersionInMeanwhile = 5,
+        SwitchOffWebDrive = 6
     }
 }

@@ -4,10 +4,14 @@ using System.Runtime.Serialization;
 
 namespace SpExec.WebDrive.Client.WebDriveServer
 {
+    /// <summary>A help link that the service attaches to a fault.</summary>
     [DataContract]
-    public enum HelpReference
+    public class HelpReference
     {
-        [EnumMember]
-        None
+        [DataMember]
+        public string LinkValue { get; set; }
+
+        [DataMember]
+        public string DisplayedName { get; set; }
     }
 }

@@ -9,5 +9,16 @@ namespace SpExec.WebDrive.Client.WebDriveServer
     {
         [DataMember]
         public Guid FolderId { get; set; }
+
+        [DataMember]
+        public UserFolderType FolderType { get; set; }
+
+        [DataMember]
+        public string FriendlyName { get; set; }
+
+        public string GetFriendlyName()
+        {
+            return FriendlyName ?? FolderId.ToString();
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
 {
     /// <summary>
     /// The SpeechDrive client settings as a data set (the Worklist stores it as XML in its user settings). APPSETTINGS holds
-    /// one NAME/VALUE row per setting; LIVEFOLDERS the SpeechDrive folders of the subscriptions, FOLDERS the virtual folders above them.
+    /// one ID/VALUE row per setting; LIVEFOLDERS the SpeechDrive folders of the subscriptions, FOLDERS the virtual folders above them.
     /// </summary>
     public class DSAPPSETTINGS : DataSet
     {
@@ -29,11 +29,12 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
 
         public FOLDERSDataTable FOLDERS { get; private set; }
 
-        public class APPSETTINGSDataTable : DataTable
+        public class APPSETTINGSDataTable : TypedTableBase<APPSETTINGSRow>
         {
-            public APPSETTINGSDataTable() : base("APPSETTINGS")
+            public APPSETTINGSDataTable() : base()
             {
-                var name = Columns.Add("NAME", typeof(string));
+                TableName = "APPSETTINGS";
+                var name = Columns.Add("ID", typeof(string));
                 Columns.Add("VALUE", typeof(string));
                 PrimaryKey = new[] { name };
             }
@@ -72,11 +73,24 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
                 if (row == null)
                 {
                     row = NewRow();
-                    row["NAME"] = name;
+                    row["ID"] = name;
                     Rows.Add(row);
                 }
                 row["VALUE"] = Convert.ToString(value, CultureInfo.InvariantCulture);
             }
+
+            protected override Type GetRowType() { return typeof(APPSETTINGSRow); }
+
+            protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new APPSETTINGSRow(builder); }
+        }
+
+        /// <summary>One setting: its name (ID) and value.</summary>
+        public class APPSETTINGSRow : DataRow
+        {
+            internal APPSETTINGSRow(DataRowBuilder builder) : base(builder) { }
+
+            public string ID { get { return (string)this["ID"]; } set { this["ID"] = value; } }
+            public string VALUE { get { return this["VALUE"] as string; } set { this["VALUE"] = value; } }
         }
 
         public class LIVEFOLDERSDataTable : TypedTableBase<LIVEFOLDERSRow>

@@ -19,5 +19,13 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
         {
             get { return "SELIVE_" + SubscriptionID + "_" + FolderID.ToString("N"); }
         }
+
+        /// <summary>The folder ID in a key made by <see cref="FolderKey"/>, or Guid.Empty for any other key.</summary>
+        public static Guid GetSELiveFolderIDFromKey(string key)
+        {
+            var parts = (key ?? string.Empty).Split('_');
+            Guid folderId;
+            return parts.Length == 3 && parts[0] == "SELIVE" && Guid.TryParseExact(parts[2], "N", out folderId) ? folderId : Guid.Empty;
+        }
     }
 }
