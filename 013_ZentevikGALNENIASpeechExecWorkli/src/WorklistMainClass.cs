@@ -15,6 +15,7 @@ using Zentevik.GALNENIA.SpeechExec.Analytics;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common;
+using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Common.API;
 using Zentevik.GALNENIA.SpeechExec.Common.Audio;
 using Zentevik.GALNENIA.SpeechExec.Common.Audio.SupportedFormats;

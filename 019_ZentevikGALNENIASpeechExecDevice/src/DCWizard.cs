@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 
@@ -83,6 +84,50 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
         public bool IsFootControlDevice(int lfhNumber)
         {
             return (_page ?? new FootControlWizard()).IsFootControlDevice(lfhNumber);
+        }
+
+        /// <summary>
+        /// This host knows the foot controls only (see <see cref="IsFootControlDevice"/>): a SpeechMike is a
+        /// device of the SpeechMike family that is not one of them, and no SpeechOne is known.
+        /// </summary>
+        public bool IsSpeechMikeDevice(int lfhNumber)
+        {
+            return lfhNumber > 0 && !IsFootControlDevice(lfhNumber) && !IsSpeechOneDevice(lfhNumber);
+        }
+
+        public bool IsSpeechOneDevice(int lfhNumber)
+        {
+            return false;
+        }
+
+        /// <summary>What the first connected device reports; NoDeviceConnected (and empty info) when there is none.</summary>
+        public enDevConfWizResult GetDeviceInfo(out DeviceInfo deviceInfo)
+        {
+            deviceInfo = new DeviceInfo();
+            SpeechMikeDeviceInfo device = SpeechMikeManager.I.GetDeviceInfo(0);
+            if (device == null)
+            {
+                return enDevConfWizResult.NoDeviceConnected;
+            }
+            deviceInfo.DeviceName = (_page ?? new FootControlWizard()).GetDeviceName(device.LFHNumber) ?? device.LFHNumber.ToString();
+            deviceInfo.FirmwareVersion = device.FirmwareVersion ?? "";
+            deviceInfo.SerialNumber = device.SerialNumber ?? "";
+            return enDevConfWizResult.Success;
+        }
+
+        /// <summary>Resets the one connected device of the type to its shipped settings.</summary>
+        public enDevConfWizResult ResetDevice(SpeechMikeDeviceType deviceType)
+        {
+            int count = SpeechMikeManager.I.GetNumberOfDevices(deviceType);
+            if (count == 0)
+            {
+                return enDevConfWizResult.NoDeviceConnected;
+            }
+            if (count > 1)
+            {
+                return enDevConfWizResult.TooManyDevicesConnected;
+            }
+            return SpeechMikeManager.I.ResetDevice(0) ? enDevConfWizResult.Success : enDevConfWizResult.Error;
         }
 
         /// <summary>The layout read from the foot control.</summary>

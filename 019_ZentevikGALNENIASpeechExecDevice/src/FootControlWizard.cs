@@ -1100,6 +1100,12 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
         /// <summary>
         /// True for the LFH numbers in the device table: 6212, 6220 and 2330.
         /// </summary>
+        /// <summary>The name of the foot control with the LFH number, or null for other devices.</summary>
+        internal string GetDeviceName(int lfhNumber)
+        {
+            return m_htFootControlDevices[lfhNumber] as string;
+        }
+
         internal bool IsFootControlDevice(int lfhNumber)
         {
             LEn("IsFootControlDevice", "{0}", lfhNumber);

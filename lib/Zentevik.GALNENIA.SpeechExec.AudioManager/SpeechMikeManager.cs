@@ -67,6 +67,17 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             };
         }
 
+        /// <summary>Resets the device at the index to its shipped settings; false when there is none.</summary>
+        public bool ResetDevice(int index)
+        {
+            if (index < 0 || index >= FootControlDevice.Connected.Count)
+            {
+                return false;
+            }
+            FootControlDevice.Connected[index].Reset();
+            return true;
+        }
+
         public SpeechMikeControlDeviceEvent GetFootControlPedalMessage(SpeechMikeDeviceID deviceId, int pedal)
         {
             return (SpeechMikeControlDeviceEvent)FootControl.GetPedalEvent((int)deviceId, pedal);

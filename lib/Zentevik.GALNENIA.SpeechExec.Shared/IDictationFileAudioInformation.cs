@@ -3,9 +3,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Shared
     /// <summary>The audio format of a dictation's sound file.</summary>
     public interface IDictationFileAudioInformation
     {
-        int FormatTag { get; }
+        ushort FormatTag { get; }
         int Channels { get; }
-        int SamplesPerSec { get; }
+        uint SamplesPerSec { get; }
         int AvgBytesPerSec { get; }
         int BlockAlign { get; }
         int BitsPerSample { get; }

@@ -18,6 +18,8 @@ namespace Infragistics.Win.Misc
     public class UltraLabel : Label, ISupportStyling
     {
         public Appearance Appearance { get; set; } = new Appearance();
+        /// <summary>The space around the text as horizontal and vertical amounts.</summary>
+        public new Size Padding { get => new Size(base.Padding.Left, base.Padding.Top); set => base.Padding = new Padding(value.Width, value.Height, value.Width, value.Height); }
         public UIElementBorderStyle BorderStyleOuter { get => BorderStyle == BorderStyle.None ? UIElementBorderStyle.None : UIElementBorderStyle.Solid; set => BorderStyle = value == UIElementBorderStyle.None || value == UIElementBorderStyle.Default ? BorderStyle.None : BorderStyle.FixedSingle; }
         public Size ImageSize { get; set; }
         public string StyleLibraryName { get; set; }
@@ -56,7 +58,7 @@ namespace Infragistics.Win.Misc
         public bool ShowFocusRect { get; set; } = true;
         public bool ShowOutline { get; set; } = true;
         public DefaultableBoolean UseFlatMode { get; set; }
-        public bool UseHotTracking { get; set; }
+        public DefaultableBoolean UseHotTracking { get; set; }
         public DefaultableBoolean UseOsThemes { get; set; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
@@ -68,8 +70,8 @@ namespace Infragistics.Win.Misc
         {
             FlatStyle = ButtonStyle == UIElementButtonStyle.FlatBorderless || UseFlatMode == DefaultableBoolean.True ? FlatStyle.Flat : FlatStyle.Standard;
             if (ButtonStyle == UIElementButtonStyle.FlatBorderless) FlatAppearance.BorderSize = 0;
-            AppearancePainter.Apply(this, m_hot && UseHotTracking ? HotTrackAppearance : Appearance);
-            var img = (m_hot && UseHotTracking ? HotTrackAppearance.Image : null) ?? Appearance.Image;
+            AppearancePainter.Apply(this, m_hot && UseHotTracking == DefaultableBoolean.True ? HotTrackAppearance : Appearance);
+            var img = (m_hot && UseHotTracking == DefaultableBoolean.True ? HotTrackAppearance.Image : null) ?? Appearance.Image;
             if (img is Image i && Image != i) Image = i;
             base.OnPaint(e);
         }
@@ -228,6 +230,7 @@ namespace Infragistics.Win.UltraWinEditors
     public class UltraCheckEditor : CheckBox, ISupportStyling
     {
         public Appearance Appearance { get; set; } = new Appearance();
+        public bool UseMnemonics { get => UseMnemonic; set => UseMnemonic = value; }
         public string StyleLibraryName { get; set; }
         public string StyleSetName { get; set; }
         public bool UseAppStyling { get; set; }

@@ -292,6 +292,8 @@ namespace Infragistics.Win.UltraWinGrid
         public Appearance CellAppearance { get; set; } = new Appearance();
         public Appearance CellButtonAppearance { get; set; } = new Appearance();
         public void PerformAutoResize(PerformAutoSizeType type) => GridColumn?.DataGridView?.AutoResizeColumn(GridColumn.Index);
+        public void PerformAutoResize(PerformAutoSizeType type, bool includeHeader) => GridColumn?.DataGridView?.AutoResizeColumn(GridColumn.Index,
+            includeHeader ? DataGridViewAutoSizeColumnMode.AllCells : DataGridViewAutoSizeColumnMode.AllCellsExceptHeader);
 
         /// <summary>Pushes the stored settings to the grid column that shows this column.</summary>
         internal void Apply()
@@ -420,6 +422,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Activation Activation { get; set; }
         public Appearance Appearance { get; set; } = new Appearance();
         public Appearance ButtonAppearance { get; set; } = new Appearance();
+        public Appearance SelectedAppearance { get; set; } = new Appearance();
         public bool Selected { get => GridCell?.Selected ?? false; set { if (GridCell != null) GridCell.Selected = value; } }
         public void Activate() { if (GridCell != null && GridCell.Visible) Row.Grid.CurrentCell = GridCell; }
     }
@@ -921,6 +924,9 @@ namespace Infragistics.Win.UltraWinGrid
             ApplyStyle(e.CellStyle, col.CellAppearance);
             ApplyStyle(e.CellStyle, row.Appearance);
             ApplyStyle(e.CellStyle, row.Cells[col].Appearance);
+            var selected = row.Cells[col].SelectedAppearance;
+            if (!selected.ForeColor.IsEmpty) e.CellStyle.SelectionForeColor = selected.ForeColor;
+            if (!selected.BackColor.IsEmpty) e.CellStyle.SelectionBackColor = selected.BackColor;
             var item = col.ValueList?.Find(e.Value);
             if (item != null)
             {

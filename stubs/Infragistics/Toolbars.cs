@@ -257,7 +257,12 @@ namespace Infragistics.Win.UltraWinToolbars
         public ValueList ValueList { get => S.ValueList ?? (S.ValueList = new ValueList()); set { S.ValueList = value; S.Refresh(); } }
         public DropDownStyle DropDownStyle { get; set; }
         public object Value { get => S.Value; set { S.Value = value; S.Refresh(); } }
-        public string Text => Convert.ToString(Value);
+        /// <summary>The shown text; setting it selects the list item showing that text, or keeps the text as the value.</summary>
+        public string Text
+        {
+            get => Convert.ToString(Value);
+            set => Value = ValueList.ValueListItems.FirstOrDefault(i => i.ToString() == value)?.DataValue ?? value;
+        }
         public event ToolDropdownEventHandler AfterToolCloseup { add => S.Closeup += value; remove => S.Closeup -= value; }
         public event ToolKeyEventHandler ToolKeyDown { add => S.KeyDown += value; remove => S.KeyDown -= value; }
         public event ToolEventHandler ToolValueChanged { add => S.ValueChanged += value; remove => S.ValueChanged -= value; }

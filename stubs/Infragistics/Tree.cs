@@ -71,6 +71,8 @@ namespace Infragistics.Win.UltraWinTree
         public virtual string Text { get => TN.Text; set => TN.Text = value ?? ""; }
         public object Tag { get; set; }
         public TreeNodesCollection Nodes { get; }
+        /// <summary>Images shown before the node's text, in order.</summary>
+        public List<object> LeftImages { get; } = new List<object>();
         public UltraTreeNode Parent => Collection?.Owner;
         public UltraTree Control => Collection?.Tree;
         Override m_override;
@@ -337,6 +339,9 @@ namespace Infragistics.Win.UltraWinTree
         }
         public UltraTreeNode GetNodeFromPoint(Point p) => GetNodeAt(p)?.Tag as UltraTreeNode;
         public UltraTreeNode GetNodeFromPoint(int x, int y) => GetNodeFromPoint(new Point(x, y));
+
+        /// <summary>Sorts again; the tree sorts all its levels at once, so the nodes given stand for all.</summary>
+        public void RefreshSort(TreeNodesCollection nodes, bool recursive) => RefreshSort();
 
         /// <summary>Sorts the nodes with the override's comparer (or by text) when sorting is switched on.</summary>
         public void RefreshSort()

@@ -118,6 +118,8 @@ namespace Infragistics.Win
         public ValueListItem Add(object dataValue, string displayText) { var i = new ValueListItem(dataValue, displayText); base.Add(i); return i; }
         /// <summary>Adds an item for the value (an item itself is added as it is).</summary>
         public ValueListItem Add(object dataValue) { var i = dataValue as ValueListItem ?? new ValueListItem(dataValue, null); base.Add(i); return i; }
+        /// <summary>Whether an item has the value.</summary>
+        public bool Contains(object dataValue) => Exists(i => Equals(i.DataValue, dataValue));
     }
     /// <summary>Maps cell values to the text and picture shown for them.</summary>
     public class ValueList

@@ -58,5 +58,11 @@ namespace SpeechMikeDevices
         {
             _pedalEvents[configuration * 16 + pedal] = code;
         }
+
+        /// <summary>Back to the state as shipped: no pedal event stored.</summary>
+        public void Reset()
+        {
+            _pedalEvents.Clear();
+        }
     }
 }

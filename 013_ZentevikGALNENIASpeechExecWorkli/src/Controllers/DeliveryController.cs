@@ -1316,7 +1316,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
                 FileOperationResult foResult = WorkflowManager.copyFile(sDictFileSpec, _receivingTempPath,
                                                 false, false,
-                                                FileOpDialogs.enFileOpDialogResult.YES_ALL, true);
+                                                Forms.FileOpDialogs.enFileOpDialogResult.YES_ALL, true);
                 if (foResult.ErrorHappened)
                 {
                     _aborted = true;

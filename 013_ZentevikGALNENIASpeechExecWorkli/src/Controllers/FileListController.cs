@@ -1071,7 +1071,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             return DictContWrapper.DictFileMan.CanAccess(sFileSpec);
         }
 
-        internal IDictationProperty refreshRow(ref DSFILELIST.DICTATIONRow origRow, UltraGridRow gridRowOfDataRow)
+        internal IDictationProperty refreshRow(ref DSFILELIST.DICTATIONRow origRow, UltraGridRow gridRowOfDataRow = null)
         {
             Trace.LogEnter("FileListController", "refreshRow");
 

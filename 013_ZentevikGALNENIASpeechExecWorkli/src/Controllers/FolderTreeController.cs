@@ -42,6 +42,7 @@ using SpExec.WebDrive.Client.Folders.Controls.Contexts;
 using SpExec.WebDrive.Client.Properties;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
 using FolderType = Zentevik.GALNENIA.SpeechExec.Common.IDs.FolderType;
+using WorklistAppType = Zentevik.GALNENIA.SpeechExec.Common.Enums.WorklistAppType;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.FolderTree;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.FolderTree.Treenodes;
@@ -846,7 +847,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             }
             catch (Exception e)
             {
-                Zentevik.GALNENIA.SpeechExec.Common.Trace.LogError(e);
+                Trace.LogError(e);
             }
 
             Dictionary<string, bool> doFoldersExist = new Dictionary<string, bool>();
@@ -2940,7 +2941,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     TREE.BeforeSelect += new InfragisticsWin.UltraWinTree.BeforeNodeSelectEventHandler(_webDriveFolderTreeController.HandleBeforeTreeNodeSelect);
                 }
 
-                if (!rootNodes.Exists(LocalFoldersTopNode.Key))
+                if (!rootNodes.Exists(LocalFoldersTopNode.KEY))
                 {
                     rootNodes.Add(new LocalFoldersTopNode());
                 }

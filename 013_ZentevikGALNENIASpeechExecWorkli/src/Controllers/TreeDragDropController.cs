@@ -2,6 +2,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 {
     using System.Collections.Generic;
     using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+    using Zentevik.GALNENIA.SpeechExec.Common.Utility;
     using Zentevik.GALNENIA.SpeechExec.DictController;
     using Zentevik.GALNENIA.SpeechExec.Shared;
     using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;

@@ -1454,7 +1454,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             setItem(settItem, true, true);
         }
 
-        internal void setBoolItemValue(SettingID settID, bool bNewValue, bool fireEvent)
+        internal void setBoolItemValue(SettingID settID, bool bNewValue, bool fireEvent = false)
         {
             Trace.LogEnter("UserSettController", "setBoolItemValue", "{0}, {1}", bNewValue, fireEvent);
             setBoolItemValue(settID, bNewValue, fireEvent, true);
@@ -1483,7 +1483,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             }
         }
 
-        internal void setStringItemValue(SettingID settID, string sNewValue, bool fireEvent)
+        internal void setStringItemValue(SettingID settID, string sNewValue, bool fireEvent = false)
         {
             Trace.LogEnter("UserSettController", "setStringItemValue", "{0}", fireEvent);
             StringSettingItem item = getStringItem(settID);

@@ -16,6 +16,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
         SR,
         SR_DragonAndSpeechLive,
+        gsnSpeechLiveSettings = SR_DragonAndSpeechLive,
+        gsnDragonSettings = SR_DragonAndSpeechLive,
         SR_Troubleshooting,
 
         SpeechAirDownload,

@@ -352,6 +352,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
             }
         }
 
+        /// <summary>The keys of the nodes at the root level of the tree.</summary>
+        public StringCollection RootNodeKeys
+        {
+            get
+            {
+                StringCollection list = new StringCollection();
+                for (int i = 0; i < RootLevelNodes.Count; i++)
+                {
+                    list.Add(RootLevelNodes[i].Key);
+                }
+                return list;
+            }
+        }
+
         internal override FolderNodeBase[] GetRootNodesByFolderType(TreeNodesCollection nodeCollection, FolderType folderType, bool bVisibleOnly)
         {
             FolderNodeBase[] dictationFoldersTop = null;

@@ -54,6 +54,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
         {
             Trace.LogEnter("FileListGrid", "FileListGrid");
         }
+        /// <summary>The value lists of the layout (those the columns of the dictation properties use).</summary>
+        internal ValueListsCollection ValueLists
+        {
+            get { return DisplayLayout.ValueLists; }
+        }
         internal override void setDS(DataSet ds)
         {
             Trace.LogEnter("FileListGrid", "setDS");

@@ -83,7 +83,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
 
       MenuItem[] menuItems = null;
       if (RequestMenuItems != null)
-        RequestMenuItems(out menuItems);
+        RequestMenuItems(ref menuItems);
       m_Ctx.MenuItems.AddRange(menuItems);
     }
   }

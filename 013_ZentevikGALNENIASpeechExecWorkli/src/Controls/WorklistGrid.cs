@@ -73,6 +73,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
         }
         #endregion events
 
+        /// <summary>The index of the first selected row, or -1 when none is selected.</summary>
+        internal int FirstSelectedRowIndex
+        {
+            get { return Selected.Rows.Count == 0 ? -1 : Selected.Rows[0].Index; }
+        }
+
+        /// <summary>The row under the mouse, or null.</summary>
+        internal UltraGridRow GetRowFromPoint( MouseEventArgs e )
+        {
+            HitTestInfo hit = HitTest( e.X, e.Y );
+            return hit.RowIndex < 0 ? null : Rows[ hit.RowIndex ];
+        }
+
         #region properties
         /// <summary>
         /// Sets or gets filename assosciated with the first grid's row.

@@ -482,7 +482,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         internal IWindow TopMostForm
         {
             // Falls back to the worklist main form when no modal window is open.
-            get { return LastOpenedModalDialog ?? WorklistMainClass.I.MainForm; }
+            get { return LastOpenedModalDialog ?? WorklistMainClass.I.MainForm as IWindow; }
         }
 
         internal FrmWorkListMain WLMain

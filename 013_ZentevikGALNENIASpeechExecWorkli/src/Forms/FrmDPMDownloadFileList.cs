@@ -4,6 +4,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
     using Infragistics.Win.Misc;
     using Infragistics.Win.UltraWinTree;
     using Infragistics.Win.UltraWinGrid;
+    using SelectType = Infragistics.Win.UltraWinGrid.SelectType;
+    using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
     using Zentevik.GALNENIA.SpeechExec.Common;
     using Zentevik.GALNENIA.SpeechExec.Common.IDs;
     using Zentevik.GALNENIA.SpeechExec.Common.Utility;

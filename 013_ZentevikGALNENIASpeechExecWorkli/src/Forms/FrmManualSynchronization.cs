@@ -17,6 +17,7 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.Misc;
 using Infragistics.Win.UltraWinTree;
+using SelectType = Infragistics.Win.UltraWinGrid.SelectType;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
@@ -608,15 +609,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             // dictation state and refreshes the dictations one by one. It returns the thread
             // parameter that UpdateFileList consumes.
             fotp = DictCopyHelper.copyDictations(fileNames.ToArray(), destFolders.ToArray(),
-                DontLookForMoveOrCopyDestination: true,
-                createTargetFolders: enCopyDictationsCreateTargetFolders.NO,
-                forceCopyWithoutQuestion: true,
-                ThreadCaption: WL.WLStrings.SYNCHRONIZE_TASK_DIALOG_CAPTION,
-                showSplash: false,
-                onlyInThisState: enDictationState.None,
-                refreshSectionV2: enDictationRefreshMode.REFRESH_ONE_BY_ONE,
-                updateDictationSaveTime: false,
-                setDictationOpenOnClosedThisDictation: false
+                bDeleteSourceFiles: true,
+                createDestinationFolders: enCopyDictationsCreateTargetFolders.NO,
+                bRunInNewThread: true,
+                sProgressDialogText: WL.WLStrings.SYNCHRONIZE_TASK_DIALOG_CAPTION,
+                bAutoDismiss: false,
+                eNewDictState: enDictationState.None,
+                enDictRefreshMode: enDictationRefreshMode.REFRESH_ONE_BY_ONE,
+                bShowErrorMessage: false,
+                abortIfErrorHappened: false
                 );
 
             // Rows that UpdateFileList removes are counted as synchronized. Example: 5 files sent

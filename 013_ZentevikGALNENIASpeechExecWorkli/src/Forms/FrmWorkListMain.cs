@@ -21,7 +21,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
     /// and the status bar. The controllers reach it through FormManager.I.WLMain; calls from other
     /// threads are passed on to the window's thread.
     /// </summary>
-    internal class FrmWorkListMain : Form
+    internal class FrmWorkListMain : global::SpeechExec.Core.UI.WinForms.Forms.FrmCoreBase
     {
         private const int WM_QUERYENDSESSION = 0x0011;
 
@@ -182,9 +182,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             m_statusBar.Visible = show;
         }
 
-        internal void toggleShowStatusbar()
+        /// <summary>Shows or hides the status bar; returns whether it is shown now.</summary>
+        internal bool toggleShowStatusbar()
         {
             setShowStatusbar(!m_statusBar.Visible);
+            return m_statusBar.Visible;
         }
 
         internal void setShowGridLines(bool show)
@@ -193,9 +195,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             m_dock.FileGrid.CellBorderStyle = show ? DataGridViewCellBorderStyle.Single : DataGridViewCellBorderStyle.None;
         }
 
-        internal void toggleShowGridLines()
+        /// <summary>Shows or hides the grid lines; returns whether they are shown now.</summary>
+        internal bool toggleShowGridLines()
         {
             setShowGridLines(!m_showGridLines);
+            return m_showGridLines;
         }
 
         internal void AddLoadingFolder(FolderItem folderItem)
@@ -246,6 +250,32 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             m_statusLabel.Text = bCountRows && grid != null
                 ? string.Format("{0} / {1}", grid.SelectedRows.Count, grid.Rows.Count)
                 : "";
+        }
+
+        /// <summary>Entering a folder tree makes it the active one (see UpdateBasedOnSelectedTreeNode).</summary>
+        internal void enableFolderTreeEvents()
+        {
+            disableFolderTreeEvents();
+            FolderTree.Enter += onFolderTreeEnter;
+            DeviceFolderTree.Enter += onFolderTreeEnter;
+        }
+
+        internal void disableFolderTreeEvents()
+        {
+            FolderTree.Enter -= onFolderTreeEnter;
+            DeviceFolderTree.Enter -= onFolderTreeEnter;
+        }
+
+        private void onFolderTreeEnter(object sender, EventArgs e)
+        {
+            UpdateBasedOnSelectedTreeNode(sender as Control);
+        }
+
+        /// <summary>Asks the user whether the offered update is downloaded.</summary>
+        internal void swUpdatersQueryDownloadUpdateInWLThread(Zentevik.GALNENIA.SpeechExec.Updater.QueryDownloadUpdateEventArgs e)
+        {
+            e.DownloadUpdate = showMsgBoxInWLThread(e.Description, WLStrings.FORM_TITLE_CHECKING_FOR_UPDATES,
+                MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
         }
 
         internal void refreshFolderNameGridLabel(FolderNodeBase node)

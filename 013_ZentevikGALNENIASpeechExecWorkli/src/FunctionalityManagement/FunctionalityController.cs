@@ -410,7 +410,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 			}
 		}//fireEnabledStateChangedEvents
 
-		internal static void setFunctionalityEnabledState(FunctionalityID funcID, bool bNewEnabledState, bool bWithEvent)
+		internal static void setFunctionalityEnabledState(FunctionalityID funcID, bool bNewEnabledState, bool bWithEvent = true)
 		{
 			UpdateToolbarItemEnableState(funcID, bNewEnabledState);
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
+using UIHelper = Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Common.Forms;
@@ -87,7 +88,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                 }
 
                 lstModifiedFolders = DeleteHelper.deleteDictations(arrFileSpecs, bDeleteToRecycleBin, true,
-                useWebDrive ? enWebDriveSynchronizationMode.Queued : enWebDriveSynchronizationMode.NonSynchronized);
+                useWebDrive ? enWebDriveSynchronizationMode.UploadInQueue : enWebDriveSynchronizationMode.Off);
 
                 if (bLockActiveGrid && MainGridController.ActiveGrid != null)
                 {

@@ -311,7 +311,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
     /// <param name="sDictFile">Dictation file spec.</param>
     /// <param name="confirmMessage">Confirm dialog message.</param>
     /// <param name="skipConfirmation">If set, the user confirmation will not be required (even if needed).</param>
-    internal static RemoveReadOnlyResult showRemoveReadOnlyFlagOfDictation(string sDictFile, string confirmMessage, bool skipConfirmation)
+    internal static RemoveReadOnlyResult showRemoveReadOnlyFlagOfDictation(string sDictFile, string confirmMessage, bool skipConfirmation = false)
     {
       Trace.LogEnter("FunctionalityHandlers", "showRemoveReadOnlyFlagOfDictation", "{0}, {1}, {2}", sDictFile, confirmMessage, skipConfirmation);
       RemoveReadOnlyResult result = new RemoveReadOnlyResult();

@@ -15,6 +15,7 @@ using SpeechExec.Core.UI.WinForms.Forms;
 using SpeechExec.Core.WinAPI;
 using SpExec.WebDrive.Client;
 using SpExec.WebDrive.Client.Activation.ClientSettings;
+using FolderType = Zentevik.GALNENIA.SpeechExec.Common.IDs.FolderType;
 
 using Zentevik.GALNENIA.SpeechExec.Common;
 using Zentevik.GALNENIA.SpeechExec.Common.API;

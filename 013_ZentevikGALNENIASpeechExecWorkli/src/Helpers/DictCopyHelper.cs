@@ -361,7 +361,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
     /// <param name="bDeleteSourceFiles">Whether to delete source files</param>
     /// <param name="bRunInNewThread">Whether to run in a new thread</param>
     /// <returns>Thread params</returns>
-    internal static FileOpThreadParam CopyDictationsFromOutside(string sDestFolder, String[] arrFileSpecs, bool bDeleteSourceFiles, bool bRunInNewThread)
+    internal static FileOpThreadParam CopyDictationsFromOutside(string sDestFolder, String[] arrFileSpecs, bool bDeleteSourceFiles, bool bRunInNewThread = true)
     {
       if(string.IsNullOrEmpty(sDestFolder) || arrFileSpecs == null || arrFileSpecs.Length == 0)
         return null;

@@ -38,7 +38,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
 		#region Public/Internal Methods
 		internal static void ChangeDictationState(string[] arrDictationFiles, enDictationState newState, bool resetPosition,
-			bool exitAtFirstSpeechDriveError)
+			bool exitAtFirstSpeechDriveError = true)
 		{
 			Trace.LogEnter("DictStateHelper", "ChangeDictationState");
 

@@ -13,6 +13,8 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
+using IDs = Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using SpeechExec.Core.UI.WinForms.Forms;
 using SpExec.WebDrive.Client;
 using SpExec.WebDrive.Client.ThreadParams;

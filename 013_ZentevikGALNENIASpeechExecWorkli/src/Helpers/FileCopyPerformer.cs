@@ -69,7 +69,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 				var webDriveUtility = ObjectFactory.GetInstance<WebDriveUtility>();
 				WebDriveViewBase webDriveView = new WebDriveViewBase(m_threadParam.ProgressCallback, m_arrFileSpecs.Length == 1);
 
-                if (m_threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.NoSynchronization)
+                if (m_threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.Off)
                 {
                     uploadVM = new CommonDictationUploadVM(webDriveView, GetWebDriveFileTypes.Xml | GetWebDriveFileTypes.Audio | GetWebDriveFileTypes.Document);
 					if (!uploadVM.TryLoginToWebDriveIfNeeded(
@@ -111,7 +111,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                     try
                     {
-                        if (m_threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.NoSynchronization
+                        if (m_threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.Off
                             && webDriveUtility.IsWebDrivePath(currentFileSpec)
                             && !webDriveUtility.IsWebDrivePath(destinationFolder))
                         {
@@ -242,7 +242,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 							catch { /* ignore exceptions */ }
 						}
 
-						if (m_threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.NoSynchronization
+						if (m_threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.Off
                             && webDriveUtility.IsWebDrivePath(fileResult.DestinationFileInfo.FullName))
                         {
                             if (!webDriveUtility.IsWebDrivePath(currentFileSpec))
@@ -363,7 +363,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                             {
                                 try
                                 {
-                                    if (m_threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.NoSynchronization
+                                    if (m_threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.Off
                                         && webDriveUtility.IsWebDrivePath(sFileToDelete)
                                         && !webDriveUtility.IsWebDrivePath(fileResult.DestinationFileInfo.FullName))
                                     {

@@ -166,7 +166,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                             dlg.IsCancelable = true;
                             dlg.Icon = SystemIcons.Question;
 
-                            if (dlg.ShowDialog(FormManager.I.WLMain) != System.Windows.Forms.DialogResult.Yes)
+                            if (dlg.ShowDialog(FormManager.I.WLMain) != (int)System.Windows.Forms.DialogResult.Yes)
                             {
                                 return true;
                             }

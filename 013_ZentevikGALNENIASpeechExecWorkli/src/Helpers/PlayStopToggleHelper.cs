@@ -139,7 +139,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 					}
 					sDictFileSpec = threadParam.DictationFileSpec;
 				}
-				if (Workflow.WorkflowManager.isDictationEncrypted(sDictFileSpec))
+				if (Worklist.Workflow.WorkflowManager.isDictationEncrypted(sDictFileSpec))
 				{
 					Forms.FormManager.MsgBoxError(Resources.WLStrings.MESSAGE_ERROR_ENCRYPTED_DICTATION_CANNOT_BE_OPENED);
 					return;

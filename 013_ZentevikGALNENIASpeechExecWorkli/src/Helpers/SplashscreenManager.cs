@@ -89,6 +89,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             m_evSplashScreenShown.WaitOne();
         }
 
+        /// <summary>Closes the splash window on its own thread (its Closed handler then ends that thread's dispatcher).</summary>
+        internal void hideSplashScreen()
+        {
+            Trace.LogEnter("SplashScreenManager", "hideSplashScreen");
+            GALNENIAWnds.SplashScreenWindow splash = m_frmSplashScreen;
+            m_frmSplashScreen = null;
+            if (splash != null)
+            {
+                splash.Dispatcher.Invoke(new System.Action(splash.Close));
+            }
+        }
+
         internal void setProgressInfo(string sText, int iPercentage)
         {
             Trace.LogEnter("SplashScreenManager", "setProgressInfo", "{0}, {1}", sText, iPercentage);

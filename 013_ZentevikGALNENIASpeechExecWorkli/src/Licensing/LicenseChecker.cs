@@ -195,10 +195,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Licensing
 
 			try
 			{
-				var clientSettings = SpExec.WebDrive.Client.ClientSettings.UserAccount;
 				var result = await ObjectFactory.GetInstance<SpeechLiveServiceHelper>().ValidateDesktopLicense(new DesktopLicenseValidationPingData
 				{
-					DeviceId = clientSettings.DeviceId,
+					DeviceId = MIDManager.MachineID,
 					AccountId = loginResult.LicenseID,
 					UserEmail = loginResult.UserEmail,
 					UserRole = ((int)SpExec.Common.Environment.ApplicationInfo.I.Role).ToString(),
@@ -275,7 +274,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Licensing
             else
             {
                 // This call might be cancelled in case of no valid license
-                if(!FunctionalityHandlers.ShowLicensingWizard(LicensingWizardPage.EnterLicense, shouldExitAppOnCancel: true))
+                if(!FunctionalityHandlers.ShowLicensingWizard(LicensingWizardPage.EnterLicense))
                 {
                     FunctionalityHandlers.exitApplication(); // exitApplication cannot be out of the if, because we need to properly close the apps in case of missing connection to backend
                 }

@@ -139,7 +139,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
         /// <summary>
         /// Stops synchronization if it has been already started
         /// </summary>
-        internal void InterruptSynchronizationAndWaitForExitIfRunning(bool showProgressDialog, IProgressCallback progressCallback = null)
+        internal void InterruptSynchronizationAndWaitForExitIfRunning(bool showProgressDialog = false, IProgressCallback progressCallback = null)
         {
             Trace.LogEnter(nameof(WebDriveAutoSynchronizator), nameof(InterruptSynchronizationAndWaitForExitIfRunning), "showProgressDialog = {0}", showProgressDialog);
 

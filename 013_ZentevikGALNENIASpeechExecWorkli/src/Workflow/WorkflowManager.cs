@@ -816,7 +816,7 @@
                 else if (!string.IsNullOrEmpty(sFirstNonExistingSubFolder) & bKeepCreatedSubFolder)
                 {
                     // update dir nodes for subdirs
-                    List<FolderItem> lstFolderItems = UserSettController.I.getFolderItems();
+                    List<FolderItem> lstFolderItems = new List<FolderItem>(UserSettController.I.getFolderItems());
 
                     foreach (FolderItem fi1 in lstFolderItems)
                     {
@@ -1766,7 +1766,7 @@
             /// <param name="ignoreDssProModeCheckForConversion">ignore the check for DSS Pro Team edition template mode</param>
             /// <param name="webDriveSyncMode"></param>
             /// <returns>true if the conversion to the given forma was successful</returns>
-            internal static bool convertExistingDictation(WAVEFORMATEX targetFormat, ref DictFiles origWorkingFiles, bool ignoreDssProModeCheckForConversion, enWebDriveSynchronizationMode webDriveSyncMode = enWebDriveSynchronizationMode.Off)
+            internal static bool convertExistingDictation(WAVEFORMATEX targetFormat, ref DictFiles origWorkingFiles, bool ignoreDssProModeCheckForConversion = false, enWebDriveSynchronizationMode webDriveSyncMode = enWebDriveSynchronizationMode.Off)
             {
                 Trace.LogEnter("WorkflowManager", "convertExistingDictation", "{0}", ignoreDssProModeCheckForConversion);
 

@@ -7,6 +7,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Enums
         PT,
         SD,
         ST,
-        SpeechExec
+        SpeechExec,
+        // The types the licensing code of the Worklist (NewLic) uses besides the ones above.
+        Dictation,
+        Transcription,
+        SDK,
+        GspTranscription,
+        Standard,
+        Pro,
+        Plus,
+        Flex,
+        SpeechExecBase,
+        SpeechExecPro,
+        None,
+        Standalone,
+        Bluetooth,
+        Expansion
     }
 }

@@ -45,7 +45,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
 
         public int RoleID { get; private set; }
 
-        public SettingsType SettingsType
+        public override SettingsType SettingsType
         {
             get { return SettingsType.User; }
         }
@@ -63,6 +63,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
         /// <summary>Reads the user file (when it exists) and the system defaults; with <paramref name="updateFile"/> the file is written back.</summary>
         public void initFromFile(string fileSpec, bool updateFile, bool fileExists)
         {
+            FileName = fileSpec;
             m_items.Clear();
             m_folders.Clear();
             m_hotkeys.Clear();
@@ -86,7 +87,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
                 saveToFile(fileSpec);
         }
 
-        public void saveToFile(string fileSpec)
+        public override void saveToFile(string fileSpec)
         {
             var doc = new XmlDocument();
             XmlElement root = doc.CreateElement(ROOT);
@@ -155,7 +156,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
         }
 
         /// <summary>The user's own settings of the role.</summary>
-        public SettingItemBase[] getItemArray(int role)
+        public override SettingItemBase[] getItemArray(int role)
         {
             string suffix = "|" + role;
             return m_items.Where(e => e.Key.EndsWith(suffix)).Select(e => e.Value.Clone()).ToArray();
@@ -167,7 +168,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
         }
 
         /// <summary>Stores the value for the role; a setting locked by the administrator keeps its value.</summary>
-        public void setItem(SettingItemBase item, int role)
+        public override void setItem(SettingItemBase item, int role)
         {
             SettingItemBase def = m_defaults?.Get(item.ID.ID, role);
             if (def != null && def.Locked && !m_adminMode)
@@ -182,7 +183,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
             setItem(id, value, RoleID);
         }
 
-        public void setItem(SettingID id, string value, int role)
+        public override void setItem(SettingID id, string value, int role)
         {
             SettingItemBase item = getItem(id, role);
             item.Value = value;

@@ -8,7 +8,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
     /// The body of the settings dialog: the list of pages on the left; on the right the page's actions and the settings
     /// items whose IDs start with the page's prefix, each editable unless locked. Edits go straight into the settings object.
     /// </summary>
-    public class SettingsPanel : UserControl
+    public partial class SettingsPanel : UserControl
     {
         /// <summary>The pages of the settings.</summary>
         public enum TreeNodeKeysEnum
@@ -53,9 +53,9 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
             Controls.Add(m_pages);
         }
 
-        public TreeNodeKeysEnum SelectedTreeNodeKey
+        public TreeNodeKeysEnum SelectedPage
         {
-            get { return (TreeNodeKeysEnum)m_pages.SelectedItem; }
+            get { return m_pages.SelectedItem as TreeNodeKeysEnum? ?? TreeNodeKeysEnum.General; }
             set { m_pages.SelectedItem = value; }
         }
 
@@ -89,7 +89,9 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
         {
             if (e.RowIndex < 0 || e.ColumnIndex != 1)
                 return;
-            var item = (SettingItemBase)m_items.Rows[e.RowIndex].Tag;
+            var item = m_items.Rows[e.RowIndex].Tag as SettingItemBase;
+            if (item == null)
+                return; // the row is being added
             item.Value = Convert.ToString(m_items.Rows[e.RowIndex].Cells[1].Value) ?? "";
             SettingChanged?.Invoke(item, EventArgs.Empty);
         }

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using SpeechExec.Core.UI.WinForms.Forms;
 
 namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
@@ -13,6 +14,16 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         protected string ClassName
         {
             get { return GetType().Name; }
+        }
+
+        /// <summary>Clears the data bindings of the control and of all controls in it.</summary>
+        protected void clearChildBindings(Control c)
+        {
+            if (c.IsDisposed)
+                return;
+            c.DataBindings.Clear();
+            foreach (Control child in c.Controls)
+                clearChildBindings(child);
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using SpExec.Common.Profiles;
+using SpExec.Common.Profiles.Delivery;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
@@ -25,23 +26,6 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
     /// </summary>
     public class FrmPreferences : FrmBase
     {
-        private static readonly Dictionary<Page, string[]> s_prefixes = new Dictionary<Page, string[]>
-        {
-            { Page.General, new[] { "WL_", "USER_", "NEW_", "NOTIF_", "LIST_", "UPD_", "ENCR_", "RULES_" } },
-            { Page.Folders, new[] { "FOLDER_", "DEL_", "DELETED_", "AUTO_", "MAN_" } },
-            { Page.Filters, new[] { "WL_FILTERS" } },
-            { Page.DPM, new[] { "DPM_" } },
-            { Page.DPM_AdvSettings, new[] { "DPM_" } },
-            { Page.FootControl, new[] { "FOOT_" } },
-            { Page.SpeechMike, new[] { "SPEECH_", "BAR_" } },
-            { Page.SoundsAndAudioDevices, new[] { "AUDIO_", "PR_" } },
-            { Page.SR, new[] { "SR_" } },
-            { Page.SR_DragonAndSpeechLive, new[] { "SR_" } },
-            { Page.SR_Troubleshooting, new[] { "SR_" } },
-            { Page.DeliverySpeechAirDownload, new[] { "WEB_", "DICT_" } },
-            { Page.DeliverySpeechOneDeviceConfig, new[] { "ENTERPRISE_" } },
-        };
-
         private readonly SettingsPanel m_panel = new SettingsPanel { Dock = DockStyle.Fill };
         private readonly Button m_apply = new Button { Text = "Apply", Enabled = false };
         private readonly HashSet<string> m_changedIDs = new HashSet<string>();
@@ -69,6 +53,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         public event LinkLabelLinkClickedEventHandler SoundsAndAudioDevicesPropertiesLinkLabelClicked;
         public event Action DPMDeviceReset;
         public event Func<string, Image> GetTreeNodeImage;
+        public event Action<EditProfileEventArgs> EditDeliveryProfile;
+        public event Action<EditEmailContentsEventArgs> EditEmailContents;
 
         public FrmPreferences()
         {
@@ -87,7 +73,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             CancelButton = cancel;
             Controls.Add(m_panel);
             Controls.Add(buttons);
-            m_panel.SelectedPageChanged += (s, e) => showPage(m_panel.SelectedTreeNodeKey);
+            m_panel.SelectedPageChanged += (s, e) => showPage(m_panel.SelectedPage);
             m_panel.SettingChanged += (s, e) => onSettingChanged((SettingItemBase)s);
         }
 
@@ -161,8 +147,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            m_panel.SelectedTreeNodeKey = m_pageAtNextShow ?? Page.General;
-            showPage(m_panel.SelectedTreeNodeKey);
+            m_panel.SelectedPage = m_pageAtNextShow ?? Page.General;
+            showPage(m_panel.SelectedPage);
             m_pageAtNextShow = null;
         }
 
@@ -170,7 +156,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         {
             int role = (int)UserRole;
             SettingItemBase[] items = SettingsObject == null ? new SettingItemBase[0]
-                : SettingsObject.getItemArray(role).Where(i => s_prefixes[page].Any(p => i.ID.ID.StartsWith(p, StringComparison.Ordinal))).ToArray();
+                : SettingsObject.getItemArray(role).Where(i => SettingsPanel.PagePrefixes[page].Any(p => i.ID.ID.StartsWith(p, StringComparison.Ordinal))).ToArray();
             bool locked = (page == Page.DPM || page == Page.DPM_AdvSettings) && DPMConfigLocked || page == Page.Folders && FolderConfigLocked;
             m_panel.showItems(locked ? items.Select(lockedCopy).ToArray() : items);
             var proxy = new ProxySettings();
@@ -184,6 +170,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
                     m_panel.addAction("Recorder labels...", () => requestProperties(EditPlayRecUserLabels, new RequestDictationPropertiesEventArgs()));
                     m_panel.addAction("Barcode properties...", () => requestProperties(EditBarcodeTargetPropertiesIDs, new RequestDictationPropertiesEventArgs()));
                     m_panel.addAction("Reused properties...", () => requestProperties(EditAutoReusedDictationPropertiesIDs, new RequestDictationPropertiesEventArgs()));
+                    m_panel.addAction("E-mail profile...", editMailProfile);
+                    m_panel.addAction("E-mail contents...", editMailContents);
                     break;
                 case Page.Folders:
                     m_panel.addAction("Subfolders by properties...", () => requestProperties(EditCreateFinishedSubfolderPropertiesIDs, new RequestDictationPropertiesEventArgs()));
@@ -241,7 +229,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         private void dpm(DPMRelatedConfigurationTypeEnum type, bool needDevice)
         {
             DPMRelatedConfiguration?.Invoke(new DPMRelatedConfigurationEventArgs(type,
-                m_panel.SelectedTreeNodeKey == Page.DPM_AdvSettings ? DPMAdvancedSettingsPage.GeneralSettingsPage : DPMAdvancedSettingsPage.Unknown, needDevice));
+                m_panel.SelectedPage == Page.DPM_AdvSettings ? DPMAdvancedSettingsPage.GeneralSettingsPage : DPMAdvancedSettingsPage.Unknown, needDevice));
         }
 
         private void requestProperties<T>(Action<T> handler, T e) where T : RequestDictationPropertiesEventArgs
@@ -269,6 +257,57 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             SettingsObject.setItem(hiddenID, e.HiddenProperties);
             SettingsObject.setItem(orderID, e.PropertiesOrder);
             onSettingChanged(SettingsObject.getItem(hiddenID));
+        }
+
+        /// <summary>Edits the e-mail profile that a finished dictation is sent with.</summary>
+        private void editMailProfile()
+        {
+            ProfileCollection profiles = mailProfiles();
+            EMailProfileBase profile = activeMailProfile(profiles);
+            if (profile == null || EditDeliveryProfile == null)
+                return;
+            var e = new EditProfileEventArgs { Profile = profile };
+            EditDeliveryProfile(e);
+            if (!e.Cancel)
+                storeSetting(SettingIDs.WL_EMailProfiles, XMLProfileListHelper.toBase64(profiles));
+        }
+
+        /// <summary>Edits the preset contents of the e-mail that a finished dictation is sent with.</summary>
+        private void editMailContents()
+        {
+            if (EditEmailContents == null || SettingsObject == null)
+                return;
+            var e = new EditEmailContentsEventArgs
+            {
+                ActiveMailProfile = activeMailProfile(mailProfiles()),
+                ActiveMailProfileName = SettingsObject.getItem(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished)?.Value,
+                MailContentsXML = SettingsObject.getItem(SettingIDs.Dict_MailContentsXMLWhenDictFinished)?.Value,
+                AlwaysDisplayMailDialog = SettingsObject.getItem(SettingIDs.Dict_AlwaysDisplayMailDialogWhenDictFinished)?.Value == "true",
+                QuickSend = SettingsObject.getItem(SettingIDs.Del_EmailUseQuickSend)?.Value == "true"
+            };
+            EditEmailContents(e);
+            if (e.Cancel)
+                return;
+            storeSetting(SettingIDs.Dict_MailContentsXMLWhenDictFinished, e.MailContentsXML);
+            storeSetting(SettingIDs.Dict_AlwaysDisplayMailDialogWhenDictFinished, e.AlwaysDisplayMailDialog ? "true" : "false");
+        }
+
+        private ProfileCollection mailProfiles()
+        {
+            string stored = SettingsObject?.getItem(SettingIDs.WL_EMailProfiles)?.Value;
+            return string.IsNullOrEmpty(stored) ? new ProfileCollection() : XMLProfileListHelper.fromBase64(stored);
+        }
+
+        private EMailProfileBase activeMailProfile(ProfileCollection profiles)
+        {
+            string active = SettingsObject?.getItem(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished)?.Value;
+            return profiles.OfType<EMailProfileBase>().FirstOrDefault(p => string.Equals(p.Key, active, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private void storeSetting(SettingID id, string newValue)
+        {
+            SettingsObject.setItem(id, newValue ?? "");
+            onSettingChanged(SettingsObject.getItem(id));
         }
 
         private void editUserDefaults()

@@ -59,6 +59,13 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 
         public StringCollection ChangedPropertyIDs { get; } = new StringCollection();
 
+        /// <summary>Plain rows, or a line between the name and the value column.</summary>
+        public Zentevik.GALNENIA.SpeechExec.PropertyControls.AdvPropCtlViewStyleEnum ViewStyle
+        {
+            get { return m_grid.CellBorderStyle == DataGridViewCellBorderStyle.SingleVertical ? PropertyControls.AdvPropCtlViewStyleEnum.ColumnSeperator : PropertyControls.AdvPropCtlViewStyleEnum.Normal; }
+            set { m_grid.CellBorderStyle = value == PropertyControls.AdvPropCtlViewStyleEnum.ColumnSeperator ? DataGridViewCellBorderStyle.SingleVertical : DataGridViewCellBorderStyle.Single; }
+        }
+
         /// <summary>Puts the cursor into the value of the given property.</summary>
         public void editProperty(string propertyID)
         {

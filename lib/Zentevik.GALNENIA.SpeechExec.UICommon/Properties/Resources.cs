@@ -24,6 +24,15 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Properties
 
         public static Bitmap RightsNoSoundFileEdit => blank(16);
 
+        public static Icon UserNotLocked => blankIcon(16);
+
+        public static Icon AdminNotLocked => blankIcon(16);
+
+        private static Icon blankIcon(int size)
+        {
+            return Icon.FromHandle(blank(size).GetHicon());
+        }
+
         private static Bitmap blank(int size)
         {
             return new Bitmap(size, size);

@@ -176,5 +176,49 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Resources {
         public static string ERROR_CODE_MUST_BE_DIGITS {
             get { return ResourceManager.GetString("ERROR_CODE_MUST_BE_DIGITS", Culture); }
         }
+
+        public static string ERROR_ONE_REQUIRED_ATTRIBUTE_IS_MISSING {
+            get { return ResourceManager.GetString("ERROR_ONE_REQUIRED_ATTRIBUTE_IS_MISSING", Culture); }
+        }
+
+        public static string MESSAGE_SELECT_AT_LEAST_A_DAY_FOR_ADAPTATION_SCHEDULE {
+            get { return ResourceManager.GetString("MESSAGE_SELECT_AT_LEAST_A_DAY_FOR_ADAPTATION_SCHEDULE", Culture); }
+        }
+
+        public static string DBCOL_NAME_FLDR_DISPLAY_NAME {
+            get { return ResourceManager.GetString("DBCOL_NAME_FLDR_DISPLAY_NAME", Culture); }
+        }
+
+        public static string DBCOL_NAME_FLDR_PATH {
+            get { return ResourceManager.GetString("DBCOL_NAME_FLDR_PATH", Culture); }
+        }
+
+        public static string DBCOL_NAME_FLDR_ROLE {
+            get { return ResourceManager.GetString("DBCOL_NAME_FLDR_ROLE", Culture); }
+        }
+
+        public static string TitleInvalidFolderPaths {
+            get { return ResourceManager.GetString("TitleInvalidFolderPaths", Culture); }
+        }
+
+        public static string INVALID_FOLDER_SETTINGS {
+            get { return ResourceManager.GetString("INVALID_FOLDER_SETTINGS", Culture); }
+        }
+
+        public static string MESSAGE_CONFIRM_LOCK_ALL_SETTINGS_FOR_USER {
+            get { return ResourceManager.GetString("MESSAGE_CONFIRM_LOCK_ALL_SETTINGS_FOR_USER", Culture); }
+        }
+
+        public static string MESSAGE_CONFIRM_LOCK_ALL_SETTINGS_FOR_GROUP {
+            get { return ResourceManager.GetString("MESSAGE_CONFIRM_LOCK_ALL_SETTINGS_FOR_GROUP", Culture); }
+        }
+
+        public static string ROLE_NAME_AUTHOR {
+            get { return ResourceManager.GetString("ROLE_NAME_AUTHOR", Culture); }
+        }
+
+        public static string ROLE_NAME_TRANS {
+            get { return ResourceManager.GetString("ROLE_NAME_TRANS", Culture); }
+        }
     }
 }

@@ -27,6 +27,17 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.UIHelper
                 }
         }
 
+        /// <summary>Selects and activates the row at the index, or the last row when fewer rows are left (nothing when the grid is empty).</summary>
+        public static void setRowSelectedByIndexOrLastRow(UltraGrid grid, int index)
+        {
+            if (grid.Rows.Count == 0 || index < 0)
+                return;
+            UltraGridRow row = grid.Rows[System.Math.Min(index, grid.Rows.Count - 1)];
+            clearSelectionRowsFast(grid);
+            grid.Selected.Rows.Add(row);
+            grid.ActiveRow = row;
+        }
+
         public static void clearSelectionRowsFast(UltraGrid grid)
         {
             grid.BeginUpdate();

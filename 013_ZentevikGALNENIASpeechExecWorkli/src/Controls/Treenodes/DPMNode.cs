@@ -1,5 +1,6 @@
 using System;
 using Zentevik.GALNENIA.SpeechExec.Common;
+using SystemSettings = Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 using Zentevik.GALNENIA.SpeechExec.UICommon;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;

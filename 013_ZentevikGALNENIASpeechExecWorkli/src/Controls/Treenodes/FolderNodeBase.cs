@@ -39,6 +39,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
         }
         #endregion constructors
 
+        /// <summary>Makes this node the active node of its tree.</summary>
+        internal void activate()
+        {
+            Trace.LogEnter( "FolderNodeBase", "activate" );
+            if ( Control != null )
+            {
+                Control.ActiveNode = this;
+            }
+        }
+
         #region properties
         public bool IsInitialized { get; set; }
 

@@ -23,7 +23,6 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Enums;
 using Zentevik.GALNENIA.SpeechExec.SR.Implementation;
-using SpExec.Core.UI.Help;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Data;

@@ -25,7 +25,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.AutoDismiss
 
         public FrmDPMAutoDismissBase()
         {
-            Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Trace.LogEnter("FrmDPMAutoDismissBase", "FrmDPMAutoDismissBase");
+            Trace.LogEnter("FrmDPMAutoDismissBase", "FrmDPMAutoDismissBase");
             // This call is required by the Windows Form Designer.
             RestoreSizeInFirstPaint = false;
             InitializeComponent();
@@ -92,7 +92,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.AutoDismiss
 
         protected override void Dispose( bool disposing )
         {
-            Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Trace.LogEnter("FrmDPMAutoDismissBase", "Dispose", "{0}", disposing);
+            Trace.LogEnter("FrmDPMAutoDismissBase", "Dispose", "{0}", disposing);
             if( disposing )
             {
                 if (components != null) 

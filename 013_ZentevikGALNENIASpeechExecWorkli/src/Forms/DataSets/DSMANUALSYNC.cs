@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.DictController;
@@ -41,6 +43,49 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.DataSets
             row.SYNC_DESTINATIONFOLDER = destinationFolder;
             SYNCFILES.Rows.Add(row);
             return row;
+        }
+
+        /// <summary>Whether at least one dictation has a destination folder (only those are synchronized).</summary>
+        public bool IsDestinationFolderProvided
+        {
+            get { return SYNCFILES.Rows.Cast<SYNCFILESRow>().Any(r => r.RowState != DataRowState.Deleted && !string.IsNullOrEmpty(r.SYNC_DESTINATIONFOLDER)); }
+        }
+
+        /// <summary>The dictations that have a destination folder, only those of the author when one is given.</summary>
+        public List<string> GetSynchronizableFiles(string author)
+        {
+            return SYNCFILES.Rows.Cast<SYNCFILESRow>()
+                .Where(r => r.RowState != DataRowState.Deleted && !string.IsNullOrEmpty(r.SYNC_DESTINATIONFOLDER)
+                            && (string.IsNullOrEmpty(author) || string.Equals(r.SYNC_AUTHOR, author, StringComparison.OrdinalIgnoreCase)))
+                .Select(r => r.SYNC_FILENAME).ToList();
+        }
+
+        /// <summary>The destination folder of each file, in the order of the files; variables in them are resolved on request.</summary>
+        public List<string> GetDestinationFolderOfFiles(List<string> files, bool resolvePaths)
+        {
+            var result = new List<string>();
+            foreach (string file in files)
+            {
+                SYNCFILESRow row = SYNCFILES.Rows.Cast<SYNCFILESRow>().FirstOrDefault(r => r.RowState != DataRowState.Deleted
+                    && string.Equals(r.SYNC_FILENAME, file, StringComparison.OrdinalIgnoreCase));
+                string folder = row == null ? "" : row.SYNC_DESTINATIONFOLDER ?? "";
+                result.Add(resolvePaths && folder != "" ? DirectoryHelper.resolvePath(folder) : folder);
+            }
+            return result;
+        }
+
+        /// <summary>Removes the dictations that the copy operation handled (the sources it reports); nothing when it was aborted.</summary>
+        internal void UpdateFileList(Helpers.FileOpThreadParam result)
+        {
+            if (result == null || result.FilesInOperation == null)
+                return;
+            var handled = new HashSet<string>(result.FilesInOperation.AllKeys.Where(k => k != null), StringComparer.OrdinalIgnoreCase);
+            foreach (SYNCFILESRow row in SYNCFILES.Rows.Cast<SYNCFILESRow>().ToList())
+            {
+                if (row.RowState != DataRowState.Deleted && handled.Contains(row.SYNC_FILENAME))
+                    SYNCFILES.Rows.Remove(row);
+            }
+            AcceptChanges();
         }
 
         public class SYNCFILESDataTable : DataTable

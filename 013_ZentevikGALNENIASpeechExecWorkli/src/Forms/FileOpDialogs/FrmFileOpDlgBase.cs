@@ -76,9 +76,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
             Trace.LogEnter("FrmFileOpDlgBase", "onCommonButtonClick");
             // Any other sender, meaning btnCancel or the Escape path, falls through to CANCEL.
             FileOpDialogResult = sender == btnYes ? enFileOpDialogResult.YES :
-                                    sender == btnYesAll ? enFileOpDialogResult.YESALL :
+                                    sender == btnYesAll ? enFileOpDialogResult.YES_ALL :
                                     sender == btnNo ? enFileOpDialogResult.NO :
-                                    sender == btnNoAll ? enFileOpDialogResult.NOALL : enFileOpDialogResult.CANCEL;
+                                    sender == btnNoAll ? enFileOpDialogResult.NO_ALL : enFileOpDialogResult.CANCEL;
 
             // Every button ends the modal loop with the same DialogResult; only FileOpDialogResult
             // tells the answers apart.

@@ -9,6 +9,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
         SimplePlayer,
         Recorder,
         Player,
-        PlayerLimited
+        PlayerLimited,
+        Player_LockFile
     }
 }

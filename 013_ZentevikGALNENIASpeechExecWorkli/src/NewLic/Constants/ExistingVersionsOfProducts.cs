@@ -189,7 +189,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Constants
 
 			foreach (var product in this._existingProducts[version])
 			{
-				if (ProductKeyValidationResult.Ok == productKey.IsValidForProduct(product.Name))
+				if (ProductKeyValidationResult.Valid == productKey.IsValidForProduct(product.Name))
 				{
 					product.ProductKey = productKey;
 					return product;

@@ -9,6 +9,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums
         ServedActivation = 4,
         ServedOverdraftActivation = 5,
         PublisherActivation = 6,
-        PublisherOverdraftActivation = 7
+        PublisherOverdraftActivation = 7,
+        UnitTest = 8
     }
 }

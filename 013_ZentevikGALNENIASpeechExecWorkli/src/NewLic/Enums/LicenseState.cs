@@ -7,6 +7,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Enums
         Trial,
         Demo,
         Expired,
-        ActivationPending
+        ActivationPending,
+        Unavailable,
+        Valid
     }
 }

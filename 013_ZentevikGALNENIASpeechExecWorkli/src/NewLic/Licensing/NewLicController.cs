@@ -285,7 +285,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing
             string activationKey = NewLicRegistryManager.I.GetProductSpecificSRActivationKey(productType);
             ProductKey sRProductKey = ObjectFactory.GetInstance<ProductKey>(false, activationKey);
 
-            if (ExistingVersionsOfProducts.I.IsLicenseVersionSupported(sRProductKey.Version) && sRProductKey.IsValidForProduct(productName) == ProductKeyValidationResult.Okay)
+            if (ExistingVersionsOfProducts.I.IsLicenseVersionSupported(sRProductKey.Version) && sRProductKey.IsValidForProduct(productName) == ProductKeyValidationResult.Valid)
             {
                 ProductInfo sRProduct = ExistingVersionsOfProducts.I.GetProductByVersionAndName(sRProductKey.Version, productName);
                 this.UpdateProduct(sRProduct);

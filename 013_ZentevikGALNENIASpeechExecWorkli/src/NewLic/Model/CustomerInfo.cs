@@ -205,7 +205,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Model
             using (Trace.LogEnter())
             {
                 UserDemographicsHelper userDemographicsHelper = new UserDemographicsHelper();
-                NewLic.Licensing.EULAProductInfo eULAProductInfo = userDemographicsHelper.ReadUserDemographicsFile();
+                Licensing.EULAProductInfo eULAProductInfo = userDemographicsHelper.ReadUserDemographicsFile();
                 FirstName = eULAProductInfo.RegInfo.GetValueIfExist("FirstName");
                 LastName = eULAProductInfo.RegInfo.GetValueIfExist("LastName");
                 Email = eULAProductInfo.RegInfo.GetValueIfExist("Email");

@@ -39,21 +39,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.ViewModels
         public string ProductKey
         {
             get { return _productKey; }
-            set { _productKey = value; RaisePropertyChanged(CreateArgs(nameof(ProductKey))); }
+            set { _productKey = value; RaisePropertyChanged(CreateArgs<LicInfoWindowVM>(o => o.ProductKey)); }
         }
 
         private bool _isTurnOffAutoLoginEnabled;
         public bool IsTurnOffAutoLoginEnabled
         {
             get { return _isTurnOffAutoLoginEnabled; }
-            set { _isTurnOffAutoLoginEnabled = value; RaisePropertyChanged(CreateArgs(nameof(IsTurnOffAutoLoginEnabled))); }
+            set { _isTurnOffAutoLoginEnabled = value; RaisePropertyChanged(CreateArgs<LicInfoWindowVM>(o => o.IsTurnOffAutoLoginEnabled)); }
         }
 
         /// <summary>Name and version of the product the licence is for, as the window shows them.</summary>
         public string ProductInfo
         {
             get { return _productInfo; }
-            private set { _productInfo = value; RaisePropertyChanged(CreateArgs(nameof(ProductInfo))); }
+            private set { _productInfo = value; RaisePropertyChanged(CreateArgs<LicInfoWindowVM>(o => o.ProductInfo)); }
         }
 
         public void AttachProductInfo()

@@ -6,6 +6,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue
         NotUploadedAndExistsOnlyLocally = 1,
         NotUploadedAndExistsOnServer = 2,
         UploadInProgress = 3,
-        Conflicted = 4
+        Conflicted = 4,
+        RemoteStateIsUnknown = 5
     }
 }

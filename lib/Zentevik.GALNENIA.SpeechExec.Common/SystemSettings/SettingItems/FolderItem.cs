@@ -59,7 +59,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems
         }
 
         /// <summary>A new unique folder key.</summary>
-        public string createFolderKey()
+        public static string createFolderKey()
         {
             return Guid.NewGuid().ToString("N");
         }

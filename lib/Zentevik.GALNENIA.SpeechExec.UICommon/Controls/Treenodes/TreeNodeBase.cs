@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.Reflection;
 using Infragistics.Win.UltraWinTree;
 
 namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes
@@ -31,6 +33,20 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Treenodes
         {
             get { return Override.NodeAppearance.Image as Image; }
             set { Override.NodeAppearance.Image = value; }
+        }
+
+        public Color ForeColor
+        {
+            get { return Override.NodeAppearance.ForeColor; }
+            set { Override.NodeAppearance.ForeColor = value; }
+        }
+
+        /// <summary>A new node of the same type and key (made by its key constructor) with this node's own fields.</summary>
+        public object CloneNew(bool? doesFolderExist)
+        {
+            object clone = Activator.CreateInstance(GetType(), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { Key }, null);
+            copyOwnMembers(ref clone, doesFolderExist);
+            return clone;
         }
 
         /// <summary>Copies this node's own fields to a clone of it.</summary>

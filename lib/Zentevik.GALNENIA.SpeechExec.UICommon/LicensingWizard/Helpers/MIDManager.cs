@@ -14,7 +14,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.LicensingWizard.Helpers
     {
         private const char Separator = '\n';
 
-        internal static string MachineID { get; private set; }
+        public static string MachineID { get; private set; }
 
         /// <summary>Finds the machine id; throws <see cref="FlexnetMachineIDIsEmptyException"/> when there is none.</summary>
         public static void QueryRequiredMachineID(ProductType productType, string machineGuid, Func<string> createActivationRequest)

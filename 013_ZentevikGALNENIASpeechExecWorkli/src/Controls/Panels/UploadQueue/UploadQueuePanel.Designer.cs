@@ -37,6 +37,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue
 {
     partial class UploadQueuePanel
     {
+        /// <summary>Required designer variable.</summary>
+        private System.ComponentModel.IContainer components = null;
+
         /// <summary> 
         /// Clean up any resources being used.
         /// </summary>
@@ -86,8 +89,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue
             this.progressBar = new Infragistics.Win.UltraWinProgressBar.UltraProgressBar();
             this.progressBarContainer = new Infragistics.Win.UltraWinEditors.UltraControlContainerEditor(this.components);
             this.panGrid = new System.Windows.Forms.Panel();
-            this.griUploadQueue = new Zentevik.GALNENIA.SpeechExec.Worklist.WorklistGrid();
-            this.griFirstUploadItem = new Zentevik.GALNENIA.SpeechExec.Worklist.WorklistGrid();
+            this.griUploadQueue = new Zentevik.GALNENIA.SpeechExec.Worklist.Controls.WorklistGrid();
+            this.griFirstUploadItem = new Zentevik.GALNENIA.SpeechExec.Worklist.Controls.WorklistGrid();
             ((System.ComponentModel.ISupportInitialize)(this.dSUploadQueue)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.bindingSourceFirst)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.bindingSourceUploadQueue)).BeginInit();

@@ -80,7 +80,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Licensing.Native
             // Passes a null runtime path and throws with the init result code on anything other
             // than success.
             FlexNetInitResults result = flxActCommonLibraryInit(null);
-            if (result != FlexNetInitResults.FlxActSuccess)
+            if (result != FlexNetInitResults.Success)
             {
                 throw new FlexNetInitializationFailedException(result);
             }

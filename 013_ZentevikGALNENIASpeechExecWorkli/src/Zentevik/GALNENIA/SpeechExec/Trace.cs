@@ -282,6 +282,18 @@ namespace Zentevik.GALNENIA.SpeechExec
             return new ReturnLogger(functionName);
         }
 
+        /// <summary>Logs the entry of the calling method with its formatted arguments; disposing the result logs the return.</summary>
+        internal static IDisposable LogEnter(string argumentFormat, params object[] args)
+        {
+            string functionName = new System.Diagnostics.StackFrame(1).GetMethod().Name;
+            if (ModuleLogger != null && ModuleLogger.IsDebugEnabled)
+            {
+                innerLogStartupInfo();
+                ModuleLogger.Debug(functionName + "(" + string.Format(argumentFormat, args) + ")");
+            }
+            return new ReturnLogger(functionName);
+        }
+
         private sealed class ReturnLogger : IDisposable
         {
             private readonly string m_functionName;

@@ -1,0 +1,8 @@
+namespace Zentevik.GALNENIA.SpeechExec.Shared.Exceptions
+{
+    /// <summary>The installed licence is missing or not valid.</summary>
+    public class ExInvalidLicense : ExecBaseException
+    {
+        public ExInvalidLicense(string message) : base(message) { }
+    }
+}
