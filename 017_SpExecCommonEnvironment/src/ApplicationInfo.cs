@@ -180,6 +180,16 @@ namespace SpExec.Common.Environment
         /// <summary>
         /// Hospital information system mode
         /// </summary>
-        Kis = 5
+        Kis = 5,
+
+        /// <summary>
+        /// Advanced (web-drive subscription) mode
+        /// </summary>
+        ADVANCED = 6,
+
+        /// <summary>
+        /// Web-drive transcription device mode
+        /// </summary>
+        WebDriveTranscriptionDevice = 7
     }
 }

@@ -38,6 +38,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
         public event UIControlDelegate UIControlEvent;
         public event DeviceControlDelegate DeviceControlEvent;
         public event BarcodeScanEventHandler BarcodeScannedEvent;
+        /// <summary>A session end reached the recorder window; a handler may refuse it (no window is drawn here).</summary>
+        public event System.ComponentModel.CancelEventHandler SystemShutdownInitiated;
 
         public LicenseController Licensing
         {
@@ -68,7 +70,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
         public bool ShouldCheckSoundPosition { get; set; }
         public bool UseToggleButtonForDictationProperties { get; set; }
         public bool IsDictationPropertiesPanelVisible { get; set; }
-        public bool SystemShutdownInitiated { get; set; }
         public bool CanEdit { get; set; } = true;
 
         /// <summary>The WPF panel of dictation properties that the window hosts.</summary>

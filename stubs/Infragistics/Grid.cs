@@ -152,6 +152,7 @@ namespace Infragistics.Win.UltraWinGrid
         public new void Add(UltraGridBand band) { band.Layout = m_layout; base.Add(band); }
         public UltraGridBand this[string key] => this.FirstOrDefault(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
         public bool Exists(string key) => this[key] != null;
+        public bool Contains(string key) => Exists(key);
     }
 
     public class UltraGridBand

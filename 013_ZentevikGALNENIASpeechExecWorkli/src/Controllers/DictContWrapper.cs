@@ -167,6 +167,80 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             return getDictationPropertyInfoObject(propertyID) != null;
         }
 
+        /// <summary>
+        /// The recorder panel's fields for the given property IDs, in their order: each property of the configuration
+        /// with the dictation's value, typed by its kind, editable and required as the configuration says for the role.
+        /// </summary>
+        internal static SpExec.Property.Interface.IDictationProperty[] GetProperties(IDictationProperty dictProp, string[] propertyIDs)
+        {
+            var result = new List<SpExec.Property.Interface.IDictationProperty>();
+            foreach (string id in propertyIDs)
+            {
+                IDictationPropertyInformation info = getDictationPropertyInfoObject(id);
+                if (info == null)
+                    continue;
+                object stored = null;
+                dictProp?.GetCustomProperty(id, ref stored);
+                string text = (stored as string) ?? "";
+                var pairs = (info.EnumValues ?? new IEnumDescription[0]).Select(e => new SpExec.Property.Interface.SelectableEnumValuePair(e.Identifier, e.Value)).ToArray();
+                var inv = System.Globalization.CultureInfo.InvariantCulture;
+                SpExec.Property.UI.ViewModels.DictationProperty prop;
+                object value = text;
+                switch (info.Type)
+                {
+                    case enBasicTypes.ENUM:
+                        prop = new SpExec.Property.UI.ViewModels.EnumDictationProperty(id, pairs);
+                        break;
+                    case enBasicTypes.MULTIENUM:
+                        prop = new SpExec.Property.UI.ViewModels.MultiEnumDictationProperty(id, pairs, new SpExec.Common.Utility.PropertyValueFormatter());
+                        break;
+                    case enBasicTypes.INTEGER:
+                        prop = new SpExec.Property.UI.ViewModels.DictationProperty(id, new SpExec.Property.DataTypes.IntPropertyDataType());
+                        value = int.TryParse(text, System.Globalization.NumberStyles.Integer, inv, out int i) ? i : 0;
+                        break;
+                    case enBasicTypes.FLOAT:
+                        prop = new SpExec.Property.UI.ViewModels.DictationProperty(id, new SpExec.Property.DataTypes.FloatPropertyDataType());
+                        value = double.TryParse(text, System.Globalization.NumberStyles.Float, inv, out double d) ? d : 0.0;
+                        break;
+                    case enBasicTypes.BOOLEAN:
+                        prop = new SpExec.Property.UI.ViewModels.DictationProperty(id, new SpExec.Property.DataTypes.BoolPropertyDataType());
+                        value = text == "1" || string.Equals(text, bool.TrueString, StringComparison.OrdinalIgnoreCase);
+                        break;
+                    case enBasicTypes.DATE:
+                    case enBasicTypes.DATETIME:
+                        prop = new SpExec.Property.UI.ViewModels.DictationProperty(id, info.Type == enBasicTypes.DATE
+                            ? (SpExec.Property.Interface.IPropertyDataType)new SpExec.Property.DataTypes.DatePropertyDataType()
+                            : new SpExec.Property.DataTypes.DateTimePropertyDataType());
+                        value = DateTime.TryParse(text, inv, System.Globalization.DateTimeStyles.None, out DateTime t) ? t : DateTime.MinValue;
+                        break;
+                    case enBasicTypes.PATH:
+                        prop = new SpExec.Property.UI.ViewModels.DictationProperty(id, new SpExec.Property.DataTypes.PathPropertyDataType());
+                        break;
+                    default:
+                        prop = new SpExec.Property.UI.ViewModels.DictationProperty(id, new SpExec.Property.DataTypes.StringPropertyDataType());
+                        if (info.StringSimpleEdit == enStringEditTypes.SET_OF_STRINGS)
+                        {
+                            prop.PreDefinedValues = pairs.Select(p => p.DisplayValue).ToList();
+                            prop.IsEditableList = true;
+                        }
+                        break;
+                }
+                if ((info.Type == enBasicTypes.INTEGER || info.Type == enBasicTypes.FLOAT) && info.Max > info.Min)
+                    prop.Constraints = new List<SpExec.Property.Interface.ValidationConstraint>
+                    {
+                        new SpExec.Property.Interface.ValidationConstraint(SpExec.Property.Interface.ValidationKey.MinValue, info.Min),
+                        new SpExec.Property.Interface.ValidationConstraint(SpExec.Property.Interface.ValidationKey.MaxValue, info.Max)
+                    };
+                prop.PropertyName = info.DisplayName;
+                prop.IsEnabled = true;
+                prop.IsReadOnly = !(RoleInfo.IsAuthor ? info.EditableByAuthor : info.EditableByTranscriptionist);
+                prop.IsMandatory = RoleInfo.IsAuthor ? info.RequiredByAuthor : info.RequiredByTranscriptionist;
+                prop.Value = value;
+                result.Add(prop);
+            }
+            return result.ToArray();
+        }
+
         internal static bool isMultiEnum(string propertyID)
         {
             IDictationPropertyInformation info = getDictationPropertyInfoObject(propertyID);
@@ -279,8 +353,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
         internal static bool isDictPropEditableByUser(string dictFileSpec)
         {
-            IDictationProperty p = getDictationPropertyObject(dictFileSpec);
-            return p != null && !isLockedForCurrentUser(p.Locked, p.State, p.LastUserName) && !DictFileMan.IsDictationReadOnly(dictFileSpec);
+            return isDictPropEditableByUser(getDictationPropertyObject(dictFileSpec));
+        }
+
+        internal static bool isDictPropEditableByUser(IDictationProperty p)
+        {
+            return p != null && !isLockedForCurrentUser(p.Locked, p.State, p.LastUserName) && !DictFileMan.IsDictationReadOnly(p.DictationFileName);
         }
 
         /// <summary>Whether a file or folder lies on the connected DPM.</summary>

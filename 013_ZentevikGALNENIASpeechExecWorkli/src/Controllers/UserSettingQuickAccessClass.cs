@@ -679,6 +679,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers {
             set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LastSpeechLiveLogonDate : SettingIDs.WL_Standard_LastSpeechLiveLogonDate, value, false); }
         }
 
+        internal bool WL_SpeechLive_UI_Hidden {
+            get { return UserSettController.I.getBoolItem(SettingIDs.WL_SpeechLive_UI_Hidden).BoolValue; }
+            set { UserSettController.I.setBoolItemValue(SettingIDs.WL_SpeechLive_UI_Hidden, value, false); }
+        }
+
+        internal bool WL_SpeechLive_Warning_DoNotShowAgain {
+            get { return UserSettController.I.getBoolItem(SettingIDs.WL_SpeechLive_Warning_DoNotShowAgain).BoolValue; }
+            set { UserSettController.I.setBoolItemValue(SettingIDs.WL_SpeechLive_Warning_DoNotShowAgain, value, false); }
+        }
+
         internal string WL_LastSpeechProfileLogonDate {
             get { return UserSettController.I.getStringItem(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LastSpeechProfileLogonDate : SettingIDs.WL_Standard_LastSpeechProfileLogonDate).Value; }
             set { UserSettController.I.setStringItemValue(SpExec.Common.Environment.ApplicationInfo.I.Level == ApplicationLevel.Pro ? SettingIDs.WL_Pro_LastSpeechProfileLogonDate : SettingIDs.WL_Standard_LastSpeechProfileLogonDate, value, false); }

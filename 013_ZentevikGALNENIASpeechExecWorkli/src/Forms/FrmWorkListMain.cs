@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
+using Zentevik.GALNENIA.SpeechExec.Common.Interfaces;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
@@ -19,9 +20,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
     /// The Worklist's main window: the toolbar manager and the host of the main toolbar on top, the
     /// dock container with the folder tree, the device tree, the dictation list and the upload queue,
     /// and the status bar. The controllers reach it through FormManager.I.WLMain; calls from other
-    /// threads are passed on to the window's thread.
+    /// threads are passed on to the window's thread. The status bar shows the progress of background web-drive work.
     /// </summary>
-    internal class FrmWorkListMain : global::SpeechExec.Core.UI.WinForms.Forms.FrmCoreBase
+    internal class FrmWorkListMain : global::SpeechExec.Core.UI.WinForms.Forms.FrmCoreBase, IProgressCallback
     {
         private const int WM_QUERYENDSESSION = 0x0011;
 
@@ -31,6 +32,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         private readonly StatusStrip m_statusBar;
         private readonly ToolStripStatusLabel m_statusLabel;
         private readonly ToolStripStatusLabel m_loadingLabel;
+        private readonly ToolStripStatusLabel m_progressLabel = new ToolStripStatusLabel();
+        private readonly ToolStripProgressBar m_progress = new ToolStripProgressBar { Visible = false };
         private readonly List<FolderItem> m_loadingFolders = new List<FolderItem>();
         private bool m_showGridLines = true;
 
@@ -46,7 +49,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             m_statusLabel = new ToolStripStatusLabel { Spring = true, TextAlign = ContentAlignment.MiddleLeft };
             m_loadingLabel = new ToolStripStatusLabel();
             m_statusBar = new StatusStrip();
-            m_statusBar.Items.AddRange(new ToolStripItem[] { m_statusLabel, m_loadingLabel });
+            m_statusBar.Items.AddRange(new ToolStripItem[] { m_statusLabel, m_loadingLabel, m_progressLabel, m_progress });
 
             Controls.Add(m_dock);
             Controls.Add(m_mainToolbarHost);
@@ -288,17 +291,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             m_dock.SetGridCaptionImage(node == null ? null : node.LeftImages.Count > 0 ? node.LeftImages[0] as Image : null);
         }
 
-        internal void refreshTreeNodeRelatedElements(bool doesFolderExist)
+        internal void refreshTreeNodeRelatedElements(bool? doesFolderExist)
         {
             refreshTreeNodeRelatedDictationElements(true, -1, doesFolderExist);
         }
 
         /// <summary>After a folder was (re)loaded: its name above the list, the status bar, and the row to select.</summary>
-        internal void refreshTreeNodeRelatedDictationElements(bool bSelectFirstRow, int index, bool doesFolderExist)
+        internal void refreshTreeNodeRelatedDictationElements(bool bSelectFirstRow, int index, bool? doesFolderExist)
         {
             FolderNodeBase node = FolderTree.SelectedFolderNode;
             refreshFolderNameGridLabel(node);
-            m_dock.FileGrid.Enabled = doesFolderExist;
+            m_dock.FileGrid.Enabled = doesFolderExist != false; // null: not known, taken as existing
 
             int rowCount = m_dock.FileGrid.Rows.Count;
             int rowToSelect = bSelectFirstRow ? 0 : Math.Min(index, rowCount - 1);
@@ -403,6 +406,56 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         {
             storeSizeToUserLocalPreferences();
             base.OnFormClosing(e);
+        }
+
+        public bool IsAborting
+        {
+            get { return IsBackgroundSynchronizationInterrupted; }
+        }
+
+        public void Begin()
+        {
+            Begin(0, 100);
+        }
+
+        public void Begin(int minimum, int maximum)
+        {
+            onWindowThread(() => { m_progress.Minimum = minimum; m_progress.Maximum = maximum; m_progress.Value = minimum; m_progress.Visible = true; });
+        }
+
+        public void End()
+        {
+            onWindowThread(() => { m_progress.Visible = false; m_progressLabel.Text = ""; });
+        }
+
+        public void SetProgressLabel(string text)
+        {
+            onWindowThread(() => m_progressLabel.Text = text);
+        }
+
+        public void Increment(int val)
+        {
+            onWindowThread(() => m_progress.Value = Math.Max(m_progress.Minimum, Math.Min(m_progress.Maximum, m_progress.Value + val)));
+        }
+
+        public void StepTo(int val)
+        {
+            onWindowThread(() => m_progress.Value = Math.Max(m_progress.Minimum, Math.Min(m_progress.Maximum, val)));
+        }
+
+        public void StepToMax()
+        {
+            onWindowThread(() => m_progress.Value = m_progress.Maximum);
+        }
+
+        private void onWindowThread(Action action)
+        {
+            if (IsDisposed)
+                return;
+            if (InvokeRequired)
+                BeginInvoke(action);
+            else
+                action();
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -176,8 +177,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                         var wdProc = new WebDriveProcess();
                         wdProc.Start(StartEditingWebDrivenDictations,
                             editThreadParams,
-                            isSilent: false,
-                            handlingException: true);
+                            false,
+                            true);
 
                         if (editThreadParams.IsAborted)
                             return false;
@@ -342,8 +343,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                         var wdProc = new WebDriveProcess();
                         wdProc.Start(FinishEditingWebDrivenDictations,
                                     editThreadParams, // IsAborted cannot be true at this point
-                                    isSilent: false,
-                                    handlingException: true);
+                                    false,
+                                    true);
                     }
 
                     if (_c != null) _c.updateRowRelatedFunctionality(true);
@@ -366,8 +367,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                         var wdProc = new WebDriveProcess();
                         wdProc.Start(FinishEditingWebDrivenDictations,
                                     editThreadParams, // IsAborted cannot be true at this point
-                                    isSilent: false,
-                                    handlingException: true);
+                                    false,
+                                    true);
                         if (_c != null) _c.updateRowRelatedFunctionality(true);
                     }
                 }

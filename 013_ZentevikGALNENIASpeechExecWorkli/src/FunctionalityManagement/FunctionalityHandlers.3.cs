@@ -209,7 +209,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
                 RefreshFolderThreadParam threadParam = new RefreshFolderThreadParam(localFolderPaths, refreshAtStartup, refreshAtStartup);
                 if (ObjectFactory.GetInstance<WebDriveUtility>().IsWebDrivePath(localFolderPaths[0])) {
                   WebDriveProcess wdp = new WebDriveProcess();
-                  wdp.Start(RefreshWebDriveFolder, threadParam, externallyCatchProhibitedExceptions: true, includeLoginPreferences: true);
+                  wdp.Start(RefreshWebDriveFolder, threadParam);
                 }
               }
             }
@@ -470,7 +470,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
       Trace.LogEnter(nameof(FunctionalityHandlers), "GoOnlineAndRefreshSelectedWebDriveFolder");
       if (WebDriveFunctionality.I.ActivatedDuringStartup) {
         WebDriveProcess wDriveProcess = new WebDriveProcess();
-        wDriveProcess.Start(RefreshWebDriveFolder, new RefreshFolderThreadParam((string[])null, true, true), externallyCatchProhibitedExceptions: false, includeLoginPreferences: true);
+        wDriveProcess.Start(RefreshWebDriveFolder, new RefreshFolderThreadParam((string[])null, true, true));
       }
       else {
         refreshListInner(true, null, true, true, true);

@@ -272,7 +272,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
             return startupData;
         }
 
-        private static Tuple<string, string> GetLicenseLoginCredentials()
+        internal static Tuple<string, string> GetLicenseLoginCredentials()
         {
             Trace.LogEnter(nameof(FunctionalityHandlers), nameof(GetLicenseLoginCredentials));
 

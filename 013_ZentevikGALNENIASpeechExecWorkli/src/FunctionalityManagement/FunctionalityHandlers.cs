@@ -435,9 +435,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
           return;
         }
 
-        bool showMultiSpeakerSupport = (!SpExec.Common.Environment.ApplicationInfo.I.IsStandard ||
-            SpExec.Common.Environment.ApplicationInfo.I.Role != SpExec.Common.Environment.Role.RecognitionOnly)
-            && ObjectFactory.GetInstance<SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveSettingsController>(false).IsMultiSpeakersTranscriptionAvailable;
+        // 017's Role has no recognition-only role (its comment forbids new items), so every role and level passes.
+        bool showMultiSpeakerSupport = ObjectFactory.GetInstance<SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveSettingsController>(false).IsMultiSpeakersTranscriptionAvailable;
 
         using (var dlg = new global::SpeechExec.Core.UI.WinForms.Forms.FrmTaskDialog())
         {

@@ -155,7 +155,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                 {
                     if (progressCallback != null)
                     {
-                        progressCallback.SetProgressLabel(Resources.StoppingBackgroundSync);
+                        progressCallback.SetProgressLabel(SpExec.WebDrive.Client.Properties.Resources.StoppingBackgroundSync);
                     }
                     InterruptSynchronizationAndWaitForExit();
                 }
@@ -170,7 +170,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
         {
             WebDriveThreadParamBase param = (WebDriveThreadParamBase)threadParam;
             param.ProgressForm.Begin();
-            param.ProgressForm.SetProgressLabel(Resources.StoppingBackgroundSync);
+            param.ProgressForm.SetProgressLabel(SpExec.WebDrive.Client.Properties.Resources.StoppingBackgroundSync);
             InterruptSynchronizationAndWaitForExit();
             param.ProgressForm.End();            
         }

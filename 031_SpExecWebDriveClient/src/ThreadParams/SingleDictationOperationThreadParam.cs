@@ -8,6 +8,6 @@ namespace SpExec.WebDrive.Client.ThreadParams
             DictationFileSpec = dictationFileSpec;
         }
 
-        public string DictationFileSpec { get; }
+        public string DictationFileSpec { get; set; }
     }
 }

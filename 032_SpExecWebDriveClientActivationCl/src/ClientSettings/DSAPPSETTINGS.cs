@@ -55,6 +55,11 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
                 return GetSettingValue(name, string.Empty);
             }
 
+            public string GetSettingValue(string name, string defaultValue)
+            {
+                return GetSettingValue<string>(name, defaultValue);
+            }
+
             /// <summary>A setting stored as "subscription ID=folder ID" pairs separated by ';'.</summary>
             public Dictionary<int, Guid> GetSettingDictionary(string name)
             {

@@ -277,6 +277,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Constants
         public static readonly SettingID WL_ShowAppWhenDPMConnected = new SettingID("WL_SHOW_APP_WHEN_DPMCONNECTED", SettingKind.Bool);
         public static readonly SettingID WL_ShowAppWhenFinishingOrSuspendingRecording = new SettingID("WL_SHOW_APP_WHEN_FINISHING_OR_SUSPENDING_RECORDING", SettingKind.Bool);
         public static readonly SettingID WL_ShowAppWhenFinishingOrSuspendingTranscription = new SettingID("WL_SHOW_APP_WHEN_FINISHING_OR_SUSPENDING_TRANSCRIPTION", SettingKind.Bool);
+        public static readonly SettingID WL_SpeechLive_UI_Hidden = new SettingID("WL_SPEECH_LIVE_UI_HIDDEN", SettingKind.Bool);
+        public static readonly SettingID WL_SpeechLive_Warning_DoNotShowAgain = new SettingID("WL_SPEECH_LIVE_WARNING_DO_NOT_SHOW_AGAIN", SettingKind.Bool);
         public static readonly SettingID WL_Standard_AutoLogon = new SettingID("WL_STANDARD_AUTO_LOGON", SettingKind.Bool);
         public static readonly SettingID WL_Standard_LastSpeechLiveLogonDate = new SettingID("WL_STANDARD_LAST_SPEECH_LIVE_LOGON_DATE", SettingKind.String);
         public static readonly SettingID WL_Standard_LastSpeechProfileLogonDate = new SettingID("WL_STANDARD_LAST_SPEECH_PROFILE_LOGON_DATE", SettingKind.String);

@@ -21,7 +21,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
 
         public void SetDictationPropertiesReadOnly()
         {
-            DictPropUI.ShowAsLocked = true;
+            Controllers.DictContWrapper.DictPropUI.ShowAsLocked = true;
         }
     }
 }

@@ -26,6 +26,8 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.UploadQueue;
 using SpExec.WebDrive.Client.Broker;
 using SpExec.WebDrive.Client;
+using ErrorHelper = Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.ErrorHelper;
+using SubscriptionCanceledFault = SpExec.WebDrive.Client.WebDriveServer.SubscriptionCanceledFault;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
 {

@@ -27,6 +27,12 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Windows.Teaser
             Content = panel;
         }
 
+        /// <summary>The window's handle, as owner of the windows it opens.</summary>
+        public IntPtr Handle
+        {
+            get { return new WindowInteropHelper(this).Handle; }
+        }
+
         public bool? ShowDialog(IntPtr owner)
         {
             new WindowInteropHelper(this).Owner = owner;
