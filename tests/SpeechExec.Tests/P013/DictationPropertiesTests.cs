@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using System.Linq;
+using Microsoft.Win32;
+using Xunit;
+using Zentevik.GALNENIA.SpeechExec.Common.GroupSettings;
+using Zentevik.GALNENIA.SpeechExec.DictController;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+
+namespace SpeechExec.Tests.P013
+{
+    /// <summary>
+    /// A dictation's properties as the Worklist reads them: the group settings find the property configuration,
+    /// DictContWrapper loads it and gives the recorder panel its fields from the dictation's XML file.
+    /// </summary>
+    [Collection("Lib user folders")]
+    public class DictationPropertiesTests : IDisposable
+    {
+        private const string KEY = @"SOFTWARE\Zentevik Speech\SpeechExec";
+        private readonly string m_root = Path.Combine(Path.GetTempPath(), "se-wl-props-" + Guid.NewGuid().ToString("N"));
+
+        public DictationPropertiesTests()
+        {
+            Directory.CreateDirectory(m_root);
+        }
+
+        public void Dispose()
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(KEY, true))
+                key?.DeleteValue("SEERoot", false);
+            DictContWrapper.deinitialize();
+            GroupSettingsManager.Deinitialize();
+            Directory.Delete(m_root, true);
+        }
+
+        [Fact]
+        public void TheRecorderPanelFields_AreTypedByTheConfiguration_AndCarryTheDictationsValues()
+        {
+            using (Stream config = typeof(DictationPropertyControl).Assembly.GetManifestResourceStream("Zentevik.GALNENIA.SpeechExec.DictController.DictPropConfig_en.xml"))
+            using (FileStream file = File.Create(Path.Combine(m_root, GroupSettingsManager.DICT_PROP_CONFIG_FILE_NAME)))
+                config.CopyTo(file);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KEY))
+                key.SetValue("SEERoot", m_root);
+            string dictation = Path.Combine(m_root, "letter.dss");
+            File.WriteAllBytes(dictation, new byte[16]);
+            File.WriteAllText(Path.ChangeExtension(dictation, ".xml"),
+                "<NewDataSet>" +
+                "<DictationProperties><PropertyIdentifier>Priority</PropertyIdentifier><PropertyValue>12</PropertyValue></DictationProperties>" +
+                "<DictationProperties><PropertyIdentifier>Status</PropertyIdentifier><PropertyValue>2</PropertyValue></DictationProperties>" +
+                "<DictationProperties><PropertyIdentifier>Department</PropertyIdentifier><PropertyValue>Cardiology</PropertyValue></DictationProperties>" +
+                "</NewDataSet>");
+
+            GroupSettingsManager.Initialize();
+            DictContWrapper.initialize();
+            SpExec.Property.Interface.IDictationProperty[] fields = DictContWrapper.GetProperties(DictContWrapper.getDictationPropertyObject(dictation),
+                new[] { "Department", "NoSuchProperty", "Priority", "Status" });
+
+            Assert.Equal(new[] { "Department", "Priority", "Status" }, fields.Select(f => f.PropertyId).ToArray());
+            Assert.Equal("Cardiology", fields[0].Value);
+            Assert.False(fields[0].IsReadOnly);
+            Assert.Equal(12, fields[1].Value);
+            Assert.Equal(new object[] { 0d, 15d }, fields[1].Constraints.Select(c => c.ValidationValue).ToArray());
+            Assert.True(fields[2].IsReadOnly);
+            Assert.Equal("Dictation suspended", ((SpExec.Property.UI.ViewModels.EnumDictationProperty)fields[2]).EnumValue.DisplayValue);
+        }
+    }
+}
