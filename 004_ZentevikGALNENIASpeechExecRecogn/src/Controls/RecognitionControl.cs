@@ -136,7 +136,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
 
             InitializeRecordingButtons();
 
-            SetStatusbarText(RecognitionState.Stop);
+            SetStatusbarText(RecognitionState.Stopped);
 
             ////////////////////////////////////
             _firstAutoSave = true;
@@ -201,8 +201,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             toolTipManager.SetUltraToolTip(btnSendForCorrection, new UltraToolTipInfo() { ToolTipTextFormatted = ToolbarStrings.TOOL_CAPTION_SENDTOCORRECTION.Replace("&", string.Empty) });
 
             _recordingButtons = new Dictionary<string, Infragistics.Win.Misc.UltraButton>();
-            _recordingButtons[RecorderToolbarItems.FinishOnlineRecognition.ToString()] = btnFinishAndArchive;
-            _recordingButtons[RecorderToolbarItems.SendForCorrection.ToString()] = btnSendForCorrection;
+            _recordingButtons[RecorderToolbarItems.Finish.ToString()] = btnFinishAndArchive;
+            _recordingButtons[RecorderToolbarItems.Send.ToString()] = btnSendForCorrection;
 
         }
 
@@ -268,16 +268,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             try
             {
                 recognitionToolbar.BeginUpdate();
-                SetButtonText(RecorderToolbarItems.Cancel, simple ? ToolbarStrings.TOOL_CAPTION_CLOSE : ToolbarStrings.TOOL_CAPTION_CANCEL);
-                SetButtonIcon(RecorderToolbarItems.Cancel, simple ? ToolbarImages.Cancel_l : ToolbarImages.Cancel_l);
-                RefreshToolbarItems(RecognitionState.Stop);
+                SetButtonText(RecorderToolbarItems.Close, simple ? ToolbarStrings.TOOL_CAPTION_CLOSE : ToolbarStrings.TOOL_CAPTION_CANCEL);
+                SetButtonIcon(RecorderToolbarItems.Close, simple ? ToolbarImages.Cancel_l : ToolbarImages.Cancel_l);
+                RefreshToolbarItems(RecognitionState.Stopped);
                 SetVisible(RecorderToolbarItems.Config, !simple);
-                SetVisible(RecorderToolbarItems.EnableDictationProperties, !simple);
-                SetVisible(RecorderToolbarItems.FinishOnlineRecognition, !simple);
+                SetVisible(RecorderToolbarItems.DictationProperties, !simple);
+                SetVisible(RecorderToolbarItems.Finish, !simple);
                 SetVisible(RecorderToolbarItems.Quit, !simple);
-                SetVisible(RecorderToolbarItems.SendForCorrection, !simple);
+                SetVisible(RecorderToolbarItems.Send, !simple);
                 SetVisible(RecorderToolbarItems.Suspend, !simple);
-                SetVisible(RTFToolbarItems.OneLevelUndo, RichTextBox.UseCustomMultiLevelUndoRedo);
+                SetVisible(RTFToolbarItems.Redo, RichTextBox.UseCustomMultiLevelUndoRedo);
             }
             finally
             {
@@ -464,11 +464,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
         {
             Trace.LogEnter("RecognitionControl", "recognitionToolbar1_FontChanged", "{0}", value);
             SingletonManager.DragonWrapper.HideDragonCorrectionWindow();
-            if (item == RTFToolbarItems.ListFontName)
+            if (item == RTFToolbarItems.FontName)
             {
                 _rtf.ChangeSelectionFontName(value);
             }
-            else if (item == RTFToolbarItems.ListFontSize)
+            else if (item == RTFToolbarItems.FontSize)
             {
                 _rtf.ChangeSelectionFontSize(value);
             }
@@ -526,9 +526,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
         {
             Trace.LogEnter("RecognitionControl", "recognitionToolbar1_RecordingToolClick");
             SingletonManager.DragonWrapper.HideDragonCorrectionWindow();
-            if (item == RecorderToolbarItems.TrackVolume) ShowSliderCtrl(enAudioType.TYPEVOLUME);
-            else if (item == RecorderToolbarItems.ReduceVolume10Percent) SetGlobalWaveVolumeSafe(true);
-            else if (item == RecorderToolbarItems.IncreaseVolume10Percent) SetGlobalWaveVolumeSafe(false);
+            if (item == RecorderToolbarItems.Volume) ShowSliderCtrl(enAudioType.TYPEVOLUME);
+            else if (item == RecorderToolbarItems.DecreaseVolume) SetGlobalWaveVolumeSafe(true);
+            else if (item == RecorderToolbarItems.IncreaseVolume) SetGlobalWaveVolumeSafe(false);
             else if (item == RecorderToolbarItems.DebugCopyIdxFile)
             {
                 IsDebugCopyIdxFile = GetChecked(RecorderToolbarItems.DebugCopyIdxFile);
@@ -565,7 +565,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
         {
             Trace.LogEnter("RecognitionControl", "btnFinishAndArchive_Click");
             if (ToolClicked != null)
-                ToolClicked(RecorderToolbarItems.FinishOnlineRecognition);
+                ToolClicked(RecorderToolbarItems.Finish);
         }
 
         /// <summary>
@@ -577,7 +577,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
         {
             Trace.LogEnter("RecognitionControl", "btnSendForCorrection_Click");
             if (ToolClicked != null)
-                ToolClicked(RecorderToolbarItems.SendForCorrection);
+                ToolClicked(RecorderToolbarItems.Send);
         }
 
         private void recognitionToolbar_PriorityChanged(int newValue)
@@ -726,7 +726,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             try
             {
                 System.Globalization.CultureInfo current = SingletonManager.DragonWrapper.GetCurrentSpeakerCulture();
-                if (current.TwoLetterISOLanguageName.compare("pt", true) || current.TwoLetterISOLanguageName.compare("ja", true))
+                if (StringHelper.compare(current.TwoLetterISOLanguageName, "pt", true) || StringHelper.compare(current.TwoLetterISOLanguageName, "ja", true))
                 {
                     splQuickCommands.Collapsed = true;
                     splQuickCommands.Enabled = false;
@@ -771,19 +771,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             switch (recognitionState)
             {
                 case RecognitionState.None:
-                case RecognitionState.Stop:
+                case RecognitionState.Stopped:
                     s = ToolbarStrings.AUDIO_STATE_STOP;
                     break;
-                case RecognitionState.Record:
+                case RecognitionState.Recording:
                     s = ToolbarStrings.AUDIO_STATE_RECORDING;
                     break;
-                case RecognitionState.Playback:
+                case RecognitionState.Playing:
                     s = ToolbarStrings.AUDIO_STATE_PLAYBACK;
                     break;
-                case RecognitionState.FastForward:
+                case RecognitionState.FastForwarding:
                     s = ToolbarStrings.AUDIO_STATE_FASTFORWARD;
                     break;
-                case RecognitionState.FastRewind:
+                case RecognitionState.Rewinding:
                     s = ToolbarStrings.AUDIO_STATE_FASTREWIND;
                     break;
                 case RecognitionState.WaitingForReco:
@@ -859,7 +859,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             {
                 RecorderToolbarItems i = default(RecorderToolbarItems);
                 i = (RecorderToolbarItems)item;
-                if (i != RecorderToolbarItems.NoToolBarItem)
+                if (i != RecorderToolbarItems.Nothing)
                 {
                     recognitionToolbar.SetChecked(i, value);
                 }
@@ -1527,8 +1527,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
         {
             Trace.LogEnter("RecognitionControl", "RefreshUndoRedo");
             recognitionToolbar.SetEnable(RTFToolbarItems.Undo, ToolbarHelper.IsUndoRedoEnabled(_isSimple || _rtf.IsReadOnly, actualState, RTFToolbarItems.Undo, _rtf.CanUndo, _rtf.CanRedo));
-            recognitionToolbar.SetEnable(RTFToolbarItems.OneLevelUndo, ToolbarHelper.IsUndoRedoEnabled(_isSimple || _rtf.IsReadOnly, actualState,
-                RTFToolbarItems.OneLevelUndo, _rtf.CanUndo, _rtf.CanRedo));
+            recognitionToolbar.SetEnable(RTFToolbarItems.Redo, ToolbarHelper.IsUndoRedoEnabled(_isSimple || _rtf.IsReadOnly, actualState,
+                RTFToolbarItems.Redo, _rtf.CanUndo, _rtf.CanRedo));
         }
 
         /// <summary>
@@ -1565,17 +1565,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             {
                 ///////////////////////RTF Tools///////
                 recognitionToolbar.BeginUpdate();
-                recognitionToolbar.SetFont(RTFToolbarItems.ListFontName, _rtf.SelFontName.ToString());
-                recognitionToolbar.SetFont(RTFToolbarItems.ListFontSize, _rtf.SelFontSize.ToString());
-                this.SetEnabled(RTFToolbarItems.SetFontColor, !_isSimple);
+                recognitionToolbar.SetFont(RTFToolbarItems.FontName, _rtf.SelFontName.ToString());
+                recognitionToolbar.SetFont(RTFToolbarItems.FontSize, _rtf.SelFontSize.ToString());
+                this.SetEnabled(RTFToolbarItems.FontColor, !_isSimple);
 
                 new[]
                 {
                     new { Key = RTFToolbarItems.Bold, Value = (object)_rtf.SelBold },
                     new { Key = RTFToolbarItems.Italic, Value = (object)_rtf.SelItalic },
                     new { Key = RTFToolbarItems.Underline, Value = (object)_rtf.SelUnderline },
-                    new { Key = RTFToolbarItems.Strike, Value = (object)_rtf.SelStrikeThru },
-                    new { Key = RTFToolbarItems.BulletList, Value = (object)_rtf.SelBullet }
+                    new { Key = RTFToolbarItems.Strikeout, Value = (object)_rtf.SelStrikeThru },
+                    new { Key = RTFToolbarItems.Bullet, Value = (object)_rtf.SelBullet }
                 }.ForEach(_kvp =>
                 {
                     try
@@ -1588,11 +1588,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
                     catch (Exception) { }
                 });
 
-                try { recognitionToolbar.SetChecked(RTFToolbarItems.AlignParagraphLeft, _rtf.SelAlignment.ToString() == "0"); }
+                try { recognitionToolbar.SetChecked(RTFToolbarItems.AlignLeft, _rtf.SelAlignment.ToString() == "0"); }
                 catch { }
-                try { recognitionToolbar.SetChecked(RTFToolbarItems.AlignParagraphRight, _rtf.SelAlignment.ToString() == "1"); }
+                try { recognitionToolbar.SetChecked(RTFToolbarItems.AlignRight, _rtf.SelAlignment.ToString() == "1"); }
                 catch { }
-                try { recognitionToolbar.SetChecked(RTFToolbarItems.AlignParagraphCenter, _rtf.SelAlignment.ToString() == "2"); }
+                try { recognitionToolbar.SetChecked(RTFToolbarItems.AlignCenter, _rtf.SelAlignment.ToString() == "2"); }
                 catch { }
 
                 try { recognitionToolbar.SetChecked(RecorderToolbarItems.DebugCopyIdxFile, IsDebugCopyIdxFile); }
@@ -1646,7 +1646,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
                     _rtf.Undo();
                     IsDocumentModified = true;
                     break;
-                case RTFToolbarItems.OneLevelUndo:
+                case RTFToolbarItems.Redo:
                     _rtf.Redo();
                     IsDocumentModified = true;
                     break;
@@ -1662,29 +1662,29 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
                     _rtf.ChangeSelectionUnderline();
                     IsDocumentModified = true;
                     break;
-                case RTFToolbarItems.Strike:
+                case RTFToolbarItems.Strikeout:
                     _rtf.ChangeSelectionStrikeout();
                     IsDocumentModified = true;
                     break;
-                case RTFToolbarItems.AlignParagraphLeft:
+                case RTFToolbarItems.AlignLeft:
                     _rtf.ChangeSelectionAlignment(RichTextLib.SelAlignmentConstants.rtfLeft);
-                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignParagraphCenter, false);
-                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignParagraphRight, false);
+                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignCenter, false);
+                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignRight, false);
                     IsDocumentModified = true;
                     break;
-                case RTFToolbarItems.AlignParagraphCenter:
+                case RTFToolbarItems.AlignCenter:
                     _rtf.ChangeSelectionAlignment(RichTextLib.SelAlignmentConstants.rtfCenter);
-                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignParagraphLeft, false);
-                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignParagraphRight, false);
+                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignLeft, false);
+                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignRight, false);
                     IsDocumentModified = true;
                     break;
-                case RTFToolbarItems.AlignParagraphRight:
+                case RTFToolbarItems.AlignRight:
                     _rtf.ChangeSelectionAlignment(RichTextLib.SelAlignmentConstants.rtfRight);
-                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignParagraphLeft, false);
-                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignParagraphCenter, false);
+                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignLeft, false);
+                    recognitionToolbar.SetChecked(RTFToolbarItems.AlignCenter, false);
                     IsDocumentModified = true;
                     break;
-                case RTFToolbarItems.BulletList:
+                case RTFToolbarItems.Bullet:
                     _rtf.ChangeSelectionBullet();
                     IsDocumentModified = true;
                     break;

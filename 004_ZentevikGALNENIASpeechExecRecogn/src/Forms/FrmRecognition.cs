@@ -20,12 +20,9 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Resources;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel;
 using SpeechExec.Core.UI.WinForms.Forms;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers;
-using SpeechExec.Core.UI.Resources;
 using SpeechExec.Core.UI.WinForms.Styling;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel.Dialog;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Data;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Offline.Adaptation;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Offline.UI.Adaptation.Forms;
@@ -34,7 +31,6 @@ using Zentevik.GALNENIA.SpeechExec.Recognition.Dragon;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Dragon.Exceptions;
 using static Zentevik.GALNENIA.SpeechExec.Trace;
 using SpeechExec.Core.UI.Help;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Model;
 using SpExec.Core.UI.Resources;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms

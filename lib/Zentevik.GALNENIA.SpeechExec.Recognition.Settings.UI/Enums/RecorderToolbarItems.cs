@@ -96,6 +96,10 @@ namespace SpeechExec.Recognition.Settings.UI.Enums
         finish,
         suspend,
         close,
-        help
+        help,
+        // Items the recognition control shows, hides or checks, for which the toolbar has no tool
+        Config,
+        Quit,
+        DebugCopyIdxFile
     }
 }

@@ -92,5 +92,41 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Resources {
         public static string MENU_CAPTION_HELP {
             get { return ResourceManager.GetString("MENU_CAPTION_HELP", Culture); }
         }
+
+        public static string VOLUME {
+            get { return ResourceManager.GetString("VOLUME", Culture); }
+        }
+
+        public static string SPEED {
+            get { return ResourceManager.GetString("SPEED", Culture); }
+        }
+
+        public static string TONE {
+            get { return ResourceManager.GetString("TONE", Culture); }
+        }
+
+        public static string BALANCE {
+            get { return ResourceManager.GetString("BALANCE", Culture); }
+        }
+
+        public static string TOOL_CAPTION_FINISH {
+            get { return ResourceManager.GetString("TOOL_CAPTION_FINISH", Culture); }
+        }
+
+        public static string BUTTON_TOOLTIP_FINISH {
+            get { return ResourceManager.GetString("BUTTON_TOOLTIP_FINISH", Culture); }
+        }
+
+        public static string TOOL_CAPTION_SENDTOCORRECTION {
+            get { return ResourceManager.GetString("TOOL_CAPTION_SENDTOCORRECTION", Culture); }
+        }
+
+        public static string TOOL_CAPTION_CANCEL {
+            get { return ResourceManager.GetString("TOOL_CAPTION_CANCEL", Culture); }
+        }
+
+        public static string TOOL_CAPTION_CLOSE {
+            get { return ResourceManager.GetString("TOOL_CAPTION_CLOSE", Culture); }
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Dragon.Engine;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Models;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
 {
@@ -9,6 +10,24 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
     {
         /// <summary>Set by tools that change Dragon's settings, so that the wrapper leaves Dragon's compatibility module as it is.</summary>
         public static bool DenyCompatibilityModuleReparation { get; set; }
+
+        /// <summary>Ends the engine at once (at system shutdown or after a hang). The stand-in engine runs no process of its own,
+        /// so this ends the online recognizer's session.</summary>
+        public static void KillDragon()
+        {
+            KillDragon(0, false);
+        }
+
+        /// <summary>Ends the engine at once; the stand-in engine has no process to wait for or restart, so both values go unused.</summary>
+        public static void KillDragon(int timeout, bool restart)
+        {
+            OnlineRecognizerModel.I.Deinitialize();
+        }
+
+        /// <summary>Closes the engine's correction window if it is open; the stand-in engine shows none.</summary>
+        public void HideDragonCorrectionWindow()
+        {
+        }
 
         /// <summary>Points the installed Dragon (the newest environment) at the given roaming profile location. Returns 0 when done.</summary>
         public int UpdateRoamingSettings(string roamingLocation)
