@@ -21,13 +21,8 @@ namespace SpExec.Core.UI.Wpf.Mvvm.Foundation
             where TTarget : ObservableObject
             where TSource : INotifyPropertyChanged
         {
-            string sourceName = sourceProperty.GetPropertyName();
             string dependentName = dependentProperty.GetPropertyName();
-            source.PropertyChanged += (sender, e) =>
-            {
-                if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == sourceName)
-                    target.RaisePropertyChanged(dependentName);
-            };
+            PropertyChangeListener.OnChange(source, sourceProperty.GetPropertyName(), () => target.RaisePropertyChanged(dependentName));
         }
     }
 }

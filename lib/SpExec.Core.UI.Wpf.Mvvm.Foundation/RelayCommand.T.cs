@@ -60,12 +60,7 @@ namespace SpExec.Core.UI.Wpf.Mvvm.Foundation
         public RelayCommand<T> ListenOn<TSource, TProperty>(TSource source, Expression<Func<TSource, TProperty>> property)
             where TSource : INotifyPropertyChanged
         {
-            string name = property.GetPropertyName();
-            source.PropertyChanged += (sender, e) =>
-            {
-                if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == name)
-                    RaiseCanExecuteChanged();
-            };
+            PropertyChangeListener.OnChange(source, property.GetPropertyName(), RaiseCanExecuteChanged);
             return this;
         }
     }
