@@ -1,20 +1,47 @@
-// Stand-in for the SpeechExec audio engine (sound card playback and recording, device buttons):
-// it keeps the engine's state, position, length, record mode and selection and tells of each
-// change through the engine's events, so the recorder's view model runs; it plays and records no sound.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using SoundCard;
+using SpeechMikeDevices;
 using SpExec.Recorder.Types.Audio;
+using SpExec.Recorder.Types.UI;
+using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
+using Zentevik.GALNENIA.SpeechExec.Shared;
 
 namespace Zentevik.GALNENIA.SpeechExec.AudioManager
 {
+    /// <summary>
+    /// The audio engine of the recorder: it opens, creates, edits and saves the dictation's sound, plays and records
+    /// it through the sound card (insert, overwrite or append), keeps the selection, index markers and spoken
+    /// instructions, takes the buttons of the control devices and tells of every change through its events.
+    /// </summary>
     public class AudioManager
     {
+        /// <summary>How many times faster than playback the sound winds.</summary>
+        private const int WindingFactor = 10;
+
+        private readonly object _lock = new object();
+        private readonly SoundDevice _device = new SoundDevice();
+        private readonly Dictionary<AudioControlDeviceEvent, bool> _defaultDeviceHandling = new Dictionary<AudioControlDeviceEvent, bool>();
+        private readonly Dictionary<UIControlEvent, bool> _defaultUIControlHandling = new Dictionary<UIControlEvent, bool>();
+        private DictationSound _sound;
         private AudioState _state = AudioState.Close;
         private int _soundPosition;
         private int _selectionStart = -1;
         private int _selectionEnd = -1;
         private RecordMode _recordMode = RecordMode.Insert;
         private bool _deleteHappened;
+        private int[] _recordedInstruction;
+        private byte[] _deletedSound;
+        private int _deletedAt;
+        private bool _deviceControlActive;
+        private int _playEnd = int.MaxValue;
+
+        public AudioManager()
+        {
+            _device.Tick += () => { lock (_lock) Advance(); };
+        }
 
         public event Action<AudioState> AudioStateChanged;
         public event Action<int> SoundLengthChanged;
@@ -30,6 +57,9 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
         public event Action<bool> IsDictationOpenedReadOnlyChanged;
         public event Action<AudioControlDeviceEvent, AudioControlDeviceType> AudioControlDeviceEventOccured;
 
+        /// <summary>A button of a control device as the device reports it, while the device control is active.</summary>
+        public event Action<SpeechMikeControlDeviceEvent> DeviceButtonPressed;
+
         public AudioSettingsFeatures AudioSettingsFeatures { get; } = new AudioSettingsFeatures();
 
         public SpecialInstruction SpecialInstruction { get; } = new SpecialInstruction();
@@ -42,12 +72,31 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
 
         public string FileName { get; private set; }
 
-        public int SoundLength { get; private set; }
+        public int SoundLength => _sound == null ? 0 : _sound.Length;
 
-        public short AudioChannelNumber { get; private set; } = 1;
+        public short AudioChannelNumber => _sound == null ? (short)1 : _sound.Channels;
+
+        /// <summary>Whether the sound, its markers or instructions changed since it was opened or saved.</summary>
+        public bool IsModified { get; private set; }
 
         /// <summary>The start and end positions (rows 0 and 1) of each spoken instruction; null when the file has none.</summary>
-        public int[,] SpokenInstructions { get; private set; }
+        public int[,] SpokenInstructions
+        {
+            get
+            {
+                if (_sound == null || _sound.SpokenInstructions.Count == 0)
+                    return null;
+                var positions = new int[2, _sound.SpokenInstructions.Count];
+                for (int n = 0; n < _sound.SpokenInstructions.Count; n++)
+                {
+                    positions[0, n] = _sound.SpokenInstructions[n][0];
+                    positions[1, n] = _sound.SpokenInstructions[n][1];
+                }
+                return positions;
+            }
+        }
+
+        public int[] IndexMarkers => _sound == null ? new int[0] : _sound.IndexMarkers.OrderBy(m => m).ToArray();
 
         public bool IsRecorder { get; set; }
 
@@ -116,55 +165,226 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             }
         }
 
+        /// <summary>Creates an empty dictation file of the format and opens it.</summary>
+        public void New(string filePath, WAVEFORMATEX format)
+        {
+            DictationSound.Create(filePath, format).Save(filePath);
+            Open(filePath);
+        }
+
         /// <summary>Opens the dictation file; a read-only file is opened for playback only.</summary>
         public void Open(string filePath)
         {
-            FilePath = filePath;
-            FileName = Path.GetFileName(filePath);
-            FilePathChanged?.Invoke(FilePath);
-            FileNameChanged?.Invoke(FileName);
-            IsDictationOpenedReadOnly = File.Exists(filePath) && new FileInfo(filePath).IsReadOnly;
-            IsDictationOpenedReadOnlyChanged?.Invoke(IsDictationOpenedReadOnly);
-            SoundLength = 0;
-            SoundLengthChanged?.Invoke(SoundLength);
-            SoundPosition = 0;
-            SpokenInstructionChanged?.Invoke();
-            SetState(AudioState.Stop);
+            lock (_lock)
+            {
+                DictationSound sound = DictationSound.Load(filePath);
+                Halt();
+                _sound = sound;
+                _deletedSound = null;
+                IsModified = false;
+                FilePath = filePath;
+                FileName = Path.GetFileName(filePath);
+                FilePathChanged?.Invoke(FilePath);
+                FileNameChanged?.Invoke(FileName);
+                IsDictationOpenedReadOnly = new FileInfo(filePath).IsReadOnly;
+                IsDictationOpenedReadOnlyChanged?.Invoke(IsDictationOpenedReadOnly);
+                AudioChannelNumberChanged?.Invoke(AudioChannelNumber);
+                SoundLengthChanged?.Invoke(SoundLength);
+                _soundPosition = -1;
+                SoundPosition = 0;
+                SpokenInstructionChanged?.Invoke();
+                SetState(AudioState.Stop);
+            }
         }
 
-        public void Play() => SetState(AudioState.Playback);
+        public void Play()
+        {
+            lock (_lock)
+            {
+                if (_sound == null)
+                    return;
+                Halt();
+                if (SoundPosition >= SoundLength)
+                    SoundPosition = 0;
+                _playEnd = int.MaxValue;
+                Run(AudioState.Playback);
+            }
+        }
 
-        public void Stop() => SetState(AudioState.Stop);
+        /// <summary>Plays the part between the positions (ms) and stops at its end.</summary>
+        public void PlayFromTo(int from, int to)
+        {
+            lock (_lock)
+            {
+                if (_sound == null)
+                    return;
+                Halt();
+                SoundPosition = from;
+                _playEnd = to;
+                Run(AudioState.Playback);
+            }
+        }
 
-        public void Record() => SetState(AudioState.Record);
+        public void Stop()
+        {
+            lock (_lock)
+            {
+                if (_sound == null)
+                    return;
+                Halt();
+                SetState(AudioState.Stop);
+            }
+        }
 
-        public void FastRewind() => SetState(AudioState.FastRewindControl);
+        /// <summary>Records at the position in the record mode; appending (or a forced append) records at the end.</summary>
+        public void Record()
+        {
+            lock (_lock)
+                StartRecording(AudioState.Record);
+        }
 
-        public void FastForward() => SetState(AudioState.FastForwardControl);
+        /// <summary>Keeps the recording ready to go on where it stopped.</summary>
+        public void RecordPause()
+        {
+            lock (_lock)
+            {
+                if (_sound == null)
+                    return;
+                Halt();
+                SetState(AudioState.RecordPause);
+            }
+        }
 
-        public void RecordSpokenInstruction() => SetState(AudioState.SpokenInstructionRecording);
+        /// <summary>Records a spoken instruction at the position; it ends with the next stop or record.</summary>
+        public void RecordSpokenInstruction()
+        {
+            lock (_lock)
+                StartRecording(AudioState.SpokenInstructionRecording);
+        }
 
-        /// <summary>Index markers are kept in the audio file, which this stand-in does not write.</summary>
         public void RecordIndexMarker()
         {
+            lock (_lock)
+            {
+                if (_sound == null || IsDictationOpenedReadOnly || _sound.IndexMarkers.Contains(SoundPosition))
+                    return;
+                _sound.IndexMarkers.Add(SoundPosition);
+                IsModified = true;
+            }
+        }
+
+        /// <summary>Moves to the next (or previous) spoken instruction or index marker.</summary>
+        public void GoToMark(bool next)
+        {
+            lock (_lock)
+            {
+                if (_sound == null)
+                    return;
+                Halt();
+                IEnumerable<int> marks = _sound.IndexMarkers.Concat(_sound.SpokenInstructions.Select(i => i[0]));
+                int position = SoundPosition;
+                int[] found = next ? marks.Where(m => m > position).OrderBy(m => m).Take(1).ToArray()
+                                   : marks.Where(m => m < position).OrderByDescending(m => m).Take(1).ToArray();
+                if (found.Length > 0)
+                    SoundPosition = found[0];
+                SetState(AudioState.Stop);
+            }
+        }
+
+        public void FastRewind()
+        {
+            lock (_lock)
+            {
+                if (_sound == null)
+                    return;
+                Halt();
+                Run(AudioState.FastRewindControl);
+            }
+        }
+
+        public void FastForward()
+        {
+            lock (_lock)
+            {
+                if (_sound == null)
+                    return;
+                Halt();
+                Run(AudioState.FastForwardControl);
+            }
         }
 
         public void Home() => SoundPosition = 0;
 
         public void End() => SoundPosition = SoundLength;
 
-        /// <summary>The stand-in holds no audio to write.</summary>
+        /// <summary>Writes the sound and its markers to the file.</summary>
         public void Save()
         {
+            lock (_lock)
+            {
+                if (_sound == null || IsDictationOpenedReadOnly)
+                    return;
+                Halt();
+                _sound.Save(FilePath);
+                IsModified = false;
+            }
         }
 
-        public void Finish() => SetState(AudioState.Close);
+        /// <summary>The window's finish: saves and closes the dictation, unless the host finishes it itself.</summary>
+        public void Finish() => SaveAndClose(UIControlEvent.Finish);
 
-        public void Suspend() => SetState(AudioState.Close);
+        public void Suspend() => SaveAndClose(UIControlEvent.Suspend);
 
-        public void Exit() => SetState(AudioState.Close);
+        /// <summary>The window's exit: closes the dictation without saving, unless the host closes it itself.</summary>
+        public void Exit()
+        {
+            if (IsHandledHere(UIControlEvent.Exit))
+                Close();
+        }
 
-        public void CloseInUI() => SetState(AudioState.Close);
+        public void CloseInUI()
+        {
+            if (IsHandledHere(UIControlEvent.Close))
+                Close();
+        }
+
+        /// <summary>Closes the dictation without saving.</summary>
+        public void Close()
+        {
+            lock (_lock)
+            {
+                if (_sound == null)
+                    return;
+                Halt();
+                _sound = null;
+                _deletedSound = null;
+                SetState(AudioState.Close);
+            }
+        }
+
+        /// <summary>Whether the engine itself does what the window's button asks (else only its host does).</summary>
+        public void SetDefaultUIControlHandling(UIControlEvent uiControlEvent, bool isEnabled)
+        {
+            _defaultUIControlHandling[uiControlEvent] = isEnabled;
+        }
+
+        private bool IsHandledHere(UIControlEvent uiControlEvent)
+        {
+            bool handledHere;
+            return !_defaultUIControlHandling.TryGetValue(uiControlEvent, out handledHere) || handledHere;
+        }
+
+        private void SaveAndClose(UIControlEvent uiControlEvent)
+        {
+            if (!IsHandledHere(uiControlEvent))
+                return;
+            lock (_lock)
+            {
+                if (_sound != null && IsModified)
+                    Save();
+                Close();
+            }
+        }
 
         public void ClearSelection()
         {
@@ -172,31 +392,233 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             SelectionEnd = -1;
         }
 
+        /// <summary>Removes the selected part of the sound; the last removal can be undone.</summary>
         public void DeleteSelection()
         {
-            DeleteHappened = true;
-            ClearSelection();
+            lock (_lock)
+            {
+                if (_sound == null || IsDictationOpenedReadOnly || _selectionStart < 0 || _selectionEnd < 0 || _selectionStart == _selectionEnd)
+                    return;
+                Halt();
+                _deletedAt = Math.Min(_selectionStart, _selectionEnd);
+                _deletedSound = _sound.Cut(_deletedAt, Math.Max(_selectionStart, _selectionEnd));
+                SoundLengthChanged?.Invoke(SoundLength);
+                SoundPosition = _deletedAt;
+                IsModified = true;
+                SpokenInstructionChanged?.Invoke();
+                ClearSelection();
+                DeleteHappened = true;
+            }
         }
 
-        public void UndoDeleteSelection() => DeleteHappened = false;
+        public void UndoDeleteSelection()
+        {
+            lock (_lock)
+            {
+                if (_sound != null && _deletedSound != null)
+                {
+                    _sound.Insert(_deletedAt, _deletedSound);
+                    _deletedSound = null;
+                    SoundLengthChanged?.Invoke(SoundLength);
+                    SpokenInstructionChanged?.Invoke();
+                }
+                DeleteHappened = false;
+            }
+        }
 
-        /// <summary>No wireless SpeechMike is connected here, so none is out of range.</summary>
-        public bool CheckFirstSpeechMikeIsOutOfRange() => false;
+        /// <summary>Whether the first SpeechMike is a wireless one that has lost its base station.</summary>
+        public bool CheckFirstSpeechMikeIsOutOfRange()
+        {
+            return FootControlDevice.Connected.Count > 0 && FootControlDevice.Connected[0].IsOutOfRange;
+        }
 
+        /// <summary>Takes the control devices anew (after their settings changed).</summary>
         public void InitAudioControls()
         {
+            if (_deviceControlActive)
+            {
+                DeactivateDeviceControl();
+                ActivateDeviceControl();
+            }
         }
 
+        /// <summary>The control devices' buttons drive this engine from now on.</summary>
         public void ActivateDeviceControl()
         {
+            if (_deviceControlActive)
+                return;
+            _deviceControlActive = true;
+            SpeechMikeManager.I.Activate();
+            SpeechMikeManager.I.ButtonPressed += OnDeviceButton;
         }
 
         public void DeactivateDeviceControl()
         {
+            if (!_deviceControlActive)
+                return;
+            _deviceControlActive = false;
+            SpeechMikeManager.I.ButtonPressed -= OnDeviceButton;
         }
 
+        /// <summary>Whether the engine itself answers the device event (else only its host does).</summary>
         public void SetDefaultControlDeviceHandling(AudioControlDeviceEvent audioControlDeviceEvent, AudioControlDeviceType audioControlDeviceType, bool isEnabled)
         {
+            _defaultDeviceHandling[audioControlDeviceEvent] = isEnabled;
+        }
+
+        private void OnDeviceButton(SpeechMikeControlDeviceEvent button)
+        {
+            AudioControlDeviceEvent controlEvent;
+            switch (button)
+            {
+                case SpeechMikeControlDeviceEvent.Record:
+                    controlEvent = AudioControlDeviceEvent.RecordClick;
+                    break;
+                case SpeechMikeControlDeviceEvent.Play:
+                case SpeechMikeControlDeviceEvent.PlayStop:
+                    controlEvent = AudioControlDeviceEvent.StartOrPauseClick;
+                    break;
+                case SpeechMikeControlDeviceEvent.Stop:
+                    controlEvent = AudioControlDeviceEvent.StopPress;
+                    break;
+                case SpeechMikeControlDeviceEvent.REW:
+                    controlEvent = AudioControlDeviceEvent.FastRewindPress;
+                    break;
+                case SpeechMikeControlDeviceEvent.FWD:
+                    controlEvent = AudioControlDeviceEvent.FastForwardPress;
+                    break;
+                case SpeechMikeControlDeviceEvent.Insert:
+                    controlEvent = AudioControlDeviceEvent.RecordModeChanged;
+                    break;
+                case SpeechMikeControlDeviceEvent.Command:
+                    controlEvent = AudioControlDeviceEvent.SpokenInstructionRecord;
+                    break;
+                default:
+                    DeviceButtonPressed?.Invoke(button);
+                    return;
+            }
+            bool handledHere;
+            if (!_defaultDeviceHandling.TryGetValue(controlEvent, out handledHere) || handledHere)
+                HandleDeviceEvent(controlEvent);
+            AudioControlDeviceEventOccured?.Invoke(controlEvent, AudioControlDeviceType.Plugged);
+            DeviceButtonPressed?.Invoke(button);
+        }
+
+        private void HandleDeviceEvent(AudioControlDeviceEvent controlEvent)
+        {
+            switch (controlEvent)
+            {
+                case AudioControlDeviceEvent.RecordClick:
+                    if (State == AudioState.Record)
+                        Stop();
+                    else
+                        Record();
+                    break;
+                case AudioControlDeviceEvent.StartOrPauseClick:
+                    if (State == AudioState.Playback)
+                        Stop();
+                    else
+                        Play();
+                    break;
+                case AudioControlDeviceEvent.StopPress:
+                    Stop();
+                    break;
+                case AudioControlDeviceEvent.FastRewindPress:
+                    FastRewind();
+                    break;
+                case AudioControlDeviceEvent.FastForwardPress:
+                    FastForward();
+                    break;
+                case AudioControlDeviceEvent.RecordModeChanged:
+                    RecordMode = RecordMode == RecordMode.Insert ? RecordMode.Overwrite : RecordMode.Insert;
+                    break;
+                case AudioControlDeviceEvent.SpokenInstructionRecord:
+                    if (State == AudioState.SpokenInstructionRecording)
+                        Stop();
+                    else
+                        RecordSpokenInstruction();
+                    break;
+            }
+        }
+
+        private void StartRecording(AudioState state)
+        {
+            if (_sound == null || IsDictationOpenedReadOnly)
+                return;
+            Halt();
+            if (state == AudioState.Record && (ForceAppendMode || RecordMode == RecordMode.Append))
+                SoundPosition = SoundLength;
+            Run(state);
+        }
+
+        private void Run(AudioState state)
+        {
+            SetState(state);
+            _device.Start();
+        }
+
+        /// <summary>Stops the sound card after taking what it recorded or played until now.</summary>
+        private void Halt()
+        {
+            if (!_device.IsRunning)
+                return;
+            Advance();
+            _device.Stop();
+            _recordedInstruction = null;
+        }
+
+        private void Advance()
+        {
+            if (_sound == null || !_device.IsRunning)
+                return;
+            int elapsed = _device.TakeElapsedMilliseconds();
+            switch (_state)
+            {
+                case AudioState.Record:
+                case AudioState.SpokenInstructionRecording:
+                    WriteRecorded(elapsed);
+                    break;
+                case AudioState.Playback:
+                    Wind(elapsed, Math.Min(SoundLength, _playEnd));
+                    break;
+                case AudioState.FastForwardControl:
+                    Wind(elapsed * WindingFactor, SoundLength);
+                    break;
+                case AudioState.FastRewindControl:
+                    Wind(-elapsed * WindingFactor, 0);
+                    break;
+            }
+        }
+
+        /// <summary>Moves the position by the time; at the end (or the start, winding back) the sound card stops.</summary>
+        private void Wind(int milliseconds, int end)
+        {
+            int target = SoundPosition + milliseconds;
+            SoundPosition = milliseconds < 0 ? Math.Max(target, end) : Math.Min(target, end);
+            if (SoundPosition == end)
+            {
+                _device.Stop();
+                SetState(AudioState.Stop);
+            }
+        }
+
+        private void WriteRecorded(int milliseconds)
+        {
+            int position = _sound.ToMilliseconds(_sound.ToBytes(SoundPosition));
+            int length = _sound.Record(position, milliseconds, RecordMode == RecordMode.Overwrite && _state == AudioState.Record);
+            if (length == 0)
+                return;
+            if (_state == AudioState.SpokenInstructionRecording && _recordedInstruction == null)
+            {
+                _recordedInstruction = new[] { position, position + length };
+                _sound.SpokenInstructions.Add(_recordedInstruction);
+                _sound.SpokenInstructions.Sort((a, b) => a[0].CompareTo(b[0]));
+            }
+            IsModified = true;
+            SoundLengthChanged?.Invoke(SoundLength);
+            SoundPosition = position + length;
+            if (_state == AudioState.SpokenInstructionRecording)
+                SpokenInstructionChanged?.Invoke();
         }
 
         private void SetState(AudioState state)

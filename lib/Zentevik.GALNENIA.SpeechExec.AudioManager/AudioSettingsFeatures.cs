@@ -1,15 +1,17 @@
-// Part of the audio engine stand-in (see AudioManager.cs): the playback and recording settings.
 using System;
+using System.Diagnostics;
 using SpExec.Recorder.Types.Audio;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
 
 namespace Zentevik.GALNENIA.SpeechExec.AudioManager
 {
+    /// <summary>The playback and recording settings of the engine; the levels run from 0 to 100 (50 is normal speed and tone).</summary>
     public class AudioSettingsFeatures
     {
         private int _volume = 50;
         private int _balance;
-        private int _speed;
-        private int _tone;
+        private int _speed = 50;
+        private int _tone = 50;
         private int _recordingVolume = 50;
         private AudioChannelMode _channelMode = AudioChannelMode.Mono;
 
@@ -20,15 +22,15 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
         public event Action<int> RecordingVolumeChanged;
         public event Action<AudioChannelMode> ChannelModeChanged;
 
-        public int Volume { get { return _volume; } set { _volume = value; VolumeChanged?.Invoke(value); } }
+        public int Volume { get { return _volume; } set { _volume = Level(value); VolumeChanged?.Invoke(_volume); } }
 
         public int Balance { get { return _balance; } set { _balance = value; BalanceChanged?.Invoke(value); } }
 
-        public int Speed { get { return _speed; } set { _speed = value; SpeedChanged?.Invoke(value); } }
+        public int Speed { get { return _speed; } set { _speed = Level(value); SpeedChanged?.Invoke(_speed); } }
 
-        public int Tone { get { return _tone; } set { _tone = value; ToneChanged?.Invoke(value); } }
+        public int Tone { get { return _tone; } set { _tone = Level(value); ToneChanged?.Invoke(_tone); } }
 
-        public int RecordingVolume { get { return _recordingVolume; } set { _recordingVolume = value; RecordingVolumeChanged?.Invoke(value); } }
+        public int RecordingVolume { get { return _recordingVolume; } set { _recordingVolume = Level(value); RecordingVolumeChanged?.Invoke(_recordingVolume); } }
 
         public AudioChannelMode ChannelMode { get { return _channelMode; } set { _channelMode = value; ChannelModeChanged?.Invoke(value); } }
 
@@ -38,9 +40,17 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
 
         public bool SpeechMikePremium_AutoStopAfterPutOnDesk { get; set; }
 
-        /// <summary>The engine's sound device dialog; the stand-in has no sound devices to show.</summary>
+        /// <summary>Opens the system's sound and audio devices settings (the command the common settings name).</summary>
         public void ShowPreferencesDialog(int parentWindowHandle, bool isRecorder)
         {
+            string command = CommonRegistrySettings.CommonInstance.SoundsAndAudioDevicesControl.Trim();
+            int space = command.IndexOf(' ');
+            Process.Start(space < 0 ? command : command.Substring(0, space), space < 0 ? "" : command.Substring(space + 1));
+        }
+
+        private static int Level(int value)
+        {
+            return Math.Max(0, Math.Min(100, value));
         }
     }
 }

@@ -18,6 +18,19 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             get { return s_instance; }
         }
 
+        private SpeechMikeManager()
+        {
+            FootControlDevice.PedalPressed += (device, pedal) =>
+            {
+                var button = (SpeechMikeControlDeviceEvent)device.GetPedalEvent((int)SpeechMikeDeviceID.FootControlNormal, pedal);
+                if (button != SpeechMikeControlDeviceEvent.None)
+                    ButtonPressed?.Invoke(button);
+            };
+        }
+
+        /// <summary>A button or pedal was pressed: the event the device has stored for it.</summary>
+        public event Action<SpeechMikeControlDeviceEvent> ButtonPressed;
+
         // The device SDK here has a fixed device list and no barcode scanner: these are never raised.
         public event Action<string> BarcodeScanned;
         public event Action<SpeechMikeDeviceInfo> DeviceConnected;

@@ -59,6 +59,18 @@ namespace SpeechMikeDevices
             _pedalEvents[configuration * 16 + pedal] = code;
         }
 
+        /// <summary>Whether a wireless device has lost its base station; a wired foot control never has.</summary>
+        public bool IsOutOfRange { get; set; }
+
+        /// <summary>Raised when a pedal of a connected device is pressed, with the pedal's number (1 to 4).</summary>
+        public static event Action<FootControlDevice, int> PedalPressed;
+
+        /// <summary>The user presses the pedal.</summary>
+        public void PressPedal(int pedal)
+        {
+            PedalPressed?.Invoke(this, pedal);
+        }
+
         /// <summary>Back to the state as shipped: no pedal event stored.</summary>
         public void Reset()
         {

@@ -16,6 +16,7 @@ namespace SpeechExec.Tests.RecorderUIWpf
             Assert.False(vm.PlayCommand.CanExecute(null));
 
             vm.FilePath = Path.Combine(Path.GetTempPath(), "dictation.dss");
+            File.WriteAllBytes(vm.FilePath, new byte[0]);
             Assert.True(vm.OpenCommand.CanExecute(null));
             vm.OpenCommand.Execute(null);
             Assert.Equal(AudioState.Stop, vm.State);
