@@ -79,12 +79,12 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
         /// <summary>Whether the sound, its markers or instructions changed since it was opened or saved.</summary>
         public bool IsModified { get; private set; }
 
-        /// <summary>The start and end positions (rows 0 and 1) of each spoken instruction; null when the file has none.</summary>
+        /// <summary>The start and end positions (rows 0 and 1) of each spoken instruction; null when no dictation is open.</summary>
         public int[,] SpokenInstructions
         {
             get
             {
-                if (_sound == null || _sound.SpokenInstructions.Count == 0)
+                if (_sound == null)
                     return null;
                 var positions = new int[2, _sound.SpokenInstructions.Count];
                 for (int n = 0; n < _sound.SpokenInstructions.Count; n++)

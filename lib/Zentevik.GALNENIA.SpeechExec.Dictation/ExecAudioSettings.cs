@@ -39,7 +39,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
         /// <summary>The recorder shows the settings the worklist gave it rather than its own.</summary>
         public bool DisplaySettingsFromSpeechExec { get; set; }
 
-        public bool SpeechMikePremium_AutoStopAfterPutOnDesk { get; set; }
+        public bool SpeechMikePremium_AutoStopAfterPutOnDesk { get { return Features.SpeechMikePremium_AutoStopAfterPutOnDesk; } set { Features.SpeechMikePremium_AutoStopAfterPutOnDesk = value; } }
 
         public int PreferredPlaybackDeviceId { get; set; } = -1;
 

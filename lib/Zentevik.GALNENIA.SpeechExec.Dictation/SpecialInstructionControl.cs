@@ -2,7 +2,7 @@ using SpExec.Recorder.Types.Audio;
 
 namespace Zentevik.GALNENIA.SpeechExec.Dictation
 {
-    /// <summary>The special instruction of the open dictation; it hands on to the audio engine stand-in.</summary>
+    /// <summary>The special instruction of the open dictation; it hands on to the audio engine.</summary>
     public class SpecialInstructionControl
     {
         private readonly AudioManager.SpecialInstruction m_instruction;
@@ -21,10 +21,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
             set { m_instruction.FileName = value; }
         }
 
-        /// <summary>The length (ms) of the instruction; the engine stand-in records no sound, so it is 0.</summary>
+        /// <summary>The length (ms) of the instruction.</summary>
         public int FileLength
         {
-            get { return 0; }
+            get { return m_instruction.FileLength; }
         }
 
         /// <summary>Whether an instruction was recorded since the last save.</summary>
@@ -38,6 +38,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
 
         public void Save()
         {
+            m_instruction.Save();
             FileModified = false;
         }
 

@@ -107,6 +107,7 @@ public sealed class PlayRecController
             initializeLicensing();
         }
         m_Inst.initInstance();
+        m_Inst.registerEventHandlers();
     }
 
     /// <summary>
@@ -628,6 +629,7 @@ public sealed class PlayRecController
     internal void prStartNewSequence()
     {
         Trace.LogEnter("PlayRecController", "prStartNewSequence");
+        ((m_dict.ExtendedCustomControl as System.Windows.FrameworkElement)?.DataContext as SpExec.Recorder.Extended.UI.Wpf.ViewModels.SequencedRecordingVM)?.StartNewSequenceCommand.ExecuteIfEnabled();
     }
     #endregion
 
@@ -700,6 +702,10 @@ public sealed class PlayRecController
             m_dict.SpecialInstruction.FileName = "";
 
         setUserLabels(playRecStartInfo.DictationFileSpec);
+
+        // the sequenced recording panel (028), when the caller opens one, sits in the recorder window
+        m_dict.ExtendedCustomControl = playRecStartInfo.SequencedRecorderControl;
+        m_dict.SequencedRecording = playRecStartInfo.SequencedRecorderControl != null;
 
         m_dict.ShowAppendModeOnToolbar = true;
         m_dict.ForceAppendMode = false;
