@@ -5,6 +5,8 @@ using System.Windows.Threading;
 using System.Collections.Specialized;
 using System.IO; //kell a Path hasznalatahoz
 
+using Zentevik.GALNENIA.SpeechExec.Common.Audio;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Common;
@@ -14,6 +16,7 @@ using Zentevik.GALNENIA.SpeechExec.Core.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.DictPropUI;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
+using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions.FileOperation;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Constants;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
@@ -306,6 +309,82 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
 
                 GC.Collect(); //ha az M4a-bol atmentem ideiglenes konyvtaerba a WAV-ot, akkor ahhoz hozza kell kotveodni a simple lejatszonak, de nem szabadulna fel, ezert GC.Collect()
             }
+        }
+
+        /// <summary>
+        /// Creates a new dictation (numbered by the file counter, in the recording format of the settings) in the
+        /// author's suspended folder and records it in the recorder.
+        /// </summary>
+        internal static void createNewDictation() {
+            Trace.LogEnter("FunctionalityHandlers", "createNewDictation");
+            try {
+                WAVEFORMATEX format = UserSettController.QuickAccess.NewDict_WAVAudioFormatBinary.WaveFormatEX;
+                string dictFileSpec = Path.Combine(UserSettController.QuickAccess.AUTH_SUSPENDED_FOLDER_PATH,
+                    WorkflowManager.generatePaddedCounterString(UserSettController.I.getIntItem(SettingIDs.NewDict_FileCounterValue).IntValue)
+                    + "." + AudioFormatHelper.getFileExtensionByAudioFormat(format).ToLower());
+                UserSettController.I.increaseFileCounter();
+                PlayRecController.I.createNewDictationFile(dictFileSpec, format, "");
+                DictContWrapper.DictFileMan.CreateXMLFile(dictFileSpec);
+                recordOrTranscribeDictation(dictFileSpec, true, enNewDictRecordingState.RECORD);
+            } catch (Exception ex) {
+                ErrorHelper.ShowErrorMessage(ex);
+            }
+        }
+
+        /// <summary>Records on in the selected dictation (the author continues it).</summary>
+        internal static void recordSelectedDictation() {
+            Trace.LogEnter("FunctionalityHandlers", "recordSelectedDictation");
+            recordOrTranscribeSelectedDictation(true);
+        }
+
+        /// <summary>Opens the selected dictation in the player window to transcribe it.</summary>
+        internal static void transcribeSelectedDictation() {
+            Trace.LogEnter("FunctionalityHandlers", "transcribeSelectedDictation");
+            recordOrTranscribeSelectedDictation(false);
+        }
+
+        private static void recordOrTranscribeSelectedDictation(bool recording) {
+            try {
+                string sDictFileSpec = (MainGridController.ActiveController as FileListController)?.SelectedDictationFileSpec;
+                if (!string.IsNullOrEmpty(sDictFileSpec)) {
+                    recordOrTranscribeDictation(sDictFileSpec, recording, enNewDictRecordingState.STOP);
+                }
+            } catch (Exception ex) {
+                ErrorHelper.ShowErrorMessage(ex);
+            }
+        }
+
+        /// <summary>
+        /// Opens the dictation in the recorder (recording) or the player window (transcribing). While the window is open the
+        /// dictation is in progress; finish and suspend in the window give it their state, cancel gives it back the state it had.
+        /// </summary>
+        internal static PlayRecResult recordOrTranscribeDictation(string dictFileSpec, bool recording, enNewDictRecordingState recordingState) {
+            Trace.LogEnter("FunctionalityHandlers", "recordOrTranscribeDictation", "{0}, {1}", dictFileSpec, recording);
+            enDictationState closingState = WorkflowManager.setDictationState(dictFileSpec,
+                recording ? enDictationState.DictationInProgress : enDictationState.TranscriptionInProgress, false, null, false).OldDictationState;
+            PlayRecCancelEventHandler onFinish = e => closingState = recording ? enDictationState.DictationFinished : enDictationState.TranscriptionFinished;
+            PlayRecCancelEventHandler onSuspend = e => closingState = recording ? enDictationState.DictationSuspended : enDictationState.TranscriptionSuspended;
+
+            PlayRecStartingInfo pInfo = new PlayRecStartingInfo();
+            pInfo.DictationFileSpec = dictFileSpec;
+            pInfo.DictationProperty = DictContWrapper.getDictationPropertyObject(dictFileSpec);
+            pInfo.SpecialInstructionFileSpec = new WorkflowManager.DictFiles(dictFileSpec).OrigSpecInstrFileSpec;
+            pInfo.NewDictationRecordingState = recordingState;
+            pInfo.WLWindowVisibleBeforeRecStart = !WorklistMainClass.I.NormalMainForm.Minimized;
+
+            PlayRecResult result;
+            PlayRecController.I.FinishClicked += onFinish;
+            PlayRecController.I.SuspendClicked += onSuspend;
+            try {
+                PlayRecController.I.UpdateHotkeys(UserSettController.I.getAllHotkeyItems());
+                result = recording ? PlayRecController.I.recordFile(pInfo) : PlayRecController.I.playFileVisible(pInfo);
+            } finally {
+                PlayRecController.I.FinishClicked -= onFinish;
+                PlayRecController.I.SuspendClicked -= onSuspend;
+            }
+            WorkflowManager.setDictationState(dictFileSpec, closingState, false, null, false);
+            WorkflowManager.updateXMLFromSoundFile(pInfo.DictationProperty.XMLFileName, dictFileSpec, false, result);
+            return result;
         }
 
         private static void ConvertM4aToWavIfNecessary(string dictFileSpec, ref string m4aGuidTempFolder, ref string m4aWavXmlSpec, PlayRecStartingInfo pInfo)

@@ -21,6 +21,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 		internal static readonly FunctionalityID MNU_FILE_MINIMIZE_APP = new FunctionalityID("MNU_FILE_MINIMIZE_APP");
 		internal static readonly FunctionalityID MNU_FILE_EXIT_APP = new FunctionalityID("MNU_FILE_EXIT_APP");
 		internal static readonly FunctionalityID MNU_FILE_OPEN_DICTATION = new FunctionalityID("MNU_FILE_OPEN_DICTATION");
+		internal static readonly FunctionalityID MNU_FILE_NEW_DICTATION = new FunctionalityID("MNU_FILE_NEW_DICTATION");
+		internal static readonly FunctionalityID MNU_FILE_CONTINUE_DICTATION = new FunctionalityID("MNU_FILE_CONTINUE_DICTATION");
+		internal static readonly FunctionalityID MNU_FILE_TRANSCRIBE_DICTATION = new FunctionalityID("MNU_FILE_TRANSCRIBE_DICTATION");
 		internal static readonly FunctionalityID MNU_FILE_SEND_NOW = new FunctionalityID("MNU_FILE_SEND_NOW");
 		internal static readonly FunctionalityID MNU_EDIT_DELETE_DICT = new FunctionalityID("MNU_EDIT_DELETE_DICT");
 		internal static readonly FunctionalityID MNU_EDIT_RENAME_DICT = new FunctionalityID("MNU_EDIT_RENAME_DICT");

@@ -49,6 +49,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
       FunctionalityBindings.Add(MainFunctionality.OpenDictation,
         new FunctionalityBinding(FunctionalityID.MNU_FILE_OPEN_DICTATION.ID, FunctionalityHandlers.openSimplePlayer));
 
+      FunctionalityBindings.Add(MainFunctionality.CreateNewDigitalDictation,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_NEW_DICTATION.ID, FunctionalityHandlers.createNewDictation));
+
+      FunctionalityBindings.Add(MainFunctionality.Continue,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_CONTINUE_DICTATION.ID, FunctionalityHandlers.recordSelectedDictation));
+
+      FunctionalityBindings.Add(MainFunctionality.TranscribeDictation,
+        new FunctionalityBinding(FunctionalityID.MNU_FILE_TRANSCRIBE_DICTATION.ID, FunctionalityHandlers.transcribeSelectedDictation));
+
       FunctionalityBindings.Add(MainFunctionality.SendNow,
         new FunctionalityBinding(FunctionalityID.MNU_FILE_SEND_NOW.ID, FunctionalityHandlers.sendNow));
 
