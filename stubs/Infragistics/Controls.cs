@@ -210,8 +210,10 @@ namespace Infragistics.Win.UltraWinEditors
 {
     using Infragistics.Win.UltraWinMaskedEdit;
 
-    public class UltraTextEditor : TextBox, ISupportStyling
+    public class UltraTextEditor : TextBox, ISupportStyling, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public Appearance Appearance { get; set; } = new Appearance();
         public bool AlwaysInEditMode { get; set; }
         public new UIElementBorderStyle BorderStyle
@@ -353,9 +355,16 @@ namespace Infragistics.Win.UltraWinTabControl
         public UltraTabSharedControlsPage SharedControlsPage
         {
             get => m_shared;
-            set { m_shared = value; Sync(); }
+            set
+            {
+                // Controls the designer shared before naming the page move onto it.
+                if (m_shared != null && value != null && m_shared != value)
+                    foreach (Control c in m_shared.Controls.Cast<Control>().ToList()) value.Controls.Add(c);
+                m_shared = value;
+                Sync();
+            }
         }
-        public Control.ControlCollection SharedControls => m_shared?.Controls;
+        public Control.ControlCollection SharedControls => (m_shared ?? (m_shared = new UltraTabSharedControlsPage())).Controls;
         public UltraTabControlStyle Style
         {
             get => m_style;

@@ -109,6 +109,14 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard.Resources {
             get { return ResourceManager.GetString("TitleVECWarning", Culture); }
         }
 
+        public static string NEXT_BUTTON_TEXT_NEXT {
+            get { return ResourceManager.GetString("NEXT_BUTTON_TEXT_NEXT", Culture); }
+        }
+
+        public static string NEXT_BUTTON_TEXT_FINISH {
+            get { return ResourceManager.GetString("NEXT_BUTTON_TEXT_FINISH", Culture); }
+        }
+
         public static global::System.Drawing.Bitmap AuthClassic {
             get { return (global::System.Drawing.Bitmap)ResourceManager.GetObject("AuthClassic", Culture); }
         }

@@ -28,6 +28,12 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Properties
 
         public static Icon AdminNotLocked => blankIcon(16);
 
+        public static Bitmap AdminLocked => blank(16);
+
+        public static Bitmap UserLocked => blank(16);
+
+        public static Bitmap wizard_title_gradient => new Bitmap(500, 60);
+
         private static Icon blankIcon(int size)
         {
             return Icon.FromHandle(blank(size).GetHicon());

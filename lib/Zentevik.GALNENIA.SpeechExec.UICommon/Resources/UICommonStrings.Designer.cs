@@ -220,5 +220,9 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Resources {
         public static string ROLE_NAME_TRANS {
             get { return ResourceManager.GetString("ROLE_NAME_TRANS", Culture); }
         }
+
+        public static string LABEL_USE_LOGGED_IN_USERNAME {
+            get { return ResourceManager.GetString("LABEL_USE_LOGGED_IN_USERNAME", Culture); }
+        }
     }
 }
