@@ -14,6 +14,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.Windows
             Trace.LogEnter("WndRegisterLicense", "WndRegisterLicense");
             InitializeComponent();
             DataContext = vm;
+            vm.RequestClose = result => DialogResult = result;
         }
     }
 }
