@@ -1296,6 +1296,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
                                 !UserSettController.QuickAccess.WL_StartupAutomaticallyCreateNewDictation)
                                 (I.NormalMainForm).WindowState = System.Windows.Forms.FormWindowState.Minimized;
                         }
+                        if (UserSettController.QuickAccess.WL_StartupNewUserWizard)
+                            I.MainForm.Shown += (sender, e) => Forms.NewUserWizard.FrmNewUserWizard.showWizard(I.MainForm);
                     }
 
                     RunMainForm();

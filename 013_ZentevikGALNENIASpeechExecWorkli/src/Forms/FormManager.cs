@@ -2,7 +2,7 @@
  * Keeps one shared stack of the application's open WinForms and WPF windows and adds help
  * propagation, a flag set of which main dialog kinds are open, and message box display. initialize
  * must run first: it builds the table of known form types that AddWindow and RemoveWindow match
- * against, and it registers the instance as IDialogDisplayer. Each added window that has no help
+ * against, and it registers a DialogDisplayer over the instance. Each added window that has no help
  * takes the help of the newest window that has one, and each add or remove updates
  * CurrentlyOpenFormTypes. Dialogs and message boxes are owned by TopMostForm, which is the last
  * modal window or else the main form.
@@ -40,7 +40,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
     ///
     /// Message boxes of the worklist are displayed through this class.
     /// </summary>
-    public sealed class FormManager : WindowManagerBase, IDialogDisplayer
+    public sealed class FormManager : WindowManagerBase
     {
         #region Events
 
@@ -102,7 +102,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         #region Public methods
         /// <summary>
         /// Builds the table that maps window types to OpenFormTypes flags, then initializes the
-        /// base manager and registers the instance as IDialogDisplayer; call it before any window
+        /// base manager and registers a DialogDisplayer over the instance; call it before any window
         /// is added.
         /// </summary>
         internal static void initialize()
@@ -118,7 +118,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             _knownFormTypes.Add(new FormTypeInfo(typeof(FrmDpmDragonTrainingIntro), OpenFormTypes.DpmSourceTrainingInfo));
             _knownFormTypes.Add(new FormTypeInfo(typeof(WndLicenseInfo), OpenFormTypes.FlexNetLicenseWindow));
             _instance.initInstance();
-            ObjectFactory.RegisterInstance<IDialogDisplayer>(_instance);
+            ObjectFactory.RegisterInstance<IDialogDisplayer>(new DialogDisplayer(_instance));
         }
 
         private void initInstance()

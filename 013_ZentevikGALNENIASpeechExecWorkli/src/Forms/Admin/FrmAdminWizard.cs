@@ -1701,6 +1701,123 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 			Trace.LogEnter("FrmAdminWizard", "sett_SoundsAndAudioDevicesPropertiesLinkLabelClicked");
 			FunctionalityHandlers.showOSAudioPropertiesDialog();
 		}
+
+		private void btnNewUser_Click(object sender, EventArgs e)
+		{
+			Trace.LogEnter("FrmAdminWizard", "btnNewUser_Click");
+			menuChooseCreationType.Show(btnNewUser, new Point(0, btnNewUser.Height));
+		}
+
+		/// <summary>
+		/// A new user named by the administrator (the name is the login and the settings file's name).
+		/// </summary>
+		private void miCreateNewUser_Click(object sender, EventArgs e)
+		{
+			Trace.LogEnter("FrmAdminWizard", "miCreateNewUser_Click");
+			using (FrmTextInput frmUserName = new FrmTextInput())
+			{
+				frmUserName.Text = miCreateNewUser.Text;
+				frmUserName.Extension = ".xml";
+				string userName = (frmUserName.ShowDialog(this) == DialogResult.OK) ? frmUserName.TextInput.Trim() : "";
+				if (userName != "")
+				{
+					createNewUsers(new Dictionary<string, string> { { userName, userName } }, "");
+				}
+			}
+		}
+
+		/// <summary>
+		/// New users from the members of a directory group, each from the chosen existing user as template. Without a
+		/// reachable directory the selector can't open; the error is shown.
+		/// </summary>
+		private void miUseExistingADUser_Click(object sender, EventArgs e)
+		{
+			Trace.LogEnter("FrmAdminWizard", "miUseExistingADUser_Click");
+			try
+			{
+				using (FrmADUserSelector frmADUsers = new FrmADUserSelector(IsInTranscribe, Zentevik.GALNENIA.SpeechExec.Common.Constants.StringConstants.AD_DOMAIN_USERS_GROUP))
+				{
+					frmADUsers.UserConfigFilesDir = UserConfigFilesDir;
+					frmADUsers.GroupMembers = Directory.Exists(UserConfigFilesDir)
+						? Array.ConvertAll(Directory.GetFiles(UserConfigFilesDir, "*.xml"), Path.GetFileNameWithoutExtension) : null;
+					if (frmADUsers.ShowDialog(this) == DialogResult.OK)
+					{
+						createNewUsers(frmADUsers.SelectedUsers, frmADUsers.TemplateFilePath);
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				Trace.LogError(ex);
+				ErrorHelper.ShowErrorMessage(ex);
+			}
+		}
+
+		/// <summary>
+		/// The folder of the users' settings files: the one chosen on the user selection page, else the edited file's.
+		/// </summary>
+		private string UserConfigFilesDir
+		{
+			get
+			{
+				string dir = cmbUserConfigFilesPath.Text.Trim();
+				return (dir != "" || m_editedXmlFilePath == "") ? dir : Path.GetDirectoryName(m_editedXmlFilePath);
+			}
+		}
+
+		/// <summary>
+		/// Asks for the new users' roles and writes a settings file (login.xml) for each user that has none yet: a copy of
+		/// the template, else the system defaults of the roles. Each role gets the user's displayed name, the author role
+		/// also the author profile of that name. The wizard then goes on with the first user's file.
+		/// </summary>
+		private void createNewUsers(Dictionary<string, string> users, string templateFilePath)
+		{
+			Trace.LogEnter("FrmAdminWizard", "createNewUsers", "{0}", templateFilePath);
+			enNewUserRoleEnum newRole;
+			using (FrmNewUserRoleSelection frmRole = new FrmNewUserRoleSelection())
+			{
+				if (frmRole.ShowDialog(this) != DialogResult.OK)
+					return;
+				newRole = frmRole.SelectedNewRole;
+			}
+			List<enWorklistUserRoleEnum> roles = new List<enWorklistUserRoleEnum>();
+			if (newRole != enNewUserRoleEnum.TRAN)
+				roles.Add(enWorklistUserRoleEnum.Author);
+			if (newRole != enNewUserRoleEnum.AUTH)
+				roles.Add(enWorklistUserRoleEnum.Transcriptioninst);
+
+			string firstUserFile = null;
+			foreach (KeyValuePair<string, string> user in users)
+			{
+				string userFile = Path.Combine(UserConfigFilesDir, user.Key + ".xml");
+				firstUserFile = firstUserFile ?? userFile;
+				if (DirectoryHelper.CommonFastFileExists(userFile))
+					continue;
+				if (templateFilePath != "")
+					DirectoryHelper.copyFile(templateFilePath, userFile);
+				else
+					UserSettings.createNewWithSystemDefaults(userFile, false, roles.Contains(enWorklistUserRoleEnum.Author), roles.Contains(enWorklistUserRoleEnum.Transcriptioninst));
+
+				string displayedName = string.IsNullOrEmpty(user.Value) ? user.Key : user.Value;
+				UserSettings userSettings = new UserSettings(false, roles[0], false, false);
+				userSettings.initFromFile(userFile);
+				foreach (enWorklistUserRoleEnum role in roles)
+				{
+					userSettings.setItem(Zentevik.GALNENIA.SpeechExec.Common.Constants.SettingIDs.User_DisplayedName, displayedName, (int)role);
+					if (role == enWorklistUserRoleEnum.Author)
+						FrmADUserSelector.addNewAuthorProfileAndSetActive(userSettings, new SpExec.Common.Profiles.AuthorProfile(), displayedName, role);
+				}
+				userSettings.saveToFile();
+			}
+
+			if (firstUserFile != null)
+			{
+				m_newXmlFileName = DirectoryHelper.getFileNameWithoutExtension(firstUserFile);
+				m_editedXmlFilePath = firstUserFile;
+				txtSelectedUserSettingsFile.Text = firstUserFile;
+				gotoUserRoleSelection(firstUserFile);
+			}
+		}
 		
 		#endregion //Methods
 
@@ -2094,6 +2211,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 			resources.ApplyResources(btnNewUser, "btnNewUser");
 			btnNewUser.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			btnNewUser.Name = "btnNewUser";
+			btnNewUser.Click += new System.EventHandler(btnNewUser_Click);
 			// 
 			// tcUserCategories
 			// 
@@ -2413,11 +2531,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 			// 
 			this.miCreateNewUser.Name = "miCreateNewUser";
 			resources.ApplyResources(this.miCreateNewUser, "miCreateNewUser");
+			this.miCreateNewUser.Click += new System.EventHandler(miCreateNewUser_Click);
 			// 
 			// miUseExistingADUser
 			// 
 			this.miUseExistingADUser.Name = "miUseExistingADUser";
 			resources.ApplyResources(this.miUseExistingADUser, "miUseExistingADUser");
+			this.miUseExistingADUser.Click += new System.EventHandler(miUseExistingADUser_Click);
 			// 
 			// btnLockAllSettings
 			// 

@@ -36,7 +36,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
             this.RestoreSizeInFirstPaint = false;
 
             this.BackColor = StyleConstants.DefaultWindowBackgroundColor;
-            this.lblTitle.Appearance.ImageBackground = Resources.wizard_title_gradient;
+            this.lblTitle.Appearance.ImageBackground = Zentevik.GALNENIA.SpeechExec.UICommon.Properties.Resources.wizard_title_gradient;
             this.StartPosition = FormStartPosition.CenterParent;
 
             newUserWizard.OnUserNameTextChanged += new EventHandler(newUserWizard_OnUserNameTextChanged);
@@ -55,6 +55,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
         }
 
         #region public methods
+
+        /// <summary>
+        /// Shows the wizard over the main window with the user's settings (at start, while the setting
+        /// WL_STARTUP_NEW_USER_WIZARD says so); Finish stores them.
+        /// </summary>
+        internal static void showWizard(IWin32Window owner)
+        {
+            Trace.LogEnter("FrmNewUserWizard", "showWizard");
+            using (FrmNewUserWizard wizard = new FrmNewUserWizard())
+            {
+                wizard.SettingsObject = UserSettController.I.SettingsObject;
+                if (wizard.ShowDialog(owner) == DialogResult.OK)
+                    UserSettController.I.save();
+            }
+        }
 
         public override void ShowHelp()
         {

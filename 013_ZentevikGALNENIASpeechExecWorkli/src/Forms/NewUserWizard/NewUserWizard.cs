@@ -142,8 +142,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
         GetSettings();
         addTabToHelpIDRelations();
 
-        if (!RoleInfo.IsAuthor && SpExec.Common.Environment.ApplicationInfo.I.Level == SpExec.Common.Environment.ApplicationLevel.SPEECHEXEC)
-            UserSettController.I.setBoolItemValue(SettingIDs.Notif_ReminderEnabled, false, isLocked: false);
+        if (!RoleInfo.IsAuthor && SpExec.Common.Environment.ApplicationInfo.I.Level == SpExec.Common.Environment.ApplicationLevel.Standard)
+            UserSettController.I.setBoolItemValue(SettingIDs.Notif_ReminderEnabled, false, fireEvent: false);
       }
       catch (System.Exception ex)
       {
@@ -348,13 +348,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
       if (RoleInfo.IsAuthor)
       {
         m_hshTabToHelpIDRelation.Add(tpDPMWizardSetting.Name, 93);
-        if (AppType.I.WorklistAppType == WorklistAppType.Standard && tpSelectWorktype != null)
+        if (Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.AppType.I.WorklistAppType == WorklistAppType.Standard && tpSelectWorktype != null)
           m_hshTabToHelpIDRelation.Add(tpSelectWorktype.Name, 92);
       }
       else
       {
         m_hshTabToHelpIDRelation.Add(tpFootControlWizardSetting.Name, 106);
-        if (AppType.I.WorklistAppType == WorklistAppType.Standard)
+        if (Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.AppType.I.WorklistAppType == WorklistAppType.Standard)
           m_hshTabToHelpIDRelation.Add(tpNotification.Name, 94);
       }
       m_hshTabToHelpIDRelation.Add(tpAdditionalInfos.Name, 95);
