@@ -53,6 +53,45 @@ namespace Dragon.Engine
             }
         }
 
+        /// <summary>Where the users live (the UsersFolder value of the environment's key; else under the local application data).</summary>
+        public string UsersFolder
+        {
+            get
+            {
+                return GetValue("UsersFolder") as string ?? System.IO.Path.Combine(
+                    System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Dragon Stand-In", "Users");
+            }
+        }
+
+        /// <summary>The text file the engine "hears" while its microphone is on (the DictationTextFile value; null when not set).</summary>
+        public string DictationTextFile
+        {
+            get { return GetValue("DictationTextFile") as string; }
+        }
+
+        /// <summary>Whether a double click on a word opens the correction (the DoubleClickForCorrection value, 1 or 0).</summary>
+        public bool DoubleClickForCorrection
+        {
+            get { return GetValue("DoubleClickForCorrection") is int value && value != 0; }
+        }
+
+        /// <summary>The files sent for transcription, with the author each came from.</summary>
+        public string[] GetReceived()
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ENVIRONMENTS_KEY + "\\" + Name + "\\Received"))
+            {
+                return key == null ? new string[0] : key.GetValueNames();
+            }
+        }
+
+        private object GetValue(string name)
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(ENVIRONMENTS_KEY + "\\" + Name))
+            {
+                return key?.GetValue(name);
+            }
+        }
+
         /// <summary>Every environment installed on this machine, by name.</summary>
         public static DragonEnvironment[] GetInstalled()
         {

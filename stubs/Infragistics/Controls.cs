@@ -115,6 +115,7 @@ namespace Infragistics.Win.Misc
     public class UltraSplitter : Splitter, ISupportStyling
     {
         bool m_collapsed;
+        public UltraSplitter() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); }
         public Appearance Appearance { get; set; } = new Appearance();
         public Appearance ButtonAppearance { get; set; } = new Appearance();
         public Appearance HotTrackingButtonAppearance { get; set; } = new Appearance();

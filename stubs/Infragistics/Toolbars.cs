@@ -431,7 +431,9 @@ namespace Infragistics.Win.UltraWinToolbars
             Strip.GripStyle = Settings.GrabHandleStyle == GrabHandleStyle.Hidden || Settings.GrabHandleStyle == GrabHandleStyle.None ? ToolStripGripStyle.Hidden : ToolStripGripStyle.Visible;
             if (Settings.UseLargeImages == DefaultableBoolean.True) Strip.ImageScalingSize = new Size(32, 32);
             Strip.SuspendLayout();
+            var replaced = Strip.Items.Cast<ToolStripItem>().ToList();
             Strip.Items.Clear();
+            replaced.ForEach(i => i.Dispose());
             foreach (ToolBase t in Tools)
             {
                 if (t.InstanceProps.IsFirstInGroup && Strip.Items.Count > 0) Strip.Items.Add(new ToolStripSeparator());

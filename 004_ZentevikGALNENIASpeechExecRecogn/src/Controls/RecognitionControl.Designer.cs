@@ -1,11 +1,13 @@
+using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers;
+
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
 {
     partial class RecognitionControl
     {
         private System.ComponentModel.IContainer components;
         private Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar.RecognitionToolbar recognitionToolbar;
-        private System.Windows.Forms.Integration.ElementHost dictationPropertiesElementHost;
-        private SpExec.Controls.Wpf.Common.Controls.DictationPropertiesPanelControl dictationPropertiesPanel;
+        // The WPF dictation properties panel in its ElementHost (see SRControlHelper: Mono has no WPF).
+        private System.Windows.Forms.Control dictationPropertiesElementHost;
         private Zentevik.GALNENIA.SpeechExec.UICommon.Controls.RoundedPanel pnlRtfContainer;
         private Infragistics.Win.Misc.UltraPanel panFinishAndSaveAsDraft;
         private Infragistics.Win.Misc.UltraButton btnSendForCorrection;
@@ -36,8 +38,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             Infragistics.Win.Appearance appearance27 = new Infragistics.Win.Appearance();
             Infragistics.Win.UltraWinTree.Override _override1 = new Infragistics.Win.UltraWinTree.Override();
             this.recognitionToolbar = new Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar.RecognitionToolbar();
-            this.dictationPropertiesElementHost = new System.Windows.Forms.Integration.ElementHost();
-            this.dictationPropertiesPanel = new SpExec.Controls.Wpf.Common.Controls.DictationPropertiesPanelControl();
+            this.dictationPropertiesElementHost = SRControlHelper.CreateDictationPropertiesHost();
             this.pnlRtfContainer = new Zentevik.GALNENIA.SpeechExec.UICommon.Controls.RoundedPanel();
             this._rtf = new RichTextBox();
             this.panFinishAndSaveAsDraft = new Infragistics.Win.Misc.UltraPanel();
@@ -78,7 +79,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             // 
             resources.ApplyResources(this.dictationPropertiesElementHost, "dictationPropertiesElementHost");
             this.dictationPropertiesElementHost.Name = "dictationPropertiesElementHost";
-            this.dictationPropertiesElementHost.Child = this.dictationPropertiesPanel;
             // 
             // pnlRtfContainer
             // 

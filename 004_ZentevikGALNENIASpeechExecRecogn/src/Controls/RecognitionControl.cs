@@ -1768,7 +1768,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
         public void SetDictationPropertiesPanelVM(DictationPropertiesVM dictationPropertiesVM)
         {
             Trace.LogEnter("RecognitionControl", "SetDictationPropertiesPanelVM");
-            dictationPropertiesPanel.DataContext = dictationPropertiesVM;
+            SRControlHelper.SetDictationPropertiesPanelDataContext(dictationPropertiesElementHost, dictationPropertiesVM);
         }
 
         /// <summary>

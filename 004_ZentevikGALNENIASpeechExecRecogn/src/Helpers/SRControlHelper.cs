@@ -1,9 +1,13 @@
+using System;
 using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using Infragistics.Win.Misc;
 using Zentevik.GALNENIA.SpeechExec.Internal;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls;
 using SpExec.Core.UI.Wpf.Mvvm.Foundation;
+using SpExec.Controls.Wpf.Common.Controls;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
 {
@@ -42,6 +46,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
 
       var result = new VolumeMeterHostDescriptor(panelForVolumeMeter);
 
+      try
+      {
+        AddVolumeMeter(panelForVolumeMeter, volumeMeterVM, width, height);
+      }
+      catch (Exception ex) when (ex is FileNotFoundException || ex is TypeLoadException)
+      {
+        Trace.LogError(ex); // no WPF (Mono): the panel stays empty
+      }
+      return result; 
+    }
+
+    /// <summary>The WPF volume meter in an ElementHost, on the panel.</summary>
+    private static void AddVolumeMeter(UltraPanel panelForVolumeMeter, ObservableObject volumeMeterVM, int width, int height)
+    {
       // Create volume-meter control.
       var volumeMeterWpfControl = new VolumeMeterControl();
       volumeMeterWpfControl.DataContext = volumeMeterVM;
@@ -57,8 +75,36 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
       panelForVolumeMeter.ResumeLayout(false);
       panelForVolumeMeter.PerformLayout();
       volumeMeter.Dock = System.Windows.Forms.DockStyle.Fill;
-      
-      return result; 
+    }
+
+    /// <summary>
+    /// The WPF dictation properties panel in an ElementHost. Where WPF is absent (Mono) an empty WinForms panel stands in
+    /// its place, so that the recognition control runs.
+    /// </summary>
+    public static Control CreateDictationPropertiesHost()
+    {
+      try
+      {
+        return CreateDictationPropertiesElementHost();
+      }
+      catch (Exception ex) when (ex is FileNotFoundException || ex is TypeLoadException)
+      {
+        Trace.LogError(ex);
+        return new Panel();
+      }
+    }
+
+    private static Control CreateDictationPropertiesElementHost()
+    {
+      return new ElementHost { Child = new DictationPropertiesPanelControl() };
+    }
+
+    /// <summary>Binds the dictation properties panel (if WPF hosts it) to its view model.</summary>
+    public static void SetDictationPropertiesPanelDataContext(Control host, object dictationPropertiesVM)
+    {
+      ElementHost elementHost = host as ElementHost;
+      if (elementHost != null)
+        ((DictationPropertiesPanelControl)elementHost.Child).DataContext = dictationPropertiesVM;
     }
 
   }

@@ -1213,7 +1213,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
 			// _tm_ToolClick.
 			_fromModel = true;
 
-			var tool = _tm.Tools[item.ToString()];
+			var tool = _tm.Tools.Exists(item.ToString()) ? _tm.Tools[item.ToString()] : null;
 			if (tool != null)
 				tool.SharedProps.Visible = value;		
 

@@ -37,6 +37,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel
             switch (incomingAction)
             {
                 case RecorderToolbarItems.Rec:
+                case RecorderToolbarItems.Record:
                     {
                         if (viewModel.CurrentState == RecognitionState.RecStandbyAfterPlaying)
                         {
@@ -70,6 +71,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel
                     }
                     break;
                 case RecorderToolbarItems.Rewind:
+                case RecorderToolbarItems.FastRewind:
                     {
                         if (!viewModel.IsReadOnly)
                         {

@@ -12,6 +12,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Core.Extensions
                 action(item);
         }
 
+        /// <summary>True when the value is neither null nor a database null.</summary>
+        public static bool IsNotNullAndNotDbNull(this object value)
+        {
+            return value != null && !(value is DBNull);
+        }
+
         /// <summary>The name of the property that the expression reads, e.g. x => x.Name gives "Name".</summary>
         public static string GetPropertyName<T, TProperty>(this Expression<Func<T, TProperty>> propertyExpression)
         {

@@ -2,6 +2,7 @@ using System.Drawing;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
 using SpeechExec.Recognition.Settings.UI.Enums;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Resources;
 
@@ -77,6 +78,71 @@ namespace SpeechExec.Recognition.Settings.UI.Toolbar
             manager.LockToolbars = true;
             manager.ToolbarSettings.AllowCustomize = DefaultableBoolean.False;
             manager.ToolbarSettings.AllowHiding = DefaultableBoolean.False;
+        }
+
+        /// <summary>A recorder tool of the recognition window: dictating needs a writable document in the full window, stopping
+        /// something to stop, the workflow tools the full window; the others are always enabled.</summary>
+        public static bool IsItemEnabled(bool isSimple, RecognitionState state, RecorderToolbarItems item, bool isReadOnly)
+        {
+            switch (item)
+            {
+                case RecorderToolbarItems.Rec:
+                case RecorderToolbarItems.Record:
+                case RecorderToolbarItems.RecordStandby:
+                case RecorderToolbarItems.RecPause:
+                case RecorderToolbarItems.ScanRec:
+                    return !isSimple && !isReadOnly;
+                case RecorderToolbarItems.Stop:
+                    return state != RecognitionState.Stopped;
+                case RecorderToolbarItems.Finish:
+                case RecorderToolbarItems.Send:
+                case RecorderToolbarItems.QuickSend:
+                case RecorderToolbarItems.Suspend:
+                case RecorderToolbarItems.SaveDocument:
+                case RecorderToolbarItems.DictationProperties:
+                case RecorderToolbarItems.DictationPriority:
+                    return !isSimple;
+                default:
+                    return true;
+            }
+        }
+
+        /// <summary>A text tool of the recognition window: the simple window only copies, finds and prints.</summary>
+        public static bool IsOnlineToolbarItemEnabled(bool isSimple, RecognitionState state, RTFToolbarItems item)
+        {
+            switch (item)
+            {
+                case RTFToolbarItems.Copy:
+                case RTFToolbarItems.CopyAll:
+                case RTFToolbarItems.SelectAll:
+                case RTFToolbarItems.Find:
+                case RTFToolbarItems.Print:
+                case RTFToolbarItems.PrintPreview:
+                    return true;
+                default:
+                    return !isSimple;
+            }
+        }
+
+        /// <summary>Copy needs a selection; cut and merge a selection, paste something to paste, both a writable document
+        /// that the engine is not dictating into.</summary>
+        public static bool IsCutCopyPasteMergeEnabled(bool isReadOnly, RecognitionState state, RTFToolbarItems item, bool hasSelection, bool canPaste)
+        {
+            if (item == RTFToolbarItems.Copy)
+                return hasSelection;
+            bool canEdit = !isReadOnly && state != RecognitionState.Recording;
+            return canEdit && (item == RTFToolbarItems.Paste ? canPaste : hasSelection);
+        }
+
+        /// <summary>Copying the whole text to another program waits until the engine stops dictating.</summary>
+        public static bool IsCopyAllEnabled(bool isReadOnly, RecognitionState state)
+        {
+            return state != RecognitionState.Recording;
+        }
+
+        public static bool IsUndoRedoEnabled(bool isReadOnly, RecognitionState state, RTFToolbarItems item, bool canUndo, bool canRedo)
+        {
+            return !isReadOnly && state != RecognitionState.Recording && (item == RTFToolbarItems.Undo ? canUndo : canRedo);
         }
 
         /// <summary>A state button whose pressed (checked) state stands out from its normal one.</summary>

@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Dragon.Engine;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Models;
+using Zentevik.GALNENIA.SpeechMagic.SmXAudioLib;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
 {
@@ -22,6 +24,42 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
         public static void KillDragon(int timeout, bool restart)
         {
             OnlineRecognizerModel.I.Deinitialize();
+        }
+
+        /// <summary>The audio engine whose playback device volume the recognition window sets; the host hands it in.</summary>
+        public SmAudioClass SmAudio { get; set; }
+
+        /// <summary>The profile the recognizer opens (and has open).</summary>
+        public DragonProfile UsedDragonProfile
+        {
+            get { return OnlineRecognizerModel.I.UsedDragonProfile; }
+        }
+
+        /// <summary>Whether a double click on a word opens the correction (the engine's correction option).</summary>
+        public bool UseDoubleClickForCorrection
+        {
+            get { return OnlineRecognizerModel.I.Engine?.Environment.DoubleClickForCorrection ?? false; }
+        }
+
+        /// <summary>The language of the opened Dragon user.</summary>
+        public CultureInfo GetCurrentSpeakerCulture()
+        {
+            DragonEngine engine = OnlineRecognizerModel.I.Engine;
+            if (engine?.UserFolder == null)
+                throw new InvalidOperationException("No Dragon user is open.");
+            return engine.UserLanguage;
+        }
+
+        /// <summary>Keeps the used profile up to date with the user the engine has open (the user may switch it in the engine).</summary>
+        public void CheckDragonProfileChanged()
+        {
+            DragonEngine engine = OnlineRecognizerModel.I.Engine;
+            DragonProfile used = UsedDragonProfile;
+            if (engine?.UserFolder == null || used == null)
+                return;
+            string openedUser = System.IO.Path.GetFileName(engine.UserFolder);
+            if (!string.Equals(openedUser, used.UserName, StringComparison.OrdinalIgnoreCase))
+                OnlineRecognizerModel.I.UsedDragonProfile = new DragonProfile(openedUser, used.Topic, used.DictationSource, used.OfflineSpeaker, used.RoamingFolderPath);
         }
 
         /// <summary>Closes the engine's correction window if it is open; the stand-in engine shows none.</summary>

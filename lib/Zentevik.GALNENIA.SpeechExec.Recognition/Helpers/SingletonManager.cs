@@ -7,6 +7,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Helpers
     {
         private static DragonWrapper s_dragonWrapper;
         private static DragonEnvironmentInfo s_dragonEnvironment;
+        private static DragonProfileManager s_dragonProfileManager;
 
         public static DragonWrapper DragonWrapper
         {
@@ -16,6 +17,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Helpers
         public static DragonEnvironmentInfo DragonEnvironment
         {
             get { return s_dragonEnvironment ?? (s_dragonEnvironment = new DragonEnvironmentInfo()); }
+        }
+
+        public static DragonProfileManager DragonProfileManager
+        {
+            get { return s_dragonProfileManager ?? (s_dragonProfileManager = new DragonProfileManager()); }
         }
     }
 }

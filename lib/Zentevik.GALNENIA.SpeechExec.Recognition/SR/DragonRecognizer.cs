@@ -15,9 +15,14 @@ namespace Zentevik.GALNENIA.SpeechExec.SR.DragonPlugIn
             return DragonEnvironment.GetInstalled().Length > 0;
         }
 
-        /// <summary>The engine stand-in has no transcription: the files are not processed.</summary>
+        /// <summary>Hands each file (its converted copy, when the host made one) to the engine for the author.</summary>
         protected override void SendToEngine(string author, SConversionStruct[] files)
         {
+            DragonEngine engine = DragonEngine.Start();
+            foreach (SConversionStruct file in files)
+            {
+                engine.Transcribe(author, string.IsNullOrEmpty(file.m_sConvertedFileName) ? file.m_sSourceFileName : file.m_sConvertedFileName);
+            }
         }
     }
 }

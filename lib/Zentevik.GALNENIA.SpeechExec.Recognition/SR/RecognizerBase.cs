@@ -4,7 +4,7 @@ namespace Zentevik.GALNENIA.SpeechExec.SR
 {
     /// <summary>
     /// What the recognizers share: a run asks the host to convert the files (Conversion), hands the converted files to the
-    /// engine and reports the end (RecognitionDone). The engines are not part of this build (see stubs/), so nothing is recognized.
+    /// engine and reports the end (RecognitionDone). The engines are stand-ins (see stubs/): nothing is recognized.
     /// </summary>
     public abstract class RecognizerBase : IRecognizerEngine
     {

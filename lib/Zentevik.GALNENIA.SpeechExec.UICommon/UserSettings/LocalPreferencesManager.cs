@@ -58,6 +58,17 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings
             return value == null ? null : new UIItemInfo(bool.Parse(value));
         }
 
+        public void storeUIItemInfoWithWidth(int userRole, string itemID, int width)
+        {
+            set(key("UIItemWidth", userRole, itemID), width.ToString(CultureInfo.InvariantCulture));
+        }
+
+        public UIItemInfoWithWidth loadUIItemInfoWithWidth(int userRole, string itemID)
+        {
+            string value = get(key("UIItemWidth", userRole, itemID));
+            return value == null ? null : new UIItemInfoWithWidth(int.Parse(value, CultureInfo.InvariantCulture));
+        }
+
         public void storeUpdaterInfo(int userRole, string updateInfoID, DateTime lastRun)
         {
             set(key("Updater", userRole, updateInfoID), lastRun.ToString("o", CultureInfo.InvariantCulture));
