@@ -1776,6 +1776,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     case WorkflowAction.SimplePlayer:
                         executedActionByDoubleClick = FunctionalityID.MNU_FILE_OPEN_DICTATION;
                         break;
+                    case WorkflowAction.OnlineRecognizer:
+                        WorkflowManager.openOnlineRecognizer(dictRow.FILESPEC, workflowDetails.IsReadOnly);
+                        break;
                 }
 
                 if ((executedActionByDoubleClick != null) &&

@@ -44,6 +44,12 @@
     using SpExec.WebDrive.Client.Folders;
     using SpExec.Controls.Wpf.Common.ViewModels;
     using CommonStrings = Zentevik.GALNENIA.SpeechExec.Common.Resources.CommonStrings;
+    using Zentevik.GALNENIA.SpeechExec.Core.Exceptions;
+    using Zentevik.GALNENIA.SpeechExec.Recognition.Dragon;
+    using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
+    using Zentevik.GALNENIA.SpeechExec.Recognition.Helpers;
+    using Zentevik.GALNENIA.SpeechExec.Recognition.Models;
+    using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms;
     #endregion
 
     namespace Zentevik.GALNENIA.SpeechExec.Worklist.Workflow
@@ -1839,6 +1845,93 @@
                     }
                     replaceValues.Keys.ForEach(id => cmdLine = cmdLine.Replace(id, replaceValues[id]));
                     FunctionalityManagement.FunctionalityHandlers.startExternalApplication(filename, cmdLine);
+                }
+            }
+
+            /// <summary>
+            /// Opens a Dragon dictation in the online recognition window (WorkflowAction.OnlineRecognizer): the engine starts with
+            /// the user's Dragon profile and opens the dictation, the window opens its document (the attached main document, else
+            /// the .rtf beside it). A finished dictation's document is exported as chosen and the dictation becomes speech
+            /// recognition finished; a suspended one dictation suspended; a cancelled one keeps its state. Read-only opens the
+            /// simple window and changes nothing.
+            /// </summary>
+            internal static void openOnlineRecognizer(string dictFileSpec, bool isReadOnly)
+            {
+                Trace.LogEnter("WorkflowManager", "openOnlineRecognizer", "{0}, {1}", dictFileSpec, isReadOnly);
+                IDictationProperty dictProp = DictContWrapper.getDictationPropertyObject(dictFileSpec);
+                string documentPath = string.IsNullOrEmpty(dictProp.MainDocumentFileName)
+                    ? Path.ChangeExtension(dictFileSpec, ".rtf")
+                    : Path.Combine(Path.GetDirectoryName(dictFileSpec), dictProp.MainDocumentFileName);
+                UserSettingQuickAccessClass settings = UserSettController.QuickAccess;
+                try
+                {
+                    OnlineRecognizerModel.I.UsedDragonProfile = new DragonProfile(settings.SR_DragonUserName, settings.SR_DragonTopic,
+                        settings.SR_DragonSpeaker, settings.SR_DragonOfflineSpeaker, settings.SR_DragonRoamingDirectory);
+                    if (!OnlineRecognizerModel.I.IsInitialized)
+                        OnlineRecognizerModel.I.Initialize();
+                    if (OnlineRecognizerModel.I.IsUsedDragonProfileChanged)
+                        OnlineRecognizerModel.I.OpenUser();
+                    OnlineRecognizerModel.I.OpenDictation(dictFileSpec);
+                }
+                catch (SpeechExecLocalizedException ex)
+                {
+                    Trace.LogError(ex);
+                    MessageBox.Show(WorklistMainClass.I.MainForm, ErrorHelper.ErrorString(ex), WLResourcesHelper.FORM_TITLE_APP_ROLE_SPECIFIC, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
+
+                enDictationState oldState = dictProp.State;
+                if (!isReadOnly)
+                    setDictationState(dictFileSpec, enDictationState.DictationInProgress, settings.Rules_ActiveAuthorProfileName, false);
+                using (var frmRecognition = new FrmRecognition(SingletonManager.DragonWrapper.GetCurrentSpeakerCulture().TwoLetterISOLanguageName))
+                {
+                    frmRecognition.OnlineViewModel.IsReadOnly = isReadOnly;
+                    frmRecognition.InitializeUI(isReadOnly);
+                    frmRecognition.SetFormTitle(dictFileSpec, documentPath);
+                    frmRecognition.SetAuthorText(settings.SR_DragonUserName);
+                    frmRecognition.ApplyHotkeys(UserSettController.I.getAllHotkeyItems());
+                    frmRecognition.ExportOption = (SRFinishExportMode)UserSettController.I.getIntItem(SettingIDs.SR_DictFinishOptions).IntValue;
+                    frmRecognition.OnlineViewModel.RecognitionControl.OpenRtf(documentPath);
+                    frmRecognition.OnlineViewModel.RecognitionControl.TrySetStartPosition();
+                    frmRecognition.ShowDialog(WorklistMainClass.I.MainForm);
+                    if (isReadOnly)
+                        return;
+
+                    enDictationState newState = oldState;
+                    if (frmRecognition.FinishReason == FormFinishReason.Finish)
+                    {
+                        if (frmRecognition.DoNotShowExportOptionAgain)
+                            UserSettController.I.setIntItemValue(SettingIDs.SR_DictFinishOptions, (int)frmRecognition.ExportOption, false);
+                        exportRecognizedDocument(frmRecognition, documentPath);
+                        newState = enDictationState.SpeechRecognitionFinished;
+                    }
+                    else if (frmRecognition.FinishReason == FormFinishReason.Suspend)
+                    {
+                        newState = enDictationState.DictationSuspended;
+                    }
+                    setDictationState(dictFileSpec, newState, settings.Rules_ActiveAuthorProfileName, false);
+                }
+            }
+
+            /// <summary>The finished recognition's document goes to the clipboard (rich and plain text) or into an .rtf or .doc file
+            /// (the one chosen in the finish dialog, else the document's name with that extension).</summary>
+            private static void exportRecognizedDocument(FrmRecognition frmRecognition, string documentPath)
+            {
+                Trace.LogEnter("WorkflowManager", "exportRecognizedDocument", "{0}", frmRecognition.ExportOption);
+                switch (frmRecognition.ExportOption)
+                {
+                    case SRFinishExportMode.Clipboard:
+                        var data = new DataObject();
+                        data.SetText(frmRecognition.RTF, TextDataFormat.Rtf);
+                        data.SetText(frmRecognition.PlainText, TextDataFormat.UnicodeText);
+                        Clipboard.SetDataObject(data, true);
+                        break;
+                    case SRFinishExportMode.RtfFile:
+                    case SRFinishExportMode.DocFile:
+                        string extension = frmRecognition.ExportOption == SRFinishExportMode.RtfFile ? ".rtf" : ".doc";
+                        File.WriteAllText(string.IsNullOrEmpty(frmRecognition.ExportPath) ? Path.ChangeExtension(documentPath, extension) : frmRecognition.ExportPath,
+                            frmRecognition.RTF);
+                        break;
                 }
             }
 
