@@ -18,7 +18,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers {
     /// UserSettController Settings quick access
     /// </summary>
     public sealed class UserSettingQuickAccessClass {
-        private bool _isSrLicenseAvailable = false;
+        private bool _isSrLicenseAvailable = true;
         private bool _isDrLicenseAvailable = true;
 
 
@@ -1462,7 +1462,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers {
         /// indicates whether the SR license is availabe and should be offered as a choice 
         /// </summary>
         internal bool IsSrLicenseAvailable {
-            get { return _isSrLicenseAvailable;  }
+            get { return false;  }
             set { _isSrLicenseAvailable = value; }
         }
 

@@ -1875,8 +1875,7 @@
                 }
                 catch (SpeechExecLocalizedException ex)
                 {
-                    Trace.LogError(ex);
-                    MessageBox.Show(WorklistMainClass.I.MainForm, ErrorHelper.ErrorString(ex), WLResourcesHelper.FORM_TITLE_APP_ROLE_SPECIFIC, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    ErrorHelper.ShowErrorMessage(ex);
                     return;
                 }
 

@@ -38,7 +38,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
                 dictProp.IsSrDictation,
                 hasExistingAttachedDocument,
                 dictProp.State,
-                UserSettController.QuickAccess.SR_UseDragonRecognition,
+                false,
                 lastUserMatchesCurrentUser,
                 false
             );
@@ -67,7 +67,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
                 (bool) dictRow["IsSrDictation"],
                 hasExistingAttachedDocument,
                 dictRow.INNER_STATE,
-                UserSettController.QuickAccess.SR_UseDragonRecognition,
+                false,
                 lastUserMatchesCurrentUser,
                 false
             );
