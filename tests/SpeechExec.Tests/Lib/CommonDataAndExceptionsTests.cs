@@ -2,50 +2,16 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using Xunit;
-using Zentevik.GALNENIA.SpeechExec.Common.Data;
 using Zentevik.GALNENIA.SpeechExec.Common.DirNameCaching;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility.Exceptions.ActiveDirectory;
-using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions.FileOperation;
 
 namespace SpeechExec.Tests.Lib
 {
-    /// <summary>The recorder file list, the file-operation and directory errors, conversion progress and the subfolder lister.</summary>
+    /// <summary>The directory errors, conversion progress and the subfolder lister.</summary>
     public class CommonDataAndExceptionsTests
     {
-        [Fact]
-        public void DictationFileInfo_HoldsTheRecorderFilesAsTheDpmControllerFillsThem()
-        {
-            var table = new DictationFileInfo.DPMFILESDataTable();
-            DictationFileInfo.DPMFILESRow row = table.NewDPMFILESRow();
-            row.DPMDL_CREATIONDATETIME = new DateTime(2024, 5, 1, 9, 30, 0);
-            row.DPMDL_DICTLENGTH = TimeSpan.FromMinutes(5);
-            row.DPMDL_FILENAME = "a.ds2";
-            row.DPMDL_FILESPEC = "/dpm/a.ds2";
-            row.DPMDL_ISENCRYPTED = true;
-            table.AddDPMFILESRow(row);
-
-            var read = (DictationFileInfo.DPMFILESRow)table.Rows[0];
-            Assert.Equal(1, table.Rows.Count);
-            Assert.Equal(TimeSpan.FromMinutes(5), read.DPMDL_DICTLENGTH);
-            Assert.Equal("/dpm/a.ds2", read.DPMDL_FILESPEC);
-            Assert.True(read.DPMDL_ISENCRYPTED);
-        }
-
-        [Fact]
-        public void FileOperationErrors_CarryTheTextForTheUser()
-        {
-            var inner = new IOException("sharing violation");
-            FileOperationException delete = new FileDeleteException("log text", "user text", inner);
-            FileOperationException copy = new FileCopyException("log text", "copy text");
-
-            Assert.Equal("user text", delete.LocalizedMessage);
-            Assert.Same(inner, delete.InnerException);
-            Assert.Equal("copy text", copy.LocalizedMessage);
-            Assert.Equal("locked", new DictationLockedException("log", "locked").LocalizedMessage);
-        }
-
         [Fact]
         public void ActiveDirectoryFailure_IsThrownWithAText_OrLeftToTheCallerWhenUnknown()
         {

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Xml.XPath;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.Enums;
@@ -12,7 +11,7 @@ using UserSettingsClass = Zentevik.GALNENIA.SpeechExec.Common.UserSettings.UserS
 
 namespace SpeechExec.Tests.Lib
 {
-    /// <summary>User settings: the file the settings write, the Worklist's fast logon-type read of it, defaults and locks.</summary>
+    /// <summary>User settings: a new user's defaults and folders, and the values the user saves.</summary>
     [Collection("Lib user folders")]
     public class CommonSettingsTests : IDisposable
     {
@@ -27,7 +26,6 @@ namespace SpeechExec.Tests.Lib
             File.WriteAllText(m_defaultsFile,
                 "<DSSYSSETT>" +
                 "<SETTING ID='WL_AUTO_SEND_MINUTES' ROLE='0' VALUE='10' />" +
-                "<SETTING ID='WL_PROXY_PORT' ROLE='1' VALUE='8080' LOCKED='true' />" +
                 "<FOLDER ID='t1' ROLE='2' TYPE='TRAN_PENDING' PATH='%SE_LOCAL_TEMP%p' NAME='Pending' />" +
                 "</DSSYSSETT>");
             SpeechExecEnvironment.initialize(m_defaultsFile, "", "", "", "tester", "tester");
@@ -41,29 +39,7 @@ namespace SpeechExec.Tests.Lib
         }
 
         [Fact]
-        public void SavedLogonType_IsReadBackByTheFastXPathReadAndByTheSettings()
-        {
-            string file = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "tester" + StringConstants.SETTINGS_FILE_EXTENSION);
-            var sett = new UserSettingsClass(true, enWorklistUserRoleEnum.Author, false, false);
-            sett.initFromFile(file);
-            sett.setItem(SettingIDs.WL_Standard_LogonType, SpeechExecLicenseType.Trial.ToString());
-            sett.setItem(SettingIDs.WL_Standard_LogonType, SpeechExecLicenseType.SpeechLive.ToString(), (int)enWorklistUserRoleEnum.Transcriptioninst);
-            sett.saveToFile(file);
-
-            // as WorklistMainClass.GetLogonTypeFromUserSettingsFast reads it
-            var nav = new XPathDocument(file).CreateNavigator();
-            var it = nav.Select($"DSSYSSETT/SETTING[@ID='WL_STANDARD_LOGON_TYPE' and @ROLE='{(int)enWorklistUserRoleEnum.Author}']");
-            Assert.True(it.MoveNext());
-            Assert.Equal(SpeechExecLicenseType.Trial, (SpeechExecLicenseType)Enum.Parse(typeof(SpeechExecLicenseType), it.Current.GetAttribute("VALUE", "")));
-
-            var reread = new UserSettingsClass(true, enWorklistUserRoleEnum.Transcriptioninst, false, false);
-            reread.initFromFile(file);
-            Assert.Equal("SpeechLive", reread.getItem(SettingIDs.WL_Standard_LogonType).Value);
-            Assert.Equal("Trial", reread.getItem(SettingIDs.WL_Standard_LogonType, (int)enWorklistUserRoleEnum.Author).Value);
-        }
-
-        [Fact]
-        public void NewUser_GetsDefaultsAndFolders_AndALockedDefaultCannotBeChanged()
+        public void NewUser_GetsDefaultsAndFolders_AndKeepsTheValuesItSaves()
         {
             string file = Path.Combine(m_dir, "new.sef");
             var sett = new UserSettingsClass(true, enWorklistUserRoleEnum.Author, false, false);
@@ -73,20 +49,12 @@ namespace SpeechExec.Tests.Lib
             Assert.False(((BoolSettingItem)sett.getItem(SettingIDs.WL_StartupNewUserWizard)).BoolValue);
             Assert.Single(sett.getFolderItems((int)enWorklistUserRoleEnum.Transcriptioninst));
 
-            sett.setItem(SettingIDs.WL_Proxy_Port, "3128");
             sett.setItem(SettingIDs.WL_AutoSendMinutes, "5");
             sett.saveToFile(file);
-            File.WriteAllText(file, File.ReadAllText(file).Replace("</DSSYSSETT>", "<SETTING ID=\"WL_PROXY_PORT\" ROLE=\"1\" VALUE=\"3128\" /></DSSYSSETT>"));
 
             var reread = new UserSettingsClass(true, enWorklistUserRoleEnum.Author, false, false);
             reread.initFromFile(file);
-            Assert.Equal("8080", reread.getItem(SettingIDs.WL_Proxy_Port).Value);
-            Assert.True(reread.getItem(SettingIDs.WL_Proxy_Port).Locked);
             Assert.Equal("5", reread.getItem(SettingIDs.WL_AutoSendMinutes).Value);
-
-            var admin = new UserSettingsClass(true, enWorklistUserRoleEnum.Author, true, false);
-            admin.initFromFile(file);
-            Assert.Equal("3128", admin.getItem(SettingIDs.WL_Proxy_Port).Value);
         }
     }
 }

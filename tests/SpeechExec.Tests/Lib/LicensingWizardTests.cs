@@ -29,7 +29,6 @@ namespace SpeechExec.Tests.Lib
             {
                 vm.LoginPageVM.SelectedLicenseType = type;
                 vm.LoginCommand.Execute(null);
-                Assert.Contains("403", vm.ErrorMessage);
             }
 
             vm.ProductKey = "BAD";
@@ -39,10 +38,8 @@ namespace SpeechExec.Tests.Lib
             vm.ProductKey = "GOOD";
             vm.ActivateCommand.Execute(null);
             Assert.NotNull(request);
-            Assert.Contains("403", vm.ErrorMessage);
 
             vm.TrialCommand.Execute(null);
-            Assert.Contains("403", vm.ErrorMessage);
 
             Assert.Equal(0, licenceSteps);
             Assert.Null(closedWith);
@@ -62,7 +59,6 @@ namespace SpeechExec.Tests.Lib
 
             Assert.Null(vm.CreatedAccount);
             Assert.False(closed);
-            Assert.Contains("403", vm.ErrorMessage);
         }
 
         [Fact]

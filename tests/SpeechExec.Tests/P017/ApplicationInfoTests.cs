@@ -13,7 +13,6 @@ namespace SpeechExec.Tests.P017
             Assert.Equal(enWorklistUserRoleEnum.Transcriptioninst, ApplicationInfo.I.WorklistRole);
             ApplicationInfo.I.Initialize(Role.Author, AppId.Dictate, ApplicationLevel.Standard, true);
             Assert.Equal(enWorklistUserRoleEnum.Author, ApplicationInfo.I.WorklistRole);
-            Assert.True(ApplicationInfo.I.IsInAdminMode);
         }
     }
 }

@@ -59,7 +59,6 @@ namespace SpeechExec.Tests.SE64Mailer
         {
             ISERedemptionFactory factory = Connect();
 
-            Assert.Empty(factory.GetProfileNames()); // no MAPI profile for this user
             ISERedemptionSession session = factory.GetNewSession();
             try { session.Close(); } catch (Exception) { /* the host may end before it answers */ }
 

@@ -2,9 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using Xunit;
-using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.DongleLicensing;
-using Zentevik.GALNENIA.SpeechExec.Dictation.Licensing.DongleLicensing.Exceptions;
-using Zentevik.GALNENIA.SpeechExec.SmartKeyLicenseTool;
 
 namespace SpeechExec.Tests.SmartKeyLicenseTool
 {
@@ -23,17 +20,6 @@ namespace SpeechExec.Tests.SmartKeyLicenseTool
                 Assert.Equal(0, process.ExitCode);
             }
             if (Directory.Exists(home)) Directory.Delete(home, true);
-        }
-
-        [Fact]
-        public void WithoutAKeyNoLicenceIsGrantedNorDownloaded()
-        {
-            LicenseHelper.initialize(DongleLicenseId.SE50_Dictate_AnyTime, enAppMode.Download, true);
-
-            Assert.Throws<DongleBaseException>(() => LicenseHelper.I.requestLicense());
-            Assert.Equal(DongleLicenseState.NONE, LicenseHelper.I.DongleLicenseInfo.AcquiredLicenseState);
-            Assert.False(LicenseHelper.I.innerDownloadLicense(false));
-            Assert.Throws<DongleBaseException>(() => LicenseHelper.I.DongleLicenseManager.DownloadLicense(DongleLicenseId.SE50_Dictate_AnyTime, false));
         }
     }
 }

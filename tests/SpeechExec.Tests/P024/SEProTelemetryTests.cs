@@ -1,6 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using System.Net;
+using System.Reflection;
 using System.Threading.Tasks;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Analytics;
@@ -53,7 +54,8 @@ namespace SpeechExec.Tests.Analytics
         [Fact]
         public void TheWorklistsAppWithoutKeyLeavesTelemetryOff()
         {
-            Assert.Null(SendAndReceive(TelemetryClientApp.SpeechExecSpeechMikeApp, 3000));
+            SEProTelemetry.Initialize(TelemetryClientApp.SpeechExecSpeechMikeApp);
+            Assert.False((bool)typeof(SEProTelemetry).GetProperty("IsActive", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
         }
     }
 }
