@@ -41,9 +41,15 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
         public event DeviceReadyEvent DeviceReady;
         public event DeviceDisconnectedEvent DeviceDisconnected;
         public event Action<IDPMAnalyticsInfo> DeviceReadyWithAnalyticsInfo;
-        /// <summary>Raised on the watcher's thread when a device got connected; the host calls OnDeviceReady on its UI thread.</summary>
+        /// <summary>Raised when a device got connected; the host calls OnDeviceReady on its UI thread.</summary>
         public event Action<int> DPMEventDeviceReady;
         public event Func<int> RequestNumberOfDpms;
+        /// <summary>
+        /// Asked on the watcher's thread for the window on whose thread the connection events are raised. While it gives
+        /// no window with a handle, a change of the connection is not taken, so it is reported once the window is there.
+        /// Without a handler the events are raised on the watcher's thread.
+        /// </summary>
+        public event Func<Control> RequestSynchronizingObject;
         public event BarcodeStringScannedEvent BarcodeStringScanned;
         public event EventHandler ConfigurePINCodeButtonClicked;
         public event EventHandler ConfigurePUKCodeButtonClicked;
@@ -208,18 +214,33 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM
         /// <summary>Looks for the device and reports a connection or a disconnection.</summary>
         private void pollDevice()
         {
+            Control ui = RequestSynchronizingObject?.Invoke();
+            if (RequestSynchronizingObject != null && (ui == null || !ui.IsHandleCreated))
+            {
+                return;
+            }
             DpmDevice found = DpmDevice.Find();
-            DpmDevice previous;
             lock (m_lock)
             {
-                previous = m_device;
-                if ((found == null) == (previous == null))
+                if ((found == null) == (m_device == null))
                 {
                     return;
                 }
                 m_device = found;
             }
-            if (found != null)
+            if (ui == null)
+            {
+                reportConnection(found != null);
+            }
+            else
+            {
+                ui.BeginInvoke(new Action<bool>(reportConnection), found != null);
+            }
+        }
+
+        private void reportConnection(bool connected)
+        {
+            if (connected)
             {
                 DeviceConnected?.Invoke(DEVICE_ID);
                 if (DPMEventDeviceReady != null)

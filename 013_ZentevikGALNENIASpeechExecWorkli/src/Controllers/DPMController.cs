@@ -197,6 +197,29 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             initializeDelayerTimers();
             m_dpm.DPMEventDeviceReady += m_dpm_DPMEventDeviceReady;
             m_dpm.RequestNumberOfDpms += m_dpm_RequestNumberOfDpms;
+            m_dpm.RequestSynchronizingObject += () => WorklistMainClass.I.NormalMainForm;
+            Application.Idle += onApplicationIdle;
+        }
+
+        /// <summary>Once the main window is there, the manual path watcher is joined to it.</summary>
+        private void onApplicationIdle(object sender, EventArgs e)
+        {
+            FrmWorkListMain mainForm = WorklistMainClass.I.NormalMainForm;
+            if (mainForm == null || !mainForm.IsHandleCreated)
+                return;
+            Application.Idle -= onApplicationIdle;
+            joinManualPathWatcher(mainForm);
+        }
+
+        /// <summary>The watcher tells on the window's thread when the manual DPM path becomes reachable, which starts the download.</summary>
+        private void joinManualPathWatcher(Form mainForm)
+        {
+            Trace.LogEnter(GetType().Name, MethodBase.GetCurrentMethod().Name);
+            global::Zentevik.GALNENIA.SpeechExec.DPMPathWatcher.DPMPathWatcher watcher = global::Zentevik.GALNENIA.SpeechExec.DPMPathWatcher.DPMPathWatcher.I;
+            watcher.Initialize(UserSettController.QuickAccess.DPM_ManuallyAssignedPath.Trim(), mainForm);
+            watcher.ManualPathAvailableEvent += startManualPathDPMDownloadIfNotRunning;
+            if (UserSettController.QuickAccess.DPM_AutoDownloadEnabled && UserSettController.QuickAccess.DPM_AssignPathManuallyEnabled)
+                watcher.Start();
         }
 
         private void m_dpm_DPMEventDeviceReady(int obj)

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
+using SpeechExec.Tests.P022;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.DPM;
 using Zentevik.GALNENIA.SpeechExec.DPM.Enums;
@@ -117,6 +120,30 @@ namespace SpeechExec.Tests.Lib
             {
                 return new[] { "a.dss", "a.xml" };
             }
+        }
+
+        [Fact]
+        public void ADeviceConnectedAtStartIsReportedOnTheWindowsThreadOnceTheWindowIsThere_AndSoIsItsRemoval()
+        {
+            WinFormsTestThread.Run(() =>
+            {
+                using (var form = new Form())
+                {
+                    var reported = new List<string>();
+                    // as DPMController joins it: the main window, which has no handle until it is shown
+                    m_dpm.RequestSynchronizingObject += () => form;
+                    m_dpm.DeviceReady += id => reported.Add(form.InvokeRequired ? "ready, other thread" : "ready");
+                    m_dpm.DeviceDisconnected += id => reported.Add(form.InvokeRequired ? "removed, other thread" : "removed");
+                    m_dpm.Initialize("Author", "Smith");
+
+                    Assert.False(WinFormsTestThread.PumpUntil(() => reported.Count > 0, 3));
+                    IntPtr handle = form.Handle;
+                    Assert.True(WinFormsTestThread.PumpUntil(() => reported.Count == 1));
+                    Environment.SetEnvironmentVariable("DPM_STANDIN_DRIVE", null);
+                    Assert.True(WinFormsTestThread.PumpUntil(() => reported.Count == 2));
+                    Assert.Equal(new[] { "ready", "removed" }, reported);
+                }
+            });
         }
 
         [Fact]
