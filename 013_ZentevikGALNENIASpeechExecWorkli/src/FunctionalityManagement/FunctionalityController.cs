@@ -214,6 +214,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 				dpmConfigurationSettingsPageEnabled, FunctionalityHandlers.showDPMAdvSettingsDownloadSettingsPage);
 
 			appDependentFunctionalities.addFunctionality(FunctionalityID.FUNC_AUTO_PURGE, true, FunctionalityHandlers.performAutoPurge);
+			// the automatic purge runs when the main window first shows
+			WorklistMainClass.I.NormalMainForm.Shown += (sender, e) => executeFunctionality(FunctionalityID.FUNC_AUTO_PURGE);
 
 		    // WebDrive menu item functionalities
 		    appDependentFunctionalities.addFunctionality(FunctionalityID.FUNC_WEBDRIVE_START, true, FunctionalityHandlers.StartWebDrive);

@@ -30,6 +30,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         private readonly Button m_apply = new Button { Text = "Apply", Enabled = false };
         private readonly HashSet<string> m_changedIDs = new HashSet<string>();
         private Page? m_pageAtNextShow;
+        // the toolbar customizing control is a WPF control: its field has no WPF type, so that the dialog runs without WPF
+        private object m_toolbarCustomizingControl;
 
         public event EventHandler<StringEventArg> SynchronizeDpm;
         public event EventHandler CreateSourceForDpm;
@@ -91,7 +93,12 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         public bool IsDpmConnected { get; set; }
         public IDpmAccessor DpmConnectionStatus { get; set; }
         public IWorklistFunctionality WorklistFunctionality { get; set; }
-        public System.Windows.Controls.UserControl ToolbarCustomizingControl { get; set; }
+        public System.Windows.Controls.UserControl ToolbarCustomizingControl
+        {
+            get { return (System.Windows.Controls.UserControl)m_toolbarCustomizingControl; }
+            set { m_toolbarCustomizingControl = value; }
+        }
+
         public List<string> EnabledCriteriaPropIdsForDpmSr { get; set; }
         public string ActiveAuthorProfileText { get; set; }
         public GridColumnCollection SelectableColumns { get; set; }
@@ -164,6 +171,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             {
                 case Page.General:
                     m_panel.addAction("Check for updates now", () => CheckSpeechExecUpdateNowButtonClicked?.Invoke(new SWUpdaterConfigurationEventArgs(proxy)));
+                    m_panel.addAction("Customize toolbar...", customizeToolbar, m_toolbarCustomizingControl != null);
                     m_panel.addAction("Dictation properties...", () => editVisibility(EditDictationPropertiesVisibilityAndOrder, SettingIDs.Dict_HiddenDictPropIDs, SettingIDs.Dict_DictPropsOrder));
                     m_panel.addAction("Default properties...", editUserDefaults);
                     m_panel.addAction("Rename by properties...", () => requestProperties(EditRenameByDictationProperties, new EditRenameByDictationPropertiesEventArgs { NeedSeparator = true }));
@@ -176,7 +184,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
                 case Page.Folders:
                     m_panel.addAction("Subfolders by properties...", () => requestProperties(EditCreateFinishedSubfolderPropertiesIDs, new RequestDictationPropertiesEventArgs()));
                     m_panel.addAction("List columns...", () => editVisibility(EditDictationListColumnsVisibilityAndOrder, null, null));
-                    m_panel.addAction("Purge now", () => PurgeNowButtonClicked?.Invoke(true, 30, false, true, 30, false), PurgeNowEnabled);
+                    m_panel.addAction("Purge now", purgeNow, PurgeNowEnabled);
                     break;
                 case Page.DPM:
                 case Page.DPM_AdvSettings:
@@ -213,6 +221,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 
         private void onSettingChanged(SettingItemBase item)
         {
+            SettingsObject.setItem(item, (int)UserRole);
             m_changedIDs.Add(item.ID.ID);
             ApplyButtonEnabled = true;
             if (item.ID.ID == SettingIDs.Encr_MasterPassword.ID && MasterPasswordChanged != null)
@@ -224,6 +233,53 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
                 if (profile != null)
                     MasterPasswordChanged(profile, item.Value);
             }
+        }
+
+        /// <summary>Shows the toolbar customizing control in a window of its own; its changes go to the toolbar and enable Apply.</summary>
+        private void customizeToolbar()
+        {
+            System.Windows.Controls.UserControl control = ToolbarCustomizingControl;
+            var modifier = control.DataContext as Core.Interfaces.ISettingModifier;
+            EventHandler changed = (s, e) => ApplyButtonEnabled = true;
+            if (modifier != null)
+                modifier.SettingChanged += changed;
+            var host = new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = control };
+            using (var window = new Form { Text = "Customize toolbar", Size = new Size(640, 480), StartPosition = FormStartPosition.CenterParent, ShowInTaskbar = false, MinimizeBox = false })
+            {
+                window.Controls.Add(host);
+                window.ShowDialog(this);
+                host.Child = null;
+            }
+            if (modifier != null)
+                modifier.SettingChanged -= changed;
+        }
+
+        /// <summary>Purges with the purge settings as they stand: the common ones for both folders, else each folder's own.</summary>
+        private void purgeNow()
+        {
+            if (PurgeNowButtonClicked == null)
+                return;
+            if (flag(SettingIDs.WL_PurgeByCommonSetts))
+            {
+                bool all = flag(SettingIDs.WL_PurgingAllFoldersEnable);
+                bool keepDocs = flag(SettingIDs.WL_DoNotPurgeAttachedDocuments);
+                PurgeNowButtonClicked(all, number(SettingIDs.WL_PurgingDays), keepDocs, all, number(SettingIDs.WL_PurgingDays), keepDocs);
+            }
+            else
+            {
+                PurgeNowButtonClicked(flag(SettingIDs.WL_PurgeArchiveFolder), number(SettingIDs.WL_PurgeArchiveDays), flag(SettingIDs.WL_PurgeArchiveKeepDocs),
+                    flag(SettingIDs.WL_PurgeBackupFolder), number(SettingIDs.WL_PurgeBackupDays), flag(SettingIDs.WL_PurgeBackupKeepDocs));
+            }
+        }
+
+        private bool flag(SettingID id)
+        {
+            return ((BoolSettingItem)SettingsObject.getItem(id)).BoolValue;
+        }
+
+        private int number(SettingID id)
+        {
+            return ((IntSettingItem)SettingsObject.getItem(id)).IntValue;
         }
 
         private void dpm(DPMRelatedConfigurationTypeEnum type, bool needDevice)

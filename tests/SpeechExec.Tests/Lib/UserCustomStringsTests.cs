@@ -5,6 +5,7 @@ using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 
 namespace SpeechExec.Tests.Lib
 {
+    [Collection("Lib user folders")] // the Worklist's user settings, while initialized, save on each change
     public class UserCustomStringsTests
     {
         [Fact]

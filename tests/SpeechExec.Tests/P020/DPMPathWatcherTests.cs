@@ -8,6 +8,7 @@ using Zentevik.GALNENIA.SpeechExec.DPMPathWatcher;
 
 namespace SpeechExec.Tests.P020
 {
+    [Collection("Lib user folders")] // the Worklist's preferences tests join the same watcher
     public class DPMPathWatcherTests
     {
         // lower case: the watcher keeps the path in lower case
