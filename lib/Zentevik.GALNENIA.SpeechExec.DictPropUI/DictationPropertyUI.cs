@@ -29,7 +29,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DictPropUI
         private PropertyColl m_edited;
 
         public event DictPropDialogButtonPressedEventHandler CloseDialogBox;
-        /// <summary>Raised by the dialog's visibility button; this dialog has none (EnableEditVisibility is kept for it).</summary>
+        /// <summary>Raised by the dialog's visibility button; the handler gives the properties to hide and their order.</summary>
         public event EditDictationPropertiesVisibilityAndOrderEventHandler EditDictationPropertiesVisibilityAndOrder;
         /// <summary>Each dictation's properties as they are read, before the dialog takes their values.</summary>
         public event Action<IDictationProperty> PropertiesLoaded;
@@ -110,6 +110,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DictPropUI
                     Editable = !locked && (author ? info.EditableByAuthor : info.EditableByTranscriptionist)
                                && !(ShowAuthorAsLocked && id == AUTHOR_PROPERTY),
                     Required = author ? info.RequiredByAuthor : info.RequiredByTranscriptionist,
+                    EnumValues = info.EnumValues == null ? null : Choices(info.EnumValues),
                 });
             }
             PreparedProperties = properties;
@@ -122,16 +123,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DictPropUI
 
         public void ShowDialogBox(IWin32Window owner, bool topMost)
         {
-            PropertyValueFormatter formatter = PropertyCollectionValueFormatter.I.Formatter;
-            m_shown = new PropertyColl();
-            foreach (Property p in Ordered(PreparedProperties).Where(p => HiddenPropertyIDs == null || !HiddenPropertyIDs.Contains(p.UniqueID)))
-            {
-                m_shown.Add(new Property(p.UniqueID)
-                {
-                    Name = p.Name, Value = formatter.Format(p.Value, p.Type), Type = p.Type,
-                    Editable = p.Editable, Required = p.Required, EnumValues = p.EnumValues
-                });
-            }
+            m_shown = Shown();
             bool filledBeforeShow = m_shown.All(p => !p.Required || !string.IsNullOrEmpty(p.Value));
 
             using (var form = new FrmPropertyList())
@@ -139,8 +131,13 @@ namespace Zentevik.GALNENIA.SpeechExec.DictPropUI
                 form.Text = DisplayFileNameInTitle && m_files.Length == 1 ? Path.GetFileName(m_files[0]) : "Dictation properties";
                 form.TopMost = topMost;
                 form.Properties = m_shown;
-                if (AudioPanelVisible || SkipAllVisible)
-                    form.Controls.Add(CreateExtraButtons(form));
+                if (!string.IsNullOrEmpty(OKButtonCaption))
+                    form.OKButton.Text = OKButtonCaption;
+                form.OKButton.Visible = OKButtonVisible;
+                form.Controls.Add(CreateExtraButtons(form));
+                string hint = Hint();
+                if (hint.Length > 0)
+                    form.Controls.Add(new Label { Dock = DockStyle.Top, Height = 40, Text = hint });
                 if (!string.IsNullOrEmpty(EditedPropertyID))
                     form.Shown += (s, e) => form.editProperty(EditedPropertyID);
                 form.OKButtonClick += e =>
@@ -215,10 +212,50 @@ namespace Zentevik.GALNENIA.SpeechExec.DictPropUI
             return properties.OrderBy(p => Array.IndexOf(PropertiesOrder, p.UniqueID) is int i && i >= 0 ? i : PropertiesOrder.Length);
         }
 
-        private FlowLayoutPanel CreateExtraButtons(Form form)
+        /// <summary>The prepared properties that are not hidden, in their order, with their values as the dialog shows them.</summary>
+        private PropertyColl Shown()
+        {
+            PropertyValueFormatter formatter = PropertyCollectionValueFormatter.I.Formatter;
+            var shown = new PropertyColl();
+            foreach (Property p in Ordered(PreparedProperties).Where(p => HiddenPropertyIDs == null || !HiddenPropertyIDs.Contains(p.UniqueID)))
+            {
+                shown.Add(new Property(p.UniqueID)
+                {
+                    Name = p.Name, Value = formatter.Format(p.Value, p.Type), Type = p.Type,
+                    Editable = p.Editable, Required = p.Required, EnumValues = p.EnumValues
+                });
+            }
+            return shown;
+        }
+
+        private static EnumValueCollection Choices(IEnumDescription[] values)
+        {
+            var choices = new EnumValueCollection();
+            choices.AddRange(values.Select(v => new EnumValue(v.Value, v.Identifier)));
+            return choices;
+        }
+
+        /// <summary>What the dialog tells above the properties: the welcome help and what cancelling does to missing required properties.</summary>
+        private string Hint()
+        {
+            var lines = new List<string>();
+            if (ShowWelcomeHelp)
+                lines.Add("Enter the properties of the dictation, then press " + (string.IsNullOrEmpty(OKButtonCaption) ? "OK" : OKButtonCaption) + ".");
+            if (CurrentDictHasMandatoryProperty)
+                lines.Add("A required property is empty: without it the dictation is not downloaded.");
+            if (RemainingDictsHaveMandatoryProperty && SkipAllVisible)
+                lines.Add("Skip all leaves the remaining dictations with empty required properties on the device.");
+            return string.Join(Environment.NewLine, lines);
+        }
+
+        /// <summary>
+        /// The buttons above the properties: the audio panel (unless only the properties are shown), Skip all, copying
+        /// the properties to the clipboard and choosing the visible properties and their order.
+        /// </summary>
+        private FlowLayoutPanel CreateExtraButtons(FrmPropertyList form)
         {
             var panel = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 36 };
-            if (AudioPanelVisible)
+            if (AudioPanelVisible && !DisplayDictPropsOnly)
             {
                 var play = new Button { Text = "Play" };
                 play.Click += (s, e) => AudioCommonPlayButtonClick?.Invoke(false);
@@ -232,7 +269,44 @@ namespace Zentevik.GALNENIA.SpeechExec.DictPropUI
                 skipAll.Click += (s, e) => SkipAllCanceled = true;
                 panel.Controls.Add(skipAll);
             }
+            if (EnableCopyToClipboard)
+            {
+                var copy = new Button { Text = "Copy", AutoSize = true };
+                copy.Click += (s, e) => Clipboard.SetText(string.Join(Environment.NewLine,
+                    form.EditedProperties().Select(p => p.Name + ": " + (p.EnumValues?.FirstOrDefault(v => v.Value.Id.ToString() == p.Value)?.ToString() ?? p.Value))));
+                panel.Controls.Add(copy);
+            }
+            if (EnableEditVisibility)
+            {
+                var visibility = new Button { Text = "Visibility...", AutoSize = true };
+                visibility.Click += (s, e) => EditVisibility(form);
+                panel.Controls.Add(visibility);
+            }
+            panel.Visible = panel.Controls.Count > 0;
             return panel;
+        }
+
+        /// <summary>Lets the handler choose the visible properties and their order and shows the list anew, keeping the edits.</summary>
+        private void EditVisibility(FrmPropertyList form)
+        {
+            if (EditDictationPropertiesVisibilityAndOrder == null)
+                return;
+            var e = new EditDictationPropertiesVisibilityAndOrderEventArgs
+            {
+                HiddenProperties = HiddenPropertyIDs == null ? "" : string.Join(",", HiddenPropertyIDs),
+                PropertiesOrder = PropertiesOrder == null ? "" : string.Join(",", PropertiesOrder)
+            };
+            EditDictationPropertiesVisibilityAndOrder(e);
+            if (e.Cancel)
+                return;
+            HiddenPropertyIDs = e.HiddenProperties.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            PropertiesOrder = e.PropertiesOrder.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            PropertyColl edited = form.EditedProperties();
+            m_shown = Shown();
+            PropertyColl list = Shown();
+            foreach (Property p in list)
+                p.Value = edited.FirstOrDefault(c => c.UniqueID == p.UniqueID)?.Value ?? p.Value;
+            form.Properties = list;
         }
     }
 }

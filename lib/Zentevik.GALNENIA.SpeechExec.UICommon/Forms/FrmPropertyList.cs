@@ -8,8 +8,9 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.Classes;
 namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 {
     /// <summary>
-    /// Edits a list of properties, one row each (name, value). On OK the edits go to a copy of the properties,
-    /// which <see cref="OKButtonClick"/> checks; if it cancels, the dialog stays open. The properties that changed are listed.
+    /// Edits a list of properties, one row each (name, value; a choice of the property's values where it has them). On OK
+    /// the edits go to a copy of the properties, which <see cref="OKButtonClick"/> checks; if it cancels, the dialog stays
+    /// open. The properties that changed are listed.
     /// </summary>
     public class FrmPropertyList : FrmBase
     {
@@ -19,6 +20,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, SelectionMode = DataGridViewSelectionMode.CellSelect
         };
         private PropertyColl m_properties = new PropertyColl();
+        private readonly Button m_ok = new Button { Text = "OK" };
 
         public event PropertyListCancelEventHandler OKButtonClick;
 
@@ -32,10 +34,9 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Property", ReadOnly = true });
             m_grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Value" });
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
-            var ok = new Button { Text = "OK" };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            ok.Click += (s, e) => CloseWithOK();
-            buttons.Controls.AddRange(new Control[] { cancel, ok });
+            m_ok.Click += (s, e) => CloseWithOK();
+            buttons.Controls.AddRange(new Control[] { cancel, m_ok });
             CancelButton = cancel;
             Controls.Add(m_grid);
             Controls.Add(buttons);
@@ -52,12 +53,25 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
                 {
                     int i = m_grid.Rows.Add(p.Name ?? p.UniqueID, p.Value);
                     m_grid.Rows[i].Tag = p;
+                    if (p.EnumValues != null)
+                    {
+                        var choice = new DataGridViewComboBoxCell();
+                        choice.Items.AddRange(p.EnumValues.Select(v => (object)v.ToString()).ToArray());
+                        m_grid.Rows[i].Cells[1] = choice;
+                        choice.Value = p.EnumValues.FirstOrDefault(v => v.Value.Id.ToString() == p.Value)?.ToString();
+                    }
                     m_grid.Rows[i].Cells[1].ReadOnly = !p.Editable;
                 }
             }
         }
 
         public StringCollection ChangedPropertyIDs { get; } = new StringCollection();
+
+        /// <summary>The OK button, for a caller that names or hides it.</summary>
+        public Button OKButton
+        {
+            get { return m_ok; }
+        }
 
         /// <summary>Plain rows, or a line between the name and the value column.</summary>
         public Zentevik.GALNENIA.SpeechExec.PropertyControls.AdvPropCtlViewStyleEnum ViewStyle
@@ -77,13 +91,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         /// <summary>Takes the edits as if OK was clicked.</summary>
         public void CloseWithOK()
         {
-            m_grid.EndEdit();
-            var edited = new PropertyColl();
-            foreach (DataGridViewRow row in m_grid.Rows)
-            {
-                Property p = (Property)row.Tag;
-                edited.Add(new Property(p.UniqueID) { Name = p.Name, Value = row.Cells[1].Value as string ?? "", Type = p.Type, Editable = p.Editable, Required = p.Required, EnumValues = p.EnumValues });
-            }
+            PropertyColl edited = EditedProperties();
             var args = new PropertyListCancelEventArgs(edited);
             OKButtonClick?.Invoke(args);
             if (args.Cancel)
@@ -94,6 +102,24 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
                     ChangedPropertyIDs.Add(edited[i].UniqueID);
             m_properties = edited;
             DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>The properties with the values as they stand in the list; a choice gives the id of the chosen value.</summary>
+        public PropertyColl EditedProperties()
+        {
+            m_grid.EndEdit();
+            var edited = new PropertyColl();
+            foreach (DataGridViewRow row in m_grid.Rows)
+            {
+                Property p = (Property)row.Tag;
+                string text = row.Cells[1].Value as string ?? "";
+                edited.Add(new Property(p.UniqueID)
+                {
+                    Name = p.Name, Type = p.Type, Editable = p.Editable, Required = p.Required, EnumValues = p.EnumValues,
+                    Value = p.EnumValues == null ? text : p.EnumValues.FirstOrDefault(v => v.ToString() == text)?.Value.Id.ToString() ?? ""
+                });
+            }
+            return edited;
         }
     }
 }

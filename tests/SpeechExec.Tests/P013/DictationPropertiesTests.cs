@@ -1,8 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Microsoft.Win32;
+using SpeechExec.Tests.P022;
 using Xunit;
+using Zentevik.GALNENIA.SpeechExec.Common.Property;
+using Zentevik.GALNENIA.SpeechExec.DictPropUI;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Common.GroupSettings;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
@@ -62,6 +67,64 @@ namespace SpeechExec.Tests.P013
             Assert.Equal(new object[] { 0d, 15d }, fields[1].Constraints.Select(c => c.ValidationValue).ToArray());
             Assert.True(fields[2].IsReadOnly);
             Assert.Equal("Dictation suspended", ((SpExec.Property.UI.ViewModels.EnumDictationProperty)fields[2]).EnumValue.DisplayValue);
+        }
+
+        [Fact]
+        public void ThePropertiesDialog_OffersTheConfiguredChoices_AndStoresTheChosenOnesValue()
+        {
+            File.WriteAllText(Path.Combine(m_root, GroupSettingsManager.DICT_PROP_CONFIG_FILE_NAME),
+                "<DictationPropertyConfiguration>" +
+                "<Property Identifier='Worktype' Type='Enum' DisplayName='Worktype' EditableByAuthor='true' EditableByTranscriptionist='false' RequiredByAuthor='false' RequiredByTranscriptionist='false'>" +
+                "<EnumValue Value='1' Identifier='Letter' /><EnumValue Value='2' Identifier='Report' /></Property>" +
+                "<Property Identifier='Comments' Type='String' DisplayName='Comments' EditableByAuthor='true' EditableByTranscriptionist='true' RequiredByAuthor='false' RequiredByTranscriptionist='false' />" +
+                "</DictationPropertyConfiguration>");
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(KEY))
+                key.SetValue("SEERoot", m_root);
+            string dictation = Path.Combine(m_root, "letter.dss");
+            File.WriteAllBytes(dictation, new byte[16]);
+            File.WriteAllText(Path.ChangeExtension(dictation, ".xml"),
+                "<NewDataSet><DictationProperties><PropertyIdentifier>Worktype</PropertyIdentifier><PropertyValue>1</PropertyValue></DictationProperties></NewDataSet>");
+            GroupSettingsManager.Initialize();
+            DictContWrapper.initialize();
+
+            // as WorkflowManager opens it for a new dictation
+            DictationPropertyUI ui = DictContWrapper.DictPropUI;
+            ui.Role = Zentevik.GALNENIA.SpeechExec.Shared.enWorklistUserRoleEnum.Author;
+            ui.OKButtonCaption = "Start";
+            ui.PrepareDialogBox(new[] { dictation }, false, false);
+            string okText = null;
+            object[] offered = null;
+            object shown = null;
+            WinFormsTestThread.Run(() =>
+            {
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        FrmPropertyList form = Application.OpenForms.OfType<FrmPropertyList>().FirstOrDefault();
+                        if (form == null)
+                            return;
+                        timer.Stop();
+                        okText = form.OKButton.Text;
+                        DataGridViewRow worktype = form.Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+                            .First(r => ((Property)r.Tag).UniqueID == "Worktype");
+                        var choice = worktype.Cells[1] as DataGridViewComboBoxCell;
+                        offered = choice?.Items.Cast<object>().ToArray();
+                        shown = worktype.Cells[1].Value;
+                        worktype.Cells[1].Value = "Report";
+                        form.CloseWithOK();
+                    };
+                    timer.Start();
+                    ui.ShowDialogBox(null);
+                }
+            });
+
+            Assert.Equal("Start", okText);
+            Assert.Equal(new object[] { "Letter", "Report" }, offered);
+            Assert.Equal("Letter", shown);
+            Assert.False(ui.DialogCanceled);
+            ui.SaveDictationProperties();
+            Assert.Equal("2", new Zentevik.GALNENIA.SpeechExec.DictController.DictationProperty(dictation).Worktype);
         }
     }
 }
