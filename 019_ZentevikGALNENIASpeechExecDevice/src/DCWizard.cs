@@ -13,6 +13,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
     /// </summary>
     public class DCWizard : Form
     {
+        private const int SPEECHONE_LFH_NUMBER = 6001;
         private readonly Button btnBack = new Button { Text = "< Back", Size = new Size(80, 25) };
         private readonly Button btnNext = new Button { Text = "Next >", Size = new Size(80, 25) };
         private readonly Button btnCancel = new Button { Text = "Cancel", Size = new Size(80, 25), DialogResult = DialogResult.Cancel };
@@ -87,17 +88,18 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
         }
 
         /// <summary>
-        /// This host knows the foot controls only (see <see cref="IsFootControlDevice"/>): a SpeechMike is a
-        /// device of the SpeechMike family that is not one of them, and no SpeechOne is known.
+        /// This host knows the foot controls (see <see cref="IsFootControlDevice"/>) and the SpeechOne: a SpeechMike is a
+        /// device of the SpeechMike family that is neither.
         /// </summary>
         public bool IsSpeechMikeDevice(int lfhNumber)
         {
             return lfhNumber > 0 && !IsFootControlDevice(lfhNumber) && !IsSpeechOneDevice(lfhNumber);
         }
 
+        /// <summary>The SpeechOne headset reports the device type (LFH number) 6001.</summary>
         public bool IsSpeechOneDevice(int lfhNumber)
         {
-            return false;
+            return lfhNumber == SPEECHONE_LFH_NUMBER;
         }
 
         /// <summary>What the first connected device reports; NoDeviceConnected (and empty info) when there is none.</summary>

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
+using System.IO;
+using System.Net;
 using System.Reflection;
 using System.Windows.Forms;
 using UpdateServer;
@@ -12,7 +14,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Updater
 {
     /// <summary>
     /// Checks the update server for a newer version of the application or of a device's firmware and downloads it
-    /// (see stubs/UpdateServer: the server is not reachable from here and offers no update).
+    /// (see stubs/UpdateServer: the server is not reachable from here; its stand-in offers the files of a local folder, if one is named).
     /// </summary>
     public class SoftwareUpdater
     {
@@ -83,7 +85,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Updater
             return IsFirmwareUpdatePossible(deviceType, firmware) ? UpdateServerClient.FindUpdate(deviceType.ToString(), firmware + "." + firmwareBuild) : null;
         }
 
-        /// <summary>Asks the user (QueryDownloadUpdate) and reports the result (UpdateComplete); the offered file is kept as it is named.</summary>
+        /// <summary>
+        /// Asks the user (QueryDownloadUpdate), downloads the offered file into the temp folder (through the proxy, if one
+        /// is set) and reports the result with the downloaded file (UpdateComplete).
+        /// </summary>
         private bool download(string address)
         {
             if (address == null)
@@ -97,9 +102,34 @@ namespace Zentevik.GALNENIA.SpeechExec.Updater
                 OnUpdateComplete?.Invoke(this, new UpdateCompleteEventArgs(false, true, null, null));
                 return false;
             }
+            string file = Path.Combine(Path.GetTempPath(), Path.GetFileName(new Uri(address).LocalPath));
             bool cancel = false;
-            OnDownloadProgress?.Invoke(address, 100, ref cancel);
-            OnUpdateComplete?.Invoke(this, new UpdateCompleteEventArgs(!cancel, cancel, null, cancel ? null : new ArrayList { address }));
+            try
+            {
+                using (var client = new WebClient())
+                {
+                    if (Proxy != null && Proxy.IsProxyServerUsed())
+                    {
+                        client.Proxy = new WebProxy(Proxy.ProxyServerAddress, Proxy.ProxyServerPort);
+                        if (Proxy.UseCustomProxyAuthentication)
+                        {
+                            client.Proxy.Credentials = new NetworkCredential(Proxy.CustomAuthenticationUserName, Proxy.CustomAuthenticationPassword);
+                        }
+                    }
+                    client.DownloadFile(address, file);
+                }
+            }
+            catch (WebException ex)
+            {
+                OnUpdateComplete?.Invoke(this, new UpdateCompleteEventArgs(false, false, ex, null));
+                return false;
+            }
+            OnDownloadProgress?.Invoke(file, 100, ref cancel);
+            if (cancel)
+            {
+                File.Delete(file);
+            }
+            OnUpdateComplete?.Invoke(this, new UpdateCompleteEventArgs(!cancel, cancel, null, cancel ? null : new ArrayList { file }));
             return !cancel;
         }
     }

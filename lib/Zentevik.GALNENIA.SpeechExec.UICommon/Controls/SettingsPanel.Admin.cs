@@ -171,10 +171,15 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
             return folders().All(f => !string.IsNullOrWhiteSpace(f.DisplayName));
         }
 
-        /// <summary>The panel edits no adaptation schedule, so there is none without a day.</summary>
+        /// <summary>
+        /// Every adaptation schedule of the role (a setting whose ID starts with SR_ADAPTATION_SCHEDULE, its value the days
+        /// of the week it runs on, separated by commas) names at least one day.
+        /// </summary>
         public bool ValidateAdaptationSchedules()
         {
-            return true;
+            string[] days = Enum.GetNames(typeof(DayOfWeek));
+            return m_work.Values.Where(i => i.ID.ID.StartsWith("SR_ADAPTATION_SCHEDULE", StringComparison.OrdinalIgnoreCase))
+                .All(i => i.Value.Split(',').Any(d => days.Contains(d.Trim(), StringComparer.OrdinalIgnoreCase)));
         }
 
         /// <summary>The folders of the role (name and path) whose path is empty or holds characters a path can't hold.</summary>

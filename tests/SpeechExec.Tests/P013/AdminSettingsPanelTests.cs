@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
@@ -24,6 +25,17 @@ namespace SpeechExec.Tests.P013
             Directory.Delete(m_dir, true);
         }
 
+        /// <summary>The panel on a window, editing the role's settings of the file, as the admin wizard opens it.</summary>
+        private static SettingsPanel OpenPanel(Form form, SysSettings sys, enWorklistUserRoleEnum role)
+        {
+            var panel = new SettingsPanel();
+            form.Controls.Add(panel);
+            panel.UserRole = role;
+            panel.SettingsObject = sys;
+            panel.transferSettingsToControls();
+            return panel;
+        }
+
         [Fact]
         public void LockAll_ThenFinish_LocksTheRolesSettingsOnly_AndReportsFoldersWithoutPath()
         {
@@ -38,11 +50,7 @@ namespace SpeechExec.Tests.P013
             sys.initFromFile(file, enWorklistUserRoleEnum.Author);
             using (var form = new Form())
             {
-                var panel = new SettingsPanel();
-                form.Controls.Add(panel);
-                panel.UserRole = enWorklistUserRoleEnum.Author;
-                panel.SettingsObject = sys;
-                panel.transferSettingsToControls();
+                SettingsPanel panel = OpenPanel(form, sys, enWorklistUserRoleEnum.Author);
                 panel.selectFirstTreeNode();
                 panel.LockAllLockableControls();
                 panel.transferSettingsFromControls();
@@ -55,6 +63,27 @@ namespace SpeechExec.Tests.P013
             Assert.True(reread.getItem(SettingIDs.WL_AutoSendMinutes, 1).Locked);
             Assert.True(reread.getItem(SettingIDs.WL_Proxy_Port, 1).Locked);
             Assert.False(reread.getItem(SettingIDs.WL_AutoSendMinutes, 2).Locked);
+        }
+
+        [Fact]
+        public void AnAdaptationScheduleWithoutADay_IsRejected()
+        {
+            string file = Path.Combine(m_dir, "defaults.xml");
+            File.WriteAllText(file, "<DSSYSSETT><SETTING ID='SR_ADAPTATION_SCHEDULE_ROAMING' ROLE='2' VALUE='Monday, Friday' /></DSSYSSETT>");
+            var sys = new SysSettings();
+            sys.initFromFile(file, enWorklistUserRoleEnum.Transcriptioninst);
+            using (var form = new Form())
+            {
+                SettingsPanel panel = OpenPanel(form, sys, enWorklistUserRoleEnum.Transcriptioninst);
+                form.Show();
+                panel.SelectedTreeNodeKey = "SR";
+                Assert.True(panel.ValidateAdaptationSchedules());
+
+                // the administrator clears the days in the page's list
+                DataGridView list = panel.Controls.OfType<Panel>().Single().Controls.OfType<DataGridView>().Single();
+                list.Rows[0].Cells[1].Value = "";
+                Assert.False(panel.ValidateAdaptationSchedules());
+            }
         }
     }
 }

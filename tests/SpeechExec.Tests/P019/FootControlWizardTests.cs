@@ -126,5 +126,18 @@ namespace SpeechExec.Tests.DeviceConfigurationWizard
             Connect(2330);
             Assert.Equal(enDevConfWizResult.TooManyDevicesConnected, page.GetDeviceInfo());
         }
+
+        [Fact]
+        public void TheDeviceTypeTellsASpeechOneFromASpeechMikeAndAFootControl()
+        {
+            using (var wizard = new DCWizard())
+            {
+                Assert.True(wizard.IsSpeechOneDevice(6001));
+                Assert.False(wizard.IsSpeechMikeDevice(6001));
+                Assert.True(wizard.IsSpeechMikeDevice(3500));
+                Assert.False(wizard.IsSpeechOneDevice(2330));
+                Assert.False(wizard.IsSpeechMikeDevice(2330));
+            }
+        }
     }
 }
