@@ -145,6 +145,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             }
 
             FormManager.initialize();
+            FormManager.initializeWpf();
 
             Trace.Log("start initializeWLInstance");
             bool isInitialized = initializeWLInstance(bQuitAfterPreLoad, fakeSplash);
@@ -901,6 +902,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
                 return false;
             }
 
+            return initializeLicensedWLInstance(lcr);
+        }
+
+        /// <summary>The rest of the start, once the licence is granted: recorder, commands, the main window and its controllers.</summary>
+        internal static bool initializeLicensedWLInstance(LocalCacheRepository lcr)
+        {
             m_Instance.setSplashScreenLicenseType(LicensingSettings.StoredLicensingMode);
             PlayRecController.initializeLicensing();
 

@@ -30,6 +30,8 @@ namespace SpExec.WebDrive.LocalCache
                     return "D";
                 case WorklistAppType.Transcription:
                     return "T";
+                case WorklistAppType.Standard: // one application, dictating or transcribing by its role
+                    return isAuthor ? "D" : "T";
                 default:
                     throw new InvalidOperationException("Invalid (unknown) WorklistAppType enum value!");
             }

@@ -274,8 +274,10 @@ namespace Infragistics.Win.UltraWinEditors
     }
 
     /// <summary>Hosts a control as the editor of grid cells; the grid reads which controls it names.</summary>
-    public class UltraControlContainerEditor : Component
+    public class UltraControlContainerEditor : Component, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public UltraControlContainerEditor() { }
         public UltraControlContainerEditor(IContainer container) { container?.Add(this); }
         public Control ContainingControl { get; set; }
@@ -458,8 +460,10 @@ namespace Infragistics.Win.UltraWinStatusBar
     }
 
     /// <summary>A status strip showing its panels, or its text when it has none.</summary>
-    public class UltraStatusBar : StatusStrip, ISupportStyling
+    public class UltraStatusBar : StatusStrip, ISupportStyling, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         internal readonly ToolStripStatusLabel TextLabel = new ToolStripStatusLabel { Spring = true, TextAlign = ContentAlignment.MiddleLeft };
         public UltraStatusBar() { Items.Add(TextLabel); Panels = new StatusPanelsCollection(this); }
         public StatusPanelsCollection Panels { get; }

@@ -272,10 +272,12 @@ namespace Infragistics.Win.UltraWinTree
     public delegate void BeforeNodeSelectEventHandler(object sender, BeforeSelectEventArgs e);
 
     /// <summary>The tree: a TreeView whose nodes are the keyed UltraTreeNodes.</summary>
-    public class UltraTree : TreeView, ISupportStyling
+    public class UltraTree : TreeView, ISupportStyling, ISupportInitialize
     {
         const int ImageSize = 16;
         bool m_selecting;
+        void ISupportInitialize.BeginInit() => BeginUpdate();
+        void ISupportInitialize.EndInit() => EndUpdate();
 
         public UltraTree()
         {

@@ -248,12 +248,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
         {
             Trace.LogEnter("WorklistDockContainer", "LoadDockLayout");
 
-            // Builds a per-user path under the user root folder: for an entry assembly located at
+            // Builds a per-user path under the user root folder: for the program located at
             // ...\App.exe the file is <user root>\LocalPrefs\App.exe.docklayout.xml.
             // SaveDockLayout reads only this field, so it has nothing to write to until this
             // method has run.
             m_dockableLayoutXmlFilePath = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "LocalPrefs")
-                + Path.DirectorySeparatorChar + Path.GetFileName(Assembly.GetEntryAssembly().Location) +
+                + Path.DirectorySeparatorChar + Path.GetFileName(Application.ExecutablePath) +
                  ".docklayout.xml";
             FileStream fileLayoutSettings = null;
 

@@ -2,7 +2,7 @@
  * Keeps one shared stack of the application's open WinForms and WPF windows and adds help
  * propagation, a flag set of which main dialog kinds are open, and message box display. initialize
  * must run first: it builds the table of known form types that AddWindow and RemoveWindow match
- * against, and it registers the instance as IDialogDisplayer. Each added window that has no help
+ * against; initializeWpf registers it (through WpfDialogDisplayer) as IDialogDisplayer. Each added window that has no help
  * takes the help of the newest window that has one, and each add or remove updates
  * CurrentlyOpenFormTypes. Dialogs and message boxes are owned by TopMostForm, which is the last
  * modal window or else the main form.
@@ -40,7 +40,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
     ///
     /// Message boxes of the worklist are displayed through this class.
     /// </summary>
-    public sealed class FormManager : WindowManagerBase, IDialogDisplayer
+    public sealed class FormManager : WindowManagerBase
     {
         #region Events
 
@@ -102,8 +102,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         #region Public methods
         /// <summary>
         /// Builds the table that maps window types to OpenFormTypes flags, then initializes the
-        /// base manager and registers the instance as IDialogDisplayer; call it before any window
-        /// is added.
+        /// base manager; call it before any window is added.
         /// </summary>
         internal static void initialize()
         {
@@ -116,9 +115,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             // GeneralSettings.
             _knownFormTypes.Add(new FormTypeInfo(typeof(FrmPreferences), resourceManager.GetString("$this.Text"), OpenFormTypes.GeneralSettings));
             _knownFormTypes.Add(new FormTypeInfo(typeof(FrmDpmDragonTrainingIntro), OpenFormTypes.DpmSourceTrainingInfo));
-            _knownFormTypes.Add(new FormTypeInfo(typeof(WndLicenseInfo), OpenFormTypes.FlexNetLicenseWindow));
             _instance.initInstance();
-            ObjectFactory.RegisterInstance<IDialogDisplayer>(_instance);
+        }
+
+        /// <summary>
+        /// The WPF side of initialize: the licence window's kind and the instance's IDialogDisplayer (whose
+        /// members name WPF types). Apart from initialize, so that the WinForms windows also run where WPF is missing.
+        /// </summary>
+        internal static void initializeWpf()
+        {
+            _knownFormTypes.Add(new FormTypeInfo(typeof(WndLicenseInfo), OpenFormTypes.FlexNetLicenseWindow));
+            ObjectFactory.RegisterInstance<IDialogDisplayer>(new WpfDialogDisplayer());
         }
 
         private void initInstance()
@@ -259,10 +266,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             // is returned.
             for (int i = Count - 1; i > 0; i--)
             {
-                var currentWindow = this[i] as WndBaseWithHelp;
-                if (currentWindow != null)
+                HelpWrapper wpfHelp;
+                if (!(this[i] is Form) && tryGetWpfWindowHelp(this[i], out wpfHelp))
                 {
-                    return currentWindow.Help;
+                    return wpfHelp;
                 }
 
                 // I am intentionally not casting currentWindow(of type WndBase in previous if) to FrmBase.
@@ -282,12 +289,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             Trace.LogEnter("FormManager", "SetHelp");
             // I am going through the window reference to remove the possibility of having the same window in both if cases.
             // Also, WndBaseWithHelp is descendant of WndBase, the WndBase can not be used as it doesn't have a Help class
-            var castedToWndBaseWithHelp = window as WndBaseWithHelp;
-            // Only windows whose help is still unset take over help, so help that a window
-            // assigned for itself is kept.
-            if (castedToWndBaseWithHelp != null && castedToWndBaseWithHelp.Help == null)
+            if (!(window is Form))
             {
-                castedToWndBaseWithHelp.Help = GetHelpOfLastWindowOrDefault();
+                setWpfWindowHelp(window);
             }
 
             // FrmBaseHelpwrapper will always been a RERSLT of GetHelpOfLastWindowOrDefault
@@ -339,7 +343,32 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             Trace.LogEnter("FormManager", "IsWindowModal");
 
             // We have to ensure that frmBase window is not shown as modal window here, because it can have influence on problems with INS editors and DragonToolbar
-            return base.IsWindowModal(window) || typeof(FrmSplashScreenBase) == window.GetType() || typeof(SplashScreenWindow) == window.GetType();
+            return base.IsWindowModal(window) || typeof(FrmSplashScreenBase) == window.GetType() || (!(window is Form) && isSplashScreenWindow(window));
+        }
+
+        // The WPF windows are looked at in the three methods below, which are called for windows that are no
+        // WinForms form only: so the WinForms windows are managed where WPF is missing (Mono).
+        private static bool isSplashScreenWindow(IWindow window)
+        {
+            return typeof(SplashScreenWindow) == window.GetType();
+        }
+
+        private static bool tryGetWpfWindowHelp(IWindow window, out HelpWrapper help)
+        {
+            var currentWindow = window as WndBaseWithHelp;
+            help = currentWindow == null ? null : currentWindow.Help;
+            return currentWindow != null;
+        }
+
+        private void setWpfWindowHelp(IWindow window)
+        {
+            var castedToWndBaseWithHelp = window as WndBaseWithHelp;
+            // Only windows whose help is still unset take over help, so help that a window
+            // assigned for itself is kept.
+            if (castedToWndBaseWithHelp != null && castedToWndBaseWithHelp.Help == null)
+            {
+                castedToWndBaseWithHelp.Help = GetHelpOfLastWindowOrDefault();
+            }
         }
 
         private void writeInfoToConsole(string s)
@@ -629,6 +658,40 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         public void SetCursor(Cursor cursor)
         {
             TopMostForm.FormCursor = cursor;
+        }
+
+        /// <summary>The instance's dialog and message methods as the licensing code's IDialogDisplayer.</summary>
+        private sealed class WpfDialogDisplayer : IDialogDisplayer
+        {
+            public bool? ShowDialog<T>(params object[] paramsForConstructor) where T : WndBase
+            {
+                return I.ShowDialog<T>(paramsForConstructor);
+            }
+
+            public void ShowErrorMessage(string errorMessage)
+            {
+                I.ShowErrorMessage(errorMessage);
+            }
+
+            public void ShowErrorMessage(string errorMessage, string details)
+            {
+                I.ShowErrorMessage(errorMessage, details);
+            }
+
+            public void ShowWarningMessage(string warningMessage)
+            {
+                I.ShowWarningMessage(warningMessage);
+            }
+
+            public MessageBoxResult ShowQuestion(string question, MessageBoxButton buttons)
+            {
+                return I.ShowQuestion(question, buttons);
+            }
+
+            public void SetCursor(Cursor cursor)
+            {
+                I.SetCursor(cursor);
+            }
         }
     }
 }

@@ -22,6 +22,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
              { MainFunctionality.DisplayTreeFolderProperties, new FunctionalityBinding(FunctionalityID.MNU_TREE_FOLDER_PROPERTIES.ID , FunctionalityHandlers.showActiveFolderNodeProperties)},           
              { MainFunctionality.RenameFolder, new FunctionalityBinding(FunctionalityID.MNU_FOLDER_RENAME.ID , FunctionalityHandlers.renameActiveFolderNode)},           
              { MainFunctionality.DisplayFolderSettings, new FunctionalityBinding(FunctionalityID.MNU_SETT_FOLDER_SETTINGS.ID , FunctionalityHandlers.showFolderSettings)},           
+             { MainFunctionality.COPY_FOLDERS_FILES, new FunctionalityBinding(FunctionalityID.MNU_EDIT_COPY.ID , FunctionalityHandlers.clipboardCopySelectedDictation)},
+             { MainFunctionality.PASTE_FOLDERS_FILES, new FunctionalityBinding(FunctionalityID.MNU_EDIT_PASTE.ID , FunctionalityHandlers.clipboardPasteSelectedDictation)},
         };
 
         public static bool HasFunctionalityBinding(string functionalityID)

@@ -165,6 +165,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 			appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_SETT_FOLDER_SETTINGS, true, FunctionalityHandlers.showFolderSettings);
 			appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_SETT_DPM_SETTINGS, true, FunctionalityHandlers.ShowDpmSettings);
 			appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_SETT_SPEECHAIR_SETTINGS, true, FunctionalityHandlers.ShowSpeechAirSettings);
+			appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_SETT_SPEECHMIKE_SETTINGS, true, FunctionalityHandlers.showSpeechMikeSettings);
+			appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_SETT_FOOTCONTROL_SETTINGS, true, FunctionalityHandlers.showFootControlSettings);
+			appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_SETT_SPEECHONE_DEVICE_SETTINGS, true, FunctionalityHandlers.showSpeechOneSettings);
 
             //view related functionalities
 			appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_VIEW_TOOLBAR, true, FunctionalityHandlers.toggleShowToolbar);

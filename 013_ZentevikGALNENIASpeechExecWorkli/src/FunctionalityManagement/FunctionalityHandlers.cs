@@ -291,6 +291,39 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
       }
     }
 
+    /// <summary>Shows the SpeechMike device wizard, as its preferences page does. </summary>
+    internal static void showSpeechMikeSettings()
+    {
+      Trace.LogEnter("FunctionalityHandlers", "showSpeechMikeSettings");
+      showDeviceConfigWizard(() => SpeechMike2ConfigHelper.I.showSpeechMikeDeviceConfigWizard(AudioManager.Enums.SpeechMikeDeviceType.Default));
+    }
+
+    /// <summary>Shows the foot control device wizard, as its preferences page does. </summary>
+    internal static void showFootControlSettings()
+    {
+      Trace.LogEnter("FunctionalityHandlers", "showFootControlSettings");
+      showDeviceConfigWizard(() => SpeechMike2ConfigHelper.I.showFootControlDeviceConfigWizard(false));
+    }
+
+    /// <summary>Shows the device wizard for the SpeechOne. </summary>
+    internal static void showSpeechOneSettings()
+    {
+      Trace.LogEnter("FunctionalityHandlers", "showSpeechOneSettings");
+      showDeviceConfigWizard(() => SpeechMike2ConfigHelper.I.showSpeechMikeDeviceConfigWizard(AudioManager.Enums.SpeechMikeDeviceType.SpeechOneCombinedDevice));
+    }
+
+    private static void showDeviceConfigWizard(Action showWizard)
+    {
+      try
+      {
+        showWizard();
+      }
+      catch (Exception theException)
+      {
+        ErrorHelper.ShowErrorMessage(theException);
+      }
+    }
+
     /// <summary>Shows the SpeechAir or DPM settings. </summary>
     internal static void ShowDpmOrSpeechAirSettings()
     {

@@ -111,6 +111,27 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
       FunctionalityBindings.Add(MainFunctionality.DiscoverMoreSELive,
         new FunctionalityBinding(FunctionalityID.MNU_DISCOVER_MORE_SELIVE.ID, FunctionalityHandlers.ShowDiscoverMore));
+
+      FunctionalityBindings.Add(MainFunctionality.DPMDL_DOWNLOADSETTING,
+        new FunctionalityBinding(FunctionalityID.FUNC_DPM_CONFIG_DOWNLOAD_SETTINGS.ID, FunctionalityHandlers.showDPMAdvSettingsDownloadSettingsPage));
+
+      FunctionalityBindings.Add(MainFunctionality.RecordingControl,
+        new FunctionalityBinding(FunctionalityID.MNU_DPM_CONFIG.ID, FunctionalityHandlers.showDPMAdvSettings));
+
+      FunctionalityBindings.Add(MainFunctionality.PlaybackControl,
+        new FunctionalityBinding(FunctionalityID.MNU_SETT_OS_AUDIO_PROPERTIES.ID, FunctionalityHandlers.showSoundsAndAudioDevicesDialog));
+
+      FunctionalityBindings.Add(MainFunctionality.DisplaySpeechMikeSettings,
+        new FunctionalityBinding(FunctionalityID.MNU_SETT_SPEECHMIKE_SETTINGS.ID, FunctionalityHandlers.showSpeechMikeSettings));
+
+      FunctionalityBindings.Add(MainFunctionality.DisplayFootControlSettings,
+        new FunctionalityBinding(FunctionalityID.MNU_SETT_FOOTCONTROL_SETTINGS.ID, FunctionalityHandlers.showFootControlSettings));
+
+      FunctionalityBindings.Add(MainFunctionality.DisplaySpeechOneSettings,
+        new FunctionalityBinding(FunctionalityID.MNU_SETT_SPEECHONE_DEVICE_SETTINGS.ID, FunctionalityHandlers.showSpeechOneSettings));
+
+      FunctionalityBindings.Add(MainFunctionality.StartLicenseManagementTool,
+        new FunctionalityBinding(FunctionalityID.MNU_HELP_LICENSING.ID, FunctionalityHandlers.showLicenseInfo));
     }
 
     public static bool HasFunctionalityBinding(string functionalityID)

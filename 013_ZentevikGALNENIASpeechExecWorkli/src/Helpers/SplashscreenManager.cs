@@ -15,7 +15,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
     /// </summary>
     internal sealed class SplashScreenManager
     {
-        private GALNENIAWnds.SplashScreenWindow m_frmSplashScreen = null;
+        private object m_frmSplashScreen = null; // the WPF SplashScreenWindow; typed object so that the class loads where WPF is missing
         private readonly ManualResetEvent m_evSplashScreenShown = new ManualResetEvent(false);
         private Thread m_thrSplashScreenThread = null;
         
@@ -47,12 +47,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 new System.Windows.Threading.DispatcherSynchronizationContext(
                     System.Windows.Threading.Dispatcher.CurrentDispatcher));
 
-            m_frmSplashScreen = new GALNENIAWnds.SplashScreenWindow(_vm);
-            m_frmSplashScreen.Title = m_sSplashScreenText;
-            m_frmSplashScreen.Icon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(m_icoSplashScreenAppIcon.Handle, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            var splashScreen = new GALNENIAWnds.SplashScreenWindow(_vm);
+            m_frmSplashScreen = splashScreen;
+            splashScreen.Title = m_sSplashScreenText;
+            splashScreen.Icon = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(m_icoSplashScreenAppIcon.Handle, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
 
-            m_frmSplashScreen.ShowInTaskbar = true;
-            m_frmSplashScreen.Closed += (s, e) =>
+            splashScreen.ShowInTaskbar = true;
+            splashScreen.Closed += (s, e) =>
             {
                 // make sure the tasks presently in the queue shall be executed (in this case PostQuitMessage)
                 System.Windows.Forms.Application.DoEvents();
@@ -60,7 +61,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 // If the main Dispatcher gets shutdown then we can remove this handler
                 System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvokeShutdown(System.Windows.Threading.DispatcherPriority.Background);
             };//the splash screen will issue a PostQuitMessage message so we just need to stop the thread here
-            m_frmSplashScreen.Show();
+            splashScreen.Show();
 
             // we can now transmit tasks to this form
             System.Windows.Forms.Application.DoEvents();
@@ -93,7 +94,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
         internal void hideSplashScreen()
         {
             Trace.LogEnter("SplashScreenManager", "hideSplashScreen");
-            GALNENIAWnds.SplashScreenWindow splash = m_frmSplashScreen;
+            GALNENIAWnds.SplashScreenWindow splash = m_frmSplashScreen as GALNENIAWnds.SplashScreenWindow;
             m_frmSplashScreen = null;
             if (splash != null)
             {

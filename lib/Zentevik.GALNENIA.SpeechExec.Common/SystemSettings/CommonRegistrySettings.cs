@@ -83,13 +83,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings
             get { return read("AppExeName", "SpeechExec.exe"); }
         }
 
-        /// <summary>The autostart command line of the application, or null.</summary>
+        /// <summary>The autostart command line of the application, or "" when there is none.</summary>
         public string AutoRunCommandLine
         {
             get
             {
                 using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RUN_KEY))
-                    return key?.GetValue(APPTYPE_NAME) as string;
+                    return key?.GetValue(APPTYPE_NAME) as string ?? "";
             }
         }
 

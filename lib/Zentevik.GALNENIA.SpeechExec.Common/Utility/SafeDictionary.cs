@@ -3,10 +3,24 @@ using System.Linq;
 
 namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
 {
-    /// <summary>A dictionary whose callers lock <see cref="SyncRoot"/>; the copying members take the lock themselves.</summary>
+    /// <summary>
+    /// A dictionary whose callers lock <see cref="SyncRoot"/>; the copying members take the lock themselves.
+    /// Reading a missing key gives the default value (null) instead of throwing.
+    /// </summary>
     public class SafeDictionary<TKey, TValue> : Dictionary<TKey, TValue>
     {
         public SafeDictionary(int capacity) : base(capacity) { }
+
+        public new TValue this[TKey key]
+        {
+            get
+            {
+                TValue value;
+                TryGetValue(key, out value);
+                return value;
+            }
+            set { base[key] = value; }
+        }
 
         public object SyncRoot { get; } = new object();
 

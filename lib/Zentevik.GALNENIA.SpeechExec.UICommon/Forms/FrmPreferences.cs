@@ -91,7 +91,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         public bool IsDpmConnected { get; set; }
         public IDpmAccessor DpmConnectionStatus { get; set; }
         public IWorklistFunctionality WorklistFunctionality { get; set; }
-        public System.Windows.Controls.UserControl ToolbarCustomizingControl { get; set; }
+        public object ToolbarCustomizingControl { get; set; } // a WPF UserControl; typed object so that the form loads where WPF is missing
         public List<string> EnabledCriteriaPropIdsForDpmSr { get; set; }
         public string ActiveAuthorProfileText { get; set; }
         public GridColumnCollection SelectableColumns { get; set; }

@@ -12,8 +12,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.FolderTree
     {
         private IContainer components;
         private DictationFoldersTree tree;
-        private System.Windows.Forms.Integration.ElementHost buttonElementHost;
-        private SpExec.Controls.Wpf.Toolbar.FolderToolbar.FolderToolbar folderToolbar;
+        // The ElementHost with the WPF folder toolbar, kept in members typed apart from WPF (see WpfHostHelper); null where WPF is missing.
+        private Control buttonElementHost;
+        private object folderToolbar;
 
         public FolderTreePanel()
         {
@@ -30,7 +31,30 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.FolderTree
         {
             // Assigning replaces the toolbar's DataContext, so its bindings switch to the new view
             // model; there is no getter.
-            set { folderToolbar.DataContext = value; }
+            set
+            {
+                if (folderToolbar != null)
+                    setFolderToolbarDataContext(value);
+            }
+        }
+
+        private void setFolderToolbarDataContext(object value)
+        {
+            ((SpExec.Controls.Wpf.Toolbar.FolderToolbar.FolderToolbar)folderToolbar).DataContext = value;
+        }
+
+        private void createFolderToolbarHost(ComponentResourceManager resources)
+        {
+            var toolbar = new SpExec.Controls.Wpf.Toolbar.FolderToolbar.FolderToolbar();
+            var host = new System.Windows.Forms.Integration.ElementHost();
+            // 
+            // buttonElementHost
+            // 
+            resources.ApplyResources(host, "buttonElementHost");
+            host.Name = "buttonElementHost";
+            host.Child = toolbar;
+            folderToolbar = toolbar;
+            buttonElementHost = host;
         }
 
         protected override void Dispose(bool disposing)
@@ -47,8 +71,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.FolderTree
             ComponentResourceManager resources = new ComponentResourceManager(typeof(FolderTreePanel));
             Infragistics.Win.UltraWinTree.Override @override = new Infragistics.Win.UltraWinTree.Override();
             tree = new DictationFoldersTree();
-            buttonElementHost = new System.Windows.Forms.Integration.ElementHost();
-            folderToolbar = new SpExec.Controls.Wpf.Toolbar.FolderToolbar.FolderToolbar();
+            Helpers.WpfHostHelper.TryCreate(() => createFolderToolbarHost(resources));
             ((ISupportInitialize)(tree)).BeginInit();
             SuspendLayout();
             // 
@@ -66,17 +89,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.FolderTree
             tree.StyleLibraryName = "NEWSTYLESET";
             tree.StyleSetName = "WORKLISTULTRATREE";
             // 
-            // buttonElementHost
-            // 
-            resources.ApplyResources(buttonElementHost, "buttonElementHost");
-            buttonElementHost.Name = "buttonElementHost";
-            buttonElementHost.Child = folderToolbar;
-            // 
             // FolderTreePanel
             // 
             BackColor = System.Drawing.Color.White;
             Controls.Add(tree);
-            Controls.Add(buttonElementHost);
+            if (buttonElementHost != null)
+                Controls.Add(buttonElementHost);
             Name = "FolderTreePanel";
             resources.ApplyResources(this, "$this");
             AutoScaleMode = AutoScaleMode.Font;
