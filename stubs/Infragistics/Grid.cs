@@ -728,8 +728,8 @@ namespace Infragistics.Win.UltraWinGrid
                 m_dataSource = value;
                 if (value is DataSet ds && ds.Tables.Count > 0)
                 {
+                    base.DataSource = ds; // first: a new source clears the member once the grid has its window
                     base.DataMember = ds.Tables[0].TableName;
-                    base.DataSource = ds;
                 }
                 else
                 {

@@ -1,16 +1,21 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using Zentevik.GALNENIA.SpeechExec.Common.Interfaces;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
+using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Panels.UploadQueue;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Properties;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 
@@ -21,10 +26,27 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
     /// dock container with the folder tree, the device tree, the dictation list and the upload queue,
     /// and the status bar. The controllers reach it through FormManager.I.WLMain; calls from other
     /// threads are passed on to the window's thread. The status bar shows the progress of background web-drive work.
+    /// Selecting a folder shows its dictations; right-clicks open the popup menus of MainToolbarInitHelper; the keys of
+    /// the hotkey commands run them; the tray icon brings the hidden window back.
     /// </summary>
     internal class FrmWorkListMain : global::SpeechExec.Core.UI.WinForms.Forms.FrmCoreBase, IProgressCallback
     {
         private const int WM_QUERYENDSESSION = 0x0011;
+        private const int WM_SHOWSPEXECMAINFORM = 1147; // sent by a second instance (WorklistMainClass.SingleInstance)
+
+        /// <summary>The keys of the hotkey commands that no menu tool carries (FunctionalityController registers them).</summary>
+        private static readonly Dictionary<Keys, FunctionalityID> s_hotkeys = new Dictionary<Keys, FunctionalityID>
+        {
+            { Keys.F1, FunctionalityID.FUNC_SHOW_F1_HELP },
+            { Keys.F5, FunctionalityID.FUNC_REFRESH_BY_HOTKEY },
+            { Keys.Control | Keys.C, FunctionalityID.FUNC_COPY_BY_HOTKEY },
+            { Keys.Control | Keys.X, FunctionalityID.FUNC_CUT_BY_HOTKEY },
+            { Keys.Control | Keys.V, FunctionalityID.FUNC_PASTE_BY_HOTKEY },
+            { Keys.Control | Keys.D7, FunctionalityID.HOTKEY_SHOW_DICT_PROPERTIES },
+        };
+
+        private readonly IContainer m_components = new Container();
+        private readonly TrayIconWrapper m_trayIcon = new TrayIconWrapper();
 
         private readonly UltraToolbarsManager m_toolbarMan;
         private readonly Panel m_mainToolbarHost;
@@ -42,6 +64,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             Text = WLResourcesHelper.FORM_TITLE_APP_ROLE_SPECIFIC;
             Icon = AppSpecificResources.AppIcon;
             Size = new Size(1000, 700);
+            ShowInTaskbar = true; // the dialogs' base leaves its windows out of the taskbar
             StartPosition = FormStartPosition.CenterScreen;
 
             m_dock = new WorklistDockContainer { Dock = DockStyle.Fill };
@@ -57,6 +80,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 
             m_toolbarMan = new UltraToolbarsManager();
             m_toolbarMan.DockWithinContainer = this;
+            m_toolbarMan.Toolbars.Add(new UltraToolbar(MainToolbarInitHelper.MENUBAR_KEY) { IsMainMenuBar = true });
+
+            // The folder selected during the start (FolderTreeController.loadPreSelectedFolder) already fills the list.
+            m_dock.FileGrid.Initialize();
+            MainGridController.addGridController(FileListController.Instance);
+            FileListController.Instance.attachGrid(m_dock.FileGrid);
+
+            m_trayIcon.attachTrayIcon(m_components, Icon);
+            m_trayIcon.IconMouseDoubleClick += (sender, e) => activateWindow();
+            m_trayIcon.RequestMenuItems += onTrayIconRequestMenuItems;
         }
 
         internal UltraToolbarsManager ToolbarMan
@@ -87,7 +120,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         /// <summary>Set when Windows asks the session to end; the recorder then neither saves nor restores.</summary>
         internal bool IsSystemShuttingDown { get; private set; }
 
-        internal bool LoggedOffApplication { get; set; }
+        /// <summary>Set by the log-off command; the start restarts the program after the window closes.</summary>
+        internal bool LoggedOffApplication
+        {
+            set { WorklistMainClass.I.LoggedOffApplication = value; }
+        }
 
         internal bool IsBackgroundSynchronizationInterrupted { get; private set; }
 
@@ -108,8 +145,64 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             m_dock.InitializeFolderToolbars();
             m_dock.InitializeDockLayout();
             m_dock.InitializeGridCaptionTooltip();
-            MainGridController.addGridController(FileListController.Instance);
-            FileListController.Instance.attachGrid(m_dock.FileGrid);
+            WpfHostHelper.TryCreate(hostMainToolbar);
+            MainToolbarController.RequestStateButtonCheckedState += onRequestStateButtonCheckedState;
+            MainGridController.ActiveGridChanged += onActiveGridChanged;
+            MainGridController.ActiveGridSelectionChanged += onActiveGridChanged;
+            restoreViewPreferences();
+            resetStatusBarPanels();
+        }
+
+        /// <summary>The WPF main toolbar (025) on its view model, in the toolbar host.</summary>
+        private void hostMainToolbar()
+        {
+            var toolbar = new global::SpExec.Controls.Wpf.Toolbar.Toolbar { DataContext = WorklistMainClass.I.MainToolbarVM };
+            m_mainToolbarHost.Controls.Add(new System.Windows.Forms.Integration.ElementHost { Dock = DockStyle.Fill, Child = toolbar });
+        }
+
+        /// <summary>Shows the toolbar, the status bar and the grid lines as the user left them.</summary>
+        private void restoreViewPreferences()
+        {
+            FunctionalityHandlers.setShowToolbar(loadViewPreference(FunctionalityID.MNU_VIEW_TOOLBAR, true));
+            setShowStatusbar(loadViewPreference(FunctionalityID.MNU_VIEW_STATUSBAR, true));
+            MainToolbarController.setStateToolCheckedState(FunctionalityID.MNU_VIEW_STATUSBAR.ID, m_statusBar.Visible);
+            setShowGridLines(loadViewPreference(FunctionalityID.MNU_VIEW_GRIDLINES, m_showGridLines));
+            MainToolbarController.setStateToolCheckedState(FunctionalityID.MNU_VIEW_GRIDLINES.ID, m_showGridLines);
+        }
+
+        private static bool loadViewPreference(FunctionalityID funcID, bool defaultVisible)
+        {
+            UIItemInfo info = LocalPreferencesManager.I.loadUIItemInfo(RoleInfo.UserRoleAsInt, funcID.LocalizationID);
+            return info == null ? defaultVisible : info.Visible;
+        }
+
+        /// <summary>The view menu asks whether its state buttons are checked.</summary>
+        private void onRequestStateButtonCheckedState(RequestStateButtonCheckedStateEventArgs e)
+        {
+            if (e.ToolKey == FunctionalityID.MNU_VIEW_TOOLBAR.ID)
+                e.NewChecked = m_mainToolbarHost.Visible;
+            else if (e.ToolKey == FunctionalityID.MNU_VIEW_STATUSBAR.ID)
+                e.NewChecked = m_statusBar.Visible;
+            else if (e.ToolKey == FunctionalityID.MNU_VIEW_GRIDLINES.ID)
+                e.NewChecked = m_showGridLines;
+            else if (e.ToolKey == FunctionalityID.MNU_VIEW_TREE.ID)
+                e.NewChecked = isPanelShown(WorklistPanelType.FolderTree);
+            else if (e.ToolKey == FunctionalityID.MNU_VIEW_DEVICES_TREE.ID)
+                e.NewChecked = isPanelShown(WorklistPanelType.DevicesTree);
+            else if (e.ToolKey == FunctionalityID.MNU_VIEW_UPLOAD_QUEUE.ID)
+                e.NewChecked = isPanelShown(WorklistPanelType.UploadQueue);
+            else if (e.ToolKey == FunctionalityID.MNU_VIEW_FILTERED_VIEW.ID)
+                e.NewChecked = FolderManagement.FolderDSManager.I.UseFilters;
+        }
+
+        private bool isPanelShown(WorklistPanelType panelType)
+        {
+            string key = panelType.ToString();
+            return m_dock.DockManager.ControlPanes.Exists(key) && !m_dock.DockManager.ControlPanes[key].Closed;
+        }
+
+        private void onActiveGridChanged(object sender, EventArgs e)
+        {
             resetStatusBarPanels();
         }
 
@@ -135,6 +228,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         {
             if (m.Msg == WM_QUERYENDSESSION)
                 IsSystemShuttingDown = true;
+            if (m.Msg == WM_SHOWSPEXECMAINFORM)
+            {
+                activateWindow();
+                m.Result = (IntPtr)1;
+                return;
+            }
             base.WndProc(ref m);
         }
 
@@ -259,19 +358,53 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         internal void enableFolderTreeEvents()
         {
             disableFolderTreeEvents();
-            FolderTree.Enter += onFolderTreeEnter;
-            DeviceFolderTree.Enter += onFolderTreeEnter;
+            foreach (DictationFoldersTree tree in new[] { FolderTree, DeviceFolderTree })
+            {
+                tree.Enter += onFolderTreeEnter;
+                tree.AfterSelect += onFolderTreeAfterSelect;
+                tree.MouseUp += onFolderTreeMouseUp;
+            }
         }
 
         internal void disableFolderTreeEvents()
         {
-            FolderTree.Enter -= onFolderTreeEnter;
-            DeviceFolderTree.Enter -= onFolderTreeEnter;
+            foreach (DictationFoldersTree tree in new[] { FolderTree, DeviceFolderTree })
+            {
+                tree.Enter -= onFolderTreeEnter;
+                tree.AfterSelect -= onFolderTreeAfterSelect;
+                tree.MouseUp -= onFolderTreeMouseUp;
+            }
         }
 
         private void onFolderTreeEnter(object sender, EventArgs e)
         {
             UpdateBasedOnSelectedTreeNode(sender as Control);
+        }
+
+        /// <summary>The selected folder's dictations go into the list, and the folder's commands follow it.</summary>
+        private void onFolderTreeAfterSelect(object sender, Infragistics.Win.UltraWinTree.SelectEventArgs e)
+        {
+            DictationFoldersTree tree = (DictationFoldersTree)sender;
+            FolderNodeBase node = tree.SelectedFolderNode;
+            if (node == null)
+                return;
+
+            MainGridController.changeView(node.DictationList);
+            FolderTreeController.updateFolderRelatedFunctionality(tree, null);
+            CopyPasteController.I.UpdateTreeRelatedOperations();
+            refreshTreeNodeRelatedElements(null);
+        }
+
+        /// <summary>A right-click opens the folder menu on a folder (the device menu in the device tree), else the tree menu.</summary>
+        private void onFolderTreeMouseUp(object sender, MouseEventArgs e)
+        {
+            if (e.Button != MouseButtons.Right)
+                return;
+
+            DictationFoldersTree tree = (DictationFoldersTree)sender;
+            string popupToolKey = tree.GetNodeFromPoint(e.Location) == null ? MainToolbarInitHelper.MNU_TREE_TOP
+                : tree.IsDPMTree ? MainToolbarInitHelper.MNU_DPM_TOP : MainToolbarInitHelper.MNU_FOLDER_TOP;
+            MainToolbarController.showPopupMenu(tree, e.Location, popupToolKey);
         }
 
         /// <summary>Asks the user whether the offered update is downloaded.</summary>
@@ -299,7 +432,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         /// <summary>After a folder was (re)loaded: its name above the list, the status bar, and the row to select.</summary>
         internal void refreshTreeNodeRelatedDictationElements(bool bSelectFirstRow, int index, bool? doesFolderExist)
         {
-            FolderNodeBase node = FolderTree.SelectedFolderNode;
+            FolderNodeBase node = FolderTreeController.SelectedFolderNode;
             refreshFolderNameGridLabel(node);
             m_dock.FileGrid.Enabled = doesFolderExist != false; // null: not known, taken as existing
 
@@ -373,7 +506,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                 Show();
             if (WindowState == FormWindowState.Minimized)
                 WindowState = FormWindowState.Normal;
-            ShowInTaskbar = true;
+            m_trayIcon.TrayIconVisible = false;
             Activate();
             BringToFront();
         }
@@ -392,9 +525,38 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                 return;
             }
 
-            WindowState = FormWindowState.Minimized;
-            ShowInTaskbar = false;
             Hide();
+            m_trayIcon.TrayIconVisible = true;
+        }
+
+        /// <summary>The tray icon's menu: open the window, or exit.</summary>
+        private void onTrayIconRequestMenuItems(ref MenuItem[] items)
+        {
+            items = new[]
+            {
+                new MenuItem(WLResourcesHelper.FORM_TITLE_APP_ROLE_SPECIFIC, (sender, e) => activateWindow()),
+                new MenuItem(WLStrings.ResourceManager.GetString(FunctionalityID.MNU_FILE_EXIT_APP.LocalizationID),
+                    (sender, e) => FunctionalityController.executeFunctionality(FunctionalityID.MNU_FILE_EXIT_APP)),
+            };
+        }
+
+        /// <summary>The keys of the hotkey commands run them, when no menu tool took the key first.</summary>
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            FunctionalityID funcID;
+            if (s_hotkeys.TryGetValue(keyData, out funcID) && FunctionalityController.isFunctionalityExecutableNow(funcID))
+            {
+                FunctionalityController.executeFunctionality(funcID);
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                m_components.Dispose();
+            base.Dispose(disposing);
         }
 
         internal void storeSizeToUserLocalPreferences()

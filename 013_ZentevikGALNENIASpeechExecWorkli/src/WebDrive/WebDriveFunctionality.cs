@@ -166,8 +166,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
             {
                 var useSpeechLiveSR = webDriveSettingsController.Settings.APPSETTINGS.GetSettingValue(
                     "WebDrive_UseVoiceRecognition", false);
-                ((WebDriveSendToTSTool)_mainToolbarVM[MainFunctionality.WebDriveSendToSpeechLiveSR])
-                    .IsAdditionalToolTipRequired = !useSpeechLiveSR;
+                if (_mainToolbarVM[MainFunctionality.WebDriveSendToSpeechLiveSR] is WebDriveSendToTSTool sendToSpeechLiveSRTool)
+                    sendToSpeechLiveSRTool.IsAdditionalToolTipRequired = !useSpeechLiveSR;
                 _mainToolbarVM[MainFunctionality.WebDriveSendToSpeechLiveSR].IsVisible = useSpeechLiveSR;
             }
             catch

@@ -1,0 +1,300 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Remoting.Channels;
+using System.Threading;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinToolbars;
+using SpExec.Common.Environment;
+using SpExec.WebDrive.LocalCache;
+using SpExec.WebDrive.LocalCache.Interfaces;
+using SpExec.WebDrive.LocalCache.Repositories;
+using Xunit;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.Common.Enums;
+using Zentevik.GALNENIA.SpeechExec.Common.GroupSettings;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
+using Zentevik.GALNENIA.SpeechExec.Common.Utility;
+using Zentevik.GALNENIA.SpeechExec.Core;
+using Zentevik.GALNENIA.SpeechExec.DictController.WebDrive;
+using Zentevik.GALNENIA.SpeechExec.Internal.Dictation;
+using Zentevik.GALNENIA.SpeechExec.Shared;
+using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
+using Zentevik.GALNENIA.SpeechExec.Worklist;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive;
+using UserSettingsClass = Zentevik.GALNENIA.SpeechExec.Common.UserSettings.UserSettings;
+
+namespace SpeechExec.Tests.P013
+{
+    /// <summary>
+    /// The Worklist started once behind its licence check: what initializeInstance and initializeWLInstance do before
+    /// the check, then the program's own rest of the start; the main window then runs on a UI thread of its own.
+    /// The user went through the first start and added three folders of his own; the first holds two dictations.
+    /// </summary>
+    public sealed class StartedWorklist : IDisposable
+    {
+        internal const string DictationsFolderID = "u_dictations";
+        internal const string EmptyFolderID = "u_empty";
+        internal const string OtherFolderID = "u_other";
+
+        private readonly Thread m_uiThread;
+        private Exception m_startFailure;
+
+        public StartedWorklist()
+        {
+            DirectoryHelper.USER_ROOT_FOLDER = Path.Combine(Path.GetTempPath(), "se-wlmain-" + Guid.NewGuid().ToString("N"));
+            WriteUserSettings();
+            UnregisterChannels();
+            var started = new ManualResetEvent(false);
+            m_uiThread = new Thread(() =>
+            {
+                try
+                {
+                    Start();
+                    Form = FormManager.I.WLMain;
+                    Form.Show();
+                }
+                catch (Exception ex)
+                {
+                    m_startFailure = ex;
+                }
+                started.Set();
+                if (m_startFailure == null)
+                    Application.Run(Form);
+                WorklistMainClass.deinitializeInstance(false);
+            });
+            m_uiThread.SetApartmentState(ApartmentState.STA);
+            m_uiThread.Start();
+            if (!started.WaitOne(TimeSpan.FromMinutes(1)))
+                m_startFailure = new TimeoutException("The start did not end (a message box?).");
+        }
+
+        /// <summary>The mail delivery registers the process's remoting client channel, as other tests do: one at a time.</summary>
+        private static void UnregisterChannels()
+        {
+            foreach (IChannel channel in ChannelServices.RegisteredChannels)
+                ChannelServices.UnregisterChannel(channel);
+        }
+
+        internal FrmWorkListMain Form { get; private set; }
+
+        private static void WriteUserSettings()
+        {
+            // Lower-case names: the folder watcher gets the path lower-cased (FolderDSManager), as Windows paths may be.
+            string dictations = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "dictations");
+            string empty = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "empty");
+            string other = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "other");
+            Directory.CreateDirectory(dictations);
+            Directory.CreateDirectory(empty);
+            Directory.CreateDirectory(other);
+            foreach (string name in new[] { "first", "second" })
+            {
+                File.WriteAllBytes(Path.Combine(dictations, name + ".wav"), new byte[64]);
+                File.WriteAllText(Path.Combine(dictations, name + ".xml"), "<NewDataSet>" + DictationProperty("Author", "JS")
+                    + DictationProperty("LastUserName", "JS") + DictationProperty("Priority", "0") + DictationProperty("Encrypted", "false") + "</NewDataSet>");
+            }
+            string file = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, Environment.UserName + StringConstants.SETTINGS_FILE_EXTENSION);
+            UserSettingsClass.createNewWithSystemDefaults(file, false, true, true);
+            var settings = new UserSettingsClass(true, enWorklistUserRoleEnum.Author, false, false);
+            settings.initFromFile(file, false, true);
+            settings.setItem(SettingIDs.WL_StartupNewUserWizard, "false", (int)enWorklistUserRoleEnum.Author);
+            settings.setFolderItem(new FolderItem(DictationsFolderID, FolderType.GENERIC_FOLDER, dictations + Path.DirectorySeparatorChar, "Dictations"));
+            settings.setFolderItem(new FolderItem(EmptyFolderID, FolderType.GENERIC_FOLDER, empty + Path.DirectorySeparatorChar, "Empty"));
+            settings.setFolderItem(new FolderItem(OtherFolderID, FolderType.GENERIC_FOLDER, other + Path.DirectorySeparatorChar, "Other"));
+            settings.saveToFile(file);
+        }
+
+        private static string DictationProperty(string id, string value)
+        {
+            return "<DictationProperties><PropertyIdentifier>" + id + "</PropertyIdentifier><PropertyValue>" + value + "</PropertyValue></DictationProperties>";
+        }
+
+        private static void Start()
+        {
+            WorklistMainClass.CommandLineInfo = new CommandLineParameters();
+            WorklistMainClass.CommandLineInfo.ParseCommandLineString(" /forcedhidden ");
+            typeof(WorklistMainClass).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new WorklistMainClass());
+            CommonRegistrySettings.initialize(false, WorklistMainClass.AppType, RoleInfo.UserRole, isAdminMode: false, managerAppType: ManagerAppType.None);
+            FormManager.initialize();
+            ApplicationInfo.I.Initialize(Role.Author, AppId.Dictate, ApplicationLevel.Standard, false);
+            AppType.I.SetAppTypeAndRoleForCommon(WorklistMainClass.AppType, true, isAdministrator: false, isWebDriveTranscriptionMode: false);
+            ObjectFactory.RegisterInstance<IWebDriveHelper>(new WebDriveHelper());
+            ObjectFactory.RegisterInstance(new LocalCacheFolderPathProvider(WorklistMainClass.AppType, true));
+            var lcr = new LocalCacheRepository();
+            lcr.Initialize();
+            ObjectFactory.RegisterInstance<ILocalCacheRepository>(lcr);
+            GroupSettingsManager.Initialize();
+            SysSettingsController.Reinitialize(GroupSettingsManager.I.SystemDefaultSettingsFile, false);
+            SpeechExecEnvironment.initialize(GroupSettingsManager.I.SystemDefaultSettingsFile, GroupSettingsManager.I.DictPropConfigFile,
+                GroupSettingsManager.I.SupportedAudioFormatsFile, GroupSettingsManager.I.CentralUserConfigDirectoryPath, Environment.UserName, "");
+            LanguageSettingsHelper.Initialize();
+            UserSettController.initialize(DirectoryHelper.USER_ROOT_FOLDER, Environment.UserName + StringConstants.SETTINGS_FILE_EXTENSION, RoleInfo.UserRole, false);
+            UserSettController.I.updateAutoStartSettingsInRegistry();
+            WebDriveFunctionality.I.InitializeAzureController();
+            LocalPreferencesManager.create();
+
+            if (!WorklistMainClass.initializeLicensedWLInstance(lcr))
+                throw new InvalidOperationException("The start stopped behind the licence check.");
+        }
+
+        /// <summary>Runs the code on the window's thread; what it throws is thrown here.</summary>
+        internal T Run<T>(Func<T> code)
+        {
+            if (m_startFailure != null)
+                ExceptionDispatchInfo.Capture(m_startFailure).Throw();
+            Exception failure = null;
+            T result = (T)Form.Invoke((Func<T>)(() =>
+            {
+                try { return code(); }
+                catch (Exception ex) { failure = ex; return default(T); }
+            }));
+            if (failure != null)
+                ExceptionDispatchInfo.Capture(failure).Throw();
+            return result;
+        }
+
+        /// <summary>Waits, the window's thread running on, until the condition (checked on that thread) holds.</summary>
+        internal bool WaitFor(Func<bool> condition)
+        {
+            for (DateTime end = DateTime.Now.AddSeconds(20); DateTime.Now < end; Thread.Sleep(100))
+            {
+                if (Run(condition))
+                    return true;
+            }
+            return false;
+        }
+
+        public void Dispose()
+        {
+            if (m_startFailure == null)
+                Form.Invoke((Action)Form.Close);
+            m_uiThread.Join(10000);
+            UnregisterChannels();
+            DirectoryHelper.USER_ROOT_FOLDER = null;
+        }
+    }
+
+    [Collection("Lib user folders")]
+    public class WorklistMainWindowTests : IClassFixture<StartedWorklist>
+    {
+        private readonly StartedWorklist m_worklist;
+
+        public WorklistMainWindowTests(StartedWorklist worklist)
+        {
+            m_worklist = worklist;
+        }
+
+        /// <summary>Selects the folder in the tree once its dictations are loaded; gives the rows the list shows then.</summary>
+        private int SelectFolder(string folderID)
+        {
+            Assert.True(m_worklist.WaitFor(() => FolderTreeController.getNode(folderID).DictationList != null));
+            return m_worklist.Run(() =>
+            {
+                FolderTreeController.getNode(folderID).Selected = true;
+                return MainGridController.ActiveGrid.Rows.Count;
+            });
+        }
+
+        [Fact]
+        public void TheStartBehindTheLicenceCheck_ReachesTheMainWindowWithItsMenusAndFolders()
+        {
+            m_worklist.Run(() =>
+            {
+                Assert.Same(WorklistMainClass.I.MainForm, FormManager.I.WLMain);
+                Assert.True(m_worklist.Form.Visible);
+                Assert.True(MainToolbarController.MainMenu.Tools.Exists(MainToolbarInitHelper.MNU_FILE_TOP));
+                Assert.NotNull(FolderTreeController.getNode(StartedWorklist.DictationsFolderID));
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void SelectingAFolder_ShowsItsDictationsInTheList()
+        {
+            Assert.Equal(2, SelectFolder(StartedWorklist.DictationsFolderID));
+            Assert.Equal(0, SelectFolder(StartedWorklist.EmptyFolderID));
+        }
+
+        private static TreeNode FindShownNode(TreeNodeCollection nodes, object folderNode)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                TreeNode found = node.Tag == folderNode ? node : FindShownNode(node.Nodes, folderNode);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void RightClickOnAFolder_OpensTheFolderMenu_WhoseToolReachesItsCommand()
+        {
+            Assert.True(m_worklist.WaitFor(() => FolderTreeController.getNode(StartedWorklist.OtherFolderID).DictationList != null));
+            m_worklist.Run(() =>
+            {
+                DictationFoldersTree tree = m_worklist.Form.FolderTree;
+                FolderNodeBase other = FolderTreeController.getNode(StartedWorklist.OtherFolderID);
+                TreeNode shown = FindShownNode(((TreeView)tree).Nodes, other);
+                shown.EnsureVisible();
+                var click = new MouseEventArgs(MouseButtons.Right, 1, shown.Bounds.X + 2, shown.Bounds.Y + shown.Bounds.Height / 2, 0);
+                foreach (string raise in new[] { "OnMouseDown", "OnMouseUp" })
+                    typeof(Control).GetMethod(raise, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { click });
+
+                var folderMenu = (PopupMenuTool)m_worklist.Form.ToolbarMan.Tools[MainToolbarInitHelper.MNU_FOLDER_TOP];
+                Assert.True(folderMenu.IsOpen);
+                folderMenu.Tools.First(tool => tool.Key == FunctionalityID.MNU_FOLDER_REMOVE_FROM_TREE.ID).PerformClick();
+                folderMenu.ClosePopup();
+                Assert.False(other.Visible);
+                Assert.False(UserSettController.I.getFolderItem(StartedWorklist.OtherFolderID).Visible);
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void CtrlC_CopiesTheSelectedDictationToTheClipboard()
+        {
+            Assert.Equal(2, SelectFolder(StartedWorklist.DictationsFolderID));
+            m_worklist.Run(() =>
+            {
+                MainGridController.ActiveGrid.Rows[0].Selected = true;
+                var message = Message.Create(m_worklist.Form.Handle, 0x100, (IntPtr)Keys.C, IntPtr.Zero);
+                var keyArgs = new object[] { message, Keys.Control | Keys.C };
+                Assert.True((bool)typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m_worklist.Form, keyArgs));
+                Assert.Equal(new[] { "first.wav" }, ((string[])Clipboard.GetData(DataFormats.FileDrop)).Select(Path.GetFileName).ToArray());
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void HidingToTheTray_AndDoubleClickingItsIcon_BringsTheWindowBack()
+        {
+            m_worklist.Run(() =>
+            {
+                FrmWorkListMain form = m_worklist.Form;
+                var tray = (TrayIconWrapper)typeof(FrmWorkListMain).GetField("m_trayIcon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                FunctionalityHandlers.hideApplication();
+                Assert.False(form.Visible);
+                Assert.True(tray.TrayIconVisible);
+
+                var icon = (NotifyIcon)typeof(TrayIconWrapper).GetField("m_trayIconControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tray);
+                typeof(NotifyIcon).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(icon, new object[] { EventArgs.Empty });
+                Assert.True(form.Visible);
+                Assert.Equal(FormWindowState.Normal, form.WindowState);
+                Assert.False(tray.TrayIconVisible);
+                return 0;
+            });
+        }
+    }
+}
