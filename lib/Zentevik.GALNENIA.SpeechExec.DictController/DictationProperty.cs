@@ -38,6 +38,19 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             }
         }
 
+        /// <summary>Properties taken back from a saved cache (DictationPropertyControl.LoadCache) instead of the XML file.</summary>
+        internal DictationProperty(string soundFile, IEnumerable<KeyValuePair<string, string>> values)
+        {
+            m_soundFile = soundFile;
+            foreach (KeyValuePair<string, string> pair in values)
+                m_values[pair.Key] = pair.Value;
+        }
+
+        internal IEnumerable<KeyValuePair<string, string>> Values
+        {
+            get { return m_values; }
+        }
+
         /// <summary>The text of a property as the file holds it, or null.</summary>
         public string GetRawPropertyValue(string identifier)
         {

@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Xml;
 
 namespace Zentevik.GALNENIA.SpeechExec.DictController
 {
     /// <summary>
-    /// Reads the properties of dictations (one at a time or a folder at once), keeps those it read in a cache,
+    /// Reads the properties of dictations (one at a time or a folder at once), keeps those it read in a cache (which
+    /// can be saved to a file and taken back at the next start),
     /// gives the dictation property configuration and the folder watcher, and tells of dictations that change.
     /// </summary>
     public class DictationPropertyControl
@@ -111,6 +114,58 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
         {
             lock (m_cache)
                 m_cache.Clear();
+        }
+
+        /// <summary>
+        /// Writes the cached properties to <paramref name="cacheFile"/>, each with the time of its XML file, so that
+        /// LoadCache takes back those whose file is unchanged.
+        /// </summary>
+        public void SaveCache(string cacheFile)
+        {
+            XmlDocument doc = new XmlDocument();
+            XmlElement root = (XmlElement)doc.AppendChild(doc.CreateElement("DictationCache"));
+            lock (m_cache)
+            {
+                foreach (DictationProperty property in m_cache.Values.OfType<DictationProperty>().Where(p => File.Exists(p.XMLFileName)))
+                {
+                    XmlElement dictation = (XmlElement)root.AppendChild(doc.CreateElement("Dictation"));
+                    dictation.SetAttribute("File", property.DictationFileName);
+                    dictation.SetAttribute("Written", XmlFileTime(property.DictationFileName));
+                    foreach (KeyValuePair<string, string> pair in property.Values)
+                    {
+                        XmlElement value = (XmlElement)dictation.AppendChild(doc.CreateElement("Property"));
+                        value.SetAttribute("Id", pair.Key);
+                        if (pair.Value != null)
+                            value.SetAttribute("Value", pair.Value);
+                    }
+                }
+            }
+            doc.Save(cacheFile);
+        }
+
+        /// <summary>Takes the properties that SaveCache wrote into the cache, but not those whose XML file changed or went since.</summary>
+        public void LoadCache(string cacheFile)
+        {
+            if (!File.Exists(cacheFile))
+                return;
+            XmlDocument doc = new XmlDocument();
+            doc.Load(cacheFile);
+            lock (m_cache)
+            {
+                foreach (XmlElement dictation in doc.DocumentElement.SelectNodes("Dictation"))
+                {
+                    string soundFile = dictation.GetAttribute("File");
+                    if (!File.Exists(DictFileMan.GetXmlFileName(soundFile)) || XmlFileTime(soundFile) != dictation.GetAttribute("Written"))
+                        continue;
+                    m_cache[soundFile] = new DictationProperty(soundFile, dictation.SelectNodes("Property").Cast<XmlElement>()
+                        .Select(p => new KeyValuePair<string, string>(p.GetAttribute("Id"), p.HasAttribute("Value") ? p.GetAttribute("Value") : null)));
+                }
+            }
+        }
+
+        private static string XmlFileTime(string soundFile)
+        {
+            return File.GetLastWriteTimeUtc(DictFileMan.GetXmlFileName(soundFile)).Ticks.ToString(CultureInfo.InvariantCulture);
         }
 
         internal void RaiseFileEvent(int handle, string soundFile, WatcherChangeTypes change)

@@ -109,19 +109,27 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 m_dictPropController.ClearCache();
         }
 
+        /// <summary>The file that keeps the dictation property cache from one run to the next.</summary>
+        private static string DictationCacheFile
+        {
+            get { return Common.Utility.DirectoryHelper.LOCAL_USER_PREF_FOLDER + "DictationCache.xml"; }
+        }
+
+        /// <summary>Starts the property cache with what saveDictationCache kept of the last run.</summary>
         internal static void initDictationCaching()
         {
             Trace.LogEnter("DictContWrapper", "initDictationCaching");
 
             DictPropController.ClearCache();
+            DictPropController.LoadCache(DictationCacheFile);
         }
 
-        /// <summary>The property cache lives in memory; nothing stays to be written at exit but the cache itself is let go.</summary>
+        /// <summary>Saves the property cache for the next start (initDictationCaching).</summary>
         internal static void saveDictationCache()
         {
             Trace.LogEnter("DictContWrapper", "saveDictationCache");
 
-            DictPropController.ClearCache();
+            DictPropController.SaveCache(DictationCacheFile);
         }
 
         internal static DictationPropertyUI createDictPropUI()

@@ -4,6 +4,7 @@ using System.Linq;
 using Microsoft.Win32;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.GroupSettings;
+using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 
@@ -11,7 +12,8 @@ namespace SpeechExec.Tests.P013
 {
     /// <summary>
     /// A dictation's properties as the Worklist reads them: the group settings find the property configuration,
-    /// DictContWrapper loads it and gives the recorder panel its fields from the dictation's XML file.
+    /// DictContWrapper loads it and gives the recorder panel its fields from the dictation's XML file; the property
+    /// cache is kept from one start to the next.
     /// </summary>
     [Collection("Lib user folders")]
     public class DictationPropertiesTests : IDisposable
@@ -30,6 +32,7 @@ namespace SpeechExec.Tests.P013
                 key?.DeleteValue("SEERoot", false);
             DictContWrapper.deinitialize();
             GroupSettingsManager.Deinitialize();
+            DirectoryHelper.USER_ROOT_FOLDER = null;
             Directory.Delete(m_root, true);
         }
 
@@ -62,6 +65,33 @@ namespace SpeechExec.Tests.P013
             Assert.Equal(new object[] { 0d, 15d }, fields[1].Constraints.Select(c => c.ValidationValue).ToArray());
             Assert.True(fields[2].IsReadOnly);
             Assert.Equal("Dictation suspended", ((SpExec.Property.UI.ViewModels.EnumDictationProperty)fields[2]).EnumValue.DisplayValue);
+        }
+
+        private string WriteDictation(string name, string author)
+        {
+            string dictation = Path.Combine(m_root, name + ".dss");
+            File.WriteAllBytes(dictation, new byte[16]);
+            File.WriteAllText(Path.ChangeExtension(dictation, ".xml"),
+                "<NewDataSet><DictationProperties><PropertyIdentifier>Author</PropertyIdentifier><PropertyValue>" + author + "</PropertyValue></DictationProperties></NewDataSet>");
+            return dictation;
+        }
+
+        [Fact]
+        public void TheSavedPropertyCache_IsTakenBackAtTheNextStart_ButNotForADictationChangedSince()
+        {
+            DirectoryHelper.USER_ROOT_FOLDER = m_root;
+            Directory.CreateDirectory(DirectoryHelper.LOCAL_USER_PREF_FOLDER);
+            string kept = WriteDictation("kept", "JS"), changed = WriteDictation("changed", "JS");
+            DictContWrapper.getDictationPropertyObject(kept).Author = "in the cache";
+            DictContWrapper.getDictationPropertyObject(changed).Author = "in the cache";
+            DictContWrapper.saveDictationCache();
+
+            WriteDictation("changed", "on disk");
+            File.SetLastWriteTimeUtc(Path.ChangeExtension(changed, ".xml"), DateTime.UtcNow.AddMinutes(1));
+            DictContWrapper.initDictationCaching();
+
+            Assert.Equal("in the cache", DictContWrapper.getDictationPropertyObject(kept).Author);
+            Assert.Equal("on disk", DictContWrapper.getDictationPropertyObject(changed).Author);
         }
     }
 }
