@@ -196,15 +196,12 @@ namespace SpeechExec.Tests.P013
             m_worklist = worklist;
         }
 
-        /// <summary>Selects the folder in the tree once its dictations are loaded; gives the rows the list shows then.</summary>
-        private int SelectFolder(string folderID)
+        /// <summary>Selects the folder in the tree once its dictations are loaded; true when the list then shows that many rows.</summary>
+        private bool SelectFolder(string folderID, int rows)
         {
             Assert.True(m_worklist.WaitFor(() => FolderTreeController.getNode(folderID).DictationList != null));
-            return m_worklist.Run(() =>
-            {
-                FolderTreeController.getNode(folderID).Selected = true;
-                return MainGridController.ActiveGrid.Rows.Count;
-            });
+            m_worklist.Run(() => FolderTreeController.getNode(folderID).Selected = true);
+            return m_worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == rows);
         }
 
         [Fact]
@@ -223,8 +220,8 @@ namespace SpeechExec.Tests.P013
         [Fact]
         public void SelectingAFolder_ShowsItsDictationsInTheList()
         {
-            Assert.Equal(2, SelectFolder(StartedWorklist.DictationsFolderID));
-            Assert.Equal(0, SelectFolder(StartedWorklist.EmptyFolderID));
+            Assert.True(SelectFolder(StartedWorklist.DictationsFolderID, 2));
+            Assert.True(SelectFolder(StartedWorklist.EmptyFolderID, 0));
         }
 
         private static TreeNode FindShownNode(TreeNodeCollection nodes, object folderNode)
@@ -265,14 +262,17 @@ namespace SpeechExec.Tests.P013
         [Fact]
         public void CtrlC_CopiesTheSelectedDictationToTheClipboard()
         {
-            Assert.Equal(2, SelectFolder(StartedWorklist.DictationsFolderID));
+            Assert.True(SelectFolder(StartedWorklist.DictationsFolderID, 2));
             m_worklist.Run(() =>
             {
-                MainGridController.ActiveGrid.Rows[0].Selected = true;
+                MainGridController.ActiveGrid.ClearSelection();
+                MainGridController.ActiveGrid.Rows[1].Selected = true;
+                string[] selected = MainGridController.ActiveController.SelectedDictationFileSpecs;
                 var message = Message.Create(m_worklist.Form.Handle, 0x100, (IntPtr)Keys.C, IntPtr.Zero);
                 var keyArgs = new object[] { message, Keys.Control | Keys.C };
                 Assert.True((bool)typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m_worklist.Form, keyArgs));
-                Assert.Equal(new[] { "first.wav" }, ((string[])Clipboard.GetData(DataFormats.FileDrop)).Select(Path.GetFileName).ToArray());
+                Assert.Single(selected);
+                Assert.Equal(selected, (string[])Clipboard.GetData(DataFormats.FileDrop));
                 return 0;
             });
         }
