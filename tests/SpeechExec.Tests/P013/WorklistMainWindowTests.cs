@@ -182,6 +182,7 @@ namespace SpeechExec.Tests.P013
                 Form.Invoke((Action)Form.Close);
             m_uiThread.Join(10000);
             UnregisterChannels();
+            Directory.Delete(DirectoryHelper.USER_ROOT_FOLDER, true);
             DirectoryHelper.USER_ROOT_FOLDER = null;
         }
     }
