@@ -276,9 +276,8 @@ namespace Infragistics.Win.UltraWinTree
     {
         const int ImageSize = 16;
         bool m_selecting;
-
-        void ISupportInitialize.BeginInit() { }
-        void ISupportInitialize.EndInit() { }
+        void ISupportInitialize.BeginInit() => BeginUpdate();
+        void ISupportInitialize.EndInit() => EndUpdate();
 
         public UltraTree()
         {

@@ -2,7 +2,7 @@
  * Keeps one shared stack of the application's open WinForms and WPF windows and adds help
  * propagation, a flag set of which main dialog kinds are open, and message box display. initialize
  * must run first: it builds the table of known form types that AddWindow and RemoveWindow match
- * against, and it registers a DialogDisplayer over the instance. Each added window that has no help
+ * against; initializeWpf registers a DialogDisplayer over it as IDialogDisplayer. Each added window that has no help
  * takes the help of the newest window that has one, and each add or remove updates
  * CurrentlyOpenFormTypes. Dialogs and message boxes are owned by TopMostForm, which is the last
  * modal window or else the main form.
@@ -102,8 +102,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         #region Public methods
         /// <summary>
         /// Builds the table that maps window types to OpenFormTypes flags, then initializes the
-        /// base manager and registers a DialogDisplayer over the instance; call it before any window
-        /// is added.
+        /// base manager; call it before any window is added.
         /// </summary>
         internal static void initialize()
         {
@@ -116,8 +115,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             // GeneralSettings.
             _knownFormTypes.Add(new FormTypeInfo(typeof(FrmPreferences), resourceManager.GetString("$this.Text"), OpenFormTypes.GeneralSettings));
             _knownFormTypes.Add(new FormTypeInfo(typeof(FrmDpmDragonTrainingIntro), OpenFormTypes.DpmSourceTrainingInfo));
-            _knownFormTypes.Add(new FormTypeInfo(typeof(WndLicenseInfo), OpenFormTypes.FlexNetLicenseWindow));
             _instance.initInstance();
+        }
+
+        /// <summary>
+        /// The WPF side of initialize: the licence window's kind and the instance's IDialogDisplayer (whose
+        /// members name WPF types). Apart from initialize, so that the WinForms windows also run where WPF is missing.
+        /// </summary>
+        internal static void initializeWpf()
+        {
+            _knownFormTypes.Add(new FormTypeInfo(typeof(WndLicenseInfo), OpenFormTypes.FlexNetLicenseWindow));
             ObjectFactory.RegisterInstance<IDialogDisplayer>(new DialogDisplayer(_instance));
         }
 
@@ -259,10 +266,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             // is returned.
             for (int i = Count - 1; i > 0; i--)
             {
-                var currentWindow = this[i] as WndBaseWithHelp;
-                if (currentWindow != null)
+                HelpWrapper wpfHelp;
+                if (!(this[i] is Form) && tryGetWpfWindowHelp(this[i], out wpfHelp))
                 {
-                    return currentWindow.Help;
+                    return wpfHelp;
                 }
 
                 // I am intentionally not casting currentWindow(of type WndBase in previous if) to FrmBase.
@@ -282,12 +289,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             Trace.LogEnter("FormManager", "SetHelp");
             // I am going through the window reference to remove the possibility of having the same window in both if cases.
             // Also, WndBaseWithHelp is descendant of WndBase, the WndBase can not be used as it doesn't have a Help class
-            var castedToWndBaseWithHelp = window as WndBaseWithHelp;
-            // Only windows whose help is still unset take over help, so help that a window
-            // assigned for itself is kept.
-            if (castedToWndBaseWithHelp != null && castedToWndBaseWithHelp.Help == null)
+            if (!(window is Form))
             {
-                castedToWndBaseWithHelp.Help = GetHelpOfLastWindowOrDefault();
+                setWpfWindowHelp(window);
             }
 
             // FrmBaseHelpwrapper will always been a RERSLT of GetHelpOfLastWindowOrDefault
@@ -339,7 +343,32 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             Trace.LogEnter("FormManager", "IsWindowModal");
 
             // We have to ensure that frmBase window is not shown as modal window here, because it can have influence on problems with INS editors and DragonToolbar
-            return base.IsWindowModal(window) || typeof(FrmSplashScreenBase) == window.GetType() || typeof(SplashScreenWindow) == window.GetType();
+            return base.IsWindowModal(window) || typeof(FrmSplashScreenBase) == window.GetType() || (!(window is Form) && isSplashScreenWindow(window));
+        }
+
+        // The WPF windows are looked at in the three methods below, which are called for windows that are no
+        // WinForms form only: so the WinForms windows are managed where WPF is missing (Mono).
+        private static bool isSplashScreenWindow(IWindow window)
+        {
+            return typeof(SplashScreenWindow) == window.GetType();
+        }
+
+        private static bool tryGetWpfWindowHelp(IWindow window, out HelpWrapper help)
+        {
+            var currentWindow = window as WndBaseWithHelp;
+            help = currentWindow == null ? null : currentWindow.Help;
+            return currentWindow != null;
+        }
+
+        private void setWpfWindowHelp(IWindow window)
+        {
+            var castedToWndBaseWithHelp = window as WndBaseWithHelp;
+            // Only windows whose help is still unset take over help, so help that a window
+            // assigned for itself is kept.
+            if (castedToWndBaseWithHelp != null && castedToWndBaseWithHelp.Help == null)
+            {
+                castedToWndBaseWithHelp.Help = GetHelpOfLastWindowOrDefault();
+            }
         }
 
         private void writeInfoToConsole(string s)
