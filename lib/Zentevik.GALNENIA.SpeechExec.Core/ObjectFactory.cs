@@ -5,8 +5,9 @@ using System.Reflection;
 namespace Zentevik.GALNENIA.SpeechExec.Core
 {
     /// <summary>
-    /// The process-wide instance registry. A registered instance is always handed out for its type;
-    /// otherwise the factory creates the object, once (kept for later calls) or, when asked, anew in each call.
+    /// The process-wide instance registry. A registered or kept instance is always handed out for its type;
+    /// otherwise the factory creates the object: asked with true it keeps it for later calls (as the callers use the flag,
+    /// whatever its name says), asked with false it creates one anew in each call.
     /// </summary>
     public static class ObjectFactory
     {
@@ -15,13 +16,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Core
 
         public static T GetInstance<T>()
         {
-            return GetInstance<T>(false);
+            return GetInstance<T>(true);
         }
 
         /// <summary>An object built from constructor arguments is built anew in each call (unless an instance is registered).</summary>
         public static T GetInstance<T>(params object[] args)
         {
-            return GetInstance<T>(true, args);
+            return GetInstance<T>(false, args);
         }
 
         public static T GetInstance<T>(bool generateNewObjectInEachCall, params object[] args)
@@ -31,7 +32,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Core
 
         public static TInterface GetInstance<TInterface, TImplementation>(params object[] args) where TImplementation : TInterface
         {
-            return GetInstance<TInterface, TImplementation>(false, args);
+            return GetInstance<TInterface, TImplementation>(true, args);
         }
 
         public static TInterface GetInstance<TInterface, TImplementation>(bool generateNewObjectInEachCall, params object[] args) where TImplementation : TInterface
@@ -99,7 +100,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Core
                 object instance;
                 if (s_instances.TryGetValue(key, out instance))
                     return instance;
-                if (generateNewObjectInEachCall)
+                if (!generateNewObjectInEachCall)
                     return Create(implementation, args);
                 instance = Create(implementation, args);
                 s_instances[key] = instance;

@@ -37,6 +37,7 @@ namespace SpeechExec.Tests.WebDriveActivation
     {
     }
 
+    [Collection("SpeechDrive")]
     public class AccountScannerTests : IDisposable
     {
         private readonly AccountService _service = new AccountService();
@@ -62,6 +63,7 @@ namespace SpeechExec.Tests.WebDriveActivation
         public void WhenTheAccountGetsTranscription_TheSettingsAndThePageShowIt()
         {
             _service.TranscriptionEnabled = true;
+            ObjectFactory.RegisterInstance(new WebDriveConfigurationVM(_settings, false));   // the settings page's model
             AccountScanner.I.StartIfNeeded();
 
             for (int i = 0; i < 100 && !_settings.APPSETTINGS.GetSettingValue("WebDrive_TranscriptionServiceEnabledInAccount", false); i++)

@@ -7,7 +7,7 @@ namespace SELive.ActivationStarter.Activation.InputArguments
     {
         public static CommandLineArguments I
         {
-            get { return Core.ObjectFactory.GetInstance<CommandLineArguments>(false); }
+            get { return Core.ObjectFactory.GetInstance<CommandLineArguments>(true); }
         }
 
         internal string[] CommandLineAfterProcessStart { get; private set; }
