@@ -127,7 +127,12 @@ namespace SpExec.Common.Environment
         /// <summary>
         /// Transcriptionist role
         /// </summary>
-        Transcriptionist = 2
+        Transcriptionist = 2,
+
+        /// <summary>
+        /// Management role (the web-drive archive folder synchronization admits it)
+        /// </summary>
+        Management = 3
     }
 
     /// <summary>

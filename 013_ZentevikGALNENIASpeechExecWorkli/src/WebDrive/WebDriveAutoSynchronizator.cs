@@ -290,7 +290,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                             (_synchronizingFolders[_synchronizingFolders.Length-1]==folder) ? 90 : 60 ).Operation;
                         // A disabled auto-refresh ends the whole pass, and the remaining folders
                         // wait for the next run.
-                        if (operation == RefreshFolderOperation.Interrupted)
+                        if (operation == RefreshFolderOperation.AutoRefreshDisabled)
                         {
                             // If the current synchronizing folder has been interrupted to be synchronized, its Id will be remembered
                             // in case not empty. So this folder will be synchronized as the first one next time, if other folders will
@@ -363,7 +363,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                         case UserFolderType.Archived:
                             {
                                 if (ApplicationInfo.I.Level != ApplicationLevel.Pro &&
-                                    ApplicationInfo.I.Role != Role.Transcriptionist)
+                                    ApplicationInfo.I.Role != Role.Management)
                                 {
                                     continue;
                                 }

@@ -3,6 +3,7 @@ namespace SpExec.WebDrive.Client.ViewModels
     public enum RefreshFolderOperation
     {
         Completed,
-        Interrupted
+        Interrupted,
+        AutoRefreshDisabled
     }
 }

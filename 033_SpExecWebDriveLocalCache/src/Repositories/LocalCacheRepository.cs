@@ -84,7 +84,10 @@ namespace SpExec.WebDrive.LocalCache.Repositories
                 DataSource = _SQLiteDbFilePath,
                 BinaryGUID = false,
                 DateTimeKind = DateTimeKind.Local,
-                DateTimeFormat = SQLiteDateFormats.ISO8601
+                DateTimeFormat = SQLiteDateFormats.ISO8601,
+                // The cache commits its own changes; under Mono a WCF call leaves an ambient transaction on the thread,
+                // which would otherwise take each connection in and keep the database locked.
+                Enlist = false
             };
 
             _SQLiteConnectionString = sqliteCsb.ConnectionString;
@@ -1675,8 +1678,8 @@ namespace SpExec.WebDrive.LocalCache.Repositories
             using (Entities ctx = new Entities(_EntityConnectionString, SQLiteConnectionStrategy.Default))
             {
                 foreach (var item in ctx.CacheItemToUploads.Where(c => c.AccountName.ToLower() == accountName.ToLower() &&
-                                                                        (c.CacheItem.SubscriptionId == subscriptionId ||
-                                                                        commonFolderIdSet.Contains(c.CacheItem.WebDriveFolderId))))
+                                                                        c.CacheItem.SubscriptionId == subscriptionId ||
+                                                                        commonFolderIdSet.Contains(c.CacheItem.WebDriveFolderId)))
                 {
                     infos.Add(item.GetItemInfoFromCacheItemToUpload());
                 }

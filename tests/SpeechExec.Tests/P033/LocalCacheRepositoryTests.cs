@@ -178,9 +178,9 @@ namespace SpeechExec.Tests.WebDriveLocalCache
             Assert.Equal(CacheItemStateInUploadQueue.OnlyExistsLocally, _repo.GetCacheItemStateInUploadQueue(mine));
             Assert.Equal(CacheItemStateInUploadQueue.WaitingForDeleteInUploadQueue, _repo.GetCacheItemStateInUploadQueue(new CacheItemInfo(Guid.Empty, committed)));
 
-            // the account name is matched without case; a common folder admits other accounts of the same subscription only
+            // the account name is matched without case; a common folder admits every account's items
             var content = _repo.GetUploadQueueContent(7, "ANNA", new[] { common });
-            Assert.Equal(new[] { mine.DictationId, committed.DictationId }.OrderBy(g => g), content.Select(c => c.DictationId).OrderBy(g => g));
+            Assert.Equal(new[] { mine.DictationId, committed.DictationId, othersInCommonFolder.DictationId }.OrderBy(g => g), content.Select(c => c.DictationId).OrderBy(g => g));
 
             var removed = new List<CacheItemInfo>();
             _repo.UploadQueueItemsDeleted += (items, extra) => removed.AddRange(items);
