@@ -11,4 +11,6 @@ if [ ${#need[@]} -gt 0 ]; then
     $SUDO apt-get update -qq
     DEBIAN_FRONTEND=noninteractive $SUDO apt-get install -y -qq "${need[@]}" >/dev/null
 fi
+# Blob storage of the SpeechDrive replacement (stubs/SpeechDriveServer/start.sh).
+command -v azurite-blob >/dev/null 2>&1 || npm install -g --silent azurite@3.37.0
 dotnet restore SpeechExec.sln -nologo -v q

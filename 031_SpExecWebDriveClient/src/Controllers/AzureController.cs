@@ -54,6 +54,11 @@ namespace SpExec.WebDrive.Client.Controllers
     public static string BrokerServerAddress { get; private set; }
 
     /// <summary>
+    /// The address of the blob storage, with {0} for the storage account: the registry value SpeechDriveBlobURL beside the broker's URL, or Azure's.
+    /// </summary>
+    public static string BlobServerAddress { get; private set; }
+
+    /// <summary>
     /// The service (WCF connection) to communicate with the SpeechExec Live service running on SpeechExec Live Cloud. It can be used to call operations published on the cloud on webdrive client.
     /// </summary>
     /// <value>
@@ -119,6 +124,7 @@ namespace SpExec.WebDrive.Client.Controllers
           if (webdriveRegKey != null)
           {
             BrokerServerAddress = webdriveRegKey.GetValue("SpeechDriveBrokerURL", "") as string;
+            BlobServerAddress = webdriveRegKey.GetValue("SpeechDriveBlobURL", "") as string;
           }
         }
       }
@@ -133,6 +139,10 @@ namespace SpExec.WebDrive.Client.Controllers
       }
 
       BrokerServerAddress = Path.Combine(BrokerServerAddress, BrokerServiceContractName).Replace('\\', '/');
+      if (string.IsNullOrEmpty(BlobServerAddress))
+      {
+        BlobServerAddress = @"https://{0}.blob.core.windows.net";
+      }
     }
 
     protected AzureController()
@@ -330,7 +340,7 @@ namespace SpExec.WebDrive.Client.Controllers
       Trace.LogEnter(@"AzureController", @"CreateSharedAccessSignatureBlob");
 
       var accessSignatureCredentials = new StorageCredentials(fileTransferToken.AccessSignature);
-      var blobClient = new CloudBlobClient(new Uri(@"https://" + fileTransferToken.StorageAccount + @".blob.core.windows.net"), accessSignatureCredentials);
+      var blobClient = new CloudBlobClient(new Uri(string.Format(BlobServerAddress, fileTransferToken.StorageAccount)), accessSignatureCredentials);
 
       var webDriveGeneralConnectionTimeoutSeconds = ObjectFactory.GetInstance<AzureControllerConfigurationHelper>(false).GetWebDriveGeneralConnectionTimeoutSecondsFromRegistry();
       blobClient.RetryPolicy = new LinearRetry(TimeSpan.FromSeconds(Math.Min(0.5, webDriveGeneralConnectionTimeoutSeconds / 5)), 5);
