@@ -33,11 +33,66 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
             Trace.LogEnter("WebDriveSettingsController", "Initialize");
             mainController.UserSettingsRetrieved += (subscriptionId, user, transcriptionService, ndevSr) =>
             {
-                if (Settings == null || transcriptionService == null)
+                if (Settings == null)
                     return;
-                Settings.APPSETTINGS.SetSettingValue("WebDrive_TranscriptionServiceEnabledInAccount", transcriptionService.IsTranscriptionServiceEnabled);
-                Settings.APPSETTINGS.SetSettingValue("WebDrive_MultiSpeakerTranscriptionEnabledInAccount", transcriptionService.IsMultiSpeakerTranscriptionEnabled);
+                if (transcriptionService != null)
+                {
+                    Settings.APPSETTINGS.SetSettingValue("WebDrive_TranscriptionServiceEnabledInAccount", transcriptionService.IsTranscriptionServiceEnabled);
+                    Settings.APPSETTINGS.SetSettingValue("WebDrive_MultiSpeakerTranscriptionEnabledInAccount", transcriptionService.IsMultiSpeakerTranscriptionEnabled);
+                }
+                if (user != null && user.FolderConfiguration != null && SetLiveFolders(Settings, subscriptionId, user.FolderConfiguration.Folders))
+                    OnSettingsChanged();
             };
+        }
+
+        /// <summary>
+        /// Keeps the subscription's LIVEFOLDERS rows in step with the server's folder list: new folders are added, gone ones
+        /// removed, the type of the others updated (their names and visibility stay as the user set them). Returns whether a row changed.
+        /// </summary>
+        public static bool SetLiveFolders(DSAPPSETTINGS settings, int subscriptionId, WebDriveServer.WebDriveFolder[] folders)
+        {
+            bool changed = false;
+            foreach (var row in settings.LIVEFOLDERS.Where(r => r.SubscriptionID == subscriptionId && folders.All(f => f.FolderId != r.FolderID)).ToList())
+            {
+                row.Delete();
+                changed = true;
+            }
+            foreach (var folder in folders)
+            {
+                int type = (int)GetWebDriveFolderType(folder.FolderType);
+                var row = settings.LIVEFOLDERS.FirstOrDefault(r => r.RowState != System.Data.DataRowState.Deleted && r.SubscriptionID == subscriptionId && r.FolderID == folder.FolderId);
+                if (row == null)
+                    settings.LIVEFOLDERS.AddLIVEFOLDERSRow(subscriptionId, folder.FolderId, type, folder.GetFriendlyName());
+                else if (row.FolderTypeForCurrentUser != type)
+                    row.FolderTypeForCurrentUser = type;
+                else
+                    continue;
+                changed = true;
+            }
+            settings.LIVEFOLDERS.AcceptChanges();
+            return changed;
+        }
+
+        /// <summary>
+        /// The server's folder types as the folder tree knows them. The tree holds no mapping of its own: this is the plainest
+        /// the names give (Inbox and Priority hold pending jobs, Development the suspended ones, DevelopmentJobs the finished ones).
+        /// </summary>
+        private static WebDriveFolderTypes GetWebDriveFolderType(WebDriveServer.UserFolderType folderType)
+        {
+            switch (folderType)
+            {
+                case WebDriveServer.UserFolderType.Inbox:
+                case WebDriveServer.UserFolderType.Priority:
+                    return WebDriveFolderTypes.Pending;
+                case WebDriveServer.UserFolderType.Development:
+                    return WebDriveFolderTypes.TodoSuspended;
+                case WebDriveServer.UserFolderType.DevelopmentJobs:
+                    return WebDriveFolderTypes.TodoFinish;
+                case WebDriveServer.UserFolderType.Archived:
+                    return WebDriveFolderTypes.Archive;
+                default:
+                    return WebDriveFolderTypes.Generic;
+            }
         }
 
         /// <summary>Takes the settings as the current ones and tells the listeners.</summary>
@@ -186,17 +241,16 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
             OnSettingsChanged();
         }
 
-        /// <summary>
-        /// The settings dialog is the configuration wizard; its account steps need the SpeechDrive account servers, which
-        /// this build cannot reach, so the wizard refuses them and the settings stay as they are.
-        /// </summary>
+        /// <summary>The settings dialog is the configuration wizard for the current account; the settings it stores become the current ones.</summary>
         public virtual void ShowSettingsDialog(IntPtr owner, bool openedFromNewUserWizard)
         {
             if (ChangeAccountDialogDisplayed != null && !ChangeAccountDialogDisplayed())
                 return;
             try
             {
-                using (var vm = new ViewModels.ConfigurationWizardVM(WebDriveServer.UserRole.Author, null, null, System.Windows.Threading.Dispatcher.CurrentDispatcher))
+                var role = Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.AppType.I.IsAuthor ? WebDriveServer.UserRole.Author : WebDriveServer.UserRole.Secretary;
+                using (var vm = new ViewModels.ConfigurationWizardVM(role, Settings == null ? null : Settings.APPSETTINGS.GetSettingValue("WebDrive_AccountName", (string)null),
+                    Settings == null ? null : Settings.APPSETTINGS.GetSettingValue("WebDrive_AccountPassword", (string)null), System.Windows.Threading.Dispatcher.CurrentDispatcher))
                 {
                     new Windows.WndConfigurationWizard(vm).ShowDialog(owner);
                     if (vm.WebDriveSettings != null)
