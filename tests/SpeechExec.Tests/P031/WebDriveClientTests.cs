@@ -38,7 +38,7 @@ namespace SpeechExec.Tests.WebDriveClient
         public bool IsSRQueueRunning { get; set; }
         public void UpdateProgressText(string message) { Texts.Add(message); }
         public void UpdateProgressPercent(int percent) { }
-        public IDictationProperty CreateWebDriveDictationFromXml(string xmlFilePath) { return null; }
+        public IDictationProperty CreateWebDriveDictationFromXml(string xmlFilePath) { return WebDriveDictationProperty.CreateFromXml(xmlFilePath); }
         public IDictationProperty GetDictationPropertyObject(string filePath) { return null; }
         public IDictationProperty GetDictationPropertyObjectWithoutCaching(string filePath) { return null; }
         public void SetDictationFileSpec(string newDictationFileSpec) { DictationFileSpec = newDictationFileSpec; }
