@@ -227,6 +227,13 @@ namespace Zentevik.GALNENIA.SpeechExec
             LogEnter("", functionName);
         }
 
+        /// <summary>The calling method with the values of its arguments.</summary>
+        internal static void LogEnter(params object[] args)
+        {
+            if (ModuleLogger != null && ModuleLogger.IsDebugEnabled)
+                LogEnter(new System.Diagnostics.StackFrame(1).GetMethod(), args);
+        }
+
         internal static void LogEnter(MethodBase method, params object[] args)
         {
             LogEnter(method?.DeclaringType?.Name ?? "", method?.Name ?? "", string.Join(", ", args ?? new object[0]), new object[0]);

@@ -6,6 +6,7 @@ using SoundCard;
 using SpeechMikeDevices;
 using SpExec.Recorder.Types.Audio;
 using SpExec.Recorder.Types.UI;
+using Zentevik.GALNENIA.SpeechMagic.SmXAudioLib;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 
@@ -37,6 +38,8 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
         private int _deletedAt;
         private bool _deviceControlActive;
         private int _playEnd = int.MaxValue;
+        private int _rewindEnd;
+        private readonly Queue<int[]> _playList = new Queue<int[]>();
 
         public AudioManager()
         {
@@ -59,6 +62,21 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
 
         /// <summary>A button of a control device as the device reports it, while the device control is active.</summary>
         public event Action<SpeechMikeControlDeviceEvent> DeviceButtonPressed;
+
+        /// <summary>The level (0..100) of the sound played, while AudioFeedback is on.</summary>
+        public event Action<int> VolumeChanged;
+
+        /// <summary>The COM audio engine with the global playback settings (volume, speed, tone), when a host hands one in;
+        /// that engine does not run here.</summary>
+        public SmAudioClass SmAudio { get; set; }
+
+        /// <summary>Whether the level of the played sound is reported (VolumeChanged).</summary>
+        public bool AudioFeedback { get; set; }
+
+        /// <summary>How often (ms) the position and the level are wanted; the sound card reports every 50 ms.</summary>
+        public int NotificationIntervalPosLength { get; set; }
+
+        public int NotificationIntervalAudio { get; set; }
 
         public AudioSettingsFeatures AudioSettingsFeatures { get; } = new AudioSettingsFeatures();
 
@@ -225,6 +243,56 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             }
         }
 
+        /// <summary>Plays the parts list[0, i]..list[1, i] (ms) one after the other.</summary>
+        public void PlayList(int[,] list)
+        {
+            lock (_lock)
+            {
+                if (_sound == null)
+                    return;
+                Halt();
+                for (int i = 0; i < list.GetLength(1); i++)
+                {
+                    if (list[1, i] > list[0, i])
+                        _playList.Enqueue(new[] { list[0, i], list[1, i] });
+                }
+                if (_playList.Count == 0)
+                    return;
+                int[] part = _playList.Dequeue();
+                SoundPosition = part[0];
+                _playEnd = part[1];
+                Run(AudioState.Playback);
+            }
+        }
+
+        /// <summary>Winds (fast forward or back, as the positions lie) from one position to the other and stops there.</summary>
+        public void WindFromTo(int from, int to)
+        {
+            lock (_lock)
+            {
+                if (_sound == null)
+                    return;
+                Halt();
+                SoundPosition = from;
+                _playEnd = to;
+                _rewindEnd = to;
+                Run(to >= from ? AudioState.FastForwardControl : AudioState.FastRewindControl);
+            }
+        }
+
+        /// <summary>Opens the dictation to be played while its recognized text is corrected: the sound is not changed.</summary>
+        public void OpenForCorrection(string filePath)
+        {
+            Open(filePath);
+            IsDictationOpenedReadOnly = true;
+            IsDictationOpenedReadOnlyChanged?.Invoke(true);
+        }
+
+        public void CloseForCorrection()
+        {
+            Close();
+        }
+
         public void Stop()
         {
             lock (_lock)
@@ -298,6 +366,7 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
                 if (_sound == null)
                     return;
                 Halt();
+                _rewindEnd = 0;
                 Run(AudioState.FastRewindControl);
             }
         }
@@ -309,6 +378,7 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
                 if (_sound == null)
                     return;
                 Halt();
+                _playEnd = int.MaxValue;
                 Run(AudioState.FastForwardControl);
             }
         }
@@ -560,6 +630,7 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
         /// <summary>Stops the sound card after taking what it recorded or played until now.</summary>
         private void Halt()
         {
+            _playList.Clear();
             if (!_device.IsRunning)
                 return;
             Advance();
@@ -579,13 +650,16 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
                     WriteRecorded(elapsed);
                     break;
                 case AudioState.Playback:
+                    int from = SoundPosition;
                     Wind(elapsed, Math.Min(SoundLength, _playEnd));
+                    if (AudioFeedback)
+                        VolumeChanged?.Invoke(_sound.PeakLevel(from, SoundPosition));
                     break;
                 case AudioState.FastForwardControl:
-                    Wind(elapsed * WindingFactor, SoundLength);
+                    Wind(elapsed * WindingFactor, Math.Min(SoundLength, _playEnd));
                     break;
                 case AudioState.FastRewindControl:
-                    Wind(-elapsed * WindingFactor, 0);
+                    Wind(-elapsed * WindingFactor, _rewindEnd);
                     break;
             }
         }
@@ -597,6 +671,13 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             SoundPosition = milliseconds < 0 ? Math.Max(target, end) : Math.Min(target, end);
             if (SoundPosition == end)
             {
+                if (_state == AudioState.Playback && _playList.Count > 0)
+                {
+                    int[] part = _playList.Dequeue();
+                    SoundPosition = part[0];
+                    _playEnd = part[1];
+                    return;
+                }
                 _device.Stop();
                 SetState(AudioState.Stop);
             }

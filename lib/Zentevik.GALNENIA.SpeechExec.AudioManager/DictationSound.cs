@@ -134,6 +134,21 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             return (int)Math.Min(bytes - bytes % BlockAlign, Data.Count);
         }
 
+        /// <summary>The loudest sample between the positions (ms), 0..100; 8- and 16-bit PCM, else 0.</summary>
+        public int PeakLevel(int from, int to)
+        {
+            int bytesPerSample = BlockAlign / Math.Max((int)Channels, 1), peak = 0;
+            int start = ToBytes(Math.Min(from, to)), end = ToBytes(Math.Max(from, to));
+            for (int i = start; i + bytesPerSample <= end; i += bytesPerSample)
+            {
+                if (bytesPerSample == 2)
+                    peak = Math.Max(peak, Math.Abs((int)(short)(Data[i] | Data[i + 1] << 8)) * 100 / 32768);
+                else if (bytesPerSample == 1)
+                    peak = Math.Max(peak, Math.Abs(Data[i] - 128) * 100 / 128);
+            }
+            return peak;
+        }
+
         public int ToMilliseconds(int bytes)
         {
             return (int)((long)bytes * 1000 / BytesPerSecond);

@@ -4,12 +4,16 @@
 // microphone is turned on). A user is a folder (<UsersFolder value or the local application data>\Dragon Stand-In\Users,
 // or the roaming folder) holding the file "language" (a culture name), the vocabulary (vocabulary.txt, one word a line)
 // and the documents its language model was adapted to (adaptation.log). Files sent for transcription are recorded as
-// values of the environment's Received key (file = author).
+// values of the environment's Received key (file = author). The general training and the audio setup of a user run
+// on their own and end a moment later (on the message loop of the caller); the training "hears" the lines of the
+// DictationTextFile as the text read to it and has the user trained when it heard any. What they give is kept in the
+// user's folder (the files "trained" and "audiosetup") once the user is saved.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Microsoft.Win32;
 
 namespace Dragon.Engine
@@ -26,6 +30,11 @@ namespace Dragon.Engine
 
         public event Action<bool> MicrophoneChanged;
         public event Action<string> PhraseRecognized;
+        /// <summary>The general training or the audio setup ended (IsTrained and IsAudioSetUp tell what it gave).</summary>
+        public event Action DialogEnded;
+
+        private bool? _trained;
+        private bool? _audioSetUp;
 
         public DragonEnvironment Environment { get; private set; }
 
@@ -59,6 +68,7 @@ namespace Dragon.Engine
             if (string.IsNullOrEmpty(userName) || !Directory.Exists(folder))
                 throw new DirectoryNotFoundException("The Dragon user " + userName + " does not exist in " + users + ".");
             UserFolder = folder;
+            _trained = _audioSetUp = null;
         }
 
         public CultureInfo UserLanguage
@@ -88,12 +98,68 @@ namespace Dragon.Engine
                 return;
             IsMicrophoneOn = on;
             MicrophoneChanged?.Invoke(on);
-            string file = on ? Environment.DictationTextFile : null;
-            if (!string.IsNullOrEmpty(file) && File.Exists(file))
+            if (on)
             {
-                foreach (string line in File.ReadAllLines(file).Where(l => l.Trim().Length > 0))
+                foreach (string line in TextHeard())
                     Dictate(line);
             }
+        }
+
+        private string[] TextHeard()
+        {
+            string file = Environment.DictationTextFile;
+            return !string.IsNullOrEmpty(file) && File.Exists(file) ? File.ReadAllLines(file).Where(l => l.Trim().Length > 0).ToArray() : new string[0];
+        }
+
+        public bool IsTrained
+        {
+            get { return _trained ?? File.Exists(Path.Combine(UserFolder, "trained")); }
+        }
+
+        public bool IsAudioSetUp
+        {
+            get { return _audioSetUp ?? File.Exists(Path.Combine(UserFolder, "audiosetup")); }
+        }
+
+        /// <summary>Starts the general training of the opened user.</summary>
+        public void StartTraining()
+        {
+            RunLater(() => _trained = TextHeard().Length > 0);
+        }
+
+        /// <summary>Starts the audio setup (microphone calibration) of the opened user.</summary>
+        public void StartAudioSetup()
+        {
+            RunLater(() => _audioSetUp = true);
+        }
+
+        /// <summary>Writes what the training and the audio setup gave into the user's folder.</summary>
+        public void SaveUser()
+        {
+            if (_trained == true)
+                File.WriteAllText(Path.Combine(UserFolder, "trained"), "");
+            if (_audioSetUp == true)
+                File.WriteAllText(Path.Combine(UserFolder, "audiosetup"), "");
+        }
+
+        /// <summary>Ends a dialog of the engine a moment later (on the caller's message loop): its result, then DialogEnded.</summary>
+        private void RunLater(Action result)
+        {
+            Action action = () =>
+            {
+                result();
+                DialogEnded?.Invoke();
+            };
+            SynchronizationContext context = SynchronizationContext.Current;
+            Timer timer = null;
+            timer = new Timer(_ =>
+            {
+                timer.Dispose();
+                if (context != null)
+                    context.Post(__ => action(), null);
+                else
+                    action();
+            }, null, 300, Timeout.Infinite);
         }
 
         /// <summary>The engine "hears" the text; only while the microphone is on. False when it was not heard.</summary>

@@ -102,9 +102,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
     /// <summary>Binds the dictation properties panel (if WPF hosts it) to its view model.</summary>
     public static void SetDictationPropertiesPanelDataContext(Control host, object dictationPropertiesVM)
     {
-      ElementHost elementHost = host as ElementHost;
-      if (elementHost != null)
-        ((DictationPropertiesPanelControl)elementHost.Child).DataContext = dictationPropertiesVM;
+      if (!(host is Panel))
+        SetElementHostChildDataContext(host, dictationPropertiesVM);
+    }
+
+    private static void SetElementHostChildDataContext(Control host, object dictationPropertiesVM)
+    {
+      ((DictationPropertiesPanelControl)((ElementHost)host).Child).DataContext = dictationPropertiesVM;
     }
 
   }

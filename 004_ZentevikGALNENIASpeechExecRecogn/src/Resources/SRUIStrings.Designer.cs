@@ -172,5 +172,50 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Resources {
         internal static string WARNING_NO_PRINTERS_INSTALLED {
             get { return ResourceManager.GetString("WARNING_NO_PRINTERS_INSTALLED", Culture); }
         }
+    
+
+        internal static string TITLE_FIND {
+            get { return ResourceManager.GetString("TITLE_FIND", Culture); }
+        }
+
+        internal static string TEXT_FIND_WHAT {
+            get { return ResourceManager.GetString("TEXT_FIND_WHAT", Culture); }
+        }
+
+        internal static string TEXT_MATCH_CASE {
+            get { return ResourceManager.GetString("TEXT_MATCH_CASE", Culture); }
+        }
+
+        internal static string TEXT_FIND_NEXT {
+            get { return ResourceManager.GetString("TEXT_FIND_NEXT", Culture); }
+        }
+
+        internal static string MESSAGE_TEXT_NOT_FOUND {
+            get { return ResourceManager.GetString("MESSAGE_TEXT_NOT_FOUND", Culture); }
+        }
+
+        internal static string TITLE_CORRECTION_FINISH {
+            get { return ResourceManager.GetString("TITLE_CORRECTION_FINISH", Culture); }
+        }
+
+        internal static string TEXT_CORRECTION_FINISHED {
+            get { return ResourceManager.GetString("TEXT_CORRECTION_FINISHED", Culture); }
+        }
+
+        internal static string TEXT_EXPORT_DOCUMENT {
+            get { return ResourceManager.GetString("TEXT_EXPORT_DOCUMENT", Culture); }
+        }
+
+        internal static string TEXT_DO_NOT_SHOW_AGAIN {
+            get { return ResourceManager.GetString("TEXT_DO_NOT_SHOW_AGAIN", Culture); }
+        }
+
+        internal static string BUTTON_OK {
+            get { return ResourceManager.GetString("BUTTON_OK", Culture); }
+        }
+
+        internal static string BUTTON_CANCEL {
+            get { return ResourceManager.GetString("BUTTON_CANCEL", Culture); }
+        }
     }
 }

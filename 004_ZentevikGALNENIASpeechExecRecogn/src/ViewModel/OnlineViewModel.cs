@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using SpeechExec.Recognition.Settings.UI.Enums;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
@@ -128,6 +129,44 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel
         {
             Trace.LogEnter("OnlineViewModel", "ProcessSpeechMikeAction", "{0}, {1}", action, isRecordStandbyEnabled);
             RequestState(_stateHelper.GetNextState(action, this, DragonState, true, isRecordStandbyEnabled));
+        }
+
+        /// <summary>False while the SpeechMike's out-of-range message is up; the device's next button press ends it.</summary>
+        public bool IsSMAOutOfRangeHandled { get; private set; } = true;
+
+        /// <summary>The SpeechMike is out of its base station's range: the host shows that (once at a time).</summary>
+        public void OnSMAOutOfRange()
+        {
+            Trace.LogEnter("OnlineViewModel", "OnSMAOutOfRange");
+            if (!IsSMAOutOfRangeHandled)
+                return;
+            IsSMAOutOfRangeHandled = false;
+            if (SMAOutOfRange != null)
+            {
+                SMAOutOfRange(this, EventArgs.Empty);
+                IsSMAOutOfRangeHandled = true;
+            }
+        }
+
+        public void OnSMAOutOfRangeHandled()
+        {
+            Trace.LogEnter("OnlineViewModel", "OnSMAOutOfRangeHandled");
+            IsSMAOutOfRangeHandled = true;
+            SMAOutOfRangeHandled?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>Dragon takes the command (bound to a device button) as if it had heard it.</summary>
+        public void Mimic(string command)
+        {
+            Trace.LogEnter("OnlineViewModel", "Mimic", "{0}", command);
+            OnlineRecognizerModel.I.Engine?.Dictate(command);
+        }
+
+        /// <summary>A text tool (from a device button) on the recognition control.</summary>
+        public void ExecuteFunctionality(RTFToolbarItems item, bool value)
+        {
+            Trace.LogEnter("OnlineViewModel", "ExecuteFunctionality", "{0}, {1}", item, value);
+            RecognitionControl.HandleRTFToolClick(item, value);
         }
 
         /// <summary>A recorder action from the toolbar.</summary>

@@ -1779,6 +1779,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     case WorkflowAction.OnlineRecognizer:
                         WorkflowManager.openOnlineRecognizer(dictRow.FILESPEC, workflowDetails.IsReadOnly);
                         break;
+                    case WorkflowAction.CorrectionWindow:
+                        WorkflowManager.openCorrectionWindow(dictRow.FILESPEC, workflowDetails.IsReadOnly);
+                        break;
                 }
 
                 if ((executedActionByDoubleClick != null) &&

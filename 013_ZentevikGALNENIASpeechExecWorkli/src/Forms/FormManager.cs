@@ -117,6 +117,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             _knownFormTypes.Add(new FormTypeInfo(typeof(FrmPreferences), resourceManager.GetString("$this.Text"), OpenFormTypes.GeneralSettings));
             _knownFormTypes.Add(new FormTypeInfo(typeof(FrmDpmDragonTrainingIntro), OpenFormTypes.DpmSourceTrainingInfo));
             _knownFormTypes.Add(new FormTypeInfo(typeof(WndLicenseInfo), OpenFormTypes.FlexNetLicenseWindow));
+            _knownFormTypes.Add(new FormTypeInfo(typeof(Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms.FrmCorrection), OpenFormTypes.CorrectionWindow));
+            _knownFormTypes.Add(new FormTypeInfo(typeof(FrmCloseMessageBox), Zentevik.GALNENIA.SpeechExec.Recognition.Resources.RecognitionErrorStrings.DRAGON_DIALOG_GENERAL_TRAINING, OpenFormTypes.TrainUser));
             _instance.initInstance();
             ObjectFactory.RegisterInstance<IDialogDisplayer>(new DialogDisplayer(_instance));
         }

@@ -50,6 +50,11 @@
     using Zentevik.GALNENIA.SpeechExec.Recognition.Helpers;
     using Zentevik.GALNENIA.SpeechExec.Recognition.Models;
     using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms;
+    using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers;
+    using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers;
+    using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms;
+    using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels;
+    using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers;
     #endregion
 
     namespace Zentevik.GALNENIA.SpeechExec.Worklist.Workflow
@@ -1859,9 +1864,7 @@
             {
                 Trace.LogEnter("WorkflowManager", "openOnlineRecognizer", "{0}, {1}", dictFileSpec, isReadOnly);
                 IDictationProperty dictProp = DictContWrapper.getDictationPropertyObject(dictFileSpec);
-                string documentPath = string.IsNullOrEmpty(dictProp.MainDocumentFileName)
-                    ? Path.ChangeExtension(dictFileSpec, ".rtf")
-                    : Path.Combine(Path.GetDirectoryName(dictFileSpec), dictProp.MainDocumentFileName);
+                string documentPath = getRecognizedDocumentPath(dictFileSpec, dictProp);
                 UserSettingQuickAccessClass settings = UserSettController.QuickAccess;
                 try
                 {
@@ -1896,41 +1899,124 @@
                     if (isReadOnly)
                         return;
 
-                    enDictationState newState = oldState;
-                    if (frmRecognition.FinishReason == FormFinishReason.Finish)
-                    {
-                        if (frmRecognition.DoNotShowExportOptionAgain)
-                            UserSettController.I.setIntItemValue(SettingIDs.SR_DictFinishOptions, (int)frmRecognition.ExportOption, false);
-                        exportRecognizedDocument(frmRecognition, documentPath);
-                        newState = enDictationState.SpeechRecognitionFinished;
-                    }
-                    else if (frmRecognition.FinishReason == FormFinishReason.Suspend)
-                    {
-                        newState = enDictationState.DictationSuspended;
-                    }
+                    enDictationState newState = stateAfterWindow(frmRecognition.FinishReason, oldState, enDictationState.SpeechRecognitionFinished,
+                        enDictationState.DictationSuspended, () => exportRecognizedDocument(frmRecognition.ExportOption, frmRecognition.DoNotShowExportOptionAgain,
+                            frmRecognition.RTF, frmRecognition.PlainText, frmRecognition.ExportPath, documentPath));
                     setDictationState(dictFileSpec, newState, settings.Rules_ActiveAuthorProfileName, false);
                 }
             }
 
-            /// <summary>The finished recognition's document goes to the clipboard (rich and plain text) or into an .rtf or .doc file
-            /// (the one chosen in the finish dialog, else the document's name with that extension).</summary>
-            private static void exportRecognizedDocument(FrmRecognition frmRecognition, string documentPath)
+            /// <summary>The dictation's state after the recognition or correction window: finished (its document exported first),
+            /// suspended, or as it was when the window was cancelled.</summary>
+            private static enDictationState stateAfterWindow(FormFinishReason reason, enDictationState oldState, enDictationState finished,
+                enDictationState suspended, Action exportDocument)
             {
-                Trace.LogEnter("WorkflowManager", "exportRecognizedDocument", "{0}", frmRecognition.ExportOption);
-                switch (frmRecognition.ExportOption)
+                if (reason == FormFinishReason.Finish)
+                {
+                    exportDocument();
+                    return finished;
+                }
+                return reason == FormFinishReason.Suspend ? suspended : oldState;
+            }
+
+            /// <summary>The recognized document of a dictation: the attached main document, else the .rtf beside it.</summary>
+            private static string getRecognizedDocumentPath(string dictFileSpec, IDictationProperty dictProp)
+            {
+                return string.IsNullOrEmpty(dictProp.MainDocumentFileName)
+                    ? Path.ChangeExtension(dictFileSpec, ".rtf")
+                    : Path.Combine(Path.GetDirectoryName(dictFileSpec), dictProp.MainDocumentFileName);
+            }
+
+            /// <summary>The finished recognition's (or correction's) document goes to the clipboard (rich and plain text) or into an
+            /// .rtf or .doc file (the one chosen in the finish dialog, else the document's name with that extension). A choice
+            /// not to be asked again is kept in SR_DICT_FINISH_OPTIONS.</summary>
+            private static void exportRecognizedDocument(SRFinishExportMode exportOption, bool doNotAskAgain, string rtf, string plainText, string exportPath, string documentPath)
+            {
+                Trace.LogEnter("WorkflowManager", "exportRecognizedDocument", "{0}", exportOption);
+                if (doNotAskAgain)
+                    UserSettController.I.setIntItemValue(SettingIDs.SR_DictFinishOptions, (int)exportOption, false);
+                switch (exportOption)
                 {
                     case SRFinishExportMode.Clipboard:
                         var data = new DataObject();
-                        data.SetText(frmRecognition.RTF, TextDataFormat.Rtf);
-                        data.SetText(frmRecognition.PlainText, TextDataFormat.UnicodeText);
+                        data.SetText(rtf, TextDataFormat.Rtf);
+                        data.SetText(plainText, TextDataFormat.UnicodeText);
                         Clipboard.SetDataObject(data, true);
                         break;
                     case SRFinishExportMode.RtfFile:
                     case SRFinishExportMode.DocFile:
-                        string extension = frmRecognition.ExportOption == SRFinishExportMode.RtfFile ? ".rtf" : ".doc";
-                        File.WriteAllText(string.IsNullOrEmpty(frmRecognition.ExportPath) ? Path.ChangeExtension(documentPath, extension) : frmRecognition.ExportPath,
-                            frmRecognition.RTF);
+                        string extension = exportOption == SRFinishExportMode.RtfFile ? ".rtf" : ".doc";
+                        File.WriteAllText(string.IsNullOrEmpty(exportPath) ? Path.ChangeExtension(documentPath, extension) : exportPath, rtf);
                         break;
+                }
+            }
+
+            /// <summary>
+            /// Opens a recognized dictation in the correction window (WorkflowAction.CorrectionWindow): its sound plays through the
+            /// audio engine while its recognized document is corrected, the document's position bookmarks tying the words to the
+            /// sound. A finished correction's document is exported as chosen and the dictation becomes transcription finished, a
+            /// suspended one correction suspended; a cancelled one keeps its state. Read-only plays the document and changes
+            /// nothing.
+            /// </summary>
+            internal static void openCorrectionWindow(string dictFileSpec, bool isReadOnly)
+            {
+                Trace.LogEnter("WorkflowManager", "openCorrectionWindow", "{0}, {1}", dictFileSpec, isReadOnly);
+                IDictationProperty dictProp = DictContWrapper.getDictationPropertyObject(dictFileSpec);
+                string documentPath = getRecognizedDocumentPath(dictFileSpec, dictProp);
+                UserSettingQuickAccessClass settings = UserSettController.QuickAccess;
+                enDictationState oldState = dictProp.State;
+                RecognitionHelper.Initialize(new global::Zentevik.GALNENIA.SpeechExec.AudioManager.AudioManager());
+                try
+                {
+                    using (var frmCorrection = new FrmCorrection())
+                    {
+                        CorrectionViewModel correction = frmCorrection.CorrectionViewModel;
+                        TextManager.I.Initialize(frmCorrection.CorrectionControl);
+                        // The word at the play position is highlighted while the sound plays.
+                        PlayManager.I.CorrectionEnableHighlight = true;
+                        _displayedProperties = UserSettController.I.getStringItem(SettingIDs.PR_UserLabelIDs).Value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                        _dictPropsVM = new DictationPropertiesVM(() => { });
+                        foreach (var property in DictContWrapper.GetProperties(dictProp, _displayedProperties))
+                            _dictPropsVM.AddProperty(property);
+                        correction.DictationPropertiesVM = _dictPropsVM;
+                        correction.HasDisplayedDictationProperties = _dictPropsVM.Properties.Count > 0;
+                        correction.IsDictationPropertiesPanelVisible = correction.HasDisplayedDictationProperties && settings.PR_UserLabelsEnabled;
+                        frmCorrection.IsReadOnly = isReadOnly;
+                        frmCorrection.SetFormTitle(dictFileSpec, documentPath);
+                        frmCorrection.CorrectionControl.ApplyHotkeys(UserSettController.I.getAllHotkeyItems());
+                        frmCorrection.ExportOption = (SRFinishExportMode)settings.SR_DictFinishOptions;
+                        frmCorrection.ExportPath = Path.GetDirectoryName(documentPath);
+                        CorrectionSpeechMikeHelper.I.Initialize(correction, UserSettController.I.getAllHotkeyItems(), PlayRecController.I?.Dictation);
+                        try
+                        {
+                            correction.Open(dictFileSpec, documentPath);
+                        }
+                        catch (Exception ex)
+                        {
+                            ErrorHelper.ShowErrorMessage(ex);
+                            return;
+                        }
+
+                        if (!isReadOnly)
+                            setDictationState(dictFileSpec, enDictationState.CorrectionInProgress, settings.Rules_ActiveAuthorProfileName, false);
+                        frmCorrection.ShowDialog(WorklistMainClass.I.MainForm);
+                        correction.Close();
+                        if (isReadOnly)
+                            return;
+
+                        enDictationState newState = stateAfterWindow(frmCorrection.FinishReason, oldState, enDictationState.TranscriptionFinished,
+                            enDictationState.CorrectionSuspended, () => exportRecognizedDocument(frmCorrection.ExportOption, frmCorrection.DoNotShowExportOptionAgain,
+                                frmCorrection.RTF, frmCorrection.PlainText, frmCorrection.ExportPath, documentPath));
+                        if (newState != oldState)
+                            SaveCustomDictationProperties(dictProp, _dictPropsVM, _displayedProperties);
+                        setDictationState(dictFileSpec, newState, settings.Rules_ActiveAuthorProfileName, false);
+                    }
+                }
+                finally
+                {
+                    CorrectionSpeechMikeHelper.I.Deinitialize();
+                    TextManager.I.DeInitialize();
+                    PlayManager.I.DeInitialize();
                 }
             }
 

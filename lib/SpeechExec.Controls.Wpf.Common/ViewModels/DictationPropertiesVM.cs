@@ -24,6 +24,13 @@ namespace SpExec.Controls.Wpf.Common.ViewModels
 
         public RelayCommand ShowDictationPropertyDialogCommand { get; private set; }
 
+        /// <summary>What the command that opens the full dictation properties dialog does.</summary>
+        public void RegisterCommandAction(Action showDictationPropertyDialog)
+        {
+            ShowDictationPropertyDialogCommand = new RelayCommand(showDictationPropertyDialog);
+            RaisePropertyChanged(CreateArgs<DictationPropertiesVM>(vm => vm.ShowDictationPropertyDialogCommand));
+        }
+
         public void AddProperty(IDictationProperty property)
         {
             Properties.Add(property);

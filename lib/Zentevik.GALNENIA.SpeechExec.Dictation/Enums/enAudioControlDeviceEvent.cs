@@ -1,6 +1,6 @@
 namespace Zentevik.GALNENIA.SpeechExec.Dictation
 {
-    /// <summary>Buttons of a control device (SpeechMike, foot control, DPM).</summary>
+    /// <summary>Buttons and events of a control device (SpeechMike, foot control, DPM); stored values stay as they are, later names are appended.</summary>
     public enum enAudioControlDeviceEvent
     {
         PRESSED_RECORD,
@@ -24,6 +24,53 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
         PRESSED_DPM_F1,
         PRESSED_DPM_F2,
         PRESSED_DPM_F3,
-        PRESSED_DPM_OK
+        PRESSED_DPM_OK,
+        // Events of the correction window's device handling that the buttons above do not name
+        DevicePause,
+        DevicePlay,
+        DevicePlayStart,
+        DeviceMicOn,
+        DeviceMicOff,
+        DeviceDictationOutOfRange,
+        // SpeechMike and cradle events of online recognition
+        eUnknown,
+        eCadPickUp,
+        eCadLaidDesk,
+        eSpeechMikePickedUp,
+        eSpeechMikePutOnDesk,
+        eReconnectedOne,
+        eDisconnectedOne,
+        eKillApps,
+        eBatteryLow,
+        eSpeechMikeControlRemoteOn,
+        eSdpShortPress5,
+        eSDPWheelInc,
+        eSDPWheelDec,
+        eDictationCommand1Pressed,
+        eDictationCommand2Pressed,
+        eDictationCommand3Pressed,
+        eDictationCommand4Pressed,
+        eDictationCommand5Pressed,
+        eDictationCommand6Pressed,
+        eDictationCommand7Pressed,
+        eDictationCommand8Pressed,
+        eDictationCommand9Pressed,
+        eDictationCommand1Released,
+        eDictationCommand2Released,
+        eDictationCommand3Released,
+        eDictationCommand4Released,
+        eDictationCommand5Released,
+        eDictationCommand6Released,
+        eDictationCommand7Released,
+        eDictationCommand8Released,
+        eDictationCommand9Released,
+        eDictationCommand1DoubleClick,
+        eDictationCommand2DoubleClick,
+        eDictationCommand3DoubleClick,
+        eDictationCommand4DoubleClick,
+        eDictationCommand5DoubleClick,
+        eDictationCommand6DoubleClick,
+        eDictationCommand7DoubleClick,
+        eDictationCommand8DoubleClick
     }
 }

@@ -100,6 +100,9 @@ namespace SpeechExec.Recognition.Settings.UI.Enums
         // Items the recognition control shows, hides or checks, for which the toolbar has no tool
         Config,
         Quit,
-        DebugCopyIdxFile
+        DebugCopyIdxFile,
+        // Items the correction control shows or handles, for which the toolbar has no tool
+        Switch,
+        InsertNewMessageBookmarkButton
     }
 }

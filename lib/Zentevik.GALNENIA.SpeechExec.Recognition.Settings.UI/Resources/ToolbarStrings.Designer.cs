@@ -128,5 +128,62 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Resources {
         public static string TOOL_CAPTION_CLOSE {
             get { return ResourceManager.GetString("TOOL_CAPTION_CLOSE", Culture); }
         }
+   
+
+        public static string TOOL_CAPTION_SUSPEND {
+            get { return ResourceManager.GetString("TOOL_CAPTION_SUSPEND", Culture); }
+        }
+
+        public static string TOOL_CAPTION_SUSPEND_SHORT {
+            get { return ResourceManager.GetString("TOOL_CAPTION_SUSPEND_SHORT", Culture); }
+        }
+
+        public static string TOOL_CAPTION_FINISH_SHORT {
+            get { return ResourceManager.GetString("TOOL_CAPTION_FINISH_SHORT", Culture); }
+        }
+
+        public static string MSG_PP_EDIT {
+            get { return ResourceManager.GetString("MSG_PP_EDIT", Culture); }
+        }
+
+        public static string MSG_PP_CLOSE {
+            get { return ResourceManager.GetString("MSG_PP_CLOSE", Culture); }
+        }
+
+        public static string MSG_PP_FITTED {
+            get { return ResourceManager.GetString("MSG_PP_FITTED", Culture); }
+        }
+
+        public static string MSG_PP_PRINT {
+            get { return ResourceManager.GetString("MSG_PP_PRINT", Culture); }
+        }
+
+        public static string MSG_PP_TWO_PAGES {
+            get { return ResourceManager.GetString("MSG_PP_TWO_PAGES", Culture); }
+        }
+
+        public static string MSG_PP_PG {
+            get { return ResourceManager.GetString("MSG_PP_PG", Culture); }
+        }
+
+        public static string MSG_PP_ONE_PAGE {
+            get { return ResourceManager.GetString("MSG_PP_ONE_PAGE", Culture); }
+        }
+
+        public static string MSG_SB_COL {
+            get { return ResourceManager.GetString("MSG_SB_COL", Culture); }
+        }
+
+        public static string MSG_SB_ROW {
+            get { return ResourceManager.GetString("MSG_SB_ROW", Culture); }
+        }
+
+        public static string MSG_SB_LINE {
+            get { return ResourceManager.GetString("MSG_SB_LINE", Culture); }
+        }
+
+        public static string MSG_SB_INS {
+            get { return ResourceManager.GetString("MSG_SB_INS", Culture); }
+        }
     }
 }

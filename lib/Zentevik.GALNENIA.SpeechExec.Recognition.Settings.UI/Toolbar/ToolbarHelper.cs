@@ -1,6 +1,7 @@
 using System.Drawing;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinToolbars;
+using SpExec.Recorder.Types.Audio;
 using SpeechExec.Recognition.Settings.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums;
@@ -143,6 +144,34 @@ namespace SpeechExec.Recognition.Settings.UI.Toolbar
         public static bool IsUndoRedoEnabled(bool isReadOnly, RecognitionState state, RTFToolbarItems item, bool canUndo, bool canRedo)
         {
             return !isReadOnly && state != RecognitionState.Recording && (item == RTFToolbarItems.Undo ? canUndo : canRedo);
+        }
+
+        /// <summary>A tool of the correction window: saving and ending the correction need a writable document and the
+        /// sound at rest, Stop something to stop; the others (playing, winding, settings) are always enabled.</summary>
+        public static bool IsCorrectionToolbarItemEnabled(bool isReadOnly, AudioState state, RecorderToolbarItems item)
+        {
+            switch (item)
+            {
+                case RecorderToolbarItems.save:
+                case RecorderToolbarItems.finish:
+                case RecorderToolbarItems.suspend:
+                    return !isReadOnly && IsSoundAtRest(state);
+                case RecorderToolbarItems.stop:
+                    return !IsSoundAtRest(state);
+                default:
+                    return true;
+            }
+        }
+
+        /// <summary>Printing, its preview and finding wait until the correction's sound is at rest.</summary>
+        public static bool IsPrintPrintPreviewFindEnabled(AudioState state, RTFToolbarItems item)
+        {
+            return IsSoundAtRest(state);
+        }
+
+        private static bool IsSoundAtRest(AudioState state)
+        {
+            return state != AudioState.Playback && state != AudioState.FastForwardControl && state != AudioState.FastRewindControl;
         }
 
         /// <summary>A state button whose pressed (checked) state stands out from its normal one.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Dragon.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Models;
@@ -17,15 +18,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
         private const string BACKUP_SUFFIX = ".backup";
         private const string ADAPTATION_PLACEHOLDER = "adaptation.placeholder";
 
+        /// <summary>The folder of the profile in use (it may not be opened yet), else of the user Dragon has open.</summary>
         private static string CurrentProfileFolder
         {
             get
             {
-                string folder = OnlineRecognizerModel.I.Engine?.UserFolder;
+                DragonProfile used = OnlineRecognizerModel.I.UsedDragonProfile;
+                string folder = used != null ? ProfileFolder(used.RoamingFolderPath, used.UserName) : OnlineRecognizerModel.I.Engine?.UserFolder;
                 if (folder == null)
                     throw new InvalidOperationException("No Dragon user is open.");
                 return folder;
             }
+        }
+
+        /// <summary>The folder of the user in the roaming folder, else in Dragon's users folder.</summary>
+        internal static string ProfileFolder(string userPath, string user)
+        {
+            return Path.Combine(string.IsNullOrEmpty(userPath) ? global::Dragon.Engine.DragonEnvironment.GetInstalled().Last().UsersFolder : userPath, user);
         }
 
         public void BackupCurrentProfile()
@@ -63,6 +72,22 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
             {
                 throw new ProfileRestoreException(ex.Message, RecognitionErrorStrings.PROFILE_RESTORE_FAILED, !Directory.Exists(profile), ex);
             }
+        }
+
+        /// <summary>Marks the profile (in the roaming folder, else Dragon's users folder) trained for the dictation source, when
+        /// Dragon has it trained.</summary>
+        public void UpdateIsTrained(string userPath, string user, int dictationSource)
+        {
+            if (!OnlineRecognizerModel.I.Engine.IsTrained)
+                return;
+            string marks = TrainedMarksFile(userPath, user);
+            if (!File.Exists(marks) || !File.ReadAllLines(marks).Contains(dictationSource.ToString()))
+                File.AppendAllText(marks, dictationSource + Environment.NewLine);
+        }
+
+        internal static string TrainedMarksFile(string userPath, string user)
+        {
+            return Path.Combine(ProfileFolder(userPath, user), "SpeechExec.trained");
         }
 
         /// <summary>The adaptation ended: the backup stays as a plain backup.</summary>

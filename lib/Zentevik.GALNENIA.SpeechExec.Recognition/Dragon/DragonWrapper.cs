@@ -1,7 +1,10 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Dragon.Engine;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Models;
 using Zentevik.GALNENIA.SpeechMagic.SmXAudioLib;
 
@@ -24,6 +27,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
         public static void KillDragon(int timeout, bool restart)
         {
             OnlineRecognizerModel.I.Deinitialize();
+        }
+
+        /// <summary>A dialog of Dragon (general training, audio setup) was closed; the state Dragon is in now.</summary>
+        public event Action<RecognitionState> DialogClosed;
+
+        /// <summary>Stops Dragon's dictation before its profile is changed or trained.</summary>
+        public DragonStopper DragonStopper { get; } = new DragonStopper();
+
+        /// <summary>Whether the used profile lives in a roaming location.</summary>
+        public bool IsRoamingUsed
+        {
+            get { return !string.IsNullOrEmpty(UsedDragonProfile?.RoamingFolderPath); }
         }
 
         /// <summary>The audio engine whose playback device volume the recognition window sets; the host hands it in.</summary>
@@ -60,6 +75,65 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Dragon
             string openedUser = System.IO.Path.GetFileName(engine.UserFolder);
             if (!string.Equals(openedUser, used.UserName, StringComparison.OrdinalIgnoreCase))
                 OnlineRecognizerModel.I.UsedDragonProfile = new DragonProfile(openedUser, used.Topic, used.DictationSource, used.OfflineSpeaker, used.RoamingFolderPath);
+        }
+
+        /// <summary>Starts Dragon's general training of the opened user; DialogClosed is raised when it ends.</summary>
+        public void TrainUser(IWin32Window parent)
+        {
+            RunDialog(engine => engine.StartTraining());
+        }
+
+        /// <summary>Starts Dragon's audio setup (microphone calibration) of the opened user; DialogClosed is raised when it ends.</summary>
+        public void RunAudioSetupForOpenedUser(IWin32Window parent)
+        {
+            RunDialog(engine => engine.StartAudioSetup());
+        }
+
+        private void RunDialog(Action<DragonEngine> start)
+        {
+            DragonEngine engine = OpenedEngine;
+            Action ended = null;
+            ended = () =>
+            {
+                engine.DialogEnded -= ended;
+                DialogClosed?.Invoke(OnlineRecognizerModel.I.RecognitionState);
+            };
+            engine.DialogEnded += ended;
+            start(engine);
+        }
+
+        public bool IsAudioSetUpForOpenedProfile()
+        {
+            return OpenedEngine.IsAudioSetUp;
+        }
+
+        /// <summary>Saves the opened user (what its training and audio setup gave).</summary>
+        public void SaveUser()
+        {
+            OpenedEngine.SaveUser();
+        }
+
+        /// <summary>Whether the profile is marked trained for the dictation source (see DragonProfileManager.UpdateIsTrained).</summary>
+        public bool IsProfileTrained(string userPath, string user, int dictationSource)
+        {
+            string marks = DragonProfileManager.TrainedMarksFile(userPath, user);
+            return File.Exists(marks) && File.ReadAllLines(marks).Contains(dictationSource.ToString());
+        }
+
+        public void DeInitialize()
+        {
+            OnlineRecognizerModel.I.Deinitialize();
+        }
+
+        private static DragonEngine OpenedEngine
+        {
+            get
+            {
+                DragonEngine engine = OnlineRecognizerModel.I.Engine;
+                if (engine?.UserFolder == null)
+                    throw new InvalidOperationException("No Dragon user is open.");
+                return engine;
+            }
         }
 
         /// <summary>Closes the engine's correction window if it is open; the stand-in engine shows none.</summary>

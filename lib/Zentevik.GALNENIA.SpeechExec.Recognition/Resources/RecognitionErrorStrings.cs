@@ -40,5 +40,30 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Resources {
         public static string LANGUAGE_MODEL_ADAPTATION_FAILED {
             get { return ResourceManager.GetString("LANGUAGE_MODEL_ADAPTATION_FAILED", Culture); }
         }
+   
+
+        public static string DRAGON_CALL_RESTART_SE {
+            get { return ResourceManager.GetString("DRAGON_CALL_RESTART_SE", Culture); }
+        }
+
+        public static string DRAGON_USER_IS_NOT_CALIBRATED {
+            get { return ResourceManager.GetString("DRAGON_USER_IS_NOT_CALIBRATED", Culture); }
+        }
+
+        public static string DRAGON_DIALOG_GENERAL_TRAINING {
+            get { return ResourceManager.GetString("DRAGON_DIALOG_GENERAL_TRAINING", Culture); }
+        }
+
+        public static string DRAGON_GENERAL_TRAINING_IN_PROGRESS {
+            get { return ResourceManager.GetString("DRAGON_GENERAL_TRAINING_IN_PROGRESS", Culture); }
+        }
+
+        public static string DRAGON_DIALOG_AUDIO_SETUP {
+            get { return ResourceManager.GetString("DRAGON_DIALOG_AUDIO_SETUP", Culture); }
+        }
+
+        public static string DRAGON_AUDIO_SETUP_IN_PROGRESS {
+            get { return ResourceManager.GetString("DRAGON_AUDIO_SETUP_IN_PROGRESS", Culture); }
+        }
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Resources;
 
 namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 {
@@ -58,6 +60,20 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
                     : new[] { DialogResult.OK };
                 foreach (DialogResult r in results)
                     m_buttons.Controls.Add(new Button { Text = r.ToString(), DialogResult = r });
+            }
+        }
+
+        /// <summary>Shows the error with a link to troubleshooting help, which calls the callback (no link without one).</summary>
+        public static void ShowErrorWithTroubleshootingLink(string message, IWin32Window owner, VoidDelegate linkClickedCallback)
+        {
+            using (var form = new FrmMessageWithLink { Message = message, Icon = SystemIcons.Error, Text = Application.ProductName })
+            {
+                if (linkClickedCallback != null)
+                {
+                    form.LinkText = UICommonStrings.TEXT_TROUBLESHOOTING;
+                    form.LinkCallback += () => linkClickedCallback();
+                }
+                form.ShowDialog(owner);
             }
         }
 

@@ -224,5 +224,10 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Resources {
         public static string LABEL_USE_LOGGED_IN_USERNAME {
             get { return ResourceManager.GetString("LABEL_USE_LOGGED_IN_USERNAME", Culture); }
         }
+   
+
+        public static string TEXT_TROUBLESHOOTING {
+            get { return ResourceManager.GetString("TEXT_TROUBLESHOOTING", Culture); }
+        }
     }
 }

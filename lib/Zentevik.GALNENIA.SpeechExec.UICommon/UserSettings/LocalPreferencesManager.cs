@@ -1,7 +1,9 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using Zentevik.GALNENIA.SpeechExec.Common.Enums;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
@@ -133,6 +135,25 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings
         public HiddenDictPropertiesInfo loadHiddenDictationPropertiesInfo(int userRole)
         {
             return new HiddenDictPropertiesInfo((get(key("HiddenDictProps", userRole)) ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+        }
+
+        /// <summary>Puts the window (found by its Name) where it was when its settings were stored: bounds and maximized state.</summary>
+        public void loadFormAttributes(Form form)
+        {
+            string value = get("Form|" + form.Name);
+            if (value == null)
+                return;
+            string[] parts = value.Split(',');
+            form.StartPosition = FormStartPosition.Manual;
+            form.Bounds = new Rectangle(int.Parse(parts[0], CultureInfo.InvariantCulture), int.Parse(parts[1], CultureInfo.InvariantCulture),
+                int.Parse(parts[2], CultureInfo.InvariantCulture), int.Parse(parts[3], CultureInfo.InvariantCulture));
+            form.WindowState = (FormWindowState)Enum.Parse(typeof(FormWindowState), parts[4]);
+        }
+
+        public void storeFormSettings(Form form)
+        {
+            Rectangle bounds = form.WindowState == FormWindowState.Normal ? form.Bounds : form.RestoreBounds;
+            set("Form|" + form.Name, string.Join(",", bounds.X, bounds.Y, bounds.Width, bounds.Height, form.WindowState));
         }
 
         public void StoredDoNotShowTeasersSwitchedOn()

@@ -4,21 +4,16 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Dragon.Engine;
-using Microsoft.Win32;
 using Xunit;
-using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.Enums;
-using Zentevik.GALNENIA.SpeechExec.Common.GroupSettings;
-using Zentevik.GALNENIA.SpeechExec.Common.Utility;
-using SpExec.WebDrive.LocalCache;
-using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.DictController;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Dragon;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Models;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Resources;
+using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms;
-using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.SR.DragonPlugIn;
-using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
-using Zentevik.GALNENIA.SpeechExec.Worklist;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow;
@@ -30,72 +25,16 @@ namespace SpeechExec.Tests.RecognitionUI
     /// set up): the workflow picks the recognition window for a suspended Dragon dictation of the author, the engine
     /// stand-in "hears" the text of a file, the window is driven through its toolbar.
     /// </summary>
-    [Collection("Lib user folders")]
-    public class OnlineRecognitionTests : IDisposable
+    public class OnlineRecognitionTests : SrWorklistTestBase
     {
-        private const string SE_KEY = @"SOFTWARE\Zentevik Speech\SpeechExec";
-        private const string ENGINE_KEY = DragonEnvironment.ENVIRONMENTS_KEY + @"\Dragon15";
-        private readonly string m_root = Path.Combine(Path.GetTempPath(), "se-sr-" + Guid.NewGuid().ToString("N"));
         private readonly string m_dictation;
 
         public OnlineRecognitionTests()
         {
-            Directory.CreateDirectory(m_root);
-            DirectoryHelper.USER_ROOT_FOLDER = m_root;
-            using (Stream config = typeof(DictationPropertyControl).Assembly.GetManifestResourceStream("Zentevik.GALNENIA.SpeechExec.DictController.DictPropConfig_en.xml"))
-            using (FileStream file = File.Create(Path.Combine(m_root, GroupSettingsManager.DICT_PROP_CONFIG_FILE_NAME)))
-                config.CopyTo(file);
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(SE_KEY))
-                key.SetValue("SEERoot", m_root);
-            GroupSettingsManager.Initialize();
-            DictContWrapper.initialize();
-            var settings = new Zentevik.GALNENIA.SpeechExec.Common.UserSettings.UserSettings(true, enWorklistUserRoleEnum.Author, false, false);
-            settings.setItem(SettingIDs.SR_DragonUserName, "Smith", (int)enWorklistUserRoleEnum.Author);
-            settings.saveToFile(Path.Combine(m_root, "tester.xml"));
-            UserSettController.initialize(m_root, "tester.xml", enWorklistUserRoleEnum.Author, false);
-            LocalPreferencesManager.create();
-            ObjectFactory.RegisterInstance(new LocalCacheFolderPathProvider(WorklistAppType.Worklist, true));
-            WorklistInstance.SetValue(null, Activator.CreateInstance(typeof(WorklistMainClass), true));
-
             m_dictation = Path.Combine(m_root, "letter.dra");
             File.WriteAllText(m_dictation, "earlier phrase\n");
             File.WriteAllText(Path.ChangeExtension(m_dictation, ".xml"),
                 "<NewDataSet><DictationProperties><PropertyIdentifier>State</PropertyIdentifier><PropertyValue>DictationSuspended</PropertyValue></DictationProperties></NewDataSet>");
-        }
-
-        private static FieldInfo WorklistInstance
-        {
-            get { return typeof(WorklistMainClass).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static); }
-        }
-
-        public void Dispose()
-        {
-            OnlineRecognizerModel.I.Deinitialize();
-            WorklistInstance.SetValue(null, null);
-            ObjectFactory.UnregisterInstance(typeof(LocalCacheFolderPathProvider));
-            UserSettController.deinitialize(false);
-            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Dragon Stand-In", false);
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(SE_KEY, true))
-                key?.DeleteValue("SEERoot", false);
-            DictContWrapper.deinitialize();
-            GroupSettingsManager.Deinitialize();
-            DirectoryHelper.USER_ROOT_FOLDER = null;
-            Directory.Delete(m_root, true);
-        }
-
-        /// <summary>Installs the engine stand-in with the user Smith; while its microphone is on it hears the file's lines.</summary>
-        private void InstallEngine(string heard)
-        {
-            string user = Path.Combine(m_root, "users", "Smith");
-            Directory.CreateDirectory(user);
-            File.WriteAllText(Path.Combine(user, "language"), "en-US");
-            File.WriteAllText(Path.Combine(m_root, "speech.txt"), heard);
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ENGINE_KEY))
-            {
-                key.SetValue("Version", 15);
-                key.SetValue("UsersFolder", Path.Combine(m_root, "users"));
-                key.SetValue("DictationTextFile", Path.Combine(m_root, "speech.txt"));
-            }
         }
 
         /// <summary>
@@ -108,25 +47,12 @@ namespace SpeechExec.Tests.RecognitionUI
             WorkflowDetails details = WorkflowHelper.GetWorkflowDetails(false, true, m_dictation, false, false,
                 enDictationState.DictationSuspended, true, true);
             Assert.Equal(WorkflowAction.OnlineRecognizer, details.Action);
-
-            bool busy = false;
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                if (top == null || busy)
-                    return;
-                busy = true;
-                top.BeginInvoke(new Action(() => { busy = false; step(top); }));
-            };
-            timer.Start();
-            WorkflowManager.openOnlineRecognizer(m_dictation, details.IsReadOnly);
-            timer.Stop();
+            RunWithSteps(() => WorkflowManager.openOnlineRecognizer(m_dictation, details.IsReadOnly), step);
         }
 
         private enDictationState StateOfDictation()
         {
-            return DictContWrapper.getDictationPropertyObject(m_dictation, true).State;
+            return StateOf(m_dictation);
         }
 
         /// <summary>Turns the dictation on once, then clicks the tool once the engine's text is in the editor.</summary>
@@ -177,19 +103,12 @@ namespace SpeechExec.Tests.RecognitionUI
                 }
                 else
                 {
-                    // The save dialog: the file name, then Save.
-                    AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = exported;
-                    AllControls(form).OfType<Button>().First(b => b.Text.Contains("Save")).PerformClick();
+                    SaveAs(form, exported);
                 }
             });
 
             Assert.Contains("dear colleague", File.ReadAllText(exported));
             Assert.Equal(enDictationState.SpeechRecognitionFinished, StateOfDictation());
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
         }
 
         [Fact]
@@ -215,6 +134,28 @@ namespace SpeechExec.Tests.RecognitionUI
             new DragonRecognizer(0).Recognize("Smith", new[] { m_dictation });
 
             Assert.Equal(new[] { m_dictation }, DragonEnvironment.GetInstalled()[0].GetReceived());
+        }
+
+        /// <summary>
+        /// Training a profile: the engine starts, the microphone of the new user is not set up, so its setup runs first (asked),
+        /// then the general training, which hears the text read to it; the profile is marked trained.
+        /// </summary>
+        [Fact]
+        public void TrainingRunsOnTheEngineAfterTheAudioSetup_TheProfileIsTrained()
+        {
+            InstallEngine("the text read for the training\n");
+            bool trainingShown = false;
+            RunWithSteps(() => TrainManager.I.TrainUser(null, new DragonProfile("Smith", "", 0, 0, "")), form =>
+            {
+                if (form is FrmCloseMessageBox)
+                    trainingShown |= form.Text == RecognitionErrorStrings.DRAGON_DIALOG_GENERAL_TRAINING;
+                else if (!(form is FrmInitSREngine))
+                    AllControls(form).OfType<Button>().First(b => b.Text.Contains("Yes")).PerformClick(); // set the microphone up
+            });
+
+            Assert.True(trainingShown);
+            Assert.True(TrainManager.I.IsProfileTrained("", "Smith", 0));
+            Assert.True(File.Exists(Path.Combine(m_root, "users", "Smith", "audiosetup")));
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Timers;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar;
+using Zentevik.GALNENIA.SpeechExec.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers;
@@ -115,12 +116,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers
 
             switch (_deviceEventTimerEvent)
             {
-                case enAudioControlDeviceEvent.DeviceSkipForword:
-                    PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Resume;
+                case enAudioControlDeviceEvent.PRESSED_FAST_FORWARD:
+                    PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Playback;
                     break;
 
-                case enAudioControlDeviceEvent.DeviceSkipBackword:
-                    PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.GoToLastPosition;
+                case enAudioControlDeviceEvent.PRESSED_REWIND:
+                    PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Playback;
                     break;
 
                 default: break;
@@ -141,16 +142,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers
             int smpEvent = -1;
             switch (spEvent)
             {
-                case enAudioControlDeviceEvent.Function1:
+                case enAudioControlDeviceEvent.PRESSED_F1:
                     smpEvent = 1;
                     break;
-                case enAudioControlDeviceEvent.Function2:
+                case enAudioControlDeviceEvent.PRESSED_F2:
                     smpEvent = 2;
                     break;
-                case enAudioControlDeviceEvent.Function3:
+                case enAudioControlDeviceEvent.PRESSED_F3:
                     smpEvent = 3;
                     break;
-                case enAudioControlDeviceEvent.Function4:
+                case enAudioControlDeviceEvent.PRESSED_F4:
                     smpEvent = 4;
                     break;
                 default:
@@ -213,59 +214,59 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers
                     {
                         if (!_correctionVM.IsReadOnly)
                         {
-                            _correctionVM.ExecutePlayerFunctionality(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.PlayStop);
+                            _correctionVM.ExecutePlayerFunctionality(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.statePlayPause);
                         }
                     }
                     break;
-                case enAudioControlDeviceEvent.DeviceStop: // Handle Stop
-                case enAudioControlDeviceEvent.DeviceRecordStart:
+                case enAudioControlDeviceEvent.PRESSED_STOP: // Handle Stop
+                case enAudioControlDeviceEvent.PRESSED_RECORD:
                     PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Stop;
                     break;
                 case enAudioControlDeviceEvent.DevicePlayStart: // Handle Play
                 case enAudioControlDeviceEvent.DevicePlay:
-                    PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Start;
+                    PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Playback;
                     break;
-                case enAudioControlDeviceEvent.DeviceSkipForword:
-                    PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Start;
+                case enAudioControlDeviceEvent.PRESSED_FAST_FORWARD:
+                    PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Playback;
 
                     StartDeviceEventTimer(ControlDeviceEvent);
-                    _correctionVM.ExecutePlayerFunctionality(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Forward);
+                    _correctionVM.ExecutePlayerFunctionality(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.ffwd);
                     break;
-                case enAudioControlDeviceEvent.DeviceSkipBackword:
-                    PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Start;
+                case enAudioControlDeviceEvent.PRESSED_REWIND:
+                    PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Playback;
 
                     StartDeviceEventTimer(ControlDeviceEvent);
-                    _correctionVM.ExecutePlayerFunctionality(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.Backward);
+                    _correctionVM.ExecutePlayerFunctionality(global::SpeechExec.Recognition.Settings.UI.Enums.RecorderToolbarItems.rwd);
                     break;
                 case enAudioControlDeviceEvent.DeviceMicOff:
-                    if (PlayManager.I.AudioState == SpExec.Recorder.Types.Audio.AudioState.Resume ||
-                        PlayManager.I.AudioState == SpExec.Recorder.Types.Audio.AudioState.Start)
+                    if (PlayManager.I.AudioState == SpExec.Recorder.Types.Audio.AudioState.Playback ||
+                        PlayManager.I.AudioState == SpExec.Recorder.Types.Audio.AudioState.Playback)
                     {
-                        if (PlayManager.I.NextAction != SpExec.Recorder.Types.Audio.AudioState.GoToLastPosition)
-                            PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Start;
+                        if (PlayManager.I.NextAction != SpExec.Recorder.Types.Audio.AudioState.Playback)
+                            PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Playback;
                     }
                     break;
                 case enAudioControlDeviceEvent.DeviceMicOn:
-                    if (PlayManager.I.AudioState == SpExec.Recorder.Types.Audio.AudioState.GoToLastPosition ||
-                        PlayManager.I.AudioState == SpExec.Recorder.Types.Audio.AudioState.Start)
+                    if (PlayManager.I.AudioState == SpExec.Recorder.Types.Audio.AudioState.Playback ||
+                        PlayManager.I.AudioState == SpExec.Recorder.Types.Audio.AudioState.Playback)
                     {
-                        if (PlayManager.I.NextAction != SpExec.Recorder.Types.Audio.AudioState.Resume)
-                            PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Start;
+                        if (PlayManager.I.NextAction != SpExec.Recorder.Types.Audio.AudioState.Playback)
+                            PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Playback;
                     }
                     break;
-                case enAudioControlDeviceEvent.DevicePlayStop:
+                case enAudioControlDeviceEvent.PLAY_BACK:
                     if (PlayManager.I.AudioState != SpExec.Recorder.Types.Audio.AudioState.Stop)
                         PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Stop;
                     else
-                        PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Start;
+                        PlayManager.I.NextAction = SpExec.Recorder.Types.Audio.AudioState.Playback;
                     break;
                 case enAudioControlDeviceEvent.DeviceDictationOutOfRange:
                     _correctionVM.OnSMAOutOfRange();
                     break;
-                case enAudioControlDeviceEvent.Function1:
-                case enAudioControlDeviceEvent.Function2:
-                case enAudioControlDeviceEvent.Function3:
-                case enAudioControlDeviceEvent.Function4: { HandleSpeechMikeFunctionEvents(ControlDeviceEvent); }
+                case enAudioControlDeviceEvent.PRESSED_F1:
+                case enAudioControlDeviceEvent.PRESSED_F2:
+                case enAudioControlDeviceEvent.PRESSED_F3:
+                case enAudioControlDeviceEvent.PRESSED_F4: { HandleSpeechMikeFunctionEvents(ControlDeviceEvent); }
                     break;
 
                 default: break;

@@ -17,7 +17,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
     using SpExec.Recorder.Types.Audio;
 
     using GALNENIA.SpeechExec.Common.EventHandling;
-    using TextManager = GALNENIA.SpeechExec.Recognition.UI.Correction.Managers.TextManager;
 
     #endregion
 
@@ -107,19 +106,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                     }
                     switch ((AudioState)action)
                     {
-                        case AudioState.FastForward:
+                        case AudioState.FastForwardControl:
                             StartFastForward(true);
                             break;
 
-                        case AudioState.FastRewind:
+                        case AudioState.FastRewindControl:
                             StartFastRewind(true);
                             break;
 
-                        case AudioState.Play:
+                        case AudioState.Playback:
                             StartPlay(true);
                             break;
 
-                        case AudioState.Stopped:
+                        case AudioState.Stop:
                             Stop(true);
                             break;
                     }
@@ -146,7 +145,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                     ? TextManager.I.CursorPos
                     : TextManager.I.ConvertRowColToAbs(TextManager.I.LastSetCursorPosition.Line, TextManager.I.LastSetCursorPosition.Col);
 
-                bool isRewind = forAutoBackspace || _audioState == AudioState.FastRewind;
+                bool isRewind = forAutoBackspace || _audioState == AudioState.FastRewindControl;
 
                 List<PhraseElement> currentWordList = isRewind ? TextManager.I.RewindRecognizedWordList : TextManager.I.RecognizedWordList;
 
@@ -166,7 +165,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
 
                     if ((isRewind && currentCursorPos_Abs >= phraseElement_posAbs)
                         || (!isRewind && currentCursorPos_Abs <= phraseElement_posAbs)
-                        || !CorrectionEnableHighlight && _audioState == AudioState.Play)
+                        || !CorrectionEnableHighlight && _audioState == AudioState.Playback)
                     {
                         if (NewPosition >= phraseElement.StartPosition - 120 && NewPosition <= phraseElement.EndPosition + 120)
                         {
@@ -197,14 +196,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                     {
                         if (nextPhraseElementToHighlight != null)
                         {
-                            TextManager.I.Highlight(elementToHighlight, nextPhraseElementToHighlight, isRewind, nextPhraseElementToHighlight == null);
+                            TextManager.I.Highlight(elementToHighlight, nextPhraseElementToHighlight, isRewind, nextPhraseElementToHighlight == null, IsMissingWord(elementToHighlight));
                         }
                         else
                         {
                             TextManager.I.Highlight(elementToHighlight);
                         }
                     }
-                    else if (_audioState != AudioState.Play)
+                    else if (_audioState != AudioState.Playback)
                     {
                         TextManager.I.DeselectTextEx(isRewind);
                         TextManager.I.SetCursorPosition(elementToHighlight);
@@ -244,9 +243,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
         {
             LogEnter(nameof(PlayManager), nameof(AudioManager_AudioStateChange), "{0}", state);
 
-            if (state == AudioState.Stopped)
+            if (state == AudioState.Stop)
             {
-                if (_audioState == AudioState.FastRewind)
+                if (_audioState == AudioState.FastRewindControl)
                 {
                     if (Winding(true))
                     {
@@ -254,7 +253,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                         return;
                     }
                 }
-                else if (_audioState == AudioState.FastForward && Winding(false))
+                else if (_audioState == AudioState.FastForwardControl && Winding(false))
                 {
                     //mark stop transfering
                     return;
@@ -436,7 +435,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                 _isProcessing = true;
                 var oldState = _audioState;
 
-                if (_audioState != AudioState.Stopped)
+                if (_audioState != AudioState.Stop)
                 {
                     try
                     {
@@ -448,11 +447,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
 
                     if (stopDoneByUser)
                     {
-                        _audioState = AudioState.Stopped;
+                        _audioState = AudioState.Stop;
                     }
                 }
 
-                if (_audioManager.SmAudio.State != SmXAudioState.Stopped)
+                if (_audioManager.State != AudioState.Stop)
                 {
                     _audioManager.Stop();
                 }
@@ -460,9 +459,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                 _soundPlayList = null;
                 _rewindSoundPlayList = null;
 
-                if (oldState != AudioState.Stopped)
+                if (oldState != AudioState.Stop)
                 {
-                    TextManager.I.DeselectTextEx(oldState == AudioState.FastRewind);
+                    TextManager.I.DeselectTextEx(oldState == AudioState.FastRewindControl);
 
                     if (stopDoneByUser)
                         OnAudioStateChange();
@@ -470,7 +469,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
 
                 if (!CorrectionEnableHighlight)
                 {
-                    if (oldState == AudioState.Play && _lastHighlightElement != null)
+                    if (oldState == AudioState.Playback && _lastHighlightElement != null)
                     {
                         if (!string.IsNullOrEmpty(_lastHighlightElement.BookmarkId))
                         {

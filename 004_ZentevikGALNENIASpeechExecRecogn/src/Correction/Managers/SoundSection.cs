@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Zentevik.GALNENIA.SpeechExec.Common.Entities;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers

@@ -10,7 +10,7 @@ using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Resources;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Enums;
+using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Resources;
 using SpeechExec.Recognition.Settings.UI.Enums;
@@ -283,16 +283,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
             string text;
             switch (state)
             {
-                case AudioState.STOP:
+                case AudioState.Stop:
                     text = ToolbarStrings.AUDIO_STATE_STOP;
                     break;
-                case AudioState.PLAYBACK:
+                case AudioState.Playback:
                     text = ToolbarStrings.AUDIO_STATE_PLAYBACK;
                     break;
-                case AudioState.FASTFORWARD:
+                case AudioState.FastForwardControl:
                     text = ToolbarStrings.AUDIO_STATE_FASTFORWARD;
                     break;
-                case AudioState.FASTREWIND:
+                case AudioState.FastRewindControl:
                     text = ToolbarStrings.AUDIO_STATE_FASTREWIND;
                     break;
                 default:
@@ -394,19 +394,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
         public void PreparePlay()
         {
             Trace.LogEnter();
-            PlayManager.I.NextAction = AudioState.PLAYBACK;
+            PlayManager.I.NextAction = AudioState.Playback;
         }
 
         public void PrepareFastForward()
         {
             Trace.LogEnter();
-            PlayManager.I.NextAction = AudioState.FASTFORWARD;
+            PlayManager.I.NextAction = AudioState.FastForwardControl;
         }
 
         public void PrepareFastRewind()
         {
             Trace.LogEnter();
-            PlayManager.I.NextAction = AudioState.FASTREWIND;
+            PlayManager.I.NextAction = AudioState.FastRewindControl;
         }
 
         public void Play()
@@ -455,9 +455,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
             Trace.LogEnter();
             if (_correctionControl != null)
             {
-                _correctionControl.SetChecked(RecorderToolbarItems.Playback, false);
-                _correctionControl.SetChecked(RecorderToolbarItems.FastForward, false);
-                _correctionControl.SetChecked(RecorderToolbarItems.FastRewind, false);
+                _correctionControl.SetChecked(RecorderToolbarItems.statePlayPause, false);
+                _correctionControl.SetChecked(RecorderToolbarItems.ffwd, false);
+                _correctionControl.SetChecked(RecorderToolbarItems.rwd, false);
             }
         }
 
@@ -471,24 +471,24 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
             if (_correctionControl != null)
             {
                 UncheckAllAudioStateButton();
-                AudioState state = (PlayManager.I.AudioState != AudioState.STOP) ?
+                AudioState state = (PlayManager.I.AudioState != AudioState.Stop) ?
                     PlayManager.I.AudioState :
                     (PlayManager.I.NextAction.HasValue ? PlayManager.I.NextAction.Value : PlayManager.I.AudioState);
                 switch (state)
                 {
-                    case AudioState.STOP:
+                    case AudioState.Stop:
                         PlaybackFinished();
                         break;
-                    case AudioState.PLAYBACK:
-                        _correctionControl.SetChecked(RecorderToolbarItems.Playback, true);
+                    case AudioState.Playback:
+                        _correctionControl.SetChecked(RecorderToolbarItems.statePlayPause, true);
                         PlaybackStarted(true);
                         break;
-                    case AudioState.FASTFORWARD:
-                        _correctionControl.SetChecked(RecorderToolbarItems.FastForward, true);
+                    case AudioState.FastForwardControl:
+                        _correctionControl.SetChecked(RecorderToolbarItems.ffwd, true);
                         PlaybackStarted(false);
                         break;
-                    case AudioState.FASTREWIND:
-                        _correctionControl.SetChecked(RecorderToolbarItems.FastRewind, true);
+                    case AudioState.FastRewindControl:
+                        _correctionControl.SetChecked(RecorderToolbarItems.rwd, true);
                         PlaybackStarted(false);
                         break;
                 }
@@ -600,24 +600,24 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
             Trace.LogEnter();
             switch (item)
             {
-                case RecorderToolbarItems.Save:
+                case RecorderToolbarItems.save:
                     {
                         Save();
                         break;
                     }
-                case RecorderToolbarItems.Pause:
+                case RecorderToolbarItems.stop:
                     {
                         Stop();
                         break;
                     }
-                case RecorderToolbarItems.Cancel:
+                case RecorderToolbarItems.close:
                     {
                         PerformCancel();
                         break;
                     }
-                case RecorderToolbarItems.Playback:
+                case RecorderToolbarItems.statePlayPause:
                     {
-                        if (PlayManager.I.AudioState != AudioState.PLAYBACK)
+                        if (PlayManager.I.AudioState != AudioState.Playback)
                         {
                             PreparePlay();
                         }
@@ -627,9 +627,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
                         }
                         break;
                     }
-                case RecorderToolbarItems.FastForward:
+                case RecorderToolbarItems.ffwd:
                     {
-                        if (PlayManager.I.AudioState != AudioState.FASTFORWARD)
+                        if (PlayManager.I.AudioState != AudioState.FastForwardControl)
                         {
                             PrepareFastForward();
                         }
@@ -639,9 +639,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
                         }
                         break;
                     }
-                case RecorderToolbarItems.FastRewind:
+                case RecorderToolbarItems.rwd:
                     {
-                        if (PlayManager.I.AudioState != AudioState.FASTREWIND)
+                        if (PlayManager.I.AudioState != AudioState.FastRewindControl)
                         {
                             PrepareFastRewind();
                         }
@@ -651,43 +651,43 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels
                         }
                         break;
                     }
-                case RecorderToolbarItems.Beginning:
+                case RecorderToolbarItems.home:
                     Stop();
                     TextManager.I.DeselectTextEx(true);
                     _correctionControl.SetAbsoluteCursorPosition(0, true);
                     break;
-                case RecorderToolbarItems.EndOfDocument:
+                case RecorderToolbarItems.end:
                     Stop();
                     TextManager.I.DeselectTextEx(false);
                     _correctionControl.SetCursorPositionAtDocEnd(true);
                     break;
-                case RecorderToolbarItems.Suspend:
+                case RecorderToolbarItems.suspend:
                     OnFormFinish(FormFinishReason.Suspend);
                     break;
-                case RecorderToolbarItems.Finish:
+                case RecorderToolbarItems.finish:
                     OnFormFinish(FormFinishReason.Finish);
                     break;
-                case RecorderToolbarItems.DictationProperties:
+                case RecorderToolbarItems.infodictation:
                     OnShowDictationPropertiesDialog();
                     break;
-                case RecorderToolbarItems.IncreaseAudioTempo:
-                case RecorderToolbarItems.DecreaseAudioTempo:
-                case RecorderToolbarItems.IncreaseAudioLevel:
-                case RecorderToolbarItems.DecreaseAudioLevel:
-                case RecorderToolbarItems.IncreaseAudioPitch:
-                case RecorderToolbarItems.DecreaseAudioPitch:
+                case RecorderToolbarItems.speedIncrease:
+                case RecorderToolbarItems.speedDecrease:
+                case RecorderToolbarItems.volumeIncrease:
+                case RecorderToolbarItems.volumeDecrease:
+                case RecorderToolbarItems.toneIncrease:
+                case RecorderToolbarItems.toneDecrease:
                     {
                         _correctionControl.IncreaseDecreaseAudio(item);
                         break;
                     }
-                case RecorderToolbarItems.Help:
+                case RecorderToolbarItems.help:
                     _correctionControl.ShowHelp();
                     break;
-                case RecorderToolbarItems.NextWord:
+                case RecorderToolbarItems.MarkNextWord:
                     Stop();
                     MarkNextWord();
                     break;
-                case RecorderToolbarItems.PreviousWord:
+                case RecorderToolbarItems.MarkPreviousWord:
                     Stop();
                     MarkPreviousWord();
                     break;

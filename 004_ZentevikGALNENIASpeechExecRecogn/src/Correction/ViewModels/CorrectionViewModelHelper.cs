@@ -2,13 +2,9 @@
 
 using System;
 
-using Zentevik.GALNENIA.SpeechExec.APIs;
 using Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Resources;
-using Zentevik.GALNENIA.SpeechExec.ResourceUtility;
-using Zentevik.GALNENIA.SpeechExec.UI.Common;
-using Zentevik.GALNENIA.SpeechExec.Utilities.Threading;
 
 using WinForms = System.Windows.Forms;
 

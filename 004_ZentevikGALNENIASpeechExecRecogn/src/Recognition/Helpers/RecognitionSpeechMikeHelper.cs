@@ -6,10 +6,10 @@ using Zentevik.GALNENIA.SpeechExec.Recognition.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Enums;
+using Zentevik.GALNENIA.SpeechExec.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModel;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Enums;
-using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings.DSUserData;
+using static Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings.DSUserData;
 using SpeechExec.Recognition.Settings.UI.Enums;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers

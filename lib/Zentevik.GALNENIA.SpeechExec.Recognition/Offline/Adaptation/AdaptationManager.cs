@@ -31,6 +31,26 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.Offline.Adaptation
             }
         }
 
+        /// <summary>Whether the profile lives in a roaming location.</summary>
+        public bool IsRoamingUsed { get; set; }
+
+        /// <summary>The profile the adaptation is for.</summary>
+        public DragonProfile UsedProfile { get; set; }
+
+        /// <summary>The roaming location of the profiles (and its local copy); whether all roaming profiles are adapted.</summary>
+        public string RoamingPath { get; private set; }
+
+        public string LocalRoamingPath { get; private set; }
+
+        public bool UseAllRoamingProfilesForAdaptation { get; private set; }
+
+        public void SetRoamingPath(string roamingPath, string localRoamingPath, bool useAllRoamingProfilesForAdaptation)
+        {
+            RoamingPath = roamingPath;
+            LocalRoamingPath = localRoamingPath;
+            UseAllRoamingProfilesForAdaptation = useAllRoamingProfilesForAdaptation;
+        }
+
         /// <summary>The words of the text that the profile's vocabulary does not hold, each once, in their order.</summary>
         public string[] GetUnknownWordsForCurrentProfile(string text)
         {

@@ -1,3 +1,5 @@
+using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers;
+
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
 {
     partial class CorrectionControl
@@ -31,8 +33,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             this.btnSaveAsDraft = new Infragistics.Win.Misc.UltraButton();
             this.btnFinish = new Infragistics.Win.Misc.UltraButton();
             this.correctionToolbar = new Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar.CorrectionToolbar();
-            this.dictationPropertiesElementHost = new System.Windows.Forms.Integration.ElementHost();
-            this.dictationPropertiesPanel = new SpExec.Controls.Wpf.Common.Controls.DictationPropertiesPanelControl();
+            this.dictationPropertiesElementHost = SRControlHelper.CreateDictationPropertiesHost();
             this._tern = new SubSystems.TE.Tern();
             this.upanCommonMenuAndToolbarContainer = new Infragistics.Win.Misc.UltraPanel();
             this.upanMenu = new Infragistics.Win.Misc.UltraPanel();
@@ -92,7 +93,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             // 
             resources.ApplyResources(this.dictationPropertiesElementHost, "dictationPropertiesElementHost");
             this.dictationPropertiesElementHost.Name = "dictationPropertiesElementHost";
-            this.dictationPropertiesElementHost.Child = this.dictationPropertiesPanel;
             // 
             // _tern
             // 
@@ -232,8 +232,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
         private Infragistics.Win.Misc.UltraPanel panFinishAndSaveAsDraft;
         private Infragistics.Win.Misc.UltraButton btnSaveAsDraft;
         private Infragistics.Win.Misc.UltraButton btnFinish;
-        private System.Windows.Forms.Integration.ElementHost dictationPropertiesElementHost;
-        private SpExec.Controls.Wpf.Common.Controls.DictationPropertiesPanelControl dictationPropertiesPanel;
+        // The WPF dictation properties panel in its ElementHost (see SRControlHelper: Mono has no WPF).
+        private System.Windows.Forms.Control dictationPropertiesElementHost;
         private SubSystems.TE.Tern _tern;
         private Infragistics.Win.Misc.UltraPanel upanCommonMenuAndToolbarContainer;
         private Infragistics.Win.Misc.UltraPanel upanMenu;

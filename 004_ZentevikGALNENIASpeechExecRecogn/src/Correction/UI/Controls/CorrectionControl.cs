@@ -21,7 +21,6 @@ using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Core;
-using Zentevik.GALNENIA.SpeechExec.Recognition.Managers.AudioPlay;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Resources;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.RtfEditor;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers;
@@ -40,15 +39,10 @@ using SpeechExec.Core.UI.WinForms.Styling;
 using SpeechExec.Recognition.Settings.UI.Enums;
 using SpeechExec.Recognition.Settings.UI.Exceptions;
 using SpeechExec.Recognition.Settings.UI.Toolbar;
-using Zentevik.GALNENIA.SpeechExec.Recognition.Managers;
-using SpeechExec.Recorder.Types.Audio;
+using SpExec.Recorder.Types.Audio;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
-using Zentevik.GALNENIA.SpeechExec.AudioManager.Constatns;
 using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.ViewModels;
-using SpExec.Controls.Wpf.Common.Interface;
 using Zentevik.GALNENIA.SpeechExec.Common;
-using Zentevik.GALNENIA.SpeechExec.Recognition.Managers.WritingImageControl;
 
 namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
 {
@@ -376,7 +370,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             // shown.
             Trace.LogEnter();
             
-            if (correctionToolbar.GetEnabled(RTFToolbarItems.PrintPreview) == true && _tern.TerMenuEnable2(643))
+            if (correctionToolbar.GetEnabled(RTFToolbarItems.preview) == true && _tern.TerMenuEnable2(643))
             {
                 FrmCorrection frmCorrection = this.ParentForm as FrmCorrection;
                 PrintPreviewDialog ppreview = null;
@@ -487,7 +481,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             // restores SM support whether printing completes or throws, unlike the preview, which
             // restores it only when the dialog closes.
             Trace.LogEnter();
-            if (correctionToolbar.GetEnabled(RTFToolbarItems.Print) == true && _tern.TerMenuEnable2(643))
+            if (correctionToolbar.GetEnabled(RTFToolbarItems.print) == true && _tern.TerMenuEnable2(643))
             {
                 FrmCorrection frmCorrection = this.ParentForm as FrmCorrection;
                 try
@@ -677,7 +671,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
         private void InitializeCorrectionButtons()
         {
             // Keys are enum names, for example "Finish", which match item.ToString() in
-            // SetButtonEnabled and SetButtonVisible. A RecorderToolbarItems.Finish passed as an
+            // SetButtonEnabled and SetButtonVisible. A RecorderToolbarItems.finish passed as an
             // object therefore finds btnFinish.
             Trace.LogEnter();
             _correctionButtons = new Dictionary<string, UltraButton>();
@@ -686,8 +680,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             // the '&' mnemonic marker removed.
             btnFinish.Text = ToolbarStrings.TOOL_CAPTION_FINISH_SHORT;
             btnSaveAsDraft.Text = ToolbarStrings.TOOL_CAPTION_SUSPEND_SHORT;
-            _correctionButtons[RecorderToolbarItems.Finish.ToString()] = btnFinish;
-            _correctionButtons[RecorderToolbarItems.SaveAsDraft.ToString()] = btnSaveAsDraft;
+            _correctionButtons[RecorderToolbarItems.finish.ToString()] = btnFinish;
+            _correctionButtons[RecorderToolbarItems.suspend.ToString()] = btnSaveAsDraft;
             // The tooltips texts of the Correction menu items are the same as the text of the associated RecorderToolbarItems enum items, but without amphersand.
             toolTipManager.SetUltraToolTip(btnFinish, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo() { ToolTipTextFormatted = ToolbarStrings.TOOL_CAPTION_FINISH.Replace("&", String.Empty) });
             toolTipManager.SetUltraToolTip(btnSaveAsDraft, new Infragistics.Win.UltraWinToolTip.UltraToolTipInfo() { ToolTipTextFormatted = ToolbarStrings.TOOL_CAPTION_SUSPEND.Replace("&", String.Empty) });
@@ -870,7 +864,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             switch (key)
             {
                 // Volume-Up
-                case RecorderToolbarItems.VolumeUp:
+                case RecorderToolbarItems.volumeIncrease:
                     {
                         int nTemp = 0;
                         try
@@ -895,7 +889,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                     break;
 
                 // Volume-Down
-                case RecorderToolbarItems.VolumeDown:
+                case RecorderToolbarItems.volumeDecrease:
                     {
                         int nTemp = 0;
                         try
@@ -920,7 +914,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                     break;
 
                 // Speed-Up
-                case RecorderToolbarItems.SpeedUp:
+                case RecorderToolbarItems.speedIncrease:
                     {
                         int nTemp = 0;
                         try
@@ -945,7 +939,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                     break;
 
                 // Speed-Down
-                case RecorderToolbarItems.SpeedDown:
+                case RecorderToolbarItems.speedDecrease:
                     {
                         int nTemp = 0;
                         try
@@ -969,7 +963,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                     break;
 
                 // Tone-Up
-                case RecorderToolbarItems.ToneUp:
+                case RecorderToolbarItems.toneIncrease:
                     {
                         int nTemp = 0;
                         try
@@ -993,7 +987,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                     break;
 
                 // Tone-Down
-                case RecorderToolbarItems.ToneDown:
+                case RecorderToolbarItems.toneDecrease:
                     {
                         int nTemp = 0;
                         try
@@ -1117,21 +1111,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             switch (hotkey)
             {
                 case RtfHotkeys.Bold:
-                    return RTFToolbarItems.Bold;
+                    return RTFToolbarItems.bold;
                 case RtfHotkeys.Italic:
-                    return RTFToolbarItems.Italic;
+                    return RTFToolbarItems.italic;
                 case RtfHotkeys.Underline:
-                    return RTFToolbarItems.Underline;
+                    return RTFToolbarItems.underline;
                 case RtfHotkeys.AlignLeft:
-                    return RTFToolbarItems.AlignLeft;
+                    return RTFToolbarItems.alignleft;
                 case RtfHotkeys.AlignCenter:
-                    return RTFToolbarItems.AlignCenter;
+                    return RTFToolbarItems.aligncenter;
                 case RtfHotkeys.AlignRight:
-                    return RTFToolbarItems.AlignRight;
+                    return RTFToolbarItems.alignright;
                 case RtfHotkeys.Undo:
-                    return RTFToolbarItems.Undo;
+                    return RTFToolbarItems.undo;
                 case RtfHotkeys.Redo:
-                    return RTFToolbarItems.Redo;
+                    return RTFToolbarItems.redo;
                 default:
                     return RTFToolbarItems.None;
             }
@@ -1148,11 +1142,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             Trace.LogEnter(value);
             if (_refreshing == false)
             {
-                if (item == RTFToolbarItems.Font)
+                if (item == RTFToolbarItems.fontname)
                 {
                     _tern.SetTerFont(value, true);
                 }
-                else if (item == RTFToolbarItems.PointSize)
+                else if (item == RTFToolbarItems.fontsize)
                 {
                     _tern.SetTerPointSize(int.Parse(value), true);
                 }
@@ -1199,25 +1193,25 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             // dropped when nobody has subscribed.
             Trace.LogEnter();
             // Handling volume, speed and tone
-            if (item == RecorderToolbarItems.VolumeControl)
+            if (item == RecorderToolbarItems.volume)
             {
                 ShowSliderCtrl(enAudioType.enVolume);
             }
-            else if (item == RecorderToolbarItems.VolumeUp || item == RecorderToolbarItems.VolumeDown
-                || item == RecorderToolbarItems.SpeedUp || item == RecorderToolbarItems.SpeedDown
-                || item == RecorderToolbarItems.ToneUp || item == RecorderToolbarItems.ToneDown)
+            else if (item == RecorderToolbarItems.volumeIncrease || item == RecorderToolbarItems.volumeDecrease
+                || item == RecorderToolbarItems.speedIncrease || item == RecorderToolbarItems.speedDecrease
+                || item == RecorderToolbarItems.toneIncrease || item == RecorderToolbarItems.toneDecrease)
             {
                 IncreaseDecreaseAudio(item);
             }
-            else if (item == RecorderToolbarItems.SpeedControl)
+            else if (item == RecorderToolbarItems.speed)
             {
                 ShowSliderCtrl(enAudioType.enSpeed);
             }
-            else if (item == RecorderToolbarItems.ToneControl)
+            else if (item == RecorderToolbarItems.tone)
             {
                 ShowSliderCtrl(enAudioType.enTone);
             }
-            else if (item == RecorderToolbarItems.Help)
+            else if (item == RecorderToolbarItems.help)
             {
                 ShowHelp();
             }
@@ -1264,7 +1258,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             {
                 switch (item)
                 {
-                    case RTFToolbarItems.Cut:
+                    case RTFToolbarItems.cut:
                         // Cut, Copy and Paste go through _correctionControlHelper, whose boolean
                         // result decides whether the edit flag is set. Copy's result is not
                         // checked, because copying never sets the flag.
@@ -1273,44 +1267,44 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                             IsRTFModified = true;
                         }
                         break;
-                    case RTFToolbarItems.Copy:
+                    case RTFToolbarItems.copy:
                         _correctionControlHelper.ExecuteTernCommand(_tern, 629);
                         break;
-                    case RTFToolbarItems.Paste:
+                    case RTFToolbarItems.paste:
                         if (_correctionControlHelper.ExecuteTernCommand(_tern, 630))
                         {
                             IsRTFModified = true;
                         }
                         break;
-                    case RTFToolbarItems.Undo:
+                    case RTFToolbarItems.undo:
                         if (_tern.TerMenuEnable2(638))
                         {
                             _tern.TerCommand(638);
                             IsRTFModified = true;
                         }
                         break;
-                    case RTFToolbarItems.Redo:
+                    case RTFToolbarItems.redo:
                         if (_tern.TerMenuEnable2(747))
                         {
                             _tern.TerCommand(747);
                             IsRTFModified = true;
                         }
                         break;
-                    case RTFToolbarItems.Bold:
+                    case RTFToolbarItems.bold:
                         if (_tern.TerMenuEnable2(648))
                         {
                             _tern.TerCommand(648);
                             IsRTFModified = true;
                         }
                         break;
-                    case RTFToolbarItems.Underline:
+                    case RTFToolbarItems.underline:
                         if (_tern.TerMenuEnable2(649))
                         {
                             _tern.TerCommand(649);
                             IsRTFModified = true;
                         }
                         break;
-                    case RTFToolbarItems.Italic:
+                    case RTFToolbarItems.italic:
                         if (_tern.TerMenuEnable2(650))
                         {
                             _tern.TerCommand(650);
@@ -1338,7 +1332,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                             IsRTFModified = true;
                         }
                         break;
-                    case RTFToolbarItems.AlignLeft:
+                    case RTFToolbarItems.alignleft:
                         // Alignment also skips the command when LineAligment already equals that
                         // alignment's value: 1024 for left, 1 for centre and 2 for right. With
                         // LineAligment 1, AlignCenter does nothing, while AlignLeft runs because 1
@@ -1350,7 +1344,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                             IsRTFModified = true;
                         }
                         break;
-                    case RTFToolbarItems.AlignCenter:
+                    case RTFToolbarItems.aligncenter:
                         if (_tern.TerMenuEnable2(657) &&
                             LineAligment != 1)
                         {
@@ -1358,7 +1352,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                             IsRTFModified = true;
                         }
                         break;
-                    case RTFToolbarItems.AlignRight:
+                    case RTFToolbarItems.alignright:
                         if (_tern.TerMenuEnable2(658) &&
                             LineAligment != 2)
                         {
@@ -1366,17 +1360,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                             IsRTFModified = true;
                         }
                         break;
-                    case RTFToolbarItems.Print:
+                    case RTFToolbarItems.print:
                         ShowPrintDialog();
                         break;
-                    case RTFToolbarItems.PrintPreview:
+                    case RTFToolbarItems.preview:
                         ShowPrintPreviewDialog();
                         break;
-                    case RTFToolbarItems.Find:
+                    case RTFToolbarItems.find:
                         // Find works only while the toolbar item is enabled. A second request
                         // while the dialog is open does nothing, because the dialog is created
                         // only when the field is null.
-                        if (correctionToolbar.GetEnabled(RTFToolbarItems.Find) == true)
+                        if (correctionToolbar.GetEnabled(RTFToolbarItems.find) == true)
                         {
                             // The non-modal Find + Replace version of the Find dialog.
                             if (_frmRecognizerControlFind == null)
@@ -1416,7 +1410,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             Trace.LogEnter();
             if (ToolClicked != null)
             {
-                ToolClicked(RecorderToolbarItems.Finish);
+                ToolClicked(RecorderToolbarItems.finish);
             }
         }
 
@@ -1425,7 +1419,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             Trace.LogEnter();
             if (ToolClicked != null)
             {
-                ToolClicked(RecorderToolbarItems.SaveAsDraft);
+                ToolClicked(RecorderToolbarItems.suspend);
             }
         }
 
@@ -1493,14 +1487,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
 
             bool isEnabled = false;
 
-            isEnabled = ToolbarHelper.IsPrintPrintPreviewFindEnabled(audioState, RTFToolbarItems.Print);
-            SetEnabled(RTFToolbarItems.Print, isEnabled);
+            isEnabled = ToolbarHelper.IsPrintPrintPreviewFindEnabled(audioState, RTFToolbarItems.print);
+            SetEnabled(RTFToolbarItems.print, isEnabled);
 
-            isEnabled = ToolbarHelper.IsPrintPrintPreviewFindEnabled(audioState, RTFToolbarItems.PrintPreview);
-            SetEnabled(RTFToolbarItems.PrintPreview, isEnabled);
+            isEnabled = ToolbarHelper.IsPrintPrintPreviewFindEnabled(audioState, RTFToolbarItems.preview);
+            SetEnabled(RTFToolbarItems.preview, isEnabled);
 
-            isEnabled = ToolbarHelper.IsPrintPrintPreviewFindEnabled(audioState, RTFToolbarItems.Find);
-            SetEnabled(RTFToolbarItems.Find, isEnabled);
+            isEnabled = ToolbarHelper.IsPrintPrintPreviewFindEnabled(audioState, RTFToolbarItems.find);
+            SetEnabled(RTFToolbarItems.find, isEnabled);
         }
 
         //--------------------------------------------------------------------------------------------------------
@@ -1515,21 +1509,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             Trace.LogEnter();
 
             // Cuts
-            this.SetEnabled(RTFToolbarItems.Cut, _tern.TerMenuEnable2(628));
-            this.SetEnabled(RTFToolbarItems.Copy, _tern.TerMenuEnable2(629));
-            this.SetEnabled(RTFToolbarItems.Paste, _tern.TerMenuEnable2(630));
+            this.SetEnabled(RTFToolbarItems.cut, _tern.TerMenuEnable2(628));
+            this.SetEnabled(RTFToolbarItems.copy, _tern.TerMenuEnable2(629));
+            this.SetEnabled(RTFToolbarItems.paste, _tern.TerMenuEnable2(630));
 
-            this.SetEnabled(RTFToolbarItems.Undo, _tern.TerMenuEnable2(638));
-            this.SetEnabled(RTFToolbarItems.Redo, _tern.TerMenuEnable2(747));
+            this.SetEnabled(RTFToolbarItems.undo, _tern.TerMenuEnable2(638));
+            this.SetEnabled(RTFToolbarItems.redo, _tern.TerMenuEnable2(747));
 
-            this.correctionToolbar.SetChecked(RTFToolbarItems.Bold, _tern.TerMenuSelect2(648));
-            this.correctionToolbar.SetChecked(RTFToolbarItems.Italic, _tern.TerMenuSelect2(650));
-            this.correctionToolbar.SetChecked(RTFToolbarItems.Underline, _tern.TerMenuSelect2(649));
+            this.correctionToolbar.SetChecked(RTFToolbarItems.bold, _tern.TerMenuSelect2(648));
+            this.correctionToolbar.SetChecked(RTFToolbarItems.italic, _tern.TerMenuSelect2(650));
+            this.correctionToolbar.SetChecked(RTFToolbarItems.underline, _tern.TerMenuSelect2(649));
             this.correctionToolbar.SetChecked(RTFToolbarItems.DoubleUnderline, _tern.TerMenuSelect2(651));
 
-            this.SetEnabled(RTFToolbarItems.Bold, _tern.TerMenuEnable2(648));
-            this.SetEnabled(RTFToolbarItems.Italic, _tern.TerMenuEnable2(650));
-            this.SetEnabled(RTFToolbarItems.Underline, _tern.TerMenuEnable2(649));
+            this.SetEnabled(RTFToolbarItems.bold, _tern.TerMenuEnable2(648));
+            this.SetEnabled(RTFToolbarItems.italic, _tern.TerMenuEnable2(650));
+            this.SetEnabled(RTFToolbarItems.underline, _tern.TerMenuEnable2(649));
             this.SetEnabled(RTFToolbarItems.DoubleUnderline, _tern.TerMenuEnable2(651));
 
             // Fonts
@@ -1542,15 +1536,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             int font = _tern.TerGetEffectiveFont();
             _tern.GetFontInfo(font, out fontName, out point_size, out color);
 
-            this.correctionToolbar.SetFont(RTFToolbarItems.Font, fontName);
-            this.correctionToolbar.SetFont(RTFToolbarItems.PointSize, Convert.ToString(point_size));
+            this.correctionToolbar.SetFont(RTFToolbarItems.fontname, fontName);
+            this.correctionToolbar.SetFont(RTFToolbarItems.fontsize, Convert.ToString(point_size));
 
             // Font name, size and colour share one enable test, id 655, so they are always enabled
             // or disabled together.
             bool enabled = _tern.TerMenuEnable2(655);
-            this.SetEnabled(RTFToolbarItems.Font, enabled);
-            this.SetEnabled(RTFToolbarItems.PointSize, enabled);
-            this.SetEnabled(RTFToolbarItems.FontColor, enabled);
+            this.SetEnabled(RTFToolbarItems.fontname, enabled);
+            this.SetEnabled(RTFToolbarItems.fontsize, enabled);
+            this.SetEnabled(RTFToolbarItems.fontcolor, enabled);
 
             //Superscript and Subscript
             this.correctionToolbar.SetChecked(RTFToolbarItems.Supersrcipt, _tern.TerMenuSelect2 (748));
@@ -1560,13 +1554,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             this.SetEnabled(RTFToolbarItems.Subscript, _tern.TerMenuEnable2(729));
 
             // Justification
-            this.correctionToolbar.SetChecked(RTFToolbarItems.AlignLeft, _tern.TerMenuSelect2(772));
-            this.correctionToolbar.SetChecked(RTFToolbarItems.AlignRight, _tern.TerMenuSelect2(658));
-            this.correctionToolbar.SetChecked(RTFToolbarItems.AlignCenter, _tern.TerMenuSelect2(657));
+            this.correctionToolbar.SetChecked(RTFToolbarItems.alignleft, _tern.TerMenuSelect2(772));
+            this.correctionToolbar.SetChecked(RTFToolbarItems.alignright, _tern.TerMenuSelect2(658));
+            this.correctionToolbar.SetChecked(RTFToolbarItems.aligncenter, _tern.TerMenuSelect2(657));
 
-            this.SetEnabled(RTFToolbarItems.AlignLeft, _tern.TerMenuEnable2(772));
-            this.SetEnabled(RTFToolbarItems.AlignRight, _tern.TerMenuEnable2(658));
-            this.SetEnabled(RTFToolbarItems.AlignCenter, _tern.TerMenuEnable2(657));
+            this.SetEnabled(RTFToolbarItems.alignleft, _tern.TerMenuEnable2(772));
+            this.SetEnabled(RTFToolbarItems.alignright, _tern.TerMenuEnable2(658));
+            this.SetEnabled(RTFToolbarItems.aligncenter, _tern.TerMenuEnable2(657));
         }
 
 
@@ -1687,9 +1681,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
 
             if (item is RecorderToolbarItems)
             {
-                RecorderToolbarItems toolbarItem = RecorderToolbarItems.None;
+                RecorderToolbarItems toolbarItem = RecorderToolbarItems.Nothing;
                 toolbarItem = (RecorderToolbarItems) item;
-                if (toolbarItem != RecorderToolbarItems.None)
+                if (toolbarItem != RecorderToolbarItems.Nothing)
                 {
                     this.correctionToolbar.SetChecked(toolbarItem, value);
                 }
@@ -1712,9 +1706,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             Trace.LogEnter();
             if (item is RecorderToolbarItems)
             {
-                RecorderToolbarItems toolbarItem = RecorderToolbarItems.None;
+                RecorderToolbarItems toolbarItem = RecorderToolbarItems.Nothing;
                 toolbarItem = (RecorderToolbarItems) item;
-                if (toolbarItem != RecorderToolbarItems.None)
+                if (toolbarItem != RecorderToolbarItems.Nothing)
                 {
                     return this.correctionToolbar.GetChecked(toolbarItem);
                 }
@@ -2521,7 +2515,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             Trace.LogEnter();
             // The WPF panel binds to whatever view model is set as its DataContext, so assigning a
             // new one rebinds the whole panel.
-            dictationPropertiesPanel.DataContext = dictationPropertiesVM;
+            SRControlHelper.SetDictationPropertiesPanelDataContext(dictationPropertiesElementHost, dictationPropertiesVM);
         }
 
         internal void UncheckDictPropToolbarButton()
@@ -2740,12 +2734,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                 // are skipped.
                 try
                 {
-                    SetButtonText(RecorderToolbarItems.CancelClose,
+                    SetButtonText(RecorderToolbarItems.close,
                         (value ? ToolbarStrings.TOOL_CAPTION_CLOSE : ToolbarStrings.TOOL_CAPTION_CANCEL));
                     SetVisible(RecorderToolbarItems.Switch, !value);
 
-                    SetVisible(RecorderToolbarItems.SaveAsDraft, !value);
-                    SetVisible(RecorderToolbarItems.Finish, !value);
+                    SetVisible(RecorderToolbarItems.suspend, !value);
+                    SetVisible(RecorderToolbarItems.finish, !value);
 
                     UpdateToolbarHandler(null);
                     IsRTFReadOnly = value;

@@ -23,7 +23,6 @@ using Zentevik.GALNENIA.SpeechExec.Recognition.Settings.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.ViewModels;
-using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Enums;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Resources;
 using Zentevik.GALNENIA.SpeechExec.Recognition.UI.Styling;
@@ -163,13 +162,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
 
                     switch (state)
                     {
-                        case AudioState.Play:
+                        case AudioState.Playback:
                             _correctionViewModel.Play();
                             break;
-                        case AudioState.Rewind:
+                        case AudioState.FastRewindControl:
                             _correctionViewModel.FastRewind();
                             break;
-                        case AudioState.Forward:
+                        case AudioState.FastForwardControl:
                             _correctionViewModel.FastForward();
                             break;
                         case AudioState.Stop:
@@ -265,7 +264,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
                         }
                         else
                         {
-                            Debug.WriteLine("Selected export option: " + correctionFinishDialogViewModel.SelectedExportOption.Text + ". Export path: " + correctionFinishDialogViewModel.ExportPath);
+                            Debug.WriteLine("Selected export option: " + correctionFinishDialogViewModel.SelectedExportOption.Name + ". Export path: " + correctionFinishDialogViewModel.ExportPath);
                             _exportOption = correctionFinishDialogViewModel.SelectedExportOption.ID;
                             _doNotShowExportOptionAgain = correctionFinishDialogViewModel.DoNotShowAgain;
                             _exportPath = correctionFinishDialogViewModel.ExportPath;
@@ -304,7 +303,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
                             dialog.SelectButton(0);
                             dialog.IsCancelable = false;
 
-                            switch (dialog.ShowDialog(this))
+                            switch ((DialogResult)dialog.ShowDialog(this))
                             {
                                 case DialogResult.Yes:
                                     _exportPath = exportFilePath;
