@@ -157,5 +157,21 @@ namespace SpeechExec.Tests.RecognitionUI
             Assert.True(TrainManager.I.IsProfileTrained("", "Smith", 0));
             Assert.True(File.Exists(Path.Combine(m_root, "users", "Smith", "audiosetup")));
         }
+
+        [Fact]
+        public void TrainingWithoutAnInstalledEngine_ShowsTheEnginesError()
+        {
+            string message = null;
+            RunWithSteps(() => TrainManager.I.TrainUser(null, new DragonProfile("Smith", "", 0, 0, "")), form =>
+            {
+                if (form is FrmMessageWithLink)
+                {
+                    message = ((FrmMessageWithLink)form).Message;
+                    form.Close();
+                }
+            });
+
+            Assert.Equal(RecognitionErrorStrings.DRAGON_NOT_INSTALLED, message);
+        }
     }
 }
