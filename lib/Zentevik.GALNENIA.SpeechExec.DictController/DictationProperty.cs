@@ -19,6 +19,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
     {
         private readonly string m_soundFile;
         private readonly Dictionary<string, string> m_values = new Dictionary<string, string>();
+        // the folder watchers' threads read property files while the Worklist writes them: one at a time
+        private static readonly object s_fileAccess = new object();
 
         public DictationProperty(string soundFile)
         {
@@ -27,7 +29,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             if (File.Exists(xmlFile))
             {
                 XmlDocument doc = new XmlDocument();
-                doc.Load(xmlFile);
+                lock (s_fileAccess)
+                    doc.Load(xmlFile);
                 foreach (XmlElement row in doc.SelectNodes("/NewDataSet/DictationProperties"))
                 {
                     XmlNode id = row.SelectSingleNode("PropertyIdentifier");
@@ -89,7 +92,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
                     row.AppendChild(doc.CreateElement("PropertyValue")).InnerText = pair.Value;
                 root.AppendChild(row);
             }
-            doc.Save(xmlFile);
+            lock (s_fileAccess)
+                doc.Save(xmlFile);
         }
 
         public void GetCustomProperty(string sIdentifier, bool bNullEnabled, ref object roValue)

@@ -1688,8 +1688,7 @@ public sealed class PlayRecController
                         _dictPropsVM.AddProperty(prop);
                     }
 
-                    I.Dictation.DictationPropertiesPanelControl = new DictationPropertiesPanelControl()
-                    { DataContext = _dictPropsVM };
+                    I.Dictation.DictationPropertiesPanelControl = createDictationPropertiesPanel();
                 }
                 else
                 {
@@ -1752,6 +1751,12 @@ public sealed class PlayRecController
             }
         }
     } //showModal
+
+    /// <summary>The WPF panel of the dictation properties, created in a member of its own so that showModal runs where WPF does not load.</summary>
+    private object createDictationPropertiesPanel()
+    {
+        return new DictationPropertiesPanelControl() { DataContext = _dictPropsVM };
+    }
 
     private void changeAppMode(enAppMode newMode)
     {

@@ -1,7 +1,6 @@
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 {
     using System;
-    using System.Windows.Controls;
     using GALNENIA.SpeechExec.Common.Interfaces;
     using GALNENIA.SpeechExec.DictController;
     using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow;
@@ -20,7 +19,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         internal string DSSPassword = string.Empty;
         internal string OriginalDictationFileSpec = string.Empty;
 
-        internal UserControl SequencedRecorderControl;
+        internal object SequencedRecorderControl; // a WPF UserControl, kept as object so that the class loads where WPF does not
         internal bool CreateSequencesAutomatically; // create filename templat when recording new dcitation
 
         internal BarcodeScanArgs BarcodeScanArgs; // for new Barcode file name generation

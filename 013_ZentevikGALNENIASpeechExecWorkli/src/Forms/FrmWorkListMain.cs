@@ -429,10 +429,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             refreshTreeNodeRelatedDictationElements(true, -1, doesFolderExist);
         }
 
-        /// <summary>After a folder was (re)loaded: its name above the list, the status bar, and the row to select.</summary>
+        /// <summary>After a folder was (re)loaded: the list shows its new data set, its name above the list, the status bar, and the row to select.</summary>
         internal void refreshTreeNodeRelatedDictationElements(bool bSelectFirstRow, int index, bool? doesFolderExist)
         {
             FolderNodeBase node = FolderTreeController.SelectedFolderNode;
+            if (node != null && m_dock.FileGrid.DataSource != node.DictationList)
+                MainGridController.changeView(node.DictationList);
             refreshFolderNameGridLabel(node);
             m_dock.FileGrid.Enabled = doesFolderExist != false; // null: not known, taken as existing
 

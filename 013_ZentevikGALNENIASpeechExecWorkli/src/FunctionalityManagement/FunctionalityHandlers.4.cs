@@ -361,7 +361,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
         internal static PlayRecResult recordOrTranscribeDictation(string dictFileSpec, bool recording, enNewDictRecordingState recordingState) {
             Trace.LogEnter("FunctionalityHandlers", "recordOrTranscribeDictation", "{0}, {1}", dictFileSpec, recording);
             enDictationState closingState = WorkflowManager.setDictationState(dictFileSpec,
-                recording ? enDictationState.DictationInProgress : enDictationState.TranscriptionInProgress, false, null, false).OldDictationState;
+                recording ? enDictationState.DictationInProgress : enDictationState.TranscriptionInProgress, false,
+                UserSettController.QuickAccess.Rules_ActiveAuthorProfileName, false).OldDictationState;
             PlayRecCancelEventHandler onFinish = e => closingState = recording ? enDictationState.DictationFinished : enDictationState.TranscriptionFinished;
             PlayRecCancelEventHandler onSuspend = e => closingState = recording ? enDictationState.DictationSuspended : enDictationState.TranscriptionSuspended;
 

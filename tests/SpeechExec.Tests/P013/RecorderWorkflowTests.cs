@@ -1,6 +1,7 @@
 using System;
-using System.ComponentModel;
 using System.IO;
+using System.ComponentModel;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using SpeechMikeDevices;
 using SpExec.Recorder.Types.Audio;
@@ -8,82 +9,171 @@ using SpExec.Recorder.UI.Wpf.Mvvm;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
-using Zentevik.GALNENIA.SpeechExec.Common.Audio.SupportedFormats;
-using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Common.Interfaces;
-using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
-using Zentevik.GALNENIA.SpeechExec.Common.Utility;
+using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Dictation;
 using Zentevik.GALNENIA.SpeechExec.RecorderController;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 
 namespace SpeechExec.Tests.P013
 {
     /// <summary>
-    /// The Worklist's recorder, as the program starts it after a granted licence: PlayRecController creates and opens the
-    /// dictation and shows the recorder through the recorder controller; a window stand-in clicks what a user would.
-    /// (Its record and transcribe commands wait for the modal window manager, which does not load under Mono yet.)
+    /// The started Worklist's own new, continue and transcribe commands open the recorder through PlayRecController and
+    /// the recorder controller; a window stand-in clicks what a user would. New dictations go to the author's suspended folder.
     /// </summary>
     [Collection("Lib user folders")]
-    public class RecorderWorkflowTests : IDisposable
+    public class RecorderWorkflowTests : IClassFixture<StartedWorklist>, IDisposable
     {
-        private readonly string m_root = Path.Combine(Path.GetTempPath(), "se-wl-rec-" + Guid.NewGuid().ToString("N"));
+        private readonly StartedWorklist m_worklist;
         private readonly Func<IRecorderWindow> m_window = RecorderWindowController.CreateWindow;
 
-        public RecorderWorkflowTests()
+        public RecorderWorkflowTests(StartedWorklist worklist)
         {
-            Directory.CreateDirectory(m_root);
-            DirectoryHelper.USER_ROOT_FOLDER = m_root;
-            UserSettController.initialize(m_root, Environment.UserName + StringConstants.SETTINGS_FILE_EXTENSION, enWorklistUserRoleEnum.Author, false);
-            PlayRecController.initialize();
+            m_worklist = worklist;
         }
 
         public void Dispose()
         {
             RecorderWindowController.CreateWindow = m_window;
-            PlayRecController.deinitialize();
-            // the settings stay subscribed to the custom strings after they are deinitialized
-            UserCustomStringsController.I.UserCustomStringPropertiesChanged -=
-                (VoidDelegate)Delegate.CreateDelegate(typeof(VoidDelegate), UserSettController.I, "OnUserCustomStringPropertiesChanged");
-            UserSettController.deinitialize(false);
-            DirectoryHelper.USER_ROOT_FOLDER = null;
-            Directory.Delete(m_root, true);
         }
 
-        /// <summary>Opens the recorder over the dictation; the window's user does what the action says.</summary>
-        private static void Record(string dictation, Action<AudioManagerVM> user)
+        /// <summary>Runs the Worklist's command; in the recorder it opens, the window's user does what the action says.</summary>
+        private void Command(Action command, Action<AudioManagerVM> user)
         {
-            RecorderWindowController.CreateWindow = () => new ScriptedWindow(user);
-            PlayRecController.I.Dictation.AppMode = enAppMode.RECORDER;
-            PlayRecController.I.Dictation.Open(dictation);
-            PlayRecController.I.Dictation.ShowDialog(null);
-            Assert.False(PlayRecController.I.IsPlayerVisible);
-            Assert.False(PlayRecController.I.IsFileOpen);
+            Exception failure = null;
+            RecorderWindowController.CreateWindow = () => new ScriptedWindow(vm =>
+            {
+                try { user(vm); }
+                catch (Exception ex) { failure = ex; vm.CloseCommand.Execute(null); }
+            });
+            var seen = m_worklist.Run(() =>
+            {
+                using (var answers = new ModalAnswers())
+                {
+                    command();
+                    Assert.False(PlayRecController.I.IsPlayerVisible);
+                    Assert.False(PlayRecController.I.IsFileOpen);
+                    return answers.Seen;
+                }
+            });
+            if (failure != null)
+                ExceptionDispatchInfo.Capture(failure).Throw();
+            Assert.Empty(seen);
+        }
+
+        /// <summary>The command on the dictation, selected in the list of its folder after the list was refreshed.</summary>
+        private void CommandOnSelected(string dictation, Action command, Action<AudioManagerVM> user)
+        {
+            Assert.True(m_worklist.WaitFor(() => FolderTreeController.getNode(StartedWorklist.EmptyFolderID).DictationList != null));
+            string selected = m_worklist.Run(() =>
+            {
+                FolderTreeController.getNode(StartedWorklist.EmptyFolderID).Selected = true;
+                FunctionalityHandlers.refreshWithDSReload();
+                var list = (FileListController)MainGridController.ActiveController;
+                list.SelectDictationRow(dictation);
+                return list.SelectedDictationFileSpec;
+            });
+            Assert.Equal(dictation, selected, ignoreCase: true);
+            Command(command, user);
+        }
+
+        /// <summary>A new dictation, recorded for the time and suspended, that the author moved into a folder of his own.</summary>
+        private string DictationInAFolder(int milliseconds, out int length)
+        {
+            string recorded = NewDictation(milliseconds, out length);
+            string suspended = UserSettController.QuickAccess.AUTH_SUSPENDED_FOLDER_PATH;
+            string name = recorded.Substring(suspended.Length), folder = UserSettController.I.getFolderItem(StartedWorklist.EmptyFolderID).Path;
+            foreach (string file in Directory.GetFiles(suspended, Path.GetFileNameWithoutExtension(name) + ".*"))
+                File.Move(file, Path.Combine(folder, Path.GetFileName(file)));
+            return Path.Combine(folder, name);
+        }
+
+        /// <summary>A new dictation, recorded for the time and suspended; its file and the length that the recorder showed.</summary>
+        private string NewDictation(int milliseconds, out int length)
+        {
+            string dictation = null;
+            int shown = 0;
+            Command(FunctionalityHandlers.createNewDictation, vm =>
+            {
+                Assert.Equal(AudioState.Record, vm.State);
+                Assert.False(vm.RecordIndexMarkerCommand.CanExecute(null));
+                Thread.Sleep(milliseconds);
+                vm.StopCommand.Execute(null);
+                dictation = PlayRecController.I.OpenedFileName;
+                shown = vm.SoundLength;
+                vm.SuspendCommand.Execute(null);
+            });
+            length = shown;
+            return dictation;
+        }
+
+        private static IDictationProperty Properties(string dictation)
+        {
+            return DictContWrapper.getDictationPropertyObject(dictation);
         }
 
         [Fact]
-        public void ANewDictationIsRecordedMarkedAndSuspended_ThenReopenedWithItsLengthMarksAndInstruction_AndFinished()
+        public void ANewDictation_IsRecordedIntoTheSuspendedFolder_SavedWithItsLength_AndSuspendedInTheWorklist()
         {
-            string dictation = Path.Combine(m_root, "0001.dss");
-            PlayRecController.I.createNewDictationFile(dictation, SupportedAudioFormats.STANDARDPLAY.WaveFormatEx, "");
-            Assert.True(File.Exists(dictation));
-            int suspended = 0, finished = 0, length = 0;
-            PlayRecController.I.SuspendClicked += e => suspended++;
-            PlayRecController.I.FinishClicked += e => finished++;
+            string dictation = NewDictation(300, out int length);
+            Assert.StartsWith(UserSettController.QuickAccess.AUTH_SUSPENDED_FOLDER_PATH, dictation);
+            Assert.Equal(enDictationState.DictationSuspended, Properties(dictation).State);
+            Assert.InRange(length, 250, 3000);
+            var reopened = new AudioManager();
+            reopened.Open(dictation);
+            Assert.Equal(length, reopened.SoundLength);
+        }
 
-            Record(dictation, vm =>
+        [Fact]
+        public void TranscribingTheSelectedDictation_OpensItWithItsLength_PlaysFromThePosition_AndFinishingGivesTheWorklistStateAndPosition()
+        {
+            string dictation = DictationInAFolder(600, out int length);
+            int stopped = 0;
+            CommandOnSelected(dictation, FunctionalityHandlers.transcribeSelectedDictation, vm =>
             {
-                Assert.True(vm.RecordCommand.CanExecute(null));
-                vm.RecordCommand.Execute(null);
-                Assert.False(vm.RecordIndexMarkerCommand.CanExecute(null));
-                Thread.Sleep(300);
+                Assert.Equal(AudioState.Stop, vm.State);
+                Assert.Equal(length, vm.SoundLength);
+                vm.SoundPosition = 96;
+                vm.PlayCommand.Execute(null);
+                Assert.Equal(AudioState.Playback, vm.State);
+                Thread.Sleep(200);
                 vm.StopCommand.Execute(null);
+                stopped = vm.SoundPosition;
+                vm.FinishCommand.Execute(null);
+            });
+            Assert.InRange(stopped, 200, length);
+            Assert.Equal(enDictationState.TranscriptionFinished, Properties(dictation).State);
+            Assert.Equal(stopped, Properties(dictation).TranscriptionPosition);
+        }
+
+        [Fact]
+        public void AnIndexMarkSetWhileContinuingTheSelectedDictation_IsSavedWithIt_AndFinishingReachesTheWorklist()
+        {
+            string dictation = DictationInAFolder(300, out _);
+            CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+            {
                 // Standard Play is stored in blocks of 24 ms
                 vm.SoundPosition = 96;
                 Assert.True(vm.RecordIndexMarkerCommand.CanExecute(null));
                 vm.RecordIndexMarkerCommand.Execute(null);
+                vm.FinishCommand.Execute(null);
+            });
+            Assert.Equal(enDictationState.DictationFinished, Properties(dictation).State);
+            var reopened = new AudioManager();
+            reopened.Open(dictation);
+            Assert.Equal(new[] { 96 }, reopened.IndexMarkers);
+        }
+
+        [Fact]
+        public void ASpokenInstructionRecordedWhileContinuing_IsThereWhenTheDictationIsOpenedToTranscribe()
+        {
+            string dictation = DictationInAFolder(300, out _);
+            CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+            {
                 vm.SoundPosition = 192;
                 vm.RecordSpokenInstructionCommand.Execute(null);
                 Assert.Equal(AudioState.SpokenInstructionRecording, vm.State);
@@ -91,42 +181,31 @@ namespace SpeechExec.Tests.P013
                 vm.StopCommand.Execute(null);
                 Assert.Equal(AudioState.Stop, vm.State);
                 Assert.True(vm.HasSpokenInstruction);
-                length = vm.SoundLength;
                 vm.SuspendCommand.Execute(null);
             });
-            Assert.Equal(1, suspended);
-            Assert.InRange(length, 450, 3000);
-
-            Record(dictation, vm =>
+            CommandOnSelected(dictation, FunctionalityHandlers.transcribeSelectedDictation, vm =>
             {
-                Assert.Equal(AudioState.Stop, vm.State);
-                Assert.Equal(length, vm.SoundLength);
+                Assert.True(vm.HasSpokenInstruction);
                 Assert.Equal(192, vm.SpokenInstructions[0].Start);
-                vm.FinishCommand.Execute(null);
+                vm.CloseCommand.Execute(null);
             });
-            Assert.Equal(1, finished);
-            var reopened = new AudioManager();
-            reopened.Open(dictation);
-            Assert.Equal(length, reopened.SoundLength);
-            Assert.Equal(new[] { 96 }, reopened.IndexMarkers);
         }
 
         [Fact]
-        public void APedalPressedInTheOpenRecorder_AndItsCancelButton_ReachTheWorklist()
+        public void APedalPressedInTheOpenRecorder_ReachesTheWorklist_AndItsCancelButtonGivesTheDictationBackItsState()
         {
-            string dictation = Path.Combine(m_root, "0002.wav");
-            PlayRecController.I.createNewDictationFile(dictation, SupportedAudioFormats.GSM610_11025HzMono.WaveFormatEx, "");
+            string dictation = DictationInAFolder(100, out _);
             var pedals = new FootControlDevice(2330);
             FootControlDevice.Connected.Insert(0, pedals);
             pedals.SetPedalEvent((int)SpeechMikeDeviceID.FootControlNormal, 3, (int)SpeechMikeControlDeviceEvent.Insert);
             enAudioControlDeviceEvent? pressed = null;
-            int canceled = 0;
-            PlayRecController.I.HotkeyableDeviceButtonReleased += e => pressed = e;
-            PlayRecController.I.CloseClicked += e => canceled++;
+            CommonDeviceButtonEventHandler onPressed = e => pressed = e;
+            PlayRecController.I.HotkeyableDeviceButtonReleased += onPressed;
             try
             {
-                Record(dictation, vm =>
+                CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
                 {
+                    Assert.Equal(enDictationState.DictationInProgress, Properties(dictation).State);
                     pedals.PressPedal(3);
                     Assert.Equal(RecordMode.Overwrite, vm.RecordMode);
                     vm.CloseCommand.Execute(null);
@@ -134,10 +213,11 @@ namespace SpeechExec.Tests.P013
             }
             finally
             {
+                PlayRecController.I.HotkeyableDeviceButtonReleased -= onPressed;
                 FootControlDevice.Connected.Remove(pedals);
             }
             Assert.Equal(enAudioControlDeviceEvent.PRESSED_OVERWRITE, pressed);
-            Assert.Equal(1, canceled);
+            Assert.Equal(enDictationState.DictationSuspended, Properties(dictation).State);
         }
 
         private sealed class ScriptedWindow : IRecorderWindow
