@@ -416,6 +416,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
 
             try
             {
+                WebDriveFunctionality.I.DeinitializeWebDriveClientStateController();
+            }
+            catch(Exception ex)
+            {
+                Trace.LogError(ex);
+            }
+
+            try
+            {
                 if(ObjectFactory.ContainsInstance<ILocalCacheRepository>())
                 {
                     var repo = ObjectFactory.GetInstance<ILocalCacheRepository>();

@@ -327,7 +327,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                     FolderTreeController.SelectedTree.SelectedFolderNode);
 
                 _mainToolbarVM[MainFunctionality.WebDriveSendToTS].IsVisible = args.IsTSEnabled;
-                _mainToolbarVM[MainFunctionality.FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE].IsVisible = args.IsTSEnabled;
+                _mainToolbarVM.SetFunctionalityVisibility(MainFunctionality.FUNC_MTB_WEBDRIVE_DOWNLOAD_TR_CANDIDATE, args.IsTSEnabled);
                 _mainToolbarVM[MainFunctionality.WebDriveSendToSpeechLiveSR].IsVisible = args.IsSREnabled;
             }
         }

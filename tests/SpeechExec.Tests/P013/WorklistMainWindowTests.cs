@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using SpExec.Common.Environment;
+using SpExec.Functionality.Main;
 using SpExec.WebDrive.LocalCache;
 using SpExec.WebDrive.LocalCache.Interfaces;
 using SpExec.WebDrive.LocalCache.Repositories;
@@ -297,6 +298,22 @@ namespace SpeechExec.Tests.P013
                 Assert.True(form.Visible);
                 Assert.Equal(FormWindowState.Normal, form.WindowState);
                 Assert.False(tray.TrayIconVisible);
+                return 0;
+            });
+        }
+
+        [Fact]
+        public void WebDriveSettingsTakenInTheRunningWorklist_AreStoredAndShowTheTranscriptionServiceTool()
+        {
+            m_worklist.Run(() =>
+            {
+                var settings = new SpExec.WebDrive.Client.Activation.ClientSettings.DSAPPSETTINGS();
+                settings.APPSETTINGS.SetSettingValue("WebDrive_UseWebDrive", true);
+                settings.APPSETTINGS.SetSettingValue("WebDrive_UseTranscriptionService", true);
+                ObjectFactory.GetInstance<SpExec.WebDrive.Client.Activation.ClientSettings.WebDriveSettingsController>(true).LoadSettings(settings);
+                Assert.True(WorklistMainClass.I.MainToolbarVM[MainFunctionality.WebDriveSendToTS].IsVisible);
+                Assert.True(WebDriveFunctionality.I.LoadWebDriveSettings(UserSettController.I.getStringItem(SettingIDs.WebDrive_Settings).Value)
+                    .APPSETTINGS.GetSettingValue("WebDrive_UseTranscriptionService", false));
                 return 0;
             });
         }
