@@ -258,9 +258,7 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
                 }
                 if (_playList.Count == 0)
                     return;
-                int[] part = _playList.Dequeue();
-                SoundPosition = part[0];
-                _playEnd = part[1];
+                TakeNextPart();
                 Run(AudioState.Playback);
             }
         }
@@ -673,14 +671,20 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             {
                 if (_state == AudioState.Playback && _playList.Count > 0)
                 {
-                    int[] part = _playList.Dequeue();
-                    SoundPosition = part[0];
-                    _playEnd = part[1];
+                    TakeNextPart();
                     return;
                 }
                 _device.Stop();
                 SetState(AudioState.Stop);
             }
+        }
+
+        /// <summary>The next part of the play list (PlayList) is played from its start to its end.</summary>
+        private void TakeNextPart()
+        {
+            int[] part = _playList.Dequeue();
+            SoundPosition = part[0];
+            _playEnd = part[1];
         }
 
         private void WriteRecorded(int milliseconds)
