@@ -341,10 +341,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                 UserSettController.QuickAccess.WL_LogonPassword = "";
             };
 
-            lwVM.ShowProxySettings = (w, selectFirstEnabledText) =>
-            {
-                return Helpers.ProxySettingsHelper.ShowProxySettingsDialogFromLicensingWizard(w, selectFirstEnabledText);
-            };
+            Helpers.ProxySettingsHelper.JoinLicensingWizard(lwVM);
 
             lwVM.ObtainProxyServerUsage = () =>
             {

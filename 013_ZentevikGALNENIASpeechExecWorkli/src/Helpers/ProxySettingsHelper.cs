@@ -30,5 +30,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 				return currentSettings;
 			}
 		}
+
+		/// <summary>Joins the licensing wizard's proxy button to the dialog. A member of its own: its delegate names a WPF
+		/// window, and the compiler keeps such a lambda in a class that Mono cannot load.</summary>
+		internal static void JoinLicensingWizard(UICommon.LicensingWizard.ViewModels.LicensingWizardVM lwVM)
+		{
+			lwVM.ShowProxySettings = (w, selectFirstEnabledText) =>
+			{
+				return Helpers.ProxySettingsHelper.ShowProxySettingsDialogFromLicensingWizard(w, selectFirstEnabledText);
+			};
+		}
 	}
 }
