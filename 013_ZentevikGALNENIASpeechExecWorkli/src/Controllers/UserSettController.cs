@@ -700,15 +700,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     var transServiceVisible = wdSettingsController.IsTranscriptionServiceEnabled;
                     var raVisible = wdSettingsController.IsVoiceRecognitionEnabled;
 
-                    var toolbarCustomControl = new ToolbarCustomizingControl();
-
-                    var toolbarCustomVM = new ToolbarCustomizingVM(WorklistMainClass.I.MainToolbarVM.DefaultVisibilities, transServiceVisible, raVisible)
-                    {
-                        Groups = WorklistMainClass.I.MainToolbarVM.Groups
-                    };
-                    toolbarCustomControl.DataContext = toolbarCustomVM;
-
-                    frmPref.ToolbarCustomizingControl = toolbarCustomControl;
+                    object toolbarCustomControl = null;
+                    WpfHostHelper.TryCreate(() => toolbarCustomControl = createToolbarCustomizingControl(frmPref, transServiceVisible, raVisible));
 
 
                     frmPref.DPMConfigLocked = WorklistMainClass.CommandLineInfo.DPMProtected;
@@ -812,8 +805,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                             I.save(false);
                     }
 
-                    toolbarCustomVM = null;
-                    toolbarCustomControl.DataContext = null;
+                    if (toolbarCustomControl != null)
+                        releaseToolbarCustomizingControl(toolbarCustomControl);
                     toolbarCustomControl = null;
 
                     if (m_bSettingsChangedInDialog)
@@ -892,8 +885,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
                         WorklistMainClass.InitAdaptationManager();
 
-                        // because of Terminal Server problem
-                        RenderOptions.ProcessRenderMode = (QuickAccess.WL_UseSoftwareRendererForWPF ? RenderMode.SoftwareOnly : RenderMode.Default);
+                        WpfHostHelper.TryCreate(setWpfRenderMode);
 
                         OnUserSettingsChanged(new UserSettingsChangedEventArgs()
                         {
@@ -918,6 +910,32 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
                 WorklistMainClass.I.MainForm.Cursor = Cursors.Default;
             }
+        }
+
+        /// <summary>The preferences' toolbar customizing page (WPF) over the main toolbar's visibilities; returns the control.</summary>
+        private static object createToolbarCustomizingControl(FrmPreferences frmPref, bool transServiceVisible, bool raVisible)
+        {
+            var toolbarCustomControl = new ToolbarCustomizingControl();
+
+            var toolbarCustomVM = new ToolbarCustomizingVM(WorklistMainClass.I.MainToolbarVM.DefaultVisibilities, transServiceVisible, raVisible)
+            {
+                Groups = WorklistMainClass.I.MainToolbarVM.Groups
+            };
+            toolbarCustomControl.DataContext = toolbarCustomVM;
+
+            frmPref.ToolbarCustomizingControl = toolbarCustomControl;
+            return toolbarCustomControl;
+        }
+
+        private static void releaseToolbarCustomizingControl(object toolbarCustomControl)
+        {
+            ((ToolbarCustomizingControl)toolbarCustomControl).DataContext = null;
+        }
+
+        private static void setWpfRenderMode()
+        {
+            // because of Terminal Server problem
+            RenderOptions.ProcessRenderMode = (QuickAccess.WL_UseSoftwareRendererForWPF ? RenderMode.SoftwareOnly : RenderMode.Default);
         }
 
         private static List<string> setupVisibleDictProps(FrmPreferences frmPref)

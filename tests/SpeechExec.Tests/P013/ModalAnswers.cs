@@ -18,6 +18,8 @@ namespace SpeechExec.Tests.P013
         public ModalAnswers(params Action<Form>[] answers)
         {
             m_answers = new Queue<Action<Form>>(answers);
+            // the windows open already are answered by whoever opened this one (a timer does not tick again while its answer runs)
+            m_answered.UnionWith(Application.OpenForms.Cast<Form>());
             m_timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && f.Modal && f.Visible).ToList())

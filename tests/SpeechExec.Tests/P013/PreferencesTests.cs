@@ -184,7 +184,7 @@ namespace SpeechExec.Tests.P013
             Assert.True(available);
         }
 
-        private static Control[] Descendants(Control control)
+        internal static Control[] Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c))).ToArray();
         }

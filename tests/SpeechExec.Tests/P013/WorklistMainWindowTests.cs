@@ -180,9 +180,15 @@ namespace SpeechExec.Tests.P013
             return false;
         }
 
+        /// <summary>Waits until the program has ended (its window closed and the program's end run); false when it runs on.</summary>
+        internal bool WaitForEnd()
+        {
+            return m_uiThread.Join(TimeSpan.FromSeconds(20));
+        }
+
         public void Dispose()
         {
-            if (m_startFailure == null)
+            if (m_startFailure == null && m_uiThread.IsAlive)
                 Form.Invoke((Action)Form.Close);
             m_uiThread.Join(10000);
             UnregisterChannels();

@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Infragistics.Win.UltraWinToolbars;
+using SpExec.Common.Profiles;
+using SpExec.Common.Profiles.Delivery;
+using SpExec.Functionality.Main;
+using SpeechMikeDevices;
+using SpeechExec.Core.UI.WinForms.Forms;
+using Xunit;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
+using Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard;
+using Zentevik.GALNENIA.SpeechExec.DPM.Enums;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
+using Page = Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsPanel.TreeNodeKeysEnum;
+
+namespace SpeechExec.Tests.P013
+{
+    /// <summary>
+    /// The settings commands of the started Worklist, run from its menu bar: the preferences and what their pages start.
+    /// </summary>
+    [Collection("Lib user folders")]
+    public class SettingsCommandsTests : IClassFixture<StartedWorklist>
+    {
+        private readonly StartedWorklist m_worklist;
+
+        public SettingsCommandsTests(StartedWorklist worklist)
+        {
+            m_worklist = worklist;
+        }
+
+        /// <summary>Clicks the tool of the menu bar's popup menu on the window's thread; the answers answer the windows it opens.</summary>
+        internal static string[] Click(StartedWorklist worklist, string menu, FunctionalityID tool, params Action<Form>[] answers)
+        {
+            return worklist.Run(() =>
+            {
+                using (var modals = new ModalAnswers(answers))
+                {
+                    ((PopupMenuTool)worklist.Form.ToolbarMan.Tools[menu]).Tools.Cast<ToolBase>().Single(t => t.Key == tool.ID).PerformClick();
+                    return modals.Seen.ToArray();
+                }
+            });
+        }
+
+        private static void ShowPage(Form preferences, Page page)
+        {
+            PreferencesTests.Descendants(preferences).OfType<ListBox>().Single().SelectedItem = page;
+        }
+
+        private static DataGridViewRow Row(Form preferences, string settingID)
+        {
+            return PreferencesTests.Descendants(preferences).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == settingID);
+        }
+
+        /// <summary>
+        /// Presses the button of the open window; the answers answer the windows it opens in turn, but for the progress
+        /// windows, which close on their own (and may be gone before they are seen). Returns the other windows seen.
+        /// </summary>
+        private static string[] PressButton(Form form, string text, params Action<Form>[] answers)
+        {
+            var queue = new Queue<Action<Form>>(answers);
+            Action<Form> answer = window =>
+            {
+                if (!(window is FrmProgressWindow))
+                    (queue.Count > 0 ? queue.Dequeue() : unanswered => unanswered.DialogResult = DialogResult.Cancel)(window);
+            };
+            using (var modals = new ModalAnswers(Enumerable.Repeat(answer, answers.Length + 9).ToArray()))
+            {
+                PreferencesTests.Descendants(form).OfType<Button>().Single(b => b.Text == text).PerformClick();
+                return modals.Seen.Where(window => !window.StartsWith(nameof(FrmProgressWindow))).ToArray();
+            }
+        }
+
+        [Fact]
+        public void AudioProperties_OpenThePreferencesAtTheSoundsAndAudioDevicesPage()
+        {
+            object page = null;
+            string[] seen = Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_OS_AUDIO_PROPERTIES, preferences =>
+            {
+                page = PreferencesTests.Descendants(preferences).OfType<ListBox>().Single().SelectedItem;
+                PressButton(preferences, "Cancel");
+            });
+            Assert.Equal(nameof(FrmPreferences), seen.Single().Split(':')[0]);
+            Assert.Equal(Page.SoundsAndAudioDevices, page);
+        }
+
+        [Fact]
+        public void CheckForUpdatesNow_DownloadsTheNewerVersionOffered_AndSaysSoWhenThereIsNone()
+        {
+            string offered = Path.Combine(Path.GetTempPath(), "se-updates-" + Guid.NewGuid().ToString("N"));
+            string name = Assembly.GetEntryAssembly()?.GetName().Name + "_99.0.exe";
+            string downloaded = Path.Combine(Path.GetTempPath(), name);
+            Directory.CreateDirectory(offered);
+            File.WriteAllText(Path.Combine(offered, name), "the newer version");
+            Environment.SetEnvironmentVariable("UPDATE_STANDIN_FOLDER", offered);
+            try
+            {
+                string[] seen = null;
+                Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
+                {
+                    seen = PressButton(preferences, "Check for updates now",
+                        question => question.DialogResult = DialogResult.Yes, downloadedMessage => downloadedMessage.DialogResult = DialogResult.OK);
+                    PressButton(preferences, "Cancel");
+                });
+                Assert.Equal(new[] { "MessageBoxForm: " + WLStrings.FORM_TITLE_CHECKING_FOR_UPDATES, "MessageBoxForm: " + WLStrings.FORM_TITLE_UPDATE_HAS_BEEN_DOWNLOADED }, seen);
+                Assert.Equal("the newer version", File.ReadAllText(downloaded));
+                File.Delete(downloaded);
+
+                Environment.SetEnvironmentVariable("UPDATE_STANDIN_FOLDER", null);
+                Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
+                {
+                    seen = PressButton(preferences, "Check for updates now", noUpdate => noUpdate.DialogResult = DialogResult.OK);
+                    PressButton(preferences, "Cancel");
+                });
+                // no question: the message that there is no update
+                Assert.Equal(new[] { "MessageBoxForm: " + WLStrings.FORM_TITLE_CHECKING_FOR_UPDATES }, seen);
+                Assert.False(File.Exists(downloaded));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("UPDATE_STANDIN_FOLDER", null);
+                // the downloaded installer would start when the program ends
+                m_worklist.Run(() => { SWUpdateHelper.initialize(); return 0; });
+                Directory.Delete(offered, true);
+                File.Delete(downloaded);
+            }
+        }
+
+        /// <summary>The foot control wizard's user picks the pedal style and steps through to Finish.</summary>
+        private static Action<Form> PickPedalStyle(string radioName)
+        {
+            return wizard =>
+            {
+                ((RadioButton)wizard.Controls.Find(radioName, true)[0]).Checked = true;
+                PressButton(wizard, "Next >");
+                PressButton(wizard, "Next >");
+                PressButton(wizard, "Finish");
+            };
+        }
+
+        [Fact]
+        public void TheFootControlWizard_FromThePreferencesAndFromTheToolbar_StoresThePedalStyle()
+        {
+            // the user's four-pedal foot control is plugged in
+            var plugged = FootControlDevice.Connected.ToList();
+            FootControlDevice.Connected.Clear();
+            FootControlDevice.Connected.Add(new FootControlDevice(2330));
+            try
+            {
+                PickPedalStylesFromThePreferencesAndFromTheToolbar();
+            }
+            finally
+            {
+                FootControlDevice.Connected.Clear();
+                FootControlDevice.Connected.AddRange(plugged);
+            }
+        }
+
+        private void PickPedalStylesFromThePreferencesAndFromTheToolbar()
+        {
+            string[] seen = null;
+            Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
+            {
+                ShowPage(preferences, Page.FootControl);
+                seen = PressButton(preferences, "Configure foot control...", PickPedalStyle("radPedalInternational"));
+                PressButton(preferences, "Cancel");
+            });
+            Assert.Equal(nameof(DCWizard), seen.Single().Split(':')[0]);
+            Assert.Equal(enFootControlPedalStyle.AuthInternational, m_worklist.Run(() => SpeechMike2ConfigHelper.I.FootControlPedalStyle));
+
+            // the main toolbar's button (WPF, so not shown under Mono) runs its command
+            seen = m_worklist.Run(() =>
+            {
+                using (var modals = new ModalAnswers(PickPedalStyle("radPedalClassic")))
+                {
+                    WorklistMainClass.I.MainToolbarVM[MainFunctionality.DisplayFootControlSettings].CommandTool.Command.Execute(null);
+                    return modals.Seen.ToArray();
+                }
+            });
+            Assert.Equal(nameof(DCWizard), seen.Single().Split(':')[0]);
+            Assert.Equal(enFootControlPedalStyle.AuthClassic, m_worklist.Run(() => SpeechMike2ConfigHelper.I.FootControlPedalStyle));
+        }
+
+        [Fact]
+        public void TheDpmWizard_FromThePreferences_StoresTheSettingsInTheConnectedDevice()
+        {
+            string drive = Path.Combine(Path.GetTempPath(), "se-dpm-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(drive);
+            File.WriteAllText(Path.Combine(drive, "DPMSETT.INI"), "DeviceType=" + (int)enDpmDeviceType.DpmDeviceMobileRecorder + "\nFirmware=2.1\nDownloadMode=Automatic\n");
+            Environment.SetEnvironmentVariable("DPM_STANDIN_DRIVE", drive);
+            try
+            {
+                Assert.True(m_worklist.WaitFor(() => DPMController.I.IsConnected));
+                string[] seen = null;
+                Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
+                {
+                    ShowPage(preferences, Page.DPM);
+                    seen = PressButton(preferences, "Configuration wizard...", wizard =>
+                    {
+                        var grid = PreferencesTests.Descendants(wizard).OfType<DataGridView>().Single();
+                        grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "DownloadMode").Cells[1].Value = "SemiAutomatic";
+                        PressButton(wizard, "OK");
+                    }, transferred => transferred.DialogResult = DialogResult.OK);
+                    PressButton(preferences, "Cancel");
+                });
+                Assert.StartsWith("FrmDpmSettings: ", seen[0]);
+                Assert.Equal("MessageBoxForm: " + WLStrings.MESSAGE_TITLE_UPLOAD_SETT_TO_DPM, seen[1]);
+                Assert.Contains("DownloadMode=SemiAutomatic", File.ReadAllText(Path.Combine(drive, "DPMSETT.INI")));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DPM_STANDIN_DRIVE", null);
+                Directory.Delete(drive, true);
+                m_worklist.WaitFor(() => !DPMController.I.IsConnected);
+            }
+        }
+
+        [Fact]
+        public void TheEmailProfileSettings_OpenFromThePreferences_AndAreStoredWithTheProfile()
+        {
+            // the user's e-mail profile, as the administrator gives it
+            var profiles = new ProfileCollection { new SMTPProfile { ProfileName = "Office" } };
+            m_worklist.Run(() =>
+            {
+                UserSettController.I.SettingsObject.setItem(SettingIDs.WL_EMailProfiles, XMLProfileListHelper.toBase64(profiles));
+                UserSettController.I.SettingsObject.setItem(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished, "Office");
+                return 0;
+            });
+
+            string[] seen = null;
+            Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
+            {
+                seen = PressButton(preferences, "E-mail profile...", settings =>
+                {
+                    PreferencesTests.Descendants(settings).OfType<TextBox>().First().Text = "smtp.example.org";
+                    PressButton(settings, "OK");
+                });
+                PressButton(preferences, "OK");
+            });
+
+            Assert.Equal("FrmPlugInSettings", seen.Single().Split(':')[0]);
+            string stored = m_worklist.Run(() => UserSettController.I.getStringItem(SettingIDs.WL_EMailProfiles).Value);
+            var office = (SMTPProfile)XMLProfileListHelper.fromBase64(stored).Single();
+            Assert.Contains("smtp.example.org", office.SpecialSettingString);
+        }
+
+        [Fact]
+        public void HelpPrivacy_OpensTheConsentAndPrivacyChoices()
+        {
+            string[] tiles = null;
+            string[] seen = Click(m_worklist, MainToolbarInitHelper.MNU_HELP_TOP, FunctionalityID.MNU_HELP_PRIVACY, choices =>
+            {
+                tiles = PreferencesTests.Descendants(choices).Select(c => c.Text).Where(t => !string.IsNullOrEmpty(t)).ToArray();
+                choices.DialogResult = DialogResult.Cancel;
+            });
+            Assert.Equal(nameof(FrmTaskDialog) + ": " + WLStrings.TEXT_UPDATE_CONSENT_AND_PRIVACY, seen.Single());
+            Assert.Contains(WLStrings.TEXT_PRIVACY_POLICY, tiles);
+        }
+    }
+}
