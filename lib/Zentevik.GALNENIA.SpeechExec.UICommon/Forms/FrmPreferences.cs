@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using SpExec.Common.Profiles;
 using SpExec.Common.Profiles.Delivery;
@@ -163,7 +164,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         {
             int role = (int)UserRole;
             SettingItemBase[] items = SettingsObject == null ? new SettingItemBase[0]
-                : SettingsObject.getItemArray(role).Where(i => SettingsPanel.PagePrefixes[page].Any(p => i.ID.ID.StartsWith(p, StringComparison.Ordinal))).ToArray();
+                : pageSettingIDs(page, role).Select(id => SettingsObject.getItem(id, role)).ToArray();
             bool locked = (page == Page.DPM || page == Page.DPM_AdvSettings) && DPMConfigLocked || page == Page.Folders && FolderConfigLocked;
             m_panel.showItems(locked ? items.Select(lockedCopy).ToArray() : items);
             var proxy = new ProxySettings();
@@ -210,6 +211,15 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
                     m_panel.addAction("Sounds and audio devices...", () => SoundsAndAudioDevicesPropertiesLinkLabelClicked?.Invoke(this, new LinkLabelLinkClickedEventArgs(new LinkLabel.Link())));
                     break;
             }
+        }
+
+        /// <summary>The settings a page lists: the known ones and the user's own whose IDs start with one of the page's prefixes.</summary>
+        private IEnumerable<SettingID> pageSettingIDs(Page page, int role)
+        {
+            IEnumerable<SettingID> known = typeof(SettingIDs).GetFields(BindingFlags.Public | BindingFlags.Static).Select(f => f.GetValue(null)).OfType<SettingID>();
+            return known.Concat(SettingsObject.getItemArray(role).Select(i => i.ID)).Distinct()
+                .Where(id => SettingsPanel.PagePrefixes[page].Any(p => id.ID.StartsWith(p, StringComparison.Ordinal)))
+                .OrderBy(id => id.ID, StringComparer.Ordinal);
         }
 
         private static SettingItemBase lockedCopy(SettingItemBase item)

@@ -82,7 +82,7 @@ namespace SpeechExec.Tests.P013
         }
 
         /// <summary>A dictation in the archive's folder of the day so many days ago; returns its sound file.</summary>
-        private static string ArchivedDictation(string archive, int daysAgo)
+        internal static string ArchivedDictation(string archive, int daysAgo)
         {
             string folder = Path.Combine(archive, "ARCH_" + DateTime.Today.AddDays(-daysAgo).ToString("yyyyMMdd"));
             Directory.CreateDirectory(folder);

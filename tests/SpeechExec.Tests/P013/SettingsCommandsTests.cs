@@ -12,9 +12,12 @@ using SpeechMikeDevices;
 using SpeechExec.Core.UI.WinForms.Forms;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
+using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard;
 using Zentevik.GALNENIA.SpeechExec.DPM.Enums;
+using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
@@ -23,6 +26,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
+using UserSettingsClass = Zentevik.GALNENIA.SpeechExec.Common.UserSettings.UserSettings;
 using Page = Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsPanel.TreeNodeKeysEnum;
 
 namespace SpeechExec.Tests.P013
@@ -82,6 +86,41 @@ namespace SpeechExec.Tests.P013
             }
         }
 
+        private static string Value(Form preferences, Page page, string settingID)
+        {
+            ShowPage(preferences, page);
+            return (string)Row(preferences, settingID).Cells[1].Value;
+        }
+
+        private static void Edit(Form preferences, Page page, string settingID, string value)
+        {
+            ShowPage(preferences, page);
+            Row(preferences, settingID).Cells[1].Value = value;
+        }
+
+        [Fact]
+        public void Preferences_KeepTheChangesOfTwoPages_AfterOkAndReopening()
+        {
+            Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
+            {
+                Edit(preferences, Page.General, "LIST_POLLING_INTERVAL", "30");
+                Edit(preferences, Page.SoundsAndAudioDevices, "AUDIO_WINDING_SPEED", "3");
+                PressButton(preferences, "OK");
+            });
+
+            string[] shown = null;
+            Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
+            {
+                shown = new[] { Value(preferences, Page.General, "LIST_POLLING_INTERVAL"), Value(preferences, Page.SoundsAndAudioDevices, "AUDIO_WINDING_SPEED") };
+                PressButton(preferences, "Cancel");
+            });
+            Assert.Equal(new[] { "30", "3" }, shown);
+            var stored = new UserSettingsClass(true, enWorklistUserRoleEnum.Author, false, false);
+            stored.initFromFile(Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, Environment.UserName + StringConstants.SETTINGS_FILE_EXTENSION), false, true);
+            Assert.Equal("30", stored.getItem(SettingIDs.List_PollingInterval).Value);
+            Assert.Equal("3", stored.getItem(SettingIDs.Audio_WindingSpeed).Value);
+        }
+
         [Fact]
         public void AudioProperties_OpenThePreferencesAtTheSoundsAndAudioDevicesPage()
         {
@@ -93,6 +132,31 @@ namespace SpeechExec.Tests.P013
             });
             Assert.Equal(nameof(FrmPreferences), seen.Single().Split(':')[0]);
             Assert.Equal(Page.SoundsAndAudioDevices, page);
+        }
+
+        [Fact]
+        public void PurgeNow_DeletesWhatThePurgeSettingsName()
+        {
+            string archive = m_worklist.Run(() => UserSettController.QuickAccess.GetLocalFolderPathForType(FolderType.AUTH_ARCHIVE_FOLDER));
+            string old = PreferencesTests.ArchivedDictation(archive, 11), recent = PreferencesTests.ArchivedDictation(archive, 9);
+            try
+            {
+                Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
+                {
+                    Edit(preferences, Page.General, "WL_PURGE_BY_COMMON_SETTS", "false");
+                    Edit(preferences, Page.General, "WL_PURGE_ARCHIVE_FOLDER", "true");
+                    Edit(preferences, Page.General, "WL_PURGE_ARCHIVE_DAYS", "10");
+                    ShowPage(preferences, Page.Folders);
+                    PressButton(preferences, "Purge now");
+                    PressButton(preferences, "OK");
+                });
+                Assert.False(File.Exists(old));
+                Assert.True(File.Exists(recent));
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(recent), true);
+            }
         }
 
         [Fact]
