@@ -994,6 +994,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             AutoReusedDictPropsConfigHelper.initialize();
             Trace.Log("ScanBarcodeToDictPropsHelper.initialize");
             ScanBarcodeToDictPropsHelper.initialize();
+            // the automatic update check runs once the main window shows
+            m_Instance.NormalMainForm.Shown += (sender, e) => SWUpdateHelper.I.checkForUpdatesAtStartup();
             Trace.Log("MainToolbarController.attach");
             MainToolbarController.attach(m_Instance.NormalMainForm.ToolbarMan);
             Trace.Log("MainToolbarInitHelper.initMainToolbarMan");

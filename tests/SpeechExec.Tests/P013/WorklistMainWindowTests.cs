@@ -53,10 +53,16 @@ namespace SpeechExec.Tests.P013
         private readonly Thread m_uiThread;
         private Exception m_startFailure;
 
-        public StartedWorklist()
+        public StartedWorklist() : this(null)
+        {
+        }
+
+        /// <param name="userSettings">Changes the user's settings before the start.</param>
+        /// <param name="answersAtShow">Answer the modal windows that open while the main window first shows.</param>
+        internal StartedWorklist(Action<UserSettingsClass> userSettings, params Action<Form>[] answersAtShow)
         {
             DirectoryHelper.USER_ROOT_FOLDER = Path.Combine(Path.GetTempPath(), "se-wlmain-" + Guid.NewGuid().ToString("N"));
-            WriteUserSettings();
+            WriteUserSettings(userSettings);
             UnregisterChannels();
             var started = new ManualResetEvent(false);
             m_uiThread = new Thread(() =>
@@ -65,7 +71,8 @@ namespace SpeechExec.Tests.P013
                 {
                     Start();
                     Form = FormManager.I.WLMain;
-                    Form.Show();
+                    using (answersAtShow.Length > 0 ? new ModalAnswers(answersAtShow) : null)
+                        Form.Show();
                 }
                 catch (Exception ex)
                 {
@@ -94,7 +101,7 @@ namespace SpeechExec.Tests.P013
 
         internal FrmWorkListMain Form { get; private set; }
 
-        private static void WriteUserSettings()
+        private static void WriteUserSettings(Action<UserSettingsClass> userSettings)
         {
             // Lower-case names: the folder watcher gets the path lower-cased (FolderDSManager), as Windows paths may be.
             string dictations = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "dictations");
@@ -117,6 +124,7 @@ namespace SpeechExec.Tests.P013
             settings.setFolderItem(new FolderItem(DictationsFolderID, FolderType.GENERIC_FOLDER, dictations + Path.DirectorySeparatorChar, "Dictations"));
             settings.setFolderItem(new FolderItem(EmptyFolderID, FolderType.GENERIC_FOLDER, empty + Path.DirectorySeparatorChar, "Empty"));
             settings.setFolderItem(new FolderItem(OtherFolderID, FolderType.GENERIC_FOLDER, other + Path.DirectorySeparatorChar, "Other"));
+            userSettings?.Invoke(settings);
             settings.saveToFile(file);
         }
 
