@@ -23,13 +23,16 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
     /// <summary>
     /// The settings dialog. It edits the settings object it is given (a page per group of settings, the items of the page
     /// listed with their values); the actions of a page (updates, recorder, SpeechMike, dictation property choices ...)
-    /// are raised as events for the Worklist to carry out. OK and Apply leave the saving to the caller.
+    /// are raised as events for the Worklist to carry out. OK and Apply write the changes to the settings object (Cancel
+    /// drops them) and leave the saving to the caller.
     /// </summary>
     public class FrmPreferences : FrmBase
     {
         private readonly SettingsPanel m_panel = new SettingsPanel { Dock = DockStyle.Fill };
         private readonly Button m_apply = new Button { Text = "Apply", Enabled = false };
         private readonly HashSet<string> m_changedIDs = new HashSet<string>();
+        // the settings changed in the dialog, written to the settings object by OK and Apply
+        private readonly Dictionary<string, SettingItemBase> m_pending = new Dictionary<string, SettingItemBase>();
         private Page? m_pageAtNextShow;
         // the toolbar customizing control is a WPF control: its field has no WPF type, so that the dialog runs without WPF
         private object m_toolbarCustomizingControl;
@@ -70,7 +73,8 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 36, FlowDirection = FlowDirection.RightToLeft };
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            m_apply.Click += (s, e) => ApplyClicked?.Invoke(this, EventArgs.Empty);
+            m_apply.Click += (s, e) => { commitChanges(); ApplyClicked?.Invoke(this, EventArgs.Empty); };
+            ok.Click += (s, e) => commitChanges();
             buttons.Controls.AddRange(new Control[] { m_apply, cancel, ok });
             AcceptButton = ok;
             CancelButton = cancel;
@@ -129,13 +133,13 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         /// <summary>The master password as it stands in the edited settings.</summary>
         public string MasterPassword
         {
-            get { return SettingsObject?.getItem(SettingIDs.Encr_MasterPassword)?.Value ?? ""; }
+            get { return current(SettingIDs.Encr_MasterPassword)?.Value ?? ""; }
         }
 
         /// <summary>The password of the author profile as it stands in the edited settings; empty when there is no such profile.</summary>
         public string GetAuthorProfilePassword(string authorProfileName)
         {
-            string profiles = SettingsObject?.getItem(SettingIDs.Rules_AuthorProfiles)?.Value;
+            string profiles = current(SettingIDs.Rules_AuthorProfiles)?.Value;
             if (string.IsNullOrEmpty(profiles))
                 return string.Empty;
             return (XMLProfileListHelper.fromBase64(profiles).OfType<AuthorProfile>()
@@ -164,7 +168,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
         {
             int role = (int)UserRole;
             SettingItemBase[] items = SettingsObject == null ? new SettingItemBase[0]
-                : pageSettingIDs(page, role).Select(id => SettingsObject.getItem(id, role)).ToArray();
+                : pageSettingIDs(page, role).Select(current).ToArray();
             bool locked = (page == Page.DPM || page == Page.DPM_AdvSettings) && DPMConfigLocked || page == Page.Folders && FolderConfigLocked;
             m_panel.showItems(locked ? items.Select(lockedCopy).ToArray() : items);
             var proxy = new ProxySettings();
@@ -222,6 +226,22 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
                 .OrderBy(id => id.ID, StringComparer.Ordinal);
         }
 
+        /// <summary>The setting as it stands in the dialog: changed here, else the settings object's.</summary>
+        private SettingItemBase current(SettingID id)
+        {
+            SettingItemBase changed;
+            if (m_pending.TryGetValue(id.ID, out changed))
+                return changed.Clone();
+            return SettingsObject?.getItem(id, (int)UserRole);
+        }
+
+        private void commitChanges()
+        {
+            foreach (SettingItemBase item in m_pending.Values)
+                SettingsObject.setItem(item, (int)UserRole);
+            m_pending.Clear();
+        }
+
         private static SettingItemBase lockedCopy(SettingItemBase item)
         {
             SettingItemBase copy = item.Clone();
@@ -231,13 +251,13 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 
         private void onSettingChanged(SettingItemBase item)
         {
-            SettingsObject.setItem(item, (int)UserRole);
+            m_pending[item.ID.ID] = item.Clone();
             m_changedIDs.Add(item.ID.ID);
             ApplyButtonEnabled = true;
             if (item.ID.ID == SettingIDs.Encr_MasterPassword.ID && MasterPasswordChanged != null)
             {
-                string active = SettingsObject.getItem(SettingIDs.Rules_ActiveAuthorProfileName)?.Value;
-                string profiles = SettingsObject.getItem(SettingIDs.Rules_AuthorProfiles)?.Value;
+                string active = current(SettingIDs.Rules_ActiveAuthorProfileName)?.Value;
+                string profiles = current(SettingIDs.Rules_AuthorProfiles)?.Value;
                 AuthorProfile profile = string.IsNullOrEmpty(profiles) ? null
                     : XMLProfileListHelper.fromBase64(profiles).OfType<AuthorProfile>().FirstOrDefault(p => p.Key == active);
                 if (profile != null)
@@ -284,12 +304,12 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 
         private bool flag(SettingID id)
         {
-            return ((BoolSettingItem)SettingsObject.getItem(id)).BoolValue;
+            return ((BoolSettingItem)current(id)).BoolValue;
         }
 
         private int number(SettingID id)
         {
-            return ((IntSettingItem)SettingsObject.getItem(id)).IntValue;
+            return ((IntSettingItem)current(id)).IntValue;
         }
 
         private void dpm(DPMRelatedConfigurationTypeEnum type, bool needDevice)
@@ -313,16 +333,15 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
                 return;
             var e = new EditDictationPropertiesVisibilityAndOrderEventArgs
             {
-                HiddenProperties = hiddenID == null ? "" : SettingsObject?.getItem(hiddenID)?.Value ?? "",
-                PropertiesOrder = orderID == null ? "" : SettingsObject?.getItem(orderID)?.Value ?? "",
+                HiddenProperties = hiddenID == null ? "" : current(hiddenID)?.Value ?? "",
+                PropertiesOrder = orderID == null ? "" : current(orderID)?.Value ?? "",
                 GridColumns = SelectableColumns
             };
             handler(e);
             if (e.Cancel || hiddenID == null)
                 return;
-            SettingsObject.setItem(hiddenID, e.HiddenProperties);
-            SettingsObject.setItem(orderID, e.PropertiesOrder);
-            onSettingChanged(SettingsObject.getItem(hiddenID));
+            storeSetting(hiddenID, e.HiddenProperties);
+            storeSetting(orderID, e.PropertiesOrder);
         }
 
         /// <summary>Edits the e-mail profile that a finished dictation is sent with.</summary>
@@ -346,10 +365,10 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             var e = new EditEmailContentsEventArgs
             {
                 ActiveMailProfile = activeMailProfile(mailProfiles()),
-                ActiveMailProfileName = SettingsObject.getItem(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished)?.Value,
-                MailContentsXML = SettingsObject.getItem(SettingIDs.Dict_MailContentsXMLWhenDictFinished)?.Value,
-                AlwaysDisplayMailDialog = SettingsObject.getItem(SettingIDs.Dict_AlwaysDisplayMailDialogWhenDictFinished)?.Value == "true",
-                QuickSend = SettingsObject.getItem(SettingIDs.Del_EmailUseQuickSend)?.Value == "true"
+                ActiveMailProfileName = current(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished)?.Value,
+                MailContentsXML = current(SettingIDs.Dict_MailContentsXMLWhenDictFinished)?.Value,
+                AlwaysDisplayMailDialog = current(SettingIDs.Dict_AlwaysDisplayMailDialogWhenDictFinished)?.Value == "true",
+                QuickSend = current(SettingIDs.Del_EmailUseQuickSend)?.Value == "true"
             };
             EditEmailContents(e);
             if (e.Cancel)
@@ -360,25 +379,26 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
 
         private ProfileCollection mailProfiles()
         {
-            string stored = SettingsObject?.getItem(SettingIDs.WL_EMailProfiles)?.Value;
+            string stored = current(SettingIDs.WL_EMailProfiles)?.Value;
             return string.IsNullOrEmpty(stored) ? new ProfileCollection() : XMLProfileListHelper.fromBase64(stored);
         }
 
         private EMailProfileBase activeMailProfile(ProfileCollection profiles)
         {
-            string active = SettingsObject?.getItem(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished)?.Value;
+            string active = current(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished)?.Value;
             return profiles.OfType<EMailProfileBase>().FirstOrDefault(p => string.Equals(p.Key, active, StringComparison.OrdinalIgnoreCase));
         }
 
         private void storeSetting(SettingID id, string newValue)
         {
-            SettingsObject.setItem(id, newValue ?? "");
-            onSettingChanged(SettingsObject.getItem(id));
+            SettingItemBase item = current(id).Clone();
+            item.Value = newValue ?? "";
+            onSettingChanged(item);
         }
 
         private void editUserDefaults()
         {
-            string active = SettingsObject?.getItem(SettingIDs.Rules_ActiveAuthorProfileName)?.Value;
+            string active = current(SettingIDs.Rules_ActiveAuthorProfileName)?.Value;
             var e = new EditUserDefaultDictationPropertiesEventArgs { AuthorProfileName = active };
             EditUserDefaultDictationProperties?.Invoke(e);
             if (!e.Cancel)

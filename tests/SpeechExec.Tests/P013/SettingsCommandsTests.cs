@@ -99,7 +99,7 @@ namespace SpeechExec.Tests.P013
         }
 
         [Fact]
-        public void Preferences_KeepTheChangesOfTwoPages_AfterOkAndReopening()
+        public void Preferences_KeepTheChangesOfTwoPages_AfterOkAndReopening_AndDropThoseCancelled()
         {
             Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
             {
@@ -112,9 +112,11 @@ namespace SpeechExec.Tests.P013
             Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
             {
                 shown = new[] { Value(preferences, Page.General, "LIST_POLLING_INTERVAL"), Value(preferences, Page.SoundsAndAudioDevices, "AUDIO_WINDING_SPEED") };
+                Edit(preferences, Page.General, "LIST_POLLING_INTERVAL", "45");
                 PressButton(preferences, "Cancel");
             });
             Assert.Equal(new[] { "30", "3" }, shown);
+            Assert.Equal(30, m_worklist.Run(() => UserSettController.I.getIntItem(SettingIDs.List_PollingInterval).IntValue));
             var stored = new UserSettingsClass(true, enWorklistUserRoleEnum.Author, false, false);
             stored.initFromFile(Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, Environment.UserName + StringConstants.SETTINGS_FILE_EXTENSION), false, true);
             Assert.Equal("30", stored.getItem(SettingIDs.List_PollingInterval).Value);
