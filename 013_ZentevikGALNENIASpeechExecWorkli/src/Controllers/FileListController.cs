@@ -757,6 +757,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         if (WorkflowManager.isDictationProcessable(dictObj))
                         {
                             FunctionalityController.enableFunctionality(FunctionalityID.MNU_FILE_OPEN_DICTATION);
+                            FunctionalityController.enableFunctionality(FunctionalityID.MNU_FILE_CONTINUE_DICTATION);
+                            FunctionalityController.enableFunctionality(FunctionalityID.MNU_FILE_TRANSCRIBE_DICTATION);
                         }
                     }
 
@@ -878,6 +880,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     }
                     FunctionalityController.enableFunctionality(FunctionalityID.MNU_EDIT_CHANGE_STATE);
                     FunctionalityController.disableFunctionality(FunctionalityID.MNU_FILE_OPEN_DICTATION);
+                    FunctionalityController.disableFunctionality(FunctionalityID.MNU_FILE_CONTINUE_DICTATION);
+                    FunctionalityController.disableFunctionality(FunctionalityID.MNU_FILE_TRANSCRIBE_DICTATION);
                     FunctionalityController.enableFunctionality(FunctionalityID.MNU_FILE_CONVERT);
 
                 }

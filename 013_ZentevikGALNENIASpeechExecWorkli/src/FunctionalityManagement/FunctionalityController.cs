@@ -102,6 +102,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
 				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_EXTERNAL_SPEECH_RECOGNITION, false, SRController.I.IsAnySREnabled, FunctionalityHandlers.sendSelectedDictationsToSR);
 				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_OPEN_DICTATION, false, FunctionalityHandlers.openSimplePlayer);
+				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_NEW_DICTATION, true, FunctionalityHandlers.createNewDictation);
+				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_CONTINUE_DICTATION, false, FunctionalityHandlers.recordSelectedDictation);
+				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_TRANSCRIBE_DICTATION, false, FunctionalityHandlers.transcribeSelectedDictation);
 				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_SEND_NOW, false, DictateFunctionalityHandlers.sendNow);
 
 				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_MOVE_FROM_LOCALWORK, true, FunctionalityHandlers.performLocalWorkSynchronize);

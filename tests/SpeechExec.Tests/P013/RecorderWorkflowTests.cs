@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using SpeechMikeDevices;
+using SpExec.Functionality.Main;
 using SpExec.Recorder.Types.Audio;
 using SpExec.Recorder.UI.Wpf.Mvvm;
 using Xunit;
@@ -16,13 +17,14 @@ using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Dictation;
 using Zentevik.GALNENIA.SpeechExec.RecorderController;
 using Zentevik.GALNENIA.SpeechExec.Shared;
+using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 
 namespace SpeechExec.Tests.P013
 {
     /// <summary>
-    /// The started Worklist's own new, continue and transcribe commands open the recorder through PlayRecController and
+    /// The started Worklist's own new, continue and transcribe tools of its main toolbar open the recorder through PlayRecController and
     /// the recorder controller; a window stand-in clicks what a user would. New dictations go to the author's suspended folder.
     /// </summary>
     [Collection("Lib user folders")]
@@ -39,6 +41,17 @@ namespace SpeechExec.Tests.P013
         public void Dispose()
         {
             RecorderWindowController.CreateWindow = m_window;
+        }
+
+        /// <summary>The user's click on the tool of the main toolbar: its command runs only when the Worklist enabled it.</summary>
+        private static Action Click(MainFunctionality tool)
+        {
+            return () =>
+            {
+                var command = WorklistMainClass.I.MainToolbarVM[tool].CommandTool.Command;
+                Assert.True(command.CanExecute(null), tool + " is not enabled");
+                command.Execute(null);
+            };
         }
 
         /// <summary>Runs the Worklist's command; in the recorder it opens, the window's user does what the action says.</summary>
@@ -97,7 +110,7 @@ namespace SpeechExec.Tests.P013
         {
             string dictation = null;
             int shown = 0;
-            Command(FunctionalityHandlers.createNewDictation, vm =>
+            Command(Click(MainFunctionality.CreateNewDigitalDictation), vm =>
             {
                 Assert.Equal(AudioState.Record, vm.State);
                 Assert.False(vm.RecordIndexMarkerCommand.CanExecute(null));
@@ -133,7 +146,7 @@ namespace SpeechExec.Tests.P013
         {
             string dictation = DictationInAFolder(600, out int length);
             int stopped = 0;
-            CommandOnSelected(dictation, FunctionalityHandlers.transcribeSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.TranscribeDictation), vm =>
             {
                 Assert.Equal(AudioState.Stop, vm.State);
                 Assert.Equal(length, vm.SoundLength);
@@ -154,7 +167,7 @@ namespace SpeechExec.Tests.P013
         public void AnIndexMarkSetWhileContinuingTheSelectedDictation_IsSavedWithIt_AndFinishingReachesTheWorklist()
         {
             string dictation = DictationInAFolder(300, out _);
-            CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.Continue), vm =>
             {
                 // Standard Play is stored in blocks of 24 ms
                 vm.SoundPosition = 96;
@@ -172,7 +185,7 @@ namespace SpeechExec.Tests.P013
         public void ASpokenInstructionRecordedWhileContinuing_IsThereWhenTheDictationIsOpenedToTranscribe()
         {
             string dictation = DictationInAFolder(300, out _);
-            CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.Continue), vm =>
             {
                 vm.SoundPosition = 192;
                 vm.RecordSpokenInstructionCommand.Execute(null);
@@ -183,7 +196,7 @@ namespace SpeechExec.Tests.P013
                 Assert.True(vm.HasSpokenInstruction);
                 vm.SuspendCommand.Execute(null);
             });
-            CommandOnSelected(dictation, FunctionalityHandlers.transcribeSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.TranscribeDictation), vm =>
             {
                 Assert.True(vm.HasSpokenInstruction);
                 Assert.Equal(192, vm.SpokenInstructions[0].Start);
@@ -203,7 +216,7 @@ namespace SpeechExec.Tests.P013
             PlayRecController.I.HotkeyableDeviceButtonReleased += onPressed;
             try
             {
-                CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+                CommandOnSelected(dictation, Click(MainFunctionality.Continue), vm =>
                 {
                     Assert.Equal(enDictationState.DictationInProgress, Properties(dictation).State);
                     pedals.PressPedal(3);

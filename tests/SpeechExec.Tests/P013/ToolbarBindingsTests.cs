@@ -15,7 +15,7 @@ namespace SpeechExec.Tests.P013
             var groups = new ToolbarXml().Parse(AppSpecificResources.DefaultToolbarXml);
             var items = groups.SelectMany(g => g.Value).ToList();
             Assert.Equal(4, groups.Count);
-            Assert.Equal(35, items.Count);
+            Assert.Equal(38, items.Count);
 
             foreach (FunctionalityDescriptor item in items)
             {
