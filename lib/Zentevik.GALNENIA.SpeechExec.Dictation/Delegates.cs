@@ -1,3 +1,5 @@
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
+
 namespace Zentevik.GALNENIA.SpeechExec.Dictation
 {
     public delegate void StateDelegate(enAudioState state);
@@ -7,4 +9,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
     public delegate void UIControlDelegate(enUIControlEvent eventType);
 
     public delegate void DeviceControlDelegate(enAudioControlDeviceEvent controlDeviceEvent, enAudioControlDevice controlSource);
+
+    public delegate void HotkeyDelegate(HotkeyItem hotkey);
 }

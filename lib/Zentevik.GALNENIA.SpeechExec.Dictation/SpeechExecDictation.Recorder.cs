@@ -8,6 +8,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using SpExec.Recorder.Resources.Properties;
 using SpExec.Recorder.Types.Audio;
 using Zentevik.GALNENIA.SpeechExec.Common.Interfaces;
@@ -55,6 +57,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
         public event UIControlDelegate UIControlEvent;
         public event DeviceControlDelegate DeviceControlEvent;
         public event BarcodeScanEventHandler BarcodeScannedEvent;
+        /// <summary>One of the user's hotkeys was pressed in the recorder window: the host runs its function.</summary>
+        public event HotkeyDelegate HotkeyEvent;
         /// <summary>A session end reached the recorder window; a handler may refuse it.</summary>
         public event System.ComponentModel.CancelEventHandler SystemShutdownInitiated;
 
@@ -329,6 +333,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Dictation
         {
             m_hotkeys = hotkeys ?? new HotkeyItem[0];
             m_recorder.UpdateLayout();
+        }
+
+        /// <summary>Raises <see cref="HotkeyEvent"/> for the user's hotkey of the key; false when the key is none of them.</summary>
+        internal bool AnswerHotkey(Keys keyData)
+        {
+            HotkeyItem hotkey = m_hotkeys.FirstOrDefault(h => h.KeyData != Keys.None && h.KeyData == keyData);
+            if (hotkey == null)
+                return false;
+            HotkeyEvent?.Invoke(hotkey);
+            return true;
         }
 
         private void Set(object item, bool value)

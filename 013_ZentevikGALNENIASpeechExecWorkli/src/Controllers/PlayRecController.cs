@@ -13,6 +13,7 @@ using Zentevik.GALNENIA.SpeechExec.DPM;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Workflow;
@@ -1219,6 +1220,7 @@ public sealed class PlayRecController
 
         // register for barcode scanned event from the host controller
         m_dict.BarcodeScannedEvent += new BarcodeScanEventHandler(this.onNewBarcodeScannedEvent);
+        m_dict.HotkeyEvent += new HotkeyDelegate(FunctionalityController.executeRecorderHotkey);
     }
 
     private void unregisterEventHandlers()
@@ -1271,6 +1273,7 @@ public sealed class PlayRecController
         catch
         {
         }
+        m_dict.HotkeyEvent -= new HotkeyDelegate(FunctionalityController.executeRecorderHotkey);
     } //unregisterEventHandlers
 
     private void deinitInstance()

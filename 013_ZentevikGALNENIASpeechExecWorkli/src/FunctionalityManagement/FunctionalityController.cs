@@ -22,6 +22,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
 		static private Dictionary<string, DelVoidFunctionality> m_hshUIDepFuncHandlers = new Dictionary<string, DelVoidFunctionality>();
 
+		/// <summary>The recorder's functions that the user's hotkeys (HotkeyItem) run while the recorder is open.</summary>
+		static private readonly Dictionary<enHotkeyableFunctionIDs, DelVoidFunctionality> m_hshRecorderHotkeyHandlers = new Dictionary<enHotkeyableFunctionIDs, DelVoidFunctionality>
+		{
+			{ enHotkeyableFunctionIDs.ePlay, FunctionalityHandlers.prPlay },
+			{ enHotkeyableFunctionIDs.eStop, FunctionalityHandlers.prStop },
+			{ enHotkeyableFunctionIDs.eStartOrPause, FunctionalityHandlers.prRecStopDictToggle },
+			{ enHotkeyableFunctionIDs.eBeginOfFile, FunctionalityHandlers.prGoToBeginningOfDict },
+			{ enHotkeyableFunctionIDs.eEndOfFile, FunctionalityHandlers.prGoToEndOfDict },
+			{ enHotkeyableFunctionIDs.eSkipBackward, FunctionalityHandlers.prRew },
+			{ enHotkeyableFunctionIDs.eSkipForward, FunctionalityHandlers.prFFWD },
+		};
+
 		//modified for refresh button clicking
 		static private MethodInfo m_HideTooltipMethod = null;
 		// lock for refreh execution check
@@ -246,6 +258,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 		    appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_SEND_EMAIL, false, FunctionalityHandlers.manualEMailDictationIfPossible);
 		}//registerRoleDependentFunctionalities
 		#endregion *registering role dependent functionalities*
+
+		/// <summary>Runs the recorder function of the user's hotkey that was pressed in the open recorder.</summary>
+		internal static void executeRecorderHotkey(HotkeyItem hotkey)
+		{
+			Trace.LogEnter("FunctionalityController", "executeRecorderHotkey", "{0}", hotkey.Function.FuncID);
+
+			DelVoidFunctionality handler;
+			if (m_hshRecorderHotkeyHandlers.TryGetValue(hotkey.Function.FuncID, out handler))
+			{
+				handler();
+			}
+		}//executeRecorderHotkey
 
 		internal static void UpdateToolbarItemEnableState(FunctionalityID functionalityId, bool isEnabled)
 		{

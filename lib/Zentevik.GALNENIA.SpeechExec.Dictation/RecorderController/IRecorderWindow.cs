@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Windows.Forms;
 using SpExec.Recorder.UI.Wpf.Mvvm;
 using Zentevik.GALNENIA.SpeechExec.Common.Interfaces;
 using Zentevik.GALNENIA.SpeechExec.Dictation;
@@ -13,6 +14,9 @@ namespace Zentevik.GALNENIA.SpeechExec.RecorderController
 
         /// <summary>The session ends while the window is open; a handler may refuse it.</summary>
         event CancelEventHandler SystemShutdownInitiated;
+
+        /// <summary>A key was pressed in the window; a handler that answers it (one of the user's hotkeys) marks it handled.</summary>
+        event KeyEventHandler KeyDown;
 
         /// <summary>Shows the window over the recorder's view model and the dictation's layout until it is closed.</summary>
         void ShowDialog(AudioManagerVM audioVM, SpeechExecDictation dictation, BarcodeScanArgs barcodeScanArgs);

@@ -60,6 +60,7 @@ namespace Zentevik.GALNENIA.SpeechExec.RecorderController
             IRecorderWindow window = CreateWindow();
             window.BarcodeScanned += OnBarcodeScanned;
             window.SystemShutdownInitiated += OnSystemShutdownInitiated;
+            window.KeyDown += OnKeyDown;
             _window = window;
             try
             {
@@ -69,6 +70,7 @@ namespace Zentevik.GALNENIA.SpeechExec.RecorderController
             {
                 window.BarcodeScanned -= OnBarcodeScanned;
                 window.SystemShutdownInitiated -= OnSystemShutdownInitiated;
+                window.KeyDown -= OnKeyDown;
                 if (_window == window)
                     _window = null;
             }
@@ -124,6 +126,11 @@ namespace Zentevik.GALNENIA.SpeechExec.RecorderController
         private void OnBarcodeScanned(BarcodeScanArgs args)
         {
             _dictation.RaiseBarcodeScanned(args);
+        }
+
+        private void OnKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        {
+            e.Handled = _dictation.AnswerHotkey(e.KeyData);
         }
 
         private void OnSystemShutdownInitiated(object sender, CancelEventArgs e)

@@ -1,4 +1,6 @@
 using System.ComponentModel;
+using System.Windows.Input;
+using Keys = System.Windows.Forms.Keys;
 using SpExec.Recorder.Types.UI;
 using SpExec.Recorder.UI;
 using SpExec.Recorder.UI.Wpf.Controls;
@@ -17,12 +19,14 @@ namespace Zentevik.GALNENIA.SpeechExec.RecorderController
 
         public event BarcodeScanEventHandler BarcodeScanned;
         public event CancelEventHandler SystemShutdownInitiated;
+        public event System.Windows.Forms.KeyEventHandler KeyDown;
 
         public void ShowDialog(AudioManagerVM audioVM, SpeechExecDictation dictation, BarcodeScanArgs barcodeScanArgs)
         {
             _window = new WndRecorder();
             _window.BarcodeScanned += args => BarcodeScanned?.Invoke(args);
             _window.SystemShutdownInitiated += (sender, e) => SystemShutdownInitiated?.Invoke(sender, e);
+            _window.PreviewKeyDown += OnPreviewKeyDown;
             _layout = new LayoutVM(audioVM, _window);
             _window.DataContext = new RecorderVM(audioVM, _layout);
             UpdateLayout(dictation);
@@ -65,6 +69,18 @@ namespace Zentevik.GALNENIA.SpeechExec.RecorderController
             RecorderControl recorderControl = _window.FindRecorderControl();
             recorderControl.DictationPropertyPanel = dictation.DictationPropertiesPanelControl;
             recorderControl.ExtendedCustomControl = dictation.ExtendedCustomControl;
+        }
+
+        /// <summary>Hands the key with its modifiers on as the keys of WinForms, in which the user's hotkeys are stored.</summary>
+        private void OnPreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            Keys keys = (Keys)KeyInterop.VirtualKeyFromKey(e.Key == Key.System ? e.SystemKey : e.Key);
+            if ((Keyboard.Modifiers & ModifierKeys.Control) != 0) keys |= Keys.Control;
+            if ((Keyboard.Modifiers & ModifierKeys.Alt) != 0) keys |= Keys.Alt;
+            if ((Keyboard.Modifiers & ModifierKeys.Shift) != 0) keys |= Keys.Shift;
+            var args = new System.Windows.Forms.KeyEventArgs(keys);
+            KeyDown?.Invoke(this, args);
+            e.Handled = args.Handled;
         }
 
         public void Close()

@@ -3,6 +3,7 @@ using System.IO;
 using System.ComponentModel;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using System.Windows.Forms;
 using SpeechMikeDevices;
 using SpExec.Functionality.Main;
 using SpExec.Recorder.Types.Audio;
@@ -10,9 +11,11 @@ using SpExec.Recorder.UI.Wpf.Mvvm;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Common.Interfaces;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Dictation;
 using Zentevik.GALNENIA.SpeechExec.RecorderController;
@@ -233,8 +236,44 @@ namespace SpeechExec.Tests.P013
             Assert.Equal(enDictationState.DictationSuspended, Properties(dictation).State);
         }
 
+        [Fact]
+        public void TheUsersHotkeys_PlayAndStopTheDictationInTheOpenRecorder()
+        {
+            string dictation = DictationInAFolder(600, out _);
+            var play = new HotkeyItem(new HotkeyableFunctionID(enHotkeyableFunctionIDs.ePlay)) { ScanCode = (int)Keys.F9, Ctrl = true };
+            var stop = new HotkeyItem(new HotkeyableFunctionID(enHotkeyableFunctionIDs.eStop)) { ScanCode = (int)Keys.F10 };
+            Action<HotkeyItem[]> setHotkeys = hotkeys => m_worklist.Run(() =>
+            {
+                UserSettController.I.SettingsObject.setAllHotkeyItems(hotkeys, true, UserSettController.I.SettingsObject.RoleID);
+                return 0;
+            });
+            setHotkeys(new[] { play, stop });
+            try
+            {
+                CommandOnSelected(dictation, Click(MainFunctionality.TranscribeDictation), vm =>
+                {
+                    Assert.False(ScriptedWindow.Open.Press(Keys.F9));
+                    Assert.Equal(AudioState.Stop, vm.State);
+                    Assert.True(ScriptedWindow.Open.Press(Keys.Control | Keys.F9));
+                    Assert.Equal(AudioState.Playback, vm.State);
+                    Thread.Sleep(150);
+                    Assert.True(ScriptedWindow.Open.Press(Keys.F10));
+                    Assert.Equal(AudioState.Stop, vm.State);
+                    Assert.InRange(vm.SoundPosition, 100, 600);
+                    vm.CloseCommand.Execute(null);
+                });
+            }
+            finally
+            {
+                setHotkeys(new HotkeyItem[0]);
+            }
+        }
+
         private sealed class ScriptedWindow : IRecorderWindow
         {
+            /// <summary>The window while it is open.</summary>
+            internal static ScriptedWindow Open;
+
             private readonly Action<AudioManagerVM> m_user;
             private bool m_closed;
 
@@ -245,12 +284,23 @@ namespace SpeechExec.Tests.P013
 
             public event BarcodeScanEventHandler BarcodeScanned;
             public event CancelEventHandler SystemShutdownInitiated;
+            public event KeyEventHandler KeyDown;
+
+            /// <summary>The user presses the key in the window; true when the window's host answered it.</summary>
+            internal bool Press(Keys keys)
+            {
+                var args = new KeyEventArgs(keys);
+                KeyDown?.Invoke(this, args);
+                return args.Handled;
+            }
 
             public void ShowDialog(AudioManagerVM audioVM, SpeechExecDictation dictation, BarcodeScanArgs barcodeScanArgs)
             {
                 Assert.True(dictation.Visible);
                 audioVM.ActivateDeviceControl();
+                Open = this;
                 m_user(audioVM);
+                Open = null;
                 Assert.True(m_closed);
             }
 

@@ -34,19 +34,25 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems
         /// <summary>The code of the device button the item is assigned to.</summary>
         public int DeviceButtonCode { get; set; }
 
-        /// <summary>The key as shown in menus, e.g. "Ctrl+Shift+F5"; empty when no key is assigned.</summary>
-        public string ShortcutString
+        /// <summary>The key with its modifiers; <see cref="Keys.None"/> when no key is assigned.</summary>
+        public Keys KeyData
         {
             get
             {
                 if (ScanCode == 0)
-                    return "";
+                    return Keys.None;
                 Keys keys = (Keys)ScanCode;
                 if (Ctrl) keys |= Keys.Control;
                 if (Alt) keys |= Keys.Alt;
                 if (Shift) keys |= Keys.Shift;
-                return new KeysConverter().ConvertToInvariantString(keys);
+                return keys;
             }
+        }
+
+        /// <summary>The key as shown in menus, e.g. "Ctrl+Shift+F5"; empty when no key is assigned.</summary>
+        public string ShortcutString
+        {
+            get { return ScanCode == 0 ? "" : new KeysConverter().ConvertToInvariantString(KeyData); }
         }
     }
 }
