@@ -70,6 +70,8 @@ public sealed class PlayRecController
 
     private string? m_selectedOutputFolderPath = null;
 
+    private SpExec.Recorder.Extended.UI.Wpf.ViewModels.SequencedRecordingVM? m_sequencedRecordingVM;
+
     private DictationPropertiesVM? _dictPropsVM;
     private bool _dialogCanceled;
     private string[]? _requestedProperties;
@@ -630,7 +632,27 @@ public sealed class PlayRecController
     internal void prStartNewSequence()
     {
         Trace.LogEnter("PlayRecController", "prStartNewSequence");
-        ((m_dict.ExtendedCustomControl as System.Windows.FrameworkElement)?.DataContext as SpExec.Recorder.Extended.UI.Wpf.ViewModels.SequencedRecordingVM)?.StartNewSequenceCommand.ExecuteIfEnabled();
+        if (IsFileOpenAndVisibleInRecorder)
+        {
+            m_sequencedRecordingVM?.StartNewSequenceCommand.ExecuteIfEnabled();
+        }
+    }
+
+    /// <summary>Ends the sequence recorded so far: the recording stops and the dictation is saved.</summary>
+    internal void finishSequence()
+    {
+        Trace.LogEnter("PlayRecController", "finishSequence");
+        m_dict.Stop();
+        saveInner();
+    }
+
+    /// <summary>Saves the sequence recorded so far and records on in the new, empty dictation file (the next sequence).</summary>
+    internal void recordNextSequence(string sDictFileName)
+    {
+        Trace.LogEnter("PlayRecController", "recordNextSequence", "{0}", new object[] { sDictFileName });
+        finishSequence();
+        m_dict.New(sDictFileName, "");
+        m_dict.Record();
     }
     #endregion
 
@@ -705,6 +727,7 @@ public sealed class PlayRecController
         setUserLabels(playRecStartInfo.DictationFileSpec);
 
         // the sequenced recording panel (028), when the caller opens one, sits in the recorder window
+        m_sequencedRecordingVM = playRecStartInfo.SequencedRecordingVM;
         m_dict.ExtendedCustomControl = playRecStartInfo.SequencedRecorderControl;
         m_dict.SequencedRecording = playRecStartInfo.SequencedRecorderControl != null;
 

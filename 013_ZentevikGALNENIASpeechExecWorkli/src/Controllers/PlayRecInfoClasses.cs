@@ -20,6 +20,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         internal string OriginalDictationFileSpec = string.Empty;
 
         internal object SequencedRecorderControl; // a WPF UserControl, kept as object so that the class loads where WPF does not
+        internal SpExec.Recorder.Extended.UI.Wpf.ViewModels.SequencedRecordingVM SequencedRecordingVM; // the view model of that panel
         internal bool CreateSequencesAutomatically; // create filename templat when recording new dcitation
 
         internal BarcodeScanArgs BarcodeScanArgs; // for new Barcode file name generation

@@ -312,23 +312,33 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
         }
 
         /// <summary>
-        /// Creates a new dictation (numbered by the file counter, in the recording format of the settings) in the
-        /// author's suspended folder and records it in the recorder.
+        /// Creates a new dictation and records it in the recorder; with the setting to start the next dictation
+        /// automatically, the recording goes on in sequences (SequencedRecorder).
         /// </summary>
         internal static void createNewDictation() {
             Trace.LogEnter("FunctionalityHandlers", "createNewDictation");
             try {
-                WAVEFORMATEX format = UserSettController.QuickAccess.NewDict_WAVAudioFormatBinary.WaveFormatEX;
-                string dictFileSpec = Path.Combine(UserSettController.QuickAccess.AUTH_SUSPENDED_FOLDER_PATH,
-                    WorkflowManager.generatePaddedCounterString(UserSettController.I.getIntItem(SettingIDs.NewDict_FileCounterValue).IntValue)
-                    + "." + AudioFormatHelper.getFileExtensionByAudioFormat(format).ToLower());
-                UserSettController.I.increaseFileCounter();
-                PlayRecController.I.createNewDictationFile(dictFileSpec, format, "");
+                string dictFileSpec = newDictationFileSpec();
+                PlayRecController.I.createNewDictationFile(dictFileSpec, UserSettController.QuickAccess.NewDict_WAVAudioFormatBinary.WaveFormatEX, "");
                 DictContWrapper.DictFileMan.CreateXMLFile(dictFileSpec);
-                recordOrTranscribeDictation(dictFileSpec, true, enNewDictRecordingState.RECORD);
+                recordOrTranscribeDictation(dictFileSpec, true, enNewDictRecordingState.RECORD,
+                    UserSettController.QuickAccess.Dict_AutoStartNextDictation ? new SequencedRecorder(dictFileSpec) : null);
             } catch (Exception ex) {
                 ErrorHelper.ShowErrorMessage(ex);
             }
+        }
+
+        /// <summary>
+        /// The file of the next new dictation: numbered by the file counter (which goes on by one), in the recording format
+        /// of the settings, in the author's suspended folder.
+        /// </summary>
+        internal static string newDictationFileSpec() {
+            WAVEFORMATEX format = UserSettController.QuickAccess.NewDict_WAVAudioFormatBinary.WaveFormatEX;
+            string dictFileSpec = Path.Combine(UserSettController.QuickAccess.AUTH_SUSPENDED_FOLDER_PATH,
+                WorkflowManager.generatePaddedCounterString(UserSettController.I.getIntItem(SettingIDs.NewDict_FileCounterValue).IntValue)
+                + "." + AudioFormatHelper.getFileExtensionByAudioFormat(format).ToLower());
+            UserSettController.I.increaseFileCounter();
+            return dictFileSpec;
         }
 
         /// <summary>Records on in the selected dictation (the author continues it).</summary>
@@ -358,12 +368,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
         /// Opens the dictation in the recorder (recording) or the player window (transcribing). While the window is open the
         /// dictation is in progress; finish and suspend in the window give it their state, cancel gives it back the state it had.
         /// </summary>
-        internal static PlayRecResult recordOrTranscribeDictation(string dictFileSpec, bool recording, enNewDictRecordingState recordingState) {
+        internal static PlayRecResult recordOrTranscribeDictation(string dictFileSpec, bool recording, enNewDictRecordingState recordingState,
+            SequencedRecorder sequence = null) {
             Trace.LogEnter("FunctionalityHandlers", "recordOrTranscribeDictation", "{0}, {1}", dictFileSpec, recording);
             enDictationState closingState = WorkflowManager.setDictationState(dictFileSpec,
                 recording ? enDictationState.DictationInProgress : enDictationState.TranscriptionInProgress, false,
                 UserSettController.QuickAccess.Rules_ActiveAuthorProfileName, false).OldDictationState;
-            PlayRecCancelEventHandler onFinish = e => closingState = recording ? enDictationState.DictationFinished : enDictationState.TranscriptionFinished;
+            PlayRecCancelEventHandler onFinish = e => {
+                closingState = recording ? enDictationState.DictationFinished : enDictationState.TranscriptionFinished;
+                if (sequence != null)
+                    PlayRecController.I.finishSequence();
+            };
             PlayRecCancelEventHandler onSuspend = e => closingState = recording ? enDictationState.DictationSuspended : enDictationState.TranscriptionSuspended;
 
             PlayRecStartingInfo pInfo = new PlayRecStartingInfo();
@@ -372,6 +387,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
             pInfo.SpecialInstructionFileSpec = new WorkflowManager.DictFiles(dictFileSpec).OrigSpecInstrFileSpec;
             pInfo.NewDictationRecordingState = recordingState;
             pInfo.WLWindowVisibleBeforeRecStart = !WorklistMainClass.I.NormalMainForm.Minimized;
+            if (sequence != null) {
+                pInfo.SequencedRecordingVM = sequence.ViewModel;
+                pInfo.SequencedRecorderControl = SequencedRecorder.CreatePanel(sequence.ViewModel);
+            }
 
             PlayRecResult result;
             PlayRecController.I.FinishClicked += onFinish;
@@ -382,10 +401,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
             } finally {
                 PlayRecController.I.FinishClicked -= onFinish;
                 PlayRecController.I.SuspendClicked -= onSuspend;
+                sequence?.ViewModel.Deinitialize();
             }
-            WorkflowManager.setDictationState(dictFileSpec, closingState, false, null, false);
-            WorkflowManager.updateXMLFromSoundFile(pInfo.DictationProperty.XMLFileName, dictFileSpec, false, result);
+            closeRecordedDictation(sequence?.DictFileSpec ?? dictFileSpec, closingState, result);
             return result;
+        }
+
+        /// <summary>Gives the dictation that the recorder closed its state and the length of its sound.</summary>
+        internal static void closeRecordedDictation(string dictFileSpec, enDictationState state, PlayRecResult result) {
+            Trace.LogEnter("FunctionalityHandlers", "closeRecordedDictation", "{0}, {1}", dictFileSpec, state);
+            WorkflowManager.setDictationState(dictFileSpec, state, false, null, false);
+            WorkflowManager.updateXMLFromSoundFile(DictContWrapper.getDictationPropertyObject(dictFileSpec).XMLFileName, dictFileSpec, false, result);
         }
 
         private static void ConvertM4aToWavIfNecessary(string dictFileSpec, ref string m4aGuidTempFolder, ref string m4aWavXmlSpec, PlayRecStartingInfo pInfo)

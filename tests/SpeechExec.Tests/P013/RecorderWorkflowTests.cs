@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using SpeechMikeDevices;
 using SpExec.Functionality.Main;
+using SpExec.Recorder.Extended.UI.Wpf.ViewModels;
 using SpExec.Recorder.Types.Audio;
 using SpExec.Recorder.UI.Wpf.Mvvm;
 using Xunit;
@@ -125,6 +126,17 @@ namespace SpeechExec.Tests.P013
             });
             length = shown;
             return dictation;
+        }
+
+        /// <summary>Time passes in the open window: its thread handles what arrives meanwhile (the sound card's ticks).</summary>
+        private static void Pump(int milliseconds)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
         }
 
         private static IDictationProperty Properties(string dictation)
@@ -269,6 +281,50 @@ namespace SpeechExec.Tests.P013
             }
         }
 
+        [Fact]
+        public void ANewSequence_FinishesTheDictationRecordedSoFar_AndRecordsOnInTheNextNewDictation()
+        {
+            Func<SequencedRecordingVM, object> createPanel = SequencedRecorder.CreatePanel;
+            SequencedRecorder.CreatePanel = viewModel => viewModel;
+            Action<bool> sequenced = on => m_worklist.Run(() =>
+            {
+                UserSettController.I.setBoolItemValue(SettingIDs.Dict_AutoStartNextDictation, on);
+                return 0;
+            });
+            sequenced(true);
+            string first = null, second = null;
+            try
+            {
+                Command(Click(MainFunctionality.CreateNewDigitalDictation), vm =>
+                {
+                    var panel = (SequencedRecordingVM)ScriptedWindow.Open.Dictation.ExtendedCustomControl;
+                    first = PlayRecController.I.OpenedFileName;
+                    Assert.False(vm.SuspendCommand.CanExecute(null));
+                    Pump(5200);
+                    Assert.True(panel.StartNewSequenceCommand.CanExecute(null));
+                    panel.StartNewSequenceCommand.Execute(null);
+                    second = PlayRecController.I.OpenedFileName;
+                    Assert.Equal(AudioState.Record, vm.State);
+                    Assert.Equal(1, panel.NumberOfSequences);
+                    Pump(300);
+                    vm.FinishCommand.Execute(null);
+                });
+            }
+            finally
+            {
+                sequenced(false);
+                SequencedRecorder.CreatePanel = createPanel;
+            }
+            Assert.NotEqual(first, second);
+            Assert.Equal(enDictationState.DictationFinished, Properties(first).State);
+            Assert.Equal(enDictationState.DictationFinished, Properties(second).State);
+            var sound = new AudioManager();
+            sound.Open(first);
+            Assert.InRange(sound.SoundLength, 5000, 8000);
+            sound.Open(second);
+            Assert.InRange(sound.SoundLength, 250, 3000);
+        }
+
         private sealed class ScriptedWindow : IRecorderWindow
         {
             /// <summary>The window while it is open.</summary>
@@ -294,9 +350,13 @@ namespace SpeechExec.Tests.P013
                 return args.Handled;
             }
 
+            /// <summary>The dictation component whose window this is.</summary>
+            internal SpeechExecDictation Dictation { get; private set; }
+
             public void ShowDialog(AudioManagerVM audioVM, SpeechExecDictation dictation, BarcodeScanArgs barcodeScanArgs)
             {
                 Assert.True(dictation.Visible);
+                Dictation = dictation;
                 audioVM.ActivateDeviceControl();
                 Open = this;
                 m_user(audioVM);
