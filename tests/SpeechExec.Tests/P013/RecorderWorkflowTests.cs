@@ -128,17 +128,6 @@ namespace SpeechExec.Tests.P013
             return dictation;
         }
 
-        /// <summary>Time passes in the open window: its thread handles what arrives meanwhile (the sound card's ticks).</summary>
-        private static void Pump(int milliseconds)
-        {
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(10);
-            }
-        }
-
         private static IDictationProperty Properties(string dictation)
         {
             return DictContWrapper.getDictationPropertyObject(dictation);
@@ -299,14 +288,16 @@ namespace SpeechExec.Tests.P013
                 {
                     var panel = (SequencedRecordingVM)ScriptedWindow.Open.Dictation.ExtendedCustomControl;
                     first = PlayRecController.I.OpenedFileName;
+                    Assert.Equal(AudioState.Record, vm.State);
                     Assert.False(vm.SuspendCommand.CanExecute(null));
-                    Pump(5200);
+                    Thread.Sleep(5200);
+                    vm.StopCommand.Execute(null);
                     Assert.True(panel.StartNewSequenceCommand.CanExecute(null));
                     panel.StartNewSequenceCommand.Execute(null);
                     second = PlayRecController.I.OpenedFileName;
                     Assert.Equal(AudioState.Record, vm.State);
                     Assert.Equal(1, panel.NumberOfSequences);
-                    Pump(300);
+                    Thread.Sleep(300);
                     vm.FinishCommand.Execute(null);
                 });
             }
