@@ -3,26 +3,32 @@ using System.IO;
 using System.ComponentModel;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using System.Windows.Forms;
 using SpeechMikeDevices;
+using SpExec.Functionality.Main;
+using SpExec.Recorder.Extended.UI.Wpf.ViewModels;
 using SpExec.Recorder.Types.Audio;
 using SpExec.Recorder.UI.Wpf.Mvvm;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Common.Interfaces;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Dictation;
 using Zentevik.GALNENIA.SpeechExec.RecorderController;
 using Zentevik.GALNENIA.SpeechExec.Shared;
+using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 
 namespace SpeechExec.Tests.P013
 {
     /// <summary>
-    /// The started Worklist's own new, continue and transcribe commands open the recorder through PlayRecController and
+    /// The started Worklist's own new, continue and transcribe tools of its main toolbar open the recorder through PlayRecController and
     /// the recorder controller; a window stand-in clicks what a user would. New dictations go to the author's suspended folder.
     /// </summary>
     [Collection("Lib user folders")]
@@ -39,6 +45,17 @@ namespace SpeechExec.Tests.P013
         public void Dispose()
         {
             RecorderWindowController.CreateWindow = m_window;
+        }
+
+        /// <summary>The user's click on the tool of the main toolbar: its command runs only when the Worklist enabled it.</summary>
+        private static Action Click(MainFunctionality tool)
+        {
+            return () =>
+            {
+                var command = WorklistMainClass.I.MainToolbarVM[tool].CommandTool.Command;
+                Assert.True(command.CanExecute(null), tool + " is not enabled");
+                command.Execute(null);
+            };
         }
 
         /// <summary>Runs the Worklist's command; in the recorder it opens, the window's user does what the action says.</summary>
@@ -97,7 +114,7 @@ namespace SpeechExec.Tests.P013
         {
             string dictation = null;
             int shown = 0;
-            Command(FunctionalityHandlers.createNewDictation, vm =>
+            Command(Click(MainFunctionality.CreateNewDigitalDictation), vm =>
             {
                 Assert.Equal(AudioState.Record, vm.State);
                 Assert.False(vm.RecordIndexMarkerCommand.CanExecute(null));
@@ -133,7 +150,7 @@ namespace SpeechExec.Tests.P013
         {
             string dictation = DictationInAFolder(600, out int length);
             int stopped = 0;
-            CommandOnSelected(dictation, FunctionalityHandlers.transcribeSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.TranscribeDictation), vm =>
             {
                 Assert.Equal(AudioState.Stop, vm.State);
                 Assert.Equal(length, vm.SoundLength);
@@ -154,7 +171,7 @@ namespace SpeechExec.Tests.P013
         public void AnIndexMarkSetWhileContinuingTheSelectedDictation_IsSavedWithIt_AndFinishingReachesTheWorklist()
         {
             string dictation = DictationInAFolder(300, out _);
-            CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.Continue), vm =>
             {
                 // Standard Play is stored in blocks of 24 ms
                 vm.SoundPosition = 96;
@@ -172,7 +189,7 @@ namespace SpeechExec.Tests.P013
         public void ASpokenInstructionRecordedWhileContinuing_IsThereWhenTheDictationIsOpenedToTranscribe()
         {
             string dictation = DictationInAFolder(300, out _);
-            CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.Continue), vm =>
             {
                 vm.SoundPosition = 192;
                 vm.RecordSpokenInstructionCommand.Execute(null);
@@ -183,7 +200,7 @@ namespace SpeechExec.Tests.P013
                 Assert.True(vm.HasSpokenInstruction);
                 vm.SuspendCommand.Execute(null);
             });
-            CommandOnSelected(dictation, FunctionalityHandlers.transcribeSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.TranscribeDictation), vm =>
             {
                 Assert.True(vm.HasSpokenInstruction);
                 Assert.Equal(192, vm.SpokenInstructions[0].Start);
@@ -203,7 +220,7 @@ namespace SpeechExec.Tests.P013
             PlayRecController.I.HotkeyableDeviceButtonReleased += onPressed;
             try
             {
-                CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+                CommandOnSelected(dictation, Click(MainFunctionality.Continue), vm =>
                 {
                     Assert.Equal(enDictationState.DictationInProgress, Properties(dictation).State);
                     pedals.PressPedal(3);
@@ -220,8 +237,90 @@ namespace SpeechExec.Tests.P013
             Assert.Equal(enDictationState.DictationSuspended, Properties(dictation).State);
         }
 
+        [Fact]
+        public void TheUsersHotkeys_PlayAndStopTheDictationInTheOpenRecorder()
+        {
+            string dictation = DictationInAFolder(600, out _);
+            var play = new HotkeyItem(new HotkeyableFunctionID(enHotkeyableFunctionIDs.ePlay)) { ScanCode = (int)Keys.F9, Ctrl = true };
+            var stop = new HotkeyItem(new HotkeyableFunctionID(enHotkeyableFunctionIDs.eStop)) { ScanCode = (int)Keys.F10 };
+            Action<HotkeyItem[]> setHotkeys = hotkeys => m_worklist.Run(() =>
+            {
+                UserSettController.I.SettingsObject.setAllHotkeyItems(hotkeys, true, UserSettController.I.SettingsObject.RoleID);
+                return 0;
+            });
+            setHotkeys(new[] { play, stop });
+            try
+            {
+                CommandOnSelected(dictation, Click(MainFunctionality.TranscribeDictation), vm =>
+                {
+                    Assert.False(ScriptedWindow.Open.Press(Keys.F9));
+                    Assert.Equal(AudioState.Stop, vm.State);
+                    Assert.True(ScriptedWindow.Open.Press(Keys.Control | Keys.F9));
+                    Assert.Equal(AudioState.Playback, vm.State);
+                    Thread.Sleep(150);
+                    Assert.True(ScriptedWindow.Open.Press(Keys.F10));
+                    Assert.Equal(AudioState.Stop, vm.State);
+                    Assert.InRange(vm.SoundPosition, 100, 600);
+                    vm.CloseCommand.Execute(null);
+                });
+            }
+            finally
+            {
+                setHotkeys(new HotkeyItem[0]);
+            }
+        }
+
+        [Fact]
+        public void ANewSequence_FinishesTheDictationRecordedSoFar_AndRecordsOnInTheNextNewDictation()
+        {
+            Func<SequencedRecordingVM, object> createPanel = SequencedRecorder.CreatePanel;
+            SequencedRecorder.CreatePanel = viewModel => viewModel;
+            Action<bool> sequenced = on => m_worklist.Run(() =>
+            {
+                UserSettController.I.setBoolItemValue(SettingIDs.Dict_AutoStartNextDictation, on);
+                return 0;
+            });
+            sequenced(true);
+            string first = null, second = null;
+            try
+            {
+                Command(Click(MainFunctionality.CreateNewDigitalDictation), vm =>
+                {
+                    var panel = (SequencedRecordingVM)ScriptedWindow.Open.Dictation.ExtendedCustomControl;
+                    first = PlayRecController.I.OpenedFileName;
+                    Assert.Equal(AudioState.Record, vm.State);
+                    Assert.False(vm.SuspendCommand.CanExecute(null));
+                    Thread.Sleep(5200);
+                    vm.StopCommand.Execute(null);
+                    Assert.True(panel.StartNewSequenceCommand.CanExecute(null));
+                    panel.StartNewSequenceCommand.Execute(null);
+                    second = PlayRecController.I.OpenedFileName;
+                    Assert.Equal(AudioState.Record, vm.State);
+                    Assert.Equal(1, panel.NumberOfSequences);
+                    Thread.Sleep(300);
+                    vm.FinishCommand.Execute(null);
+                });
+            }
+            finally
+            {
+                sequenced(false);
+                SequencedRecorder.CreatePanel = createPanel;
+            }
+            Assert.NotEqual(first, second);
+            Assert.Equal(enDictationState.DictationFinished, Properties(first).State);
+            Assert.Equal(enDictationState.DictationFinished, Properties(second).State);
+            var sound = new AudioManager();
+            sound.Open(first);
+            Assert.InRange(sound.SoundLength, 5000, 8000);
+            sound.Open(second);
+            Assert.InRange(sound.SoundLength, 250, 3000);
+        }
+
         private sealed class ScriptedWindow : IRecorderWindow
         {
+            /// <summary>The window while it is open.</summary>
+            internal static ScriptedWindow Open;
+
             private readonly Action<AudioManagerVM> m_user;
             private bool m_closed;
 
@@ -232,12 +331,27 @@ namespace SpeechExec.Tests.P013
 
             public event BarcodeScanEventHandler BarcodeScanned;
             public event CancelEventHandler SystemShutdownInitiated;
+            public event KeyEventHandler KeyDown;
+
+            /// <summary>The user presses the key in the window; true when the window's host answered it.</summary>
+            internal bool Press(Keys keys)
+            {
+                var args = new KeyEventArgs(keys);
+                KeyDown?.Invoke(this, args);
+                return args.Handled;
+            }
+
+            /// <summary>The dictation component whose window this is.</summary>
+            internal SpeechExecDictation Dictation { get; private set; }
 
             public void ShowDialog(AudioManagerVM audioVM, SpeechExecDictation dictation, BarcodeScanArgs barcodeScanArgs)
             {
                 Assert.True(dictation.Visible);
+                Dictation = dictation;
                 audioVM.ActivateDeviceControl();
+                Open = this;
                 m_user(audioVM);
+                Open = null;
                 Assert.True(m_closed);
             }
 
