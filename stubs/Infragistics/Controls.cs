@@ -230,8 +230,10 @@ namespace Infragistics.Win.UltraWinEditors
         protected override void OnCreateControl() { base.OnCreateControl(); Misc.AppearancePainter.Apply(this, Appearance); }
     }
 
-    public class UltraCheckEditor : CheckBox, ISupportStyling
+    public class UltraCheckEditor : CheckBox, ISupportStyling, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public Appearance Appearance { get; set; } = new Appearance();
         public bool UseMnemonics { get => UseMnemonic; set => UseMnemonic = value; }
         public string StyleLibraryName { get; set; }

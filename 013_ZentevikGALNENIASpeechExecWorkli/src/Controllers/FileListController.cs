@@ -762,7 +762,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
                     if (isWebDriveFolder && Utilities.IsDictationEligibleForTSOrSpeechLiveSR(dictObj))
                     {
-                        if (dictRow.UPLOAD_STATE == UploadState.RemoteStateIsUnknown ||
+                        if (dictRow.UPLOAD_STATE == UploadState.NotInQueue ||
                             dictRow.UPLOAD_STATE == UploadState.NotUploadedAndExistsOnlyLocally)
                         {
                             WebDriveSettingsController webDriveSettings = Zentevik.GALNENIA.SpeechExec.Core.ObjectFactory.GetInstance<WebDriveSettingsController>();
@@ -787,7 +787,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         }
                     }
 
-                    if (dictRow.UPLOAD_STATE == UploadState.RemoteStateIsUnknown)
+                    if (dictRow.UPLOAD_STATE == UploadState.NotInQueue)
                     {
                         if (isRowEditable && (!Utilities.isAdaptationDictation(dictObj.State) && !isDictTranscriptionPending && !isDictationSentForSpeechLiveSR))
                         {

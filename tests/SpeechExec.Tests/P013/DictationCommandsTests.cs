@@ -1,14 +1,21 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
+using Infragistics.Win.UltraWinTree;
 using SpExec.Common.Profiles;
 using SpExec.Common.Profiles.Delivery;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.DictController;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
@@ -38,6 +45,91 @@ namespace SpeechExec.Tests.P013
                 found.PerformClick();
                 return modal.Seen;
             }
+        }
+
+        /// <summary>A finished dictation of the user's own (sound and properties) in the folder, selected in the list.</summary>
+        private string OwnDictation(string folderID)
+        {
+            string folder = UserSettController.I.getFolderItem(folderID).Path;
+            string dictation = Path.Combine(folder, "own" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".wav");
+            // written beside, then moved in: the folder watcher reads what appears
+            string written = Path.GetTempFileName();
+            var properties = new[] { "Author", Environment.UserName, "LastUserName", Environment.UserName, "State", "DictationFinished" };
+            File.WriteAllText(written, "<NewDataSet>" + string.Concat(Enumerable.Range(0, 3).Select(i => "<DictationProperties><PropertyIdentifier>"
+                + properties[2 * i] + "</PropertyIdentifier><PropertyValue>" + properties[2 * i + 1] + "</PropertyValue></DictationProperties>")) + "</NewDataSet>");
+            File.Move(written, Path.ChangeExtension(dictation, ".xml"));
+            File.WriteAllBytes(written, new byte[64]);
+            File.Move(written, dictation);
+            Assert.True(m_worklist.WaitFor(() => FolderTreeController.getNode(folderID).DictationList != null));
+            m_worklist.Run(() => FolderTreeController.getNode(folderID).Selected = true);
+            Assert.True(m_worklist.WaitFor(() => MainGridController.ActiveController is FileListController));
+            m_worklist.Run(() => { FunctionalityHandlers.refreshWithDSReload(); return 0; });
+            Assert.True(m_worklist.WaitFor(() => MainGridController.ActiveController is FileListController));
+            string selected = m_worklist.Run(() =>
+            {
+                var list = (FileListController)MainGridController.ActiveController;
+                list.SelectDictationRow(dictation);
+                return list.SelectedDictationFileSpec;
+            });
+            Assert.Equal(dictation, selected, ignoreCase: true);
+            return dictation;
+        }
+
+        /// <summary>Answers the folder dialog: the user picks the folder in its tree and presses OK.</summary>
+        private static Action<Form> PickFolder(string folderID)
+        {
+            return form =>
+            {
+                Assert.IsType<FrmFolderInputTree>(form);
+                string path = UserSettController.I.getFolderItem(folderID).Path;
+                var tree = form.Controls.Find("tree", true).OfType<WorklistTree>().Single();
+                PhysFolderNode node = Nodes(tree.Nodes).OfType<PhysFolderNode>().First(n => string.Equals(n.FolderPath, path, StringComparison.OrdinalIgnoreCase));
+                node.Selected = true;
+                ((Button)form.AcceptButton).PerformClick();
+            };
+        }
+
+        private static IEnumerable<UltraTreeNode> Nodes(TreeNodesCollection nodes)
+        {
+            foreach (UltraTreeNode node in nodes)
+            {
+                yield return node;
+                foreach (UltraTreeNode child in Nodes(node.Nodes))
+                    yield return child;
+            }
+        }
+
+        /// <summary>Copy and Move to folder: the folder dialog lists the user's folders; the one chosen is where the dictation goes.</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CopyOrMoveToFolder_AsksForTheFolder_AndCopiesThere(bool move)
+        {
+            string dictation = OwnDictation(StartedWorklist.DictationsFolderID);
+            var seen = m_worklist.Run(() => Click(MainToolbarInitHelper.MNU_EDIT_TOP, move ? FunctionalityID.MNU_EDIT_MOVE_TO_FOLDER : FunctionalityID.MNU_EDIT_COPY_TO_FOLDER,
+                PickFolder(StartedWorklist.OtherFolderID), progress => { }));
+            Assert.Equal("FrmFolderInputTree: " + (move ? WLStrings.FORM_TITLE_MOVE_TO_FOLDER : WLStrings.FORM_TITLE_COPY_TO_FOLDER), seen[0]);
+            Assert.Equal("FrmProgressWindow: " + (move ? WLStrings.PROGRESS_TITLE_MOVING : WLStrings.PROGRESS_TITLE_COPYING), seen[1]);
+        }
+
+        [Fact]
+        public void ChangeState_SetsTheStateTheUserChose()
+        {
+            string dictation = OwnDictation(StartedWorklist.DictationsFolderID);
+            enDictationState chosen = enDictationState.None;
+            var seen = m_worklist.Run(() => Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_CHANGE_STATE,
+                form =>
+                {
+                    RadioButton option = form.Controls.Find("panRadioButtons", true).Single().Controls.OfType<RadioButton>().First();
+                    chosen = ((DictationStateOption)option.Tag).State;
+                    option.PerformClick();
+                    // OK asks for confirmation in a window of its own: clicked once this answer has returned
+                    form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
+                },
+                confirm => confirm.DialogResult = DialogResult.OK));
+            Assert.StartsWith("FrmDictationStates: ", seen[0]);
+            Assert.Equal(2, seen.Count);
+            Assert.Equal(chosen, DictContWrapper.getDictationPropertyObject(dictation).State);
         }
 
         [Fact]
