@@ -56,13 +56,10 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             }
         }
 
-        /// <summary>The names (without folder) of the files that make up the dictation: its sound file and those of its companions that exist.</summary>
+        /// <summary>The names (without folder) of the files that make up the dictation and exist: its sound file and its companions.</summary>
         public void GetDictationFiles(ref string[] files, string dictFileSpec)
         {
-            files = new[] { dictFileSpec, GetXmlFileName(dictFileSpec), GetSpecialInstructionFile(dictFileSpec) }
-                .Where(f => f == dictFileSpec || File.Exists(f))
-                .Select(Path.GetFileName)
-                .ToArray();
+            files = CompanionFiles(dictFileSpec).Select(Path.GetFileName).ToArray();
         }
 
         /// <summary>The names of the files of a folder; with bFullPath their full paths.</summary>
