@@ -26,7 +26,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.UserSettings
             Clear();
             Add(new VariableItem(SE_LOCAL_DICT_ROOT, DirectoryHelper.addMissingBackslash(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SpeechExec"))));
             Add(new VariableItem(SE_CENTRAL_DICT_ROOT, DirectoryHelper.addMissingBackslash(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SpeechExec"))));
-            Add(new VariableItem(SE_LOCAL_TEMP, DirectoryHelper.addMissingBackslash(Path.GetTempPath())));
+            // the user's own temp folder: Windows keeps it below the user's local application data, where /tmp is shared by all users
+            Add(new VariableItem(SE_LOCAL_TEMP, DirectoryHelper.addMissingBackslash(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Temp"))));
         }
 
         /// <summary>Gives the default value to each placeholder that has none (e.g. after the Windows user changed).</summary>

@@ -55,7 +55,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
             return path + Path.DirectorySeparatorChar;
         }
 
-        /// <summary>Replaces the placeholders of <see cref="FolderVariables"/> and environment variables in a path.</summary>
+        /// <summary>Replaces the placeholders of <see cref="FolderVariables"/> and environment variables in a path; its separators become the platform's.</summary>
         public static string resolvePath(string path)
         {
             if (string.IsNullOrEmpty(path))
@@ -63,7 +63,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
             string result = path;
             foreach (VariableItem variable in FolderVariables ?? VariableList.CreateDefaults().ToArray())
                 result = result.Replace(variable.Name, variable.Value, StringComparison.OrdinalIgnoreCase);
-            return Environment.ExpandEnvironmentVariables(result);
+            return Environment.ExpandEnvironmentVariables(result).Replace('\\', Path.DirectorySeparatorChar);
         }
 
         private static string Replace(this string s, string oldValue, string newValue, StringComparison comparison)

@@ -57,8 +57,8 @@ namespace SpeechExec.Tests.Lib
                 Assert.True(DirectoryHelper.isPathAccessible(nested));
                 Assert.Null(DirectoryHelper.GetFirstNonExistingSubfolderPath(nested));
 
-                string resolved = DirectoryHelper.resolvePath("%SE_LOCAL_TEMP%SpeechExec");
-                Assert.Equal(Path.Combine(Path.GetTempPath(), "SpeechExec"), resolved);
+                string resolved = DirectoryHelper.resolvePath("%SE_LOCAL_TEMP%SpeechExec\\a_Temp\\");
+                Assert.Equal(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Temp", "SpeechExec", "a_Temp") + Path.DirectorySeparatorChar, resolved);
             }
             finally
             {
