@@ -407,11 +407,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
             return result;
         }
 
-        /// <summary>Gives the dictation that the recorder closed its state and the length of its sound.</summary>
+        /// <summary>
+        /// Gives the dictation that the recorder closed its state and the length of its sound; a finished dictation is
+        /// queued for delivery by e-mail and FTP where the settings ask for it.
+        /// </summary>
         internal static void closeRecordedDictation(string dictFileSpec, enDictationState state, PlayRecResult result) {
             Trace.LogEnter("FunctionalityHandlers", "closeRecordedDictation", "{0}, {1}", dictFileSpec, state);
             WorkflowManager.setDictationState(dictFileSpec, state, false, null, false);
             WorkflowManager.updateXMLFromSoundFile(DictContWrapper.getDictationPropertyObject(dictFileSpec).XMLFileName, dictFileSpec, false, result);
+            if (state == enDictationState.DictationFinished && DeliveryController.I != null) {
+                DeliveryController.I.dictFinishEMailDeliverDictationIfConfigured(dictFileSpec);
+                DeliveryController.I.dictFinishFTPDeliverDictationIfConfigured(dictFileSpec);
+            }
         }
 
         private static void ConvertM4aToWavIfNecessary(string dictFileSpec, ref string m4aGuidTempFolder, ref string m4aWavXmlSpec, PlayRecStartingInfo pInfo)
