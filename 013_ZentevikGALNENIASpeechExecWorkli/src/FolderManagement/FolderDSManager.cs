@@ -208,11 +208,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
             if (wfw == null)
             {
-                if (doesFolderExist ?? DirectoryHelper.directoryExistsWithTimeout(sFolder))
+                // the lower-case path is the key; the file system gets the path as it is (case-sensitive file systems)
+                string sFolderPath = DirectoryHelper.resolvePath(folderItem.Path).Trim();
+                if (doesFolderExist ?? DirectoryHelper.directoryExistsWithTimeout(sFolderPath))
                 {
                     SimpleFileInfo[] fileInfoList = null;
-                    var folderDS = getFolderDS(DirectoryHelper.resolvePath(folderItem.Path), folderItem.ShowSubfolderContents, true, ref fileInfoList);
-                    m_dirController.AddDirectory(ref iHandle, sFolder, folderItem.ShowSubfolderContents, fileInfoList);
+                    var folderDS = getFolderDS(sFolderPath, folderItem.ShowSubfolderContents, true, ref fileInfoList);
+                    m_dirController.AddDirectory(ref iHandle, sFolderPath, folderItem.ShowSubfolderContents, fileInfoList);
                     wfw = new WatchedFolderWrapper(folderItem, iHandle, folderDS, isWebDriveFolder);
                     m_hshDSByHandle[wfw.DirWatchHandle] = wfw;
                     m_hshDSByID[wfw.ID] = wfw;
@@ -1011,7 +1013,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
                         foreach (var _r in FolderDataSet.DICTATION.Select())
                         {
                             row = _r as DSFILELIST.DICTATIONRow;
-                            if (row.FILESPEC.StartsWith(sDirectoryName))
+                            if (row.FILESPEC.StartsWith(sDirectoryName, StringComparison.OrdinalIgnoreCase))
                             {
                                 if (bIsTypistTrayFolder)
                                     fireDictationDeleted(row.FILESPEC, ModifiedDictationFolderType.TypistTrayInputFolder, wrapper.Path);
