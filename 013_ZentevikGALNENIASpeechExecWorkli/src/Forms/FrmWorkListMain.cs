@@ -211,6 +211,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             Trace.LogEnter("FrmWorkListMain", "Deinitialize");
 
             m_dock.SaveDockLayout();
+            MainToolbarController.RequestStateButtonCheckedState -= onRequestStateButtonCheckedState;
+            MainGridController.ActiveGridChanged -= onActiveGridChanged;
+            MainGridController.ActiveGridSelectionChanged -= onActiveGridChanged;
         }
 
         /// <summary>The session may end once the window has stored its layout.</summary>
