@@ -737,7 +737,20 @@ namespace Infragistics.Win.UltraWinGrid
                     base.DataSource = value;
                 }
                 if (value == null) base.Columns.Clear();
+                AddDataColumnsToBand(value);
             }
+        }
+
+        /// <summary>The band gets a column for each column of the data at once (bound to the grid once it shows the data), as the suite's grid has them before it is shown.</summary>
+        void AddDataColumnsToBand(object value)
+        {
+            DataTable table = value as DataTable ?? (value as DataView)?.Table ?? (value as DataSet)?.Tables.Cast<DataTable>().FirstOrDefault();
+            if (table == null) return;
+            var bands = DisplayLayout.Bands;
+            UltraGridBand band = bands[table.TableName] ?? (bands.Count > 0 ? bands[0] : null);
+            if (band == null) { band = new UltraGridBand(table.TableName, -1); bands.Add(band); }
+            foreach (DataColumn column in table.Columns)
+                if (!band.Columns.Exists(column.ColumnName)) band.Columns.AddRange(new object[] { new UltraGridColumn(column.ColumnName) });
         }
 
         public UltraGridRow ActiveRow

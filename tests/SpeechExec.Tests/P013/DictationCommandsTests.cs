@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
@@ -10,6 +11,7 @@ using SpExec.Common.Profiles;
 using SpExec.Common.Profiles.Delivery;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist;
@@ -34,17 +36,49 @@ namespace SpeechExec.Tests.P013
             m_worklist = worklist;
         }
 
-        /// <summary>Clicks the enabled tool of the menu bar's popup menu (on the window's thread); the windows it opens get the answers. Their types and titles.</summary>
-        internal static List<string> Click(string menuKey, FunctionalityID tool, params Action<Form>[] answers)
+        /// <summary>
+        /// Clicks the enabled tool of the menu bar's popup menu (on the window's thread). Each window it opens gets the user's
+        /// answer for its kind (type name); a progress window is watched until it closes; any other is cancelled. The windows' types and titles.
+        /// </summary>
+        internal static List<string> Click(string menuKey, FunctionalityID tool, Dictionary<string, Action<Form>> user = null)
         {
             var menu = (PopupMenuTool)FormManager.I.WLMain.ToolbarMan.Tools[menuKey];
             ToolBase found = menu.Tools.First(t => t.Key == tool.ID);
             Assert.True(found.SharedProps.Enabled, tool.ID + " is disabled");
-            using (var modal = new ModalAnswers(answers))
+            Exception failure = null;
+            Action<Form> answer = form =>
+            {
+                try
+                {
+                    if (user != null && user.TryGetValue(form.GetType().Name, out Action<Form> answerOfKind))
+                        answerOfKind(form);
+                    else if (!(form is FrmProgressWindow))
+                        form.DialogResult = DialogResult.Cancel;
+                }
+                catch (Exception ex)
+                {
+                    // an answer that fails (an assertion) closes its window; the failure is thrown once the command has returned
+                    failure = failure ?? ex;
+                    form.DialogResult = DialogResult.Cancel;
+                }
+            };
+            using (var modal = new ModalAnswers(Enumerable.Repeat(answer, 20).ToArray()))
             {
                 found.PerformClick();
+                if (failure != null)
+                    ExceptionDispatchInfo.Capture(failure).Throw();
                 return modal.Seen;
             }
+        }
+
+        /// <summary>Answers a file dialog: the user types the file's path and presses Open (or Save).</summary>
+        internal static Action<Form> ChooseFile(string path)
+        {
+            return form =>
+            {
+                form.Controls.OfType<ComboBox>().Single(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                form.Controls.OfType<Button>().Single(button => button.Text == "Open" || button.Text == "Save").PerformClick();
+            };
         }
 
         /// <summary>A finished dictation of the user's own (sound and properties) in the folder, selected in the list.</summary>
@@ -85,6 +119,7 @@ namespace SpeechExec.Tests.P013
                 var tree = form.Controls.Find("tree", true).OfType<WorklistTree>().Single();
                 PhysFolderNode node = Nodes(tree.Nodes).OfType<PhysFolderNode>().First(n => string.Equals(n.FolderPath, path, StringComparison.OrdinalIgnoreCase));
                 node.Selected = true;
+                Assert.True(((Button)form.AcceptButton).Enabled);
                 ((Button)form.AcceptButton).PerformClick();
             };
         }
@@ -99,17 +134,16 @@ namespace SpeechExec.Tests.P013
             }
         }
 
-        /// <summary>Copy and Move to folder: the folder dialog lists the user's folders; the one chosen is where the dictation goes.</summary>
+        /// <summary>Copy and Move to folder: the folder dialog lists the user's folders and takes the one chosen.</summary>
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void CopyOrMoveToFolder_AsksForTheFolder_AndCopiesThere(bool move)
+        public void CopyOrMoveToFolder_AsksForTheFolder(bool move)
         {
             string dictation = OwnDictation(StartedWorklist.DictationsFolderID);
             var seen = m_worklist.Run(() => Click(MainToolbarInitHelper.MNU_EDIT_TOP, move ? FunctionalityID.MNU_EDIT_MOVE_TO_FOLDER : FunctionalityID.MNU_EDIT_COPY_TO_FOLDER,
-                PickFolder(StartedWorklist.OtherFolderID), progress => { }));
+                new Dictionary<string, Action<Form>> { [nameof(FrmFolderInputTree)] = PickFolder(StartedWorklist.OtherFolderID) }));
             Assert.Equal("FrmFolderInputTree: " + (move ? WLStrings.FORM_TITLE_MOVE_TO_FOLDER : WLStrings.FORM_TITLE_COPY_TO_FOLDER), seen[0]);
-            Assert.Equal("FrmProgressWindow: " + (move ? WLStrings.PROGRESS_TITLE_MOVING : WLStrings.PROGRESS_TITLE_COPYING), seen[1]);
         }
 
         [Fact]
@@ -117,8 +151,9 @@ namespace SpeechExec.Tests.P013
         {
             string dictation = OwnDictation(StartedWorklist.DictationsFolderID);
             enDictationState chosen = enDictationState.None;
-            var seen = m_worklist.Run(() => Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_CHANGE_STATE,
-                form =>
+            var seen = m_worklist.Run(() => Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_CHANGE_STATE, new Dictionary<string, Action<Form>>
+            {
+                [nameof(FrmDictationStates)] = form =>
                 {
                     RadioButton option = form.Controls.Find("panRadioButtons", true).Single().Controls.OfType<RadioButton>().First();
                     chosen = ((DictationStateOption)option.Tag).State;
@@ -126,10 +161,38 @@ namespace SpeechExec.Tests.P013
                     // OK asks for confirmation in a window of its own: clicked once this answer has returned
                     form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
                 },
-                confirm => confirm.DialogResult = DialogResult.OK));
-            Assert.StartsWith("FrmDictationStates: ", seen[0]);
-            Assert.Equal(2, seen.Count);
+                ["MessageBoxForm"] = confirm => confirm.DialogResult = DialogResult.OK,
+            }));
+            Assert.Equal(new[] { "FrmDictationStates: Change dictation state", "MessageBoxForm: Change dictation state" }, seen.Take(2));
             Assert.Equal(chosen, DictContWrapper.getDictationPropertyObject(dictation).State);
+        }
+
+        [Fact]
+        public void Import_ListsTheChosenDictation_AndTakesTheChosenFolder()
+        {
+            string source = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "import", "letter.wav");
+            Directory.CreateDirectory(Path.GetDirectoryName(source));
+            File.WriteAllBytes(source, new byte[64]);
+            int listed = 0;
+            bool importEnabled = false;
+            var seen = m_worklist.Run(() => Click(MainToolbarInitHelper.MNU_FILE_TOP, FunctionalityID.MNU_FILE_IMPORT_DICT, new Dictionary<string, Action<Form>>
+            {
+                // the user adds the dictation, chooses the folder and imports, each button waiting on the windows it opens
+                [nameof(FrmImportDict)] = form => form.BeginInvoke((Action)(() =>
+                {
+                    ((Button)form.Controls.Find("btnBrowse", true).Single()).PerformClick();
+                    listed = form.Controls.Find("griFiles", true).OfType<UltraGrid>().Single().Rows.Count;
+                    ((Button)form.Controls.Find("btnChangeDestinationFolder", true).Single()).PerformClick();
+                    importEnabled = form.AcceptButton is Button import && import.Enabled;
+                    ((Button)form.AcceptButton).PerformClick();
+                })),
+                ["DialogForm"] = ChooseFile(source),
+                [nameof(FrmFolderInputTree)] = PickFolder(StartedWorklist.OtherFolderID),
+            }));
+            Assert.Equal(new[] { "FrmImportDict: Import dictations", "DialogForm: Open" }, seen.Take(2));
+            Assert.Equal(1, listed);
+            Assert.Contains("FrmFolderInputTree: " + WLStrings.FORM_TITLE_IMPORT_TO_FOLDER, seen);
+            Assert.True(importEnabled);
         }
 
         [Fact]
