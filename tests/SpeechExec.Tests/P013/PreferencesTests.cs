@@ -167,11 +167,8 @@ namespace SpeechExec.Tests.P013
                     // what DPMController does once the main window is there
                     typeof(DPMController).GetMethod("joinManualPathWatcher", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dpm, new object[] { mainForm });
                     FieldInfo handlers = typeof(DPMPathWatcher).GetField("ManualPathAvailableEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-                    Delegate[] all = ((Delegate)handlers.GetValue(watcher)).GetInvocationList();
-                    foreach (VoidDelegate handler in all)
-                        watcher.ManualPathAvailableEvent -= handler;
-                    // (a Worklist started earlier in the test process joined its own controller)
-                    joined = all.Where(d => !(d.Target is DPMController) || d.Target == dpm).ToArray();
+                    joined = ((Delegate)handlers.GetValue(watcher)).GetInvocationList();
+                    watcher.ManualPathAvailableEvent -= (VoidDelegate)joined[0];
                     VoidDelegate probe = () => available = !mainForm.InvokeRequired;
                     watcher.ManualPathAvailableEvent += probe;
                     WinFormsTestThread.PumpUntil(() => false, 1.5); // a check while the path is missing
