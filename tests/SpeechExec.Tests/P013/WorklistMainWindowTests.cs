@@ -23,7 +23,6 @@ using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.DictController.WebDrive;
-using Zentevik.GALNENIA.SpeechExec.DPMPathWatcher;
 using Zentevik.GALNENIA.SpeechExec.Internal.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
@@ -77,10 +76,6 @@ namespace SpeechExec.Tests.P013
                     Application.Run(Form);
                 FormManager windowManager = FormManager.I;
                 WorklistMainClass.deinitializeInstance(false);
-                // nor does a new process hold the ended window's handlers in the static events it joined
-                foreach (FieldInfo joined in new[] { "ActiveGridChanged", "ActiveGridSelectionChanged" }.Select(name => typeof(MainGridController).GetField(name, BindingFlags.NonPublic | BindingFlags.Static)))
-                    joined.SetValue(null, ((Delegate)joined.GetValue(null))?.GetInvocationList().Where(handler => handler.Target != Form).Aggregate((Delegate)null, Delegate.Combine));
-                typeof(DPMPathWatcher).GetField("ManualPathAvailableEvent", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(DPMPathWatcher.I, null);
                 // the program ends here; the tests after it keep a window manager, as a new process has one
                 typeof(FormManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, windowManager);
             });
