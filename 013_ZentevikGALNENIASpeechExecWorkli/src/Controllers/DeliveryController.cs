@@ -23,6 +23,7 @@ using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.UICommon.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
@@ -1451,6 +1452,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     Trace.Log("queueDictation: SubmitItem");
                     //submit item to DeliverySubSystem
                     m_objDel.SubmitItem(_dlvrTemplate);
+                    reloadDeliveryFolders();
                     _aborted = false;
                 }
                 else
@@ -1748,6 +1750,20 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             }
             enableDeliverySendNowIfPossible();
             setDeliveryTimer();
+            reloadDeliveryFolders();
+        }
+
+        /// <summary>The outbox and sent-items lists read again what the delivery put into or took out of their folders.</summary>
+        private void reloadDeliveryFolders()
+        {
+		    Trace.LogEnter("DeliveryController", "reloadDeliveryFolders");
+            if (FormManager.I.WLMain.InvokeRequired)
+            {
+                FormManager.I.WLMain.BeginInvoke(new MethodInvoker(reloadDeliveryFolders));
+                return;
+            }
+            FolderDSManager.I.reloadWatchedFolder(OutboxPath, true);
+            FolderDSManager.I.reloadWatchedFolder(SentItemsPath, true);
         }
         #endregion
         #region "delivery threading class..."
