@@ -5,6 +5,8 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using SpeechMikeDevices;
+using SpExec.Common.Profiles;
+using SpExec.Common.Profiles.Delivery;
 using SpExec.Functionality.Main;
 using SpExec.Recorder.Extended.UI.Wpf.ViewModels;
 using SpExec.Recorder.Types.Audio;
@@ -23,7 +25,9 @@ using Zentevik.GALNENIA.SpeechExec.RecorderController;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 
 namespace SpeechExec.Tests.P013
 {
@@ -126,6 +130,24 @@ namespace SpeechExec.Tests.P013
             });
             length = shown;
             return dictation;
+        }
+
+        /// <summary>The user selects the folder in the tree and refreshes the list; true when it then shows that many rows.</summary>
+        internal static bool ShowFolder(StartedWorklist worklist, string folderID, int rows)
+        {
+            FolderNodeBase node = FolderTreeController.getNode(folderID);
+            Assert.True(worklist.WaitFor(() => node.DictationList != null));
+            worklist.Run(() =>
+            {
+                node.Selected = true;
+                return DictationCommandsTests.Click(MainToolbarInitHelper.MNU_VIEW_TOP, FunctionalityID.MNU_VIEW_REFRESH_ACTUAL_FOLDER);
+            });
+            return worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == rows);
+        }
+
+        private bool ShowFolder(string folderID, int rows)
+        {
+            return ShowFolder(m_worklist, folderID, rows);
         }
 
         private static IDictationProperty Properties(string dictation)
@@ -314,6 +336,39 @@ namespace SpeechExec.Tests.P013
             Assert.InRange(sound.SoundLength, 5000, 8000);
             sound.Open(second);
             Assert.InRange(sound.SoundLength, 250, 3000);
+        }
+
+        [Fact]
+        public void ADictationFinishedWithSendByMailOn_IsQueuedInTheOutbox_WhoseViewShowsIt()
+        {
+            Action<string, string, bool> mailWhenFinished = (profiles, active, on) => m_worklist.Run(() =>
+            {
+                UserSettController.I.setStringItemValue(SettingIDs.WL_EMailProfiles, profiles);
+                UserSettController.I.setStringItemValue(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished, active);
+                UserSettController.I.setBoolItemValue(SettingIDs.Dict_SendByMailWhenDictFinished, on);
+                return 0;
+            });
+            var office = new SMTPProfile { ProfileName = "Office", SpecialSettingString = "<Settings><SMTPServer>127.0.0.1</SMTPServer><From>author@example.org</From></Settings>" };
+            mailWhenFinished(XMLProfileListHelper.toBase64(new ProfileCollection { office }), "Office", true);
+            string dictation = null;
+            try
+            {
+                Command(Click(MainFunctionality.CreateNewDigitalDictation), vm =>
+                {
+                    Thread.Sleep(200);
+                    dictation = PlayRecController.I.OpenedFileName;
+                    vm.FinishCommand.Execute(null);
+                });
+            }
+            finally
+            {
+                mailWhenFinished("", "", false);
+            }
+            Assert.Equal(enDictationState.DictationFinished, Properties(dictation).State);
+            string item = Assert.Single(Directory.GetDirectories(UserSettController.QuickAccess.USER_OUTBOX_PATH));
+            Assert.True(File.Exists(Path.Combine(item, Path.GetFileName(dictation))));
+
+            Assert.True(ShowFolder("a_outbox", 1));
         }
 
         private sealed class ScriptedWindow : IRecorderWindow
