@@ -25,7 +25,7 @@ namespace SpeechExec.Tests.P013
     public class DeliveryTests : IClassFixture<StartedWorklist>, IDisposable
     {
         private readonly StartedWorklist m_worklist;
-        private readonly SmtpSink m_sink = new SmtpSink();
+        private readonly SmtpSink m_sink;
 
         public DeliveryTests(StartedWorklist worklist)
         {
@@ -41,6 +41,7 @@ namespace SpeechExec.Tests.P013
                     .Select(p => p.Split('=')).Select(p => "<DictationProperties><PropertyIdentifier>" + p[0] + "</PropertyIdentifier><PropertyValue>"
                         + p[1] + "</PropertyValue></DictationProperties>")) + "</NewDataSet>");
             }
+            m_sink = new SmtpSink();
         }
 
         private string Folder
