@@ -315,17 +315,33 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             onSettingChanged(SettingsObject.getItem(hiddenID));
         }
 
-        /// <summary>Edits the e-mail profile that a finished dictation is sent with.</summary>
+        /// <summary>
+        /// Edits the e-mail profile that a finished dictation is sent with. A user without one makes it here: a new, not yet
+        /// configured SMTP profile (the kind that sends without a mail program), which becomes the active profile of the
+        /// delivery settings that name none.
+        /// </summary>
         private void editMailProfile()
         {
             ProfileCollection profiles = mailProfiles();
             EMailProfileBase profile = activeMailProfile(profiles);
-            if (profile == null || EditDeliveryProfile == null)
+            if (EditDeliveryProfile == null)
                 return;
+            if (profile == null)
+            {
+                string name = SettingsObject.getItem(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished)?.Value;
+                profile = new SMTPProfile { ProfileName = string.IsNullOrEmpty(name) ? "E-mail" : name };
+                profiles.Add(profile);
+            }
             var e = new EditProfileEventArgs { Profile = profile };
             EditDeliveryProfile(e);
-            if (!e.Cancel)
-                storeSetting(SettingIDs.WL_EMailProfiles, XMLProfileListHelper.toBase64(profiles));
+            if (e.Cancel)
+                return;
+            storeSetting(SettingIDs.WL_EMailProfiles, XMLProfileListHelper.toBase64(profiles));
+            foreach (SettingID active in new[] { SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished, SettingIDs.ManDel_ActiveMailProfileID })
+            {
+                if (string.IsNullOrEmpty(SettingsObject.getItem(active)?.Value))
+                    storeSetting(active, profile.Key);
+            }
         }
 
         /// <summary>Edits the preset contents of the e-mail that a finished dictation is sent with.</summary>

@@ -1,25 +1,28 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
-using SpExec.Common.Profiles;
-using SpExec.Common.Profiles.Delivery;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Delivery.Templates;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
+using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 
 namespace SpeechExec.Tests.P013
 {
     /// <summary>
-    /// The started Worklist's delivery by e-mail through the user's SMTP profile: File / Send e-mail queues the selected
-    /// dictations in the outbox, File / Send now sends them to the SMTP server (a local sink) and moves them to Sent Items.
+    /// The started Worklist's delivery by e-mail through the SMTP profile the user made in the preferences: File / Send e-mail
+    /// queues the selected dictations in the outbox, File / Send now sends them to the SMTP server (a local sink) and moves
+    /// them to Sent Items. (The preferences open here as the Settings command opens them, short of its WPF toolbar page.)
     /// </summary>
     [Collection("Lib user folders")]
     public class DeliveryTests : IClassFixture<StartedWorklist>, IDisposable
@@ -63,21 +66,46 @@ namespace SpeechExec.Tests.P013
             });
         }
 
-        /// <summary>The user's e-mail profile sends to the SMTP server on this machine's port, the mails go to the typist.</summary>
-        private void UseMailProfile(int port)
+        /// <summary>
+        /// The user makes his e-mail profile in the preferences (E-mail profile...): the SMTP server on this machine's port;
+        /// the mails go to the typist.
+        /// </summary>
+        private void MakeMailProfile(int port)
         {
-            m_worklist.Run(() =>
+            Action<Form, string, string> fill = (form, setting, value) =>
             {
-                var office = new SMTPProfile
+                Control[] cells = Descendants(form).OfType<TableLayoutPanel>().Single().Controls.Cast<Control>().ToArray();
+                cells[Array.FindIndex(cells, c => c.Text == setting + ":") + 1].Text = value;
+            };
+            var seen = m_worklist.Run(() =>
+            {
+                using (var preferences = new FrmPreferences { SettingsObject = UserSettController.I.SettingsObject, UserRole = RoleInfo.UserRole })
+                using (var answers = new ModalAnswers(
+                    form => form.BeginInvoke((Action)(() =>
+                    {
+                        Descendants(form).OfType<Button>().Single(button => button.Text == "E-mail profile...").PerformClick();
+                        form.DialogResult = DialogResult.OK;
+                    })),
+                    settings =>
+                    {
+                        fill(settings, "SMTPServer", "127.0.0.1");
+                        fill(settings, "Port", port.ToString());
+                        fill(settings, "From", "author@example.org");
+                        settings.DialogResult = DialogResult.OK;
+                    }))
                 {
-                    ProfileName = "Office",
-                    SpecialSettingString = "<Settings><SMTPServer>127.0.0.1</SMTPServer><Port>" + port + "</Port><From>author@example.org</From></Settings>"
-                };
-                UserSettController.I.setStringItemValue(SettingIDs.WL_EMailProfiles, XMLProfileListHelper.toBase64(new ProfileCollection { office }), true);
-                UserSettController.I.setStringItemValue(SettingIDs.ManDel_ActiveMailProfileID, "Office", true);
-                UserSettController.I.setStringItemValue(SettingIDs.ManDel_MailContentsXML, new MailTemplateClass { To = new[] { "typist@example.org" } }.ToXml(), true);
-                return 0;
+                    preferences.EditDeliveryProfile += DeliveryUIHelper.I.genericEditDeliveryProfile;
+                    preferences.ShowDialog(m_worklist.Form);
+                    UserSettController.I.setStringItemValue(SettingIDs.ManDel_MailContentsXML, new MailTemplateClass { To = new[] { "typist@example.org" } }.ToXml(), true);
+                    return answers.Seen;
+                }
             });
+            Assert.Equal(2, seen.Count);
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child)));
         }
 
         /// <summary>Selects the dictations (all of the folder when none is named) and clicks File / Send e-mail.</summary>
@@ -109,7 +137,7 @@ namespace SpeechExec.Tests.P013
         [Fact]
         public void SendEMailOfTwoDictations_QueuesTwoMails_ThatSendNowDeliversWithTheDictationsAttached_IntoSentItems()
         {
-            UseMailProfile(m_sink.Port);
+            MakeMailProfile(m_sink.Port);
             SendEMail();
             Assert.True(RecorderWorkflowTests.ShowFolder(m_worklist, "a_outbox", 2));
 
@@ -126,7 +154,7 @@ namespace SpeechExec.Tests.P013
         [Fact]
         public void WithTheSmtpServerStopped_SendNow_TellsTheUserOfTheFailedMail_AndItStaysInTheOutbox()
         {
-            UseMailProfile(m_sink.Port);
+            MakeMailProfile(m_sink.Port);
             m_sink.Stop();
             SendEMail("letter1.wav");
 
