@@ -560,12 +560,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         protected override void Dispose(bool disposing)
         {
             if (disposing)
-            {
                 m_components.Dispose();
-                // the grid controller's events are static: a closed window no longer answers them
-                MainGridController.ActiveGridChanged -= onActiveGridChanged;
-                MainGridController.ActiveGridSelectionChanged -= onActiveGridChanged;
-            }
             base.Dispose(disposing);
         }
 
