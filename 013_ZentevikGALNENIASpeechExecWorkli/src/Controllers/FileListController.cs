@@ -757,12 +757,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         if (WorkflowManager.isDictationProcessable(dictObj))
                         {
                             FunctionalityController.enableFunctionality(FunctionalityID.MNU_FILE_OPEN_DICTATION);
+                            FunctionalityController.enableFunctionality(FunctionalityID.MNU_FILE_CONTINUE_DICTATION);
+                            FunctionalityController.enableFunctionality(FunctionalityID.MNU_FILE_TRANSCRIBE_DICTATION);
                         }
                     }
 
                     if (isWebDriveFolder && Utilities.IsDictationEligibleForTSOrSpeechLiveSR(dictObj))
                     {
-                        if (dictRow.UPLOAD_STATE == UploadState.RemoteStateIsUnknown ||
+                        if (dictRow.UPLOAD_STATE == UploadState.NotInQueue ||
                             dictRow.UPLOAD_STATE == UploadState.NotUploadedAndExistsOnlyLocally)
                         {
                             WebDriveSettingsController webDriveSettings = Zentevik.GALNENIA.SpeechExec.Core.ObjectFactory.GetInstance<WebDriveSettingsController>();
@@ -787,7 +789,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         }
                     }
 
-                    if (dictRow.UPLOAD_STATE == UploadState.RemoteStateIsUnknown)
+                    if (dictRow.UPLOAD_STATE == UploadState.NotInQueue)
                     {
                         if (isRowEditable && (!Utilities.isAdaptationDictation(dictObj.State) && !isDictTranscriptionPending && !isDictationSentForSpeechLiveSR))
                         {
@@ -878,6 +880,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     }
                     FunctionalityController.enableFunctionality(FunctionalityID.MNU_EDIT_CHANGE_STATE);
                     FunctionalityController.disableFunctionality(FunctionalityID.MNU_FILE_OPEN_DICTATION);
+                    FunctionalityController.disableFunctionality(FunctionalityID.MNU_FILE_CONTINUE_DICTATION);
+                    FunctionalityController.disableFunctionality(FunctionalityID.MNU_FILE_TRANSCRIBE_DICTATION);
                     FunctionalityController.enableFunctionality(FunctionalityID.MNU_FILE_CONVERT);
 
                 }

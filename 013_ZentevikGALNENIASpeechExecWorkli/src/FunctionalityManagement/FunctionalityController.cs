@@ -22,6 +22,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
 		static private Dictionary<string, DelVoidFunctionality> m_hshUIDepFuncHandlers = new Dictionary<string, DelVoidFunctionality>();
 
+		/// <summary>The recorder's functions that the user's hotkeys (HotkeyItem) run while the recorder is open.</summary>
+		static private readonly Dictionary<enHotkeyableFunctionIDs, DelVoidFunctionality> m_hshRecorderHotkeyHandlers = new Dictionary<enHotkeyableFunctionIDs, DelVoidFunctionality>
+		{
+			{ enHotkeyableFunctionIDs.ePlay, FunctionalityHandlers.prPlay },
+			{ enHotkeyableFunctionIDs.eStop, FunctionalityHandlers.prStop },
+			{ enHotkeyableFunctionIDs.eStartOrPause, FunctionalityHandlers.prRecStopDictToggle },
+			{ enHotkeyableFunctionIDs.eBeginOfFile, FunctionalityHandlers.prGoToBeginningOfDict },
+			{ enHotkeyableFunctionIDs.eEndOfFile, FunctionalityHandlers.prGoToEndOfDict },
+			{ enHotkeyableFunctionIDs.eSkipBackward, FunctionalityHandlers.prRew },
+			{ enHotkeyableFunctionIDs.eSkipForward, FunctionalityHandlers.prFFWD },
+		};
+
 		//modified for refresh button clicking
 		static private MethodInfo m_HideTooltipMethod = null;
 		// lock for refreh execution check
@@ -102,6 +114,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
 				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_EXTERNAL_SPEECH_RECOGNITION, false, SRController.I.IsAnySREnabled, FunctionalityHandlers.sendSelectedDictationsToSR);
 				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_OPEN_DICTATION, false, FunctionalityHandlers.openSimplePlayer);
+				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_NEW_DICTATION, true, FunctionalityHandlers.createNewDictation);
+				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_CONTINUE_DICTATION, false, FunctionalityHandlers.recordSelectedDictation);
+				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_TRANSCRIBE_DICTATION, false, FunctionalityHandlers.transcribeSelectedDictation);
 				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_SEND_NOW, false, DictateFunctionalityHandlers.sendNow);
 
 				appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_MOVE_FROM_LOCALWORK, true, FunctionalityHandlers.performLocalWorkSynchronize);
@@ -243,6 +258,18 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 		    appDependentFunctionalities.addFunctionality(FunctionalityID.MNU_FILE_SEND_EMAIL, false, FunctionalityHandlers.manualEMailDictationIfPossible);
 		}//registerRoleDependentFunctionalities
 		#endregion *registering role dependent functionalities*
+
+		/// <summary>Runs the recorder function of the user's hotkey that was pressed in the open recorder.</summary>
+		internal static void executeRecorderHotkey(HotkeyItem hotkey)
+		{
+			Trace.LogEnter("FunctionalityController", "executeRecorderHotkey", "{0}", hotkey.Function.FuncID);
+
+			DelVoidFunctionality handler;
+			if (m_hshRecorderHotkeyHandlers.TryGetValue(hotkey.Function.FuncID, out handler))
+			{
+				handler();
+			}
+		}//executeRecorderHotkey
 
 		internal static void UpdateToolbarItemEnableState(FunctionalityID functionalityId, bool isEnabled)
 		{
