@@ -74,7 +74,6 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
             m_apply.Click += (s, e) => { commitChanges(); ApplyClicked?.Invoke(this, EventArgs.Empty); };
-            ok.Click += (s, e) => commitChanges();
             buttons.Controls.AddRange(new Control[] { m_apply, cancel, ok });
             AcceptButton = ok;
             CancelButton = cancel;
@@ -162,6 +161,13 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             m_panel.SelectedPage = m_pageAtNextShow ?? Page.General;
             showPage(m_panel.SelectedPage);
             m_pageAtNextShow = null;
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (!e.Cancel && DialogResult == DialogResult.OK)
+                commitChanges();
         }
 
         private void showPage(Page page)
@@ -357,7 +363,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
                 return;
             if (profile == null)
             {
-                string name = SettingsObject.getItem(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished)?.Value;
+                string name = current(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished)?.Value;
                 profile = new SMTPProfile { ProfileName = string.IsNullOrEmpty(name) ? "E-mail" : name };
                 profiles.Add(profile);
             }
@@ -368,7 +374,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             storeSetting(SettingIDs.WL_EMailProfiles, XMLProfileListHelper.toBase64(profiles));
             foreach (SettingID active in new[] { SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished, SettingIDs.ManDel_ActiveMailProfileID })
             {
-                if (string.IsNullOrEmpty(SettingsObject.getItem(active)?.Value))
+                if (string.IsNullOrEmpty(current(active)?.Value))
                     storeSetting(active, profile.Key);
             }
         }
