@@ -495,10 +495,10 @@ namespace Infragistics.Win.UltraWinGrid
     {
         readonly UltraGrid m_grid;
         internal RowsCollection(UltraGrid grid) { m_grid = grid; }
-        public int Count => m_grid.RowCount;
-        public UltraGridRow this[int index] => m_grid.Wrap(m_grid.BaseRows[index]);
+        public int Count => m_grid.BindIfPlaced().RowCount;
+        public UltraGridRow this[int index] => m_grid.Wrap(m_grid.BindIfPlaced().BaseRows[index]);
         public int FilteredInRowCount => m_grid.BaseRows.GetRowCount(DataGridViewElementStates.Visible);
-        public IEnumerator<UltraGridRow> GetEnumerator() { for (int i = 0; i < m_grid.RowCount; i++) yield return this[i]; }
+        public IEnumerator<UltraGridRow> GetEnumerator() { for (int i = 0; i < m_grid.BindIfPlaced().RowCount; i++) yield return this[i]; }
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
@@ -675,6 +675,7 @@ namespace Infragistics.Win.UltraWinGrid
     public class UltraGrid : DataGridView, ISupportStyling
     {
         object m_dataSource;
+        bool m_bound;
         int m_updateLevel;
         bool m_inSelectChange;
 
@@ -726,6 +727,7 @@ namespace Infragistics.Win.UltraWinGrid
             set
             {
                 m_dataSource = value;
+                m_bound = false;
                 if (value is DataSet ds && ds.Tables.Count > 0)
                 {
                     base.DataSource = ds; // first: a new source clears the member once the grid has its window
@@ -880,8 +882,20 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
+        /// <summary>
+        /// Binds the data once the grid is placed in a window, before it is shown: the suite's grid has its rows then
+        /// (this grid's base binds only when it gets its own window).
+        /// </summary>
+        internal UltraGrid BindIfPlaced()
+        {
+            if (!m_bound && base.DataSource != null && BindingContext != null)
+                OnBindingContextChanged(EventArgs.Empty);
+            return this;
+        }
+
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
+            m_bound = true;
             base.OnDataBindingComplete(e);
             if (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.PropertyDescriptorChanged)
             {
