@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 
@@ -19,6 +20,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             m_owner = owner;
         }
 
+        public ISynchronizeInvoke SynchronizingObject { get; set; }
+
         public bool PollingEnabled { get; set; }
 
         public bool PollingWindowsNetworkFoldersEnabled { get; set; }
@@ -28,7 +31,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
         public void AddDirectory(ref int handle, string directory, bool recursive, SimpleFileInfo[] knownFiles)
         {
             int id = handle = m_nextHandle++;
-            FileSystemWatcher watcher = new FileSystemWatcher(directory) { IncludeSubdirectories = recursive };
+            FileSystemWatcher watcher = new FileSystemWatcher(directory.Replace('\\', Path.DirectorySeparatorChar))
+                { IncludeSubdirectories = recursive, SynchronizingObject = SynchronizingObject };
             watcher.Created += (s, e) => OnChange(id, e.FullPath, WatcherChangeTypes.Created);
             watcher.Changed += (s, e) => OnChange(id, e.FullPath, WatcherChangeTypes.Changed);
             watcher.Deleted += (s, e) => OnChange(id, e.FullPath, WatcherChangeTypes.Deleted);

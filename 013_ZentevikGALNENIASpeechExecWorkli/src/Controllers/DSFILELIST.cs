@@ -378,14 +378,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 			public string FILENAME
 			{
 				get{return (string)this[this.tableDICTATION.FILENAMEColumn];}
-				set{this[this.tableDICTATION.FILENAMEColumn] = value.ToLower();}
+				set{this[this.tableDICTATION.FILENAMEColumn] = value;}
 			}
 			
 
 			public string FILEPATH
 			{
 				get{return (string)this[this.tableDICTATION.FILEPATHColumn];}
-				set{this[this.tableDICTATION.FILEPATHColumn] = DirectoryHelper.addMissingBackslash(value.ToLower());}
+				set{this[this.tableDICTATION.FILEPATHColumn] = DirectoryHelper.addMissingBackslash(value);}
 			}
 
 

@@ -882,6 +882,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             refreshAllNodeTexts(doFoldersExist);
             TREE.RefreshSort();
             m_deviceTree.RefreshSort();
+            FolderDSManager.I.DictationEventsEnabled = true;
         }
 
         internal static void AddRootNode(FolderItem folderItem, Dictionary<string, bool> doFoldersExist)
@@ -2547,7 +2548,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 }
             }
 
-            if (RoleInfo.UserRole == enWorklistUserRoleEnum.Author)
+            if (RoleInfo.UserRole == enWorklistUserRoleEnum.Transcriptioninst)
             {
                 if ((folderItem.Type == FolderType.AUTH_SUSPENDED_FOLDER)
                     || (folderItem.Type == FolderType.AUTH_FINISH_FOLDER)

@@ -88,6 +88,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
             Trace.LogEnter("FolderDSManager", "FolderDSManager");
 
             DictContWrapper.DictPropController.GetDirectoryController(ref m_dirController);
+            m_dirController.SynchronizingObject = Forms.FormManager.I.WLMain;
 
             m_hshDSByID = new SafeDictionary<string, WatchedFolderWrapper>(5);
             m_hshDSByHandle = new SafeDictionary<int, WatchedFolderWrapper>(5);
@@ -199,7 +200,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
             int iHandle = -1;
 
-            string sFolder = DirectoryHelper.resolvePath(folderItem.Path).Trim().ToLower();
+            string sFolder = DirectoryHelper.resolvePath(folderItem.Path).Trim();
 
             if (sFolder == "")
                 return;
@@ -216,7 +217,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
                     wfw = new WatchedFolderWrapper(folderItem, iHandle, folderDS, isWebDriveFolder);
                     m_hshDSByHandle[wfw.DirWatchHandle] = wfw;
                     m_hshDSByID[wfw.ID] = wfw;
-                    m_hshDSByPath[sFolder] = wfw;
+                    m_hshDSByPath[sFolder.ToLower()] = wfw;
                 }
             }
             else

@@ -1,6 +1,8 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
+using Infragistics.Win.UltraWinGrid;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
@@ -23,6 +25,45 @@ namespace SpeechExec.Tests.P013
             m_worklist = worklist;
         }
 
+        /// <summary>Selects the folder in the tree once its dictations are loaded; the file names the list then shows, once they hold the name.</summary>
+        private string[] ListedAfterSelecting(string folderID, string name)
+        {
+            Assert.True(m_worklist.WaitFor(() => FolderTreeController.getNode(folderID).DictationList != null));
+            m_worklist.Run(() => FolderTreeController.getNode(folderID).Selected = true);
+            m_worklist.WaitFor(() => Listed().Contains(name));
+            return m_worklist.Run(Listed);
+        }
+
+        private static string[] Listed()
+        {
+            return MainGridController.ActiveGrid.Rows.Cast<UltraGridRow>()
+                .Select(row => Path.GetFileName(((DSFILELIST.DICTATIONRow)((DataRowView)row.ListObject).Row).FILESPEC)).ToArray();
+        }
+
+        /// <summary>A dictation of its own in the folder: its sound file and its property file with the given properties.</summary>
+        private static string Dictation(string folder, string name, params string[] idsAndValues)
+        {
+            string sound = Path.Combine(folder, name);
+            File.WriteAllBytes(sound, new byte[64]);
+            string properties = "";
+            for (int i = 0; i < idsAndValues.Length; i += 2)
+                properties += "<DictationProperties><PropertyIdentifier>" + idsAndValues[i] + "</PropertyIdentifier><PropertyValue>" + idsAndValues[i + 1] + "</PropertyValue></DictationProperties>";
+            File.WriteAllText(Path.ChangeExtension(sound, ".xml"), "<NewDataSet>" + properties + "</NewDataSet>");
+            return sound;
+        }
+
+        [Fact]
+        public void ANewUsersDefaultFolder_ListsItsDictations_AndShowsOnesAddedLater()
+        {
+            string folder = m_worklist.Run(() => UserSettController.QuickAccess.GetLocalFolderPathForType(FolderType.AUTH_SUSPENDED_FOLDER));
+            string folderID = m_worklist.Run(() => UserSettController.I.getFolderItem(FolderType.AUTH_SUSPENDED_FOLDER).ID);
+            Assert.NotEqual(folder.ToLower(), folder);
+            string first = Path.GetFileName(Dictation(folder, "Letter " + Guid.NewGuid().ToString("N") + ".wav", "LastUserName", "JS"));
+            Assert.Contains(first, ListedAfterSelecting(folderID, first));
+            string second = Path.GetFileName(Dictation(folder, "Memo " + Guid.NewGuid().ToString("N") + ".wav", "LastUserName", "JS"));
+            Assert.True(m_worklist.WaitFor(() => Listed().Contains(second)));
+        }
+
         [Fact]
         public void TheManualDpmPath_IsDownloadedIntoTheFinishedFolder_WhenItAppears()
         {
@@ -43,9 +84,7 @@ namespace SpeechExec.Tests.P013
                 });
                 string staging = manual + "-staging";
                 Directory.CreateDirectory(staging);
-                File.WriteAllBytes(Path.Combine(staging, "dpm0001.wav"), new byte[64]);
-                File.WriteAllText(Path.Combine(staging, "dpm0001.xml"), "<NewDataSet><DictationProperties><PropertyIdentifier>Author</PropertyIdentifier>"
-                    + "<PropertyValue>JS</PropertyValue></DictationProperties></NewDataSet>");
+                Dictation(staging, "dpm0001.wav", "Author", "JS");
                 Directory.Move(staging, manual);
                 string finished = m_worklist.Run(() => UserSettController.QuickAccess.GetLocalFolderPathForType(FolderType.AUTH_FINISH_FOLDER));
                 Assert.True(m_worklist.WaitFor(() => Directory.GetFiles(finished, "dpm0001.wav", SearchOption.AllDirectories).Length == 1));

@@ -96,10 +96,9 @@ namespace SpeechExec.Tests.P013
 
         private static void WriteUserSettings()
         {
-            // Lower-case names: the folder watcher gets the path lower-cased (FolderDSManager), as Windows paths may be.
-            string dictations = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "dictations");
-            string empty = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "empty");
-            string other = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "other");
+            string dictations = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Dictations");
+            string empty = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Empty");
+            string other = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Other");
             Directory.CreateDirectory(dictations);
             Directory.CreateDirectory(empty);
             Directory.CreateDirectory(other);
