@@ -57,7 +57,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
         /// <summary>The text of a property as the file holds it, or null.</summary>
         public string GetRawPropertyValue(string identifier)
         {
-            return Get(identifier);
+            return Raw(identifier);
         }
 
         /// <summary>The DPM keyword 4 usage; the sound file header is not read, so it is the stored value.</summary>
@@ -98,7 +98,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 
         public void GetCustomProperty(string sIdentifier, bool bNullEnabled, ref object roValue)
         {
-            string value = Get(sIdentifier);
+            string value = Raw(sIdentifier);
             roValue = value == null && !bNullEnabled ? "" : value;
         }
 
@@ -520,7 +520,13 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             set { Set("ListColumn10Content", value); }
         }
 
+        /// <summary>The text of a property; one the file lacks reads as empty text.</summary>
         private string Get(string id)
+        {
+            return Raw(id) ?? "";
+        }
+
+        private string Raw(string id)
         {
             string value;
             return m_values.TryGetValue(id, out value) ? value : null;

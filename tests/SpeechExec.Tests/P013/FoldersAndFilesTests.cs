@@ -65,6 +65,14 @@ namespace SpeechExec.Tests.P013
         }
 
         [Fact]
+        public void ADictationWhosePropertiesLackItsLastUser_IsListed()
+        {
+            string folder = m_worklist.Run(() => UserSettController.I.getFolderItem(StartedWorklist.OtherFolderID).Path);
+            string name = Path.GetFileName(Dictation(folder, "nolastuser.wav", "Author", "JS"));
+            Assert.Contains(name, ListedAfterSelecting(StartedWorklist.OtherFolderID, name));
+        }
+
+        [Fact]
         public void TheManualDpmPath_IsDownloadedIntoTheFinishedFolder_WhenItAppears()
         {
             string manual = Path.Combine(Path.GetTempPath(), "se-manualdpm-" + Guid.NewGuid().ToString("N"));
