@@ -84,14 +84,14 @@ namespace SpeechExec.Tests.P013
                     form => form.BeginInvoke((Action)(() =>
                     {
                         Descendants(form).OfType<Button>().Single(button => button.Text == "E-mail profile...").PerformClick();
-                        form.DialogResult = DialogResult.OK;
+                        Descendants(form).OfType<Button>().Single(button => button.Text == "OK").PerformClick();
                     })),
                     settings =>
                     {
                         fill(settings, "SMTPServer", "127.0.0.1");
                         fill(settings, "Port", port.ToString());
                         fill(settings, "From", "author@example.org");
-                        settings.DialogResult = DialogResult.OK;
+                        Descendants(settings).OfType<Button>().Single(button => button.Text == "OK").PerformClick();
                     }))
                 {
                     preferences.EditDeliveryProfile += DeliveryUIHelper.I.genericEditDeliveryProfile;
