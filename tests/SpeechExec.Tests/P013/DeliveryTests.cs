@@ -8,21 +8,18 @@ using Infragistics.Win.UltraWinGrid;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Delivery.Templates;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
-using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 
 namespace SpeechExec.Tests.P013
 {
     /// <summary>
-    /// The started Worklist's delivery by e-mail through the SMTP profile the user made in the preferences: File / Send e-mail
-    /// queues the selected dictations in the outbox, File / Send now sends them to the SMTP server (a local sink) and moves
-    /// them to Sent Items. (The preferences open here as the Settings command opens them, short of its WPF toolbar page.)
+    /// The started Worklist's delivery by e-mail through the SMTP profile the user made in Settings / General (E-mail
+    /// profile...): File / Send e-mail queues the selected dictations in the outbox, File / Send now sends them to the SMTP
+    /// server (a local sink) and moves them to Sent Items.
     /// </summary>
     [Collection("Lib user folders")]
     public class DeliveryTests : IClassFixture<StartedWorklist>, IDisposable
@@ -77,30 +74,26 @@ namespace SpeechExec.Tests.P013
                 Control[] cells = Descendants(form).OfType<TableLayoutPanel>().Single().Controls.Cast<Control>().ToArray();
                 cells[Array.FindIndex(cells, c => c.Text == setting + ":") + 1].Text = value;
             };
-            var seen = m_worklist.Run(() =>
-            {
-                using (var preferences = new FrmPreferences { SettingsObject = UserSettController.I.SettingsObject, UserRole = RoleInfo.UserRole })
-                using (var answers = new ModalAnswers(
-                    form => form.BeginInvoke((Action)(() =>
-                    {
-                        Descendants(form).OfType<Button>().Single(button => button.Text == "E-mail profile...").PerformClick();
-                        Descendants(form).OfType<Button>().Single(button => button.Text == "OK").PerformClick();
-                    })),
-                    settings =>
-                    {
-                        fill(settings, "SMTPServer", "127.0.0.1");
-                        fill(settings, "Port", port.ToString());
-                        fill(settings, "From", "author@example.org");
-                        Descendants(settings).OfType<Button>().Single(button => button.Text == "OK").PerformClick();
-                    }))
+            Action<Form> pressOK = form => Descendants(form).OfType<Button>().Single(button => button.Text == "OK").PerformClick();
+            var seen = SettingsCommandsTests.Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL,
+                preferences => preferences.BeginInvoke((Action)(() =>
                 {
-                    preferences.EditDeliveryProfile += DeliveryUIHelper.I.genericEditDeliveryProfile;
-                    preferences.ShowDialog(m_worklist.Form);
-                    UserSettController.I.setStringItemValue(SettingIDs.ManDel_MailContentsXML, new MailTemplateClass { To = new[] { "typist@example.org" } }.ToXml(), true);
-                    return answers.Seen;
-                }
+                    Descendants(preferences).OfType<Button>().Single(button => button.Text == "E-mail profile...").PerformClick();
+                    pressOK(preferences);
+                })),
+                settings =>
+                {
+                    fill(settings, "SMTPServer", "127.0.0.1");
+                    fill(settings, "Port", port.ToString());
+                    fill(settings, "From", "author@example.org");
+                    pressOK(settings);
+                });
+            m_worklist.Run(() =>
+            {
+                UserSettController.I.setStringItemValue(SettingIDs.ManDel_MailContentsXML, new MailTemplateClass { To = new[] { "typist@example.org" } }.ToXml(), true);
+                return 0;
             });
-            Assert.Equal(2, seen.Count);
+            Assert.Equal(2, seen.Length);
         }
 
         private static IEnumerable<Control> Descendants(Control control)
