@@ -181,6 +181,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         {
             Trace.LogEnter(GetType().Name, MethodBase.GetCurrentMethod().Name);
             disableDeviceEventHandlers();
+            Application.Idle -= onApplicationIdle;
             global::Zentevik.GALNENIA.SpeechExec.DPMPathWatcher.DPMPathWatcher.I.ManualPathAvailableEvent -= startManualPathDPMDownloadIfNotRunning;
             // De-initialize Device Handler
             m_dpm.Deinitialize();

@@ -77,6 +77,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             Controls.Add(m_dock);
             Controls.Add(m_mainToolbarHost);
             Controls.Add(m_statusBar);
+            // the panes have their keys before the start shows or hides one (FolderTreeController.attach: the stored tree visibility)
+            m_dock.InitializeDockablePanes();
 
             m_toolbarMan = new UltraToolbarsManager();
             m_toolbarMan.DockWithinContainer = this;
@@ -557,7 +559,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         protected override void Dispose(bool disposing)
         {
             if (disposing)
+            {
                 m_components.Dispose();
+                // what Initialize joined to the controllers, which outlive the window
+                MainToolbarController.RequestStateButtonCheckedState -= onRequestStateButtonCheckedState;
+                MainGridController.ActiveGridChanged -= onActiveGridChanged;
+                MainGridController.ActiveGridSelectionChanged -= onActiveGridChanged;
+            }
             base.Dispose(disposing);
         }
 

@@ -9,6 +9,9 @@ using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.DPMPathWatcher;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 
 namespace SpeechExec.Tests.P013
 {
@@ -25,10 +28,16 @@ namespace SpeechExec.Tests.P013
             m_worklist = worklist;
         }
 
-        /// <summary>Selects the folder in the tree once its dictations are loaded; the file names the list then shows, once they hold the name.</summary>
+        /// <summary>The folder of the tree node, once the start has loaded and watches it.</summary>
+        private string LoadedFolder(string folderID)
+        {
+            Assert.True(m_worklist.WaitFor(() => FolderDSManager.I.getWatchedFolderDS(folderID) != null));
+            return m_worklist.Run(() => ((PhysFolderNode)FolderTreeController.getNode(folderID)).FolderPath);
+        }
+
+        /// <summary>Selects the folder in the tree; the file names the list then shows, once they hold the name.</summary>
         private string[] ListedAfterSelecting(string folderID, string name)
         {
-            Assert.True(m_worklist.WaitFor(() => FolderTreeController.getNode(folderID).DictationList != null));
             m_worklist.Run(() => FolderTreeController.getNode(folderID).Selected = true);
             m_worklist.WaitFor(() => Listed().Contains(name));
             return m_worklist.Run(Listed);
@@ -55,8 +64,8 @@ namespace SpeechExec.Tests.P013
         [Fact]
         public void ANewUsersDefaultFolder_ListsItsDictations_AndShowsOnesAddedLater()
         {
-            string folder = m_worklist.Run(() => UserSettController.QuickAccess.GetLocalFolderPathForType(FolderType.AUTH_SUSPENDED_FOLDER));
             string folderID = m_worklist.Run(() => UserSettController.I.getFolderItem(FolderType.AUTH_SUSPENDED_FOLDER).ID);
+            string folder = LoadedFolder(folderID);
             Assert.NotEqual(folder.ToLower(), folder);
             string first = Path.GetFileName(Dictation(folder, "Letter " + Guid.NewGuid().ToString("N") + ".wav", "LastUserName", "JS"));
             Assert.Contains(first, ListedAfterSelecting(folderID, first));
@@ -67,7 +76,7 @@ namespace SpeechExec.Tests.P013
         [Fact]
         public void ADictationWhosePropertiesLackItsLastUser_IsListed()
         {
-            string folder = m_worklist.Run(() => UserSettController.I.getFolderItem(StartedWorklist.OtherFolderID).Path);
+            string folder = LoadedFolder(StartedWorklist.OtherFolderID);
             string name = Path.GetFileName(Dictation(folder, "nolastuser.wav", "Author", "JS"));
             Assert.Contains(name, ListedAfterSelecting(StartedWorklist.OtherFolderID, name));
         }
@@ -102,6 +111,31 @@ namespace SpeechExec.Tests.P013
             {
                 m_worklist.Run(() => { DPMPathWatcher.I.Stop(); answers?.Dispose(); return 0; });
                 Directory.Delete(manual, true);
+            }
+        }
+    }
+
+    /// <summary>The Worklist started twice for one user in the same run, as a user starts it again; the first hides the folder tree.</summary>
+    [Collection("Lib user folders")]
+    public class WorklistSecondStartTests
+    {
+        [Fact]
+        public void TheSecondStart_ReachesTheMainWindowWithTheFolderTreeAsTheFirstLeftIt()
+        {
+            string userFolder = Path.Combine(Path.GetTempPath(), "se-wlsecond-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                using (var first = new StartedWorklist(userFolder, false))
+                {
+                    first.Run(() => { first.Form.ToolbarMan.Tools[FunctionalityID.MNU_VIEW_TREE.ID].PerformClick(); return 0; });
+                    Assert.False(first.Run(() => first.Form.FolderTree.Visible));
+                }
+                using (var second = new StartedWorklist(userFolder, false))
+                    Assert.Equal(new[] { true, false }, second.Run(() => new[] { second.Form.Visible, second.Form.FolderTree.Visible }));
+            }
+            finally
+            {
+                Directory.Delete(userFolder, true);
             }
         }
     }

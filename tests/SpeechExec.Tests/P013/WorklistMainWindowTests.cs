@@ -51,12 +51,20 @@ namespace SpeechExec.Tests.P013
         internal const string OtherFolderID = "u_other";
 
         private readonly Thread m_uiThread;
+        private readonly bool m_removeUserFolder;
         private Exception m_startFailure;
 
-        public StartedWorklist()
+        public StartedWorklist() : this(Path.Combine(Path.GetTempPath(), "se-wlmain-" + Guid.NewGuid().ToString("N")), true)
         {
-            DirectoryHelper.USER_ROOT_FOLDER = Path.Combine(Path.GetTempPath(), "se-wlmain-" + Guid.NewGuid().ToString("N"));
-            WriteUserSettings();
+        }
+
+        /// <summary>The start for the user of the folder (a new user when there is none); the folder is removed at the end if asked.</summary>
+        internal StartedWorklist(string userFolder, bool removeUserFolder)
+        {
+            DirectoryHelper.USER_ROOT_FOLDER = userFolder;
+            m_removeUserFolder = removeUserFolder;
+            if (!Directory.Exists(userFolder))
+                WriteUserSettings();
             UnregisterChannels();
             var started = new ManualResetEvent(false);
             m_uiThread = new Thread(() =>
@@ -185,7 +193,8 @@ namespace SpeechExec.Tests.P013
                 Form.Invoke((Action)Form.Close);
             m_uiThread.Join(10000);
             UnregisterChannels();
-            Directory.Delete(DirectoryHelper.USER_ROOT_FOLDER, true);
+            if (m_removeUserFolder)
+                Directory.Delete(DirectoryHelper.USER_ROOT_FOLDER, true);
             DirectoryHelper.USER_ROOT_FOLDER = null;
         }
     }
