@@ -1012,7 +1012,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
                         foreach (var _r in FolderDataSet.DICTATION.Select())
                         {
                             row = _r as DSFILELIST.DICTATIONRow;
-                            if (row.FILESPEC.StartsWith(sDirectoryName))
+                            if (row.FILESPEC.StartsWith(sDirectoryName, StringComparison.OrdinalIgnoreCase))
                             {
                                 if (bIsTypistTrayFolder)
                                     fireDictationDeleted(row.FILESPEC, ModifiedDictationFolderType.TypistTrayInputFolder, wrapper.Path);

@@ -3,26 +3,36 @@ using System.IO;
 using System.ComponentModel;
 using System.Runtime.ExceptionServices;
 using System.Threading;
+using System.Windows.Forms;
 using SpeechMikeDevices;
+using SpExec.Common.Profiles;
+using SpExec.Common.Profiles.Delivery;
+using SpExec.Functionality.Main;
+using SpExec.Recorder.Extended.UI.Wpf.ViewModels;
 using SpExec.Recorder.Types.Audio;
 using SpExec.Recorder.UI.Wpf.Mvvm;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.AudioManager;
 using Zentevik.GALNENIA.SpeechExec.AudioManager.Enums;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.EventHandling;
 using Zentevik.GALNENIA.SpeechExec.Common.Interfaces;
+using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Dictation;
 using Zentevik.GALNENIA.SpeechExec.RecorderController;
 using Zentevik.GALNENIA.SpeechExec.Shared;
+using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 
 namespace SpeechExec.Tests.P013
 {
     /// <summary>
-    /// The started Worklist's own new, continue and transcribe commands open the recorder through PlayRecController and
+    /// The started Worklist's own new, continue and transcribe tools of its main toolbar open the recorder through PlayRecController and
     /// the recorder controller; a window stand-in clicks what a user would. New dictations go to the author's suspended folder.
     /// </summary>
     [Collection("Lib user folders")]
@@ -39,6 +49,17 @@ namespace SpeechExec.Tests.P013
         public void Dispose()
         {
             RecorderWindowController.CreateWindow = m_window;
+        }
+
+        /// <summary>The user's click on the tool of the main toolbar: its command runs only when the Worklist enabled it.</summary>
+        private static Action Click(MainFunctionality tool)
+        {
+            return () =>
+            {
+                var command = WorklistMainClass.I.MainToolbarVM[tool].CommandTool.Command;
+                Assert.True(command.CanExecute(null), tool + " is not enabled");
+                command.Execute(null);
+            };
         }
 
         /// <summary>Runs the Worklist's command; in the recorder it opens, the window's user does what the action says.</summary>
@@ -97,7 +118,7 @@ namespace SpeechExec.Tests.P013
         {
             string dictation = null;
             int shown = 0;
-            Command(FunctionalityHandlers.createNewDictation, vm =>
+            Command(Click(MainFunctionality.CreateNewDigitalDictation), vm =>
             {
                 Assert.Equal(AudioState.Record, vm.State);
                 Assert.False(vm.RecordIndexMarkerCommand.CanExecute(null));
@@ -109,6 +130,24 @@ namespace SpeechExec.Tests.P013
             });
             length = shown;
             return dictation;
+        }
+
+        /// <summary>The user selects the folder in the tree and refreshes the list; true when it then shows that many rows.</summary>
+        internal static bool ShowFolder(StartedWorklist worklist, string folderID, int rows)
+        {
+            FolderNodeBase node = FolderTreeController.getNode(folderID);
+            Assert.True(worklist.WaitFor(() => node.DictationList != null));
+            worklist.Run(() =>
+            {
+                node.Selected = true;
+                return DictationCommandsTests.Click(MainToolbarInitHelper.MNU_VIEW_TOP, FunctionalityID.MNU_VIEW_REFRESH_ACTUAL_FOLDER);
+            });
+            return worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == rows);
+        }
+
+        private bool ShowFolder(string folderID, int rows)
+        {
+            return ShowFolder(m_worklist, folderID, rows);
         }
 
         private static IDictationProperty Properties(string dictation)
@@ -133,7 +172,7 @@ namespace SpeechExec.Tests.P013
         {
             string dictation = DictationInAFolder(600, out int length);
             int stopped = 0;
-            CommandOnSelected(dictation, FunctionalityHandlers.transcribeSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.TranscribeDictation), vm =>
             {
                 Assert.Equal(AudioState.Stop, vm.State);
                 Assert.Equal(length, vm.SoundLength);
@@ -154,7 +193,7 @@ namespace SpeechExec.Tests.P013
         public void AnIndexMarkSetWhileContinuingTheSelectedDictation_IsSavedWithIt_AndFinishingReachesTheWorklist()
         {
             string dictation = DictationInAFolder(300, out _);
-            CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.Continue), vm =>
             {
                 // Standard Play is stored in blocks of 24 ms
                 vm.SoundPosition = 96;
@@ -172,7 +211,7 @@ namespace SpeechExec.Tests.P013
         public void ASpokenInstructionRecordedWhileContinuing_IsThereWhenTheDictationIsOpenedToTranscribe()
         {
             string dictation = DictationInAFolder(300, out _);
-            CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.Continue), vm =>
             {
                 vm.SoundPosition = 192;
                 vm.RecordSpokenInstructionCommand.Execute(null);
@@ -183,7 +222,7 @@ namespace SpeechExec.Tests.P013
                 Assert.True(vm.HasSpokenInstruction);
                 vm.SuspendCommand.Execute(null);
             });
-            CommandOnSelected(dictation, FunctionalityHandlers.transcribeSelectedDictation, vm =>
+            CommandOnSelected(dictation, Click(MainFunctionality.TranscribeDictation), vm =>
             {
                 Assert.True(vm.HasSpokenInstruction);
                 Assert.Equal(192, vm.SpokenInstructions[0].Start);
@@ -203,7 +242,7 @@ namespace SpeechExec.Tests.P013
             PlayRecController.I.HotkeyableDeviceButtonReleased += onPressed;
             try
             {
-                CommandOnSelected(dictation, FunctionalityHandlers.recordSelectedDictation, vm =>
+                CommandOnSelected(dictation, Click(MainFunctionality.Continue), vm =>
                 {
                     Assert.Equal(enDictationState.DictationInProgress, Properties(dictation).State);
                     pedals.PressPedal(3);
@@ -220,8 +259,123 @@ namespace SpeechExec.Tests.P013
             Assert.Equal(enDictationState.DictationSuspended, Properties(dictation).State);
         }
 
+        [Fact]
+        public void TheUsersHotkeys_PlayAndStopTheDictationInTheOpenRecorder()
+        {
+            string dictation = DictationInAFolder(600, out _);
+            var play = new HotkeyItem(new HotkeyableFunctionID(enHotkeyableFunctionIDs.ePlay)) { ScanCode = (int)Keys.F9, Ctrl = true };
+            var stop = new HotkeyItem(new HotkeyableFunctionID(enHotkeyableFunctionIDs.eStop)) { ScanCode = (int)Keys.F10 };
+            Action<HotkeyItem[]> setHotkeys = hotkeys => m_worklist.Run(() =>
+            {
+                UserSettController.I.SettingsObject.setAllHotkeyItems(hotkeys, true, UserSettController.I.SettingsObject.RoleID);
+                return 0;
+            });
+            setHotkeys(new[] { play, stop });
+            try
+            {
+                CommandOnSelected(dictation, Click(MainFunctionality.TranscribeDictation), vm =>
+                {
+                    Assert.False(ScriptedWindow.Open.Press(Keys.F9));
+                    Assert.Equal(AudioState.Stop, vm.State);
+                    Assert.True(ScriptedWindow.Open.Press(Keys.Control | Keys.F9));
+                    Assert.Equal(AudioState.Playback, vm.State);
+                    Thread.Sleep(150);
+                    Assert.True(ScriptedWindow.Open.Press(Keys.F10));
+                    Assert.Equal(AudioState.Stop, vm.State);
+                    Assert.InRange(vm.SoundPosition, 100, 600);
+                    vm.CloseCommand.Execute(null);
+                });
+            }
+            finally
+            {
+                setHotkeys(new HotkeyItem[0]);
+            }
+        }
+
+        [Fact]
+        public void ANewSequence_FinishesTheDictationRecordedSoFar_AndRecordsOnInTheNextNewDictation()
+        {
+            Func<SequencedRecordingVM, object> createPanel = SequencedRecorder.CreatePanel;
+            SequencedRecorder.CreatePanel = viewModel => viewModel;
+            Action<bool> sequenced = on => m_worklist.Run(() =>
+            {
+                UserSettController.I.setBoolItemValue(SettingIDs.Dict_AutoStartNextDictation, on);
+                return 0;
+            });
+            sequenced(true);
+            string first = null, second = null;
+            try
+            {
+                Command(Click(MainFunctionality.CreateNewDigitalDictation), vm =>
+                {
+                    var panel = (SequencedRecordingVM)ScriptedWindow.Open.Dictation.ExtendedCustomControl;
+                    first = PlayRecController.I.OpenedFileName;
+                    Assert.Equal(AudioState.Record, vm.State);
+                    Assert.False(vm.SuspendCommand.CanExecute(null));
+                    Thread.Sleep(5200);
+                    vm.StopCommand.Execute(null);
+                    Assert.True(panel.StartNewSequenceCommand.CanExecute(null));
+                    panel.StartNewSequenceCommand.Execute(null);
+                    second = PlayRecController.I.OpenedFileName;
+                    Assert.Equal(AudioState.Record, vm.State);
+                    Assert.Equal(1, panel.NumberOfSequences);
+                    Thread.Sleep(300);
+                    vm.FinishCommand.Execute(null);
+                });
+            }
+            finally
+            {
+                sequenced(false);
+                SequencedRecorder.CreatePanel = createPanel;
+            }
+            Assert.NotEqual(first, second);
+            Assert.Equal(enDictationState.DictationFinished, Properties(first).State);
+            Assert.Equal(enDictationState.DictationFinished, Properties(second).State);
+            var sound = new AudioManager();
+            sound.Open(first);
+            Assert.InRange(sound.SoundLength, 5000, 8000);
+            sound.Open(second);
+            Assert.InRange(sound.SoundLength, 250, 3000);
+        }
+
+        [Fact]
+        public void ADictationFinishedWithSendByMailOn_IsQueuedInTheOutbox_WhoseViewShowsIt()
+        {
+            Action<string, string, bool> mailWhenFinished = (profiles, active, on) => m_worklist.Run(() =>
+            {
+                UserSettController.I.setStringItemValue(SettingIDs.WL_EMailProfiles, profiles);
+                UserSettController.I.setStringItemValue(SettingIDs.Dict_ActiveMailProfileIDWhenDictFinished, active);
+                UserSettController.I.setBoolItemValue(SettingIDs.Dict_SendByMailWhenDictFinished, on);
+                return 0;
+            });
+            var office = new SMTPProfile { ProfileName = "Office", SpecialSettingString = "<Settings><SMTPServer>127.0.0.1</SMTPServer><From>author@example.org</From></Settings>" };
+            mailWhenFinished(XMLProfileListHelper.toBase64(new ProfileCollection { office }), "Office", true);
+            string dictation = null;
+            try
+            {
+                Command(Click(MainFunctionality.CreateNewDigitalDictation), vm =>
+                {
+                    Thread.Sleep(200);
+                    dictation = PlayRecController.I.OpenedFileName;
+                    vm.FinishCommand.Execute(null);
+                });
+            }
+            finally
+            {
+                mailWhenFinished("", "", false);
+            }
+            Assert.Equal(enDictationState.DictationFinished, Properties(dictation).State);
+            string item = Assert.Single(Directory.GetDirectories(UserSettController.QuickAccess.USER_OUTBOX_PATH));
+            Assert.True(File.Exists(Path.Combine(item, Path.GetFileName(dictation))));
+
+            Assert.True(ShowFolder("a_outbox", 1));
+        }
+
         private sealed class ScriptedWindow : IRecorderWindow
         {
+            /// <summary>The window while it is open.</summary>
+            internal static ScriptedWindow Open;
+
             private readonly Action<AudioManagerVM> m_user;
             private bool m_closed;
 
@@ -232,12 +386,27 @@ namespace SpeechExec.Tests.P013
 
             public event BarcodeScanEventHandler BarcodeScanned;
             public event CancelEventHandler SystemShutdownInitiated;
+            public event KeyEventHandler KeyDown;
+
+            /// <summary>The user presses the key in the window; true when the window's host answered it.</summary>
+            internal bool Press(Keys keys)
+            {
+                var args = new KeyEventArgs(keys);
+                KeyDown?.Invoke(this, args);
+                return args.Handled;
+            }
+
+            /// <summary>The dictation component whose window this is.</summary>
+            internal SpeechExecDictation Dictation { get; private set; }
 
             public void ShowDialog(AudioManagerVM audioVM, SpeechExecDictation dictation, BarcodeScanArgs barcodeScanArgs)
             {
                 Assert.True(dictation.Visible);
+                Dictation = dictation;
                 audioVM.ActivateDeviceControl();
+                Open = this;
                 m_user(audioVM);
+                Open = null;
                 Assert.True(m_closed);
             }
 

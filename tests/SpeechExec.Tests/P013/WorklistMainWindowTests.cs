@@ -54,17 +54,24 @@ namespace SpeechExec.Tests.P013
         private readonly bool m_removeUserFolder;
         private Exception m_startFailure;
 
-        public StartedWorklist() : this(Path.Combine(Path.GetTempPath(), "se-wlmain-" + Guid.NewGuid().ToString("N")), true)
+        public StartedWorklist() : this(null)
+        {
+        }
+
+        /// <param name="userSettings">Changes the user's settings before the start.</param>
+        /// <param name="answersAtShow">Answer the modal windows that open while the main window first shows.</param>
+        internal StartedWorklist(Action<UserSettingsClass> userSettings, params Action<Form>[] answersAtShow)
+            : this(Path.Combine(Path.GetTempPath(), "se-wlmain-" + Guid.NewGuid().ToString("N")), true, userSettings, answersAtShow)
         {
         }
 
         /// <summary>The start for the user of the folder (a new user when there is none); the folder is removed at the end if asked.</summary>
-        internal StartedWorklist(string userFolder, bool removeUserFolder)
+        internal StartedWorklist(string userFolder, bool removeUserFolder, Action<UserSettingsClass> userSettings = null, params Action<Form>[] answersAtShow)
         {
             DirectoryHelper.USER_ROOT_FOLDER = userFolder;
             m_removeUserFolder = removeUserFolder;
             if (!Directory.Exists(userFolder))
-                WriteUserSettings();
+                WriteUserSettings(userSettings);
             UnregisterChannels();
             var started = new ManualResetEvent(false);
             m_uiThread = new Thread(() =>
@@ -73,7 +80,8 @@ namespace SpeechExec.Tests.P013
                 {
                     Start();
                     Form = FormManager.I.WLMain;
-                    Form.Show();
+                    using (answersAtShow.Length > 0 ? new ModalAnswers(answersAtShow) : null)
+                        Form.Show();
                 }
                 catch (Exception ex)
                 {
@@ -102,7 +110,7 @@ namespace SpeechExec.Tests.P013
 
         internal FrmWorkListMain Form { get; private set; }
 
-        private static void WriteUserSettings()
+        private static void WriteUserSettings(Action<UserSettingsClass> userSettings)
         {
             string dictations = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Dictations");
             string empty = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Empty");
@@ -124,6 +132,7 @@ namespace SpeechExec.Tests.P013
             settings.setFolderItem(new FolderItem(DictationsFolderID, FolderType.GENERIC_FOLDER, dictations + Path.DirectorySeparatorChar, "Dictations"));
             settings.setFolderItem(new FolderItem(EmptyFolderID, FolderType.GENERIC_FOLDER, empty + Path.DirectorySeparatorChar, "Empty"));
             settings.setFolderItem(new FolderItem(OtherFolderID, FolderType.GENERIC_FOLDER, other + Path.DirectorySeparatorChar, "Other"));
+            userSettings?.Invoke(settings);
             settings.saveToFile(file);
         }
 
@@ -187,9 +196,15 @@ namespace SpeechExec.Tests.P013
             return false;
         }
 
+        /// <summary>Waits until the program has ended (its window closed and the program's end run); false when it runs on.</summary>
+        internal bool WaitForEnd()
+        {
+            return m_uiThread.Join(TimeSpan.FromSeconds(20));
+        }
+
         public void Dispose()
         {
-            if (m_startFailure == null)
+            if (m_startFailure == null && m_uiThread.IsAlive)
                 Form.Invoke((Action)Form.Close);
             m_uiThread.Join(10000);
             UnregisterChannels();
