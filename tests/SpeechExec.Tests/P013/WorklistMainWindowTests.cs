@@ -51,6 +51,7 @@ namespace SpeechExec.Tests.P013
         internal const string OtherFolderID = "u_other";
 
         private readonly Thread m_uiThread;
+        private readonly bool m_removeUserFolder;
         private Exception m_startFailure;
 
         public StartedWorklist() : this(null)
@@ -60,9 +61,17 @@ namespace SpeechExec.Tests.P013
         /// <param name="userSettings">Changes the user's settings before the start.</param>
         /// <param name="answersAtShow">Answer the modal windows that open while the main window first shows.</param>
         internal StartedWorklist(Action<UserSettingsClass> userSettings, params Action<Form>[] answersAtShow)
+            : this(Path.Combine(Path.GetTempPath(), "se-wlmain-" + Guid.NewGuid().ToString("N")), true, userSettings, answersAtShow)
         {
-            DirectoryHelper.USER_ROOT_FOLDER = Path.Combine(Path.GetTempPath(), "se-wlmain-" + Guid.NewGuid().ToString("N"));
-            WriteUserSettings(userSettings);
+        }
+
+        /// <summary>The start for the user of the folder (a new user when there is none); the folder is removed at the end if asked.</summary>
+        internal StartedWorklist(string userFolder, bool removeUserFolder, Action<UserSettingsClass> userSettings = null, params Action<Form>[] answersAtShow)
+        {
+            DirectoryHelper.USER_ROOT_FOLDER = userFolder;
+            m_removeUserFolder = removeUserFolder;
+            if (!Directory.Exists(userFolder))
+                WriteUserSettings(userSettings);
             UnregisterChannels();
             var started = new ManualResetEvent(false);
             m_uiThread = new Thread(() =>
@@ -199,7 +208,8 @@ namespace SpeechExec.Tests.P013
                 Form.Invoke((Action)Form.Close);
             m_uiThread.Join(10000);
             UnregisterChannels();
-            Directory.Delete(DirectoryHelper.USER_ROOT_FOLDER, true);
+            if (m_removeUserFolder)
+                Directory.Delete(DirectoryHelper.USER_ROOT_FOLDER, true);
             DirectoryHelper.USER_ROOT_FOLDER = null;
         }
     }
