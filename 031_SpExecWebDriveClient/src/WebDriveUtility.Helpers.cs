@@ -87,10 +87,10 @@ namespace SpExec.WebDrive.Client
             {
                 if (IsWebDrivePath(dictationFilePath))
                 {
-                    int webDriveFolderIdStart = dictationFilePath.IndexOf(@"SpeechDrive\Dictations", StringComparison.InvariantCultureIgnoreCase);
+                    int webDriveFolderIdStart = dictationFilePath.IndexOf(LocalCacheFolderPathProvider.WEBDRIVE_DICTATIONS_SUBPATH, StringComparison.InvariantCultureIgnoreCase);
                     if (webDriveFolderIdStart > -1)
                     {
-                        string tempPath = dictationFilePath.Substring(webDriveFolderIdStart + @"SpeechDrive\Dictations".Length);
+                        string tempPath = dictationFilePath.Substring(webDriveFolderIdStart + LocalCacheFolderPathProvider.WEBDRIVE_DICTATIONS_SUBPATH.Length);
                         tempPath = tempPath.TrimStart(Path.DirectorySeparatorChar);
                         if (!string.IsNullOrEmpty(tempPath))
                         {

@@ -9,7 +9,7 @@ namespace SpExec.WebDrive.LocalCache
 
     public class LocalCacheFolderPathProvider
     {
-        public const string WEBDRIVE_DICTATIONS_SUBPATH = @"SpeechDrive\Dictations";
+        public static readonly string WEBDRIVE_DICTATIONS_SUBPATH = Path.Combine("SpeechDrive", "Dictations");
 
         private string _ProductNameAcronym;
 
@@ -41,7 +41,7 @@ namespace SpExec.WebDrive.LocalCache
         {
             Trace.LogEnter(nameof(LocalCacheFolderPathProvider), "GetProductAppDataFolder");
             var localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify);
-            return Path.Combine(Path.Combine(localAppData, "Zentevik Speech\\SpeechExec"), _ProductNameAcronym);
+            return Path.Combine(localAppData, "Zentevik Speech", "SpeechExec", _ProductNameAcronym);
         }
 
         public virtual string GetLocalCacheDbFilesRootFolder()

@@ -22,7 +22,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
             var seLiveFolderItem = new SELiveFolderItem(key, folderType);
 
             var localDicsationsFolder = ObjectFactory.GetInstance<LocalCacheFolderPathProvider>().GetLocalCacheDictationsFolderForSubscriptionIDFolderId(liveFolderRow.SubscriptionID, liveFolderRow.FolderID);
-            seLiveFolderItem.Path = localDicsationsFolder;
+            seLiveFolderItem.Path = Zentevik.GALNENIA.SpeechExec.Common.Utility.DirectoryHelper.addMissingBackslash(localDicsationsFolder);
             seLiveFolderItem.DisplayName = liveFolderRow.GetFriendlyName();
             seLiveFolderItem.Visible = liveFolderRow.IsVisible;
             seLiveFolderItem.ShowSubfoldersInTree = liveFolderRow.IsSubfoldersVisible;
