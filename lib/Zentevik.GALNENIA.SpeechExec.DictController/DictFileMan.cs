@@ -1,13 +1,16 @@
 /*
  * The file side of dictations. A dictation is a sound file with a media extension; its properties are in
  * <name>.xml and its spoken instructions in <name>.sin beside it. Sound conversion is the audio engine's
- * work and there is no engine here: Convert refuses.
+ * work and there is no engine here: Convert refuses. In a web-drive folder (the program's IWebDriveHelper tells
+ * which) the properties are in <sound>.xml, and that file stands for the dictation until its sound is downloaded.
  */
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.Core;
+using Zentevik.GALNENIA.SpeechExec.DictController.WebDrive;
 using Zentevik.GALNENIA.SpeechExec.DictController.Exceptions;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.Shared.Exceptions;
@@ -31,7 +34,17 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 
         internal static string GetXmlFileName(string soundFile)
         {
+            // a web-drive dictation's properties are in <sound>.xml, the name the web-drive client gives them
+            if (GetWebDriveHelper(soundFile) != null)
+                return soundFile.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? soundFile : soundFile + ".xml";
             return Path.ChangeExtension(soundFile, ".xml");
+        }
+
+        /// <summary>The program's web-drive helper when the path lies in a web-drive folder, else null.</summary>
+        internal static IWebDriveHelper GetWebDriveHelper(string path)
+        {
+            IWebDriveHelper helper = ObjectFactory.ContainsInstance<IWebDriveHelper>() ? ObjectFactory.GetInstance<IWebDriveHelper>() : null;
+            return helper != null && helper.IsWebDrivePath(path) ? helper : null;
         }
 
         internal static string GetSpecialInstructionFile(string soundFile)
@@ -68,11 +81,14 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             files = Directory.GetFiles(folder).Select(f => bFullPath ? f : Path.GetFileName(f)).ToArray();
         }
 
-        /// <summary>The sound files of the dictations in a folder (and its subfolders when recursive).</summary>
+        /// <summary>The sound files of the dictations in a folder (and its subfolders when recursive), in a web-drive folder the property files of those not downloaded.</summary>
         public static string[] GetSoundFiles(string folder, bool recursive)
         {
-            return Directory.GetFiles(folder, "*", recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly)
-                .Where(ExtensionConstants.fileHasMediaExtension)
+            string[] files = Directory.GetFiles(folder, "*", recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
+            IWebDriveHelper webDrive = GetWebDriveHelper(folder);
+            // a web-drive dictation whose sound is not downloaded yet is its property file
+            return files.Where(f => ExtensionConstants.fileHasMediaExtension(f) || (webDrive != null && webDrive.IsDictationWebDrivenAndOnlyItsXmlExists(f)
+                    && ExtensionConstants.fileHasMediaExtension(f.Substring(0, f.Length - 4))))
                 .OrderBy(f => f, StringComparer.OrdinalIgnoreCase)
                 .ToArray();
         }
@@ -102,7 +118,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 
         public bool IsDictationReadOnly(string dictFileSpec)
         {
-            return (File.GetAttributes(dictFileSpec) & FileAttributes.ReadOnly) != 0;
+            // a web-drive dictation not downloaded yet has no sound file (DictationFileName is empty)
+            return File.Exists(dictFileSpec) && (File.GetAttributes(dictFileSpec) & FileAttributes.ReadOnly) != 0;
         }
 
         /// <summary>Sets or clears the read-only flag of the dictation's files.</summary>

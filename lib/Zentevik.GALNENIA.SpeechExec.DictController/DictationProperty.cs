@@ -112,9 +112,16 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             Set(sIdentifier, oValue == null ? null : Convert.ToString(oValue, CultureInfo.InvariantCulture));
         }
 
-        public string DictationFileName
+        /// <summary>The file the properties were asked for (the cache's key): the sound file, or the property file of a dictation not downloaded.</summary>
+        internal string FileSpec
         {
             get { return m_soundFile; }
+        }
+
+        /// <summary>The sound file; empty for a web-drive dictation known by its property file only (not downloaded yet).</summary>
+        public string DictationFileName
+        {
+            get { return m_soundFile.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "" : m_soundFile; }
         }
 
         public string SpecialInstructionFileName

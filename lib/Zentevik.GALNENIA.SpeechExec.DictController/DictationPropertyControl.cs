@@ -91,7 +91,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
         public void SaveFileToCache(IDictationProperty properties)
         {
             lock (m_cache)
-                m_cache[properties.DictationFileName] = properties;
+                m_cache[properties is DictationProperty ? ((DictationProperty)properties).FileSpec : properties.DictationFileName] = properties;
         }
 
         public void DeleteFileFromCache(string dictFileSpec)
@@ -129,8 +129,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
                 foreach (DictationProperty property in m_cache.Values.OfType<DictationProperty>().Where(p => File.Exists(p.XMLFileName)))
                 {
                     XmlElement dictation = (XmlElement)root.AppendChild(doc.CreateElement("Dictation"));
-                    dictation.SetAttribute("File", property.DictationFileName);
-                    dictation.SetAttribute("Written", XmlFileTime(property.DictationFileName));
+                    dictation.SetAttribute("File", property.FileSpec);
+                    dictation.SetAttribute("Written", XmlFileTime(property.FileSpec));
                     foreach (KeyValuePair<string, string> pair in property.Values)
                     {
                         XmlElement value = (XmlElement)dictation.AppendChild(doc.CreateElement("Property"));

@@ -77,6 +77,15 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             {
                 // a property file changed: its dictation is the sound file of the same name
                 soundFile = null;
+                if (DictFileMan.GetWebDriveHelper(path) != null && ExtensionConstants.fileHasMediaExtension(path.Substring(0, path.Length - 4)))
+                {
+                    // <sound>.xml of a web-drive dictation: the dictation is this file until its sound is downloaded
+                    if (File.Exists(path.Substring(0, path.Length - 4)))
+                        m_owner.RaiseFileEvent(handle, path.Substring(0, path.Length - 4), WatcherChangeTypes.Changed);
+                    else
+                        m_owner.RaiseFileEvent(handle, path, change);
+                    return;
+                }
                 foreach (string extension in ExtensionConstants.MediaExtensions)
                 {
                     string candidate = Path.ChangeExtension(path, extension);

@@ -200,6 +200,8 @@ namespace SpeechExec.Tests.P013
                 Form.Invoke((Action)Form.Close);
             m_uiThread.Join(10000);
             UnregisterChannels();
+            // the program's registration ends with it: the dictation controller asks it which folders are web-drive ones
+            ObjectFactory.UnregisterInstance(typeof(IWebDriveHelper));
             Directory.Delete(DirectoryHelper.USER_ROOT_FOLDER, true);
             DirectoryHelper.USER_ROOT_FOLDER = null;
         }
