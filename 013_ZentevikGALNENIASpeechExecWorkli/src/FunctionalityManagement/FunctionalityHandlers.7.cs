@@ -437,9 +437,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                     wizardVM.GetLoggedInUsersAccountID += () => { return LicenseChecker.I.LoggedInSpeechLiveAccountID; };
                 }
 
-                var wnd = new WndConfigurationWizard(wizardVM);
-
-                wnd.ShowDialog(FormManager.I.TopMostForm.Handle);
+                WebDriveSettingsController.ShowWizard(wizardVM, FormManager.I.TopMostForm.Handle);
 
                 DSAPPSETTINGS oldWebDriveSettings = wizardVM.WebDriveSettings;
 

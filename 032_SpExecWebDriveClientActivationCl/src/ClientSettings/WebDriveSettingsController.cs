@@ -252,7 +252,7 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
                 using (var vm = new ViewModels.ConfigurationWizardVM(role, Settings == null ? null : Settings.APPSETTINGS.GetSettingValue("WebDrive_AccountName", (string)null),
                     Settings == null ? null : Settings.APPSETTINGS.GetSettingValue("WebDrive_AccountPassword", (string)null), System.Windows.Threading.Dispatcher.CurrentDispatcher))
                 {
-                    new Windows.WndConfigurationWizard(vm).ShowDialog(owner);
+                    ShowWizard(vm, owner);
                     if (vm.WebDriveSettings != null)
                         LoadSettings(vm.WebDriveSettings);
                 }
@@ -262,6 +262,14 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
                 if (ChangeAccountDialogClosed != null)
                     ChangeAccountDialogClosed();
             }
+        }
+
+        /// <summary>Shows the wizard's window for the view model; where WPF cannot show (Mono), the host puts another in its place.</summary>
+        public static Action<ViewModels.ConfigurationWizardVM, IntPtr> ShowWizard = ShowWizardWindow;
+
+        private static void ShowWizardWindow(ViewModels.ConfigurationWizardVM vm, IntPtr owner)
+        {
+            new Windows.WndConfigurationWizard(vm).ShowDialog(owner);
         }
 
         protected virtual void OnSettingsChanged()
