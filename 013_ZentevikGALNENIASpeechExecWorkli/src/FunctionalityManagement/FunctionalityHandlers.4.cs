@@ -419,6 +419,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
                 DeliveryController.I.dictFinishEMailDeliverDictationIfConfigured(dictFileSpec);
                 DeliveryController.I.dictFinishFTPDeliverDictationIfConfigured(dictFileSpec);
             }
+            // a SpeechDrive dictation, finished or suspended, goes into the upload queue
+            if (state == enDictationState.DictationFinished || state == enDictationState.DictationSuspended
+                || state == enDictationState.TranscriptionFinished || state == enDictationState.TranscriptionSuspended) {
+                new WebDriveProcess().Start(dictFileSpec, WorkflowManager.UploadDictationToWebDrive,
+                    new RecordOrTranscribeDictationThreadParam(dictFileSpec, RecordOrTranscribeDictationType.FinishOrSuspend));
+            }
         }
 
         private static void ConvertM4aToWavIfNecessary(string dictFileSpec, ref string m4aGuidTempFolder, ref string m4aWavXmlSpec, PlayRecStartingInfo pInfo)
