@@ -882,6 +882,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             refreshAllNodeTexts(doFoldersExist);
             TREE.RefreshSort();
             m_deviceTree.RefreshSort();
+            FolderDSManager.I.DictationEventsEnabled = true;
         }
 
         internal static void AddRootNode(FolderItem folderItem, Dictionary<string, bool> doFoldersExist)
