@@ -2548,7 +2548,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 }
             }
 
-            if (RoleInfo.UserRole == enWorklistUserRoleEnum.Author)
+            if (RoleInfo.UserRole == enWorklistUserRoleEnum.Transcriptioninst)
             {
                 if ((folderItem.Type == FolderType.AUTH_SUSPENDED_FOLDER)
                     || (folderItem.Type == FolderType.AUTH_FINISH_FOLDER)

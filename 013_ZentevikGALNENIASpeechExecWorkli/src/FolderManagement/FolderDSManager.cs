@@ -88,6 +88,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
             Trace.LogEnter("FolderDSManager", "FolderDSManager");
 
             DictContWrapper.DictPropController.GetDirectoryController(ref m_dirController);
+            m_dirController.SynchronizingObject = Forms.FormManager.I.WLMain;
 
             m_hshDSByID = new SafeDictionary<string, WatchedFolderWrapper>(5);
             m_hshDSByHandle = new SafeDictionary<int, WatchedFolderWrapper>(5);
@@ -199,7 +200,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
             int iHandle = -1;
 
-            string sFolder = DirectoryHelper.resolvePath(folderItem.Path).Trim().ToLower();
+            string sFolder = DirectoryHelper.resolvePath(folderItem.Path).Trim();
 
             if (sFolder == "")
                 return;
@@ -208,17 +209,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
             if (wfw == null)
             {
-                // the lower-case path is the key; the file system gets the path as it is (case-sensitive file systems)
-                string sFolderPath = DirectoryHelper.resolvePath(folderItem.Path).Trim();
-                if (doesFolderExist ?? DirectoryHelper.directoryExistsWithTimeout(sFolderPath))
+                if (doesFolderExist ?? DirectoryHelper.directoryExistsWithTimeout(sFolder))
                 {
                     SimpleFileInfo[] fileInfoList = null;
-                    var folderDS = getFolderDS(sFolderPath, folderItem.ShowSubfolderContents, true, ref fileInfoList);
-                    m_dirController.AddDirectory(ref iHandle, sFolderPath, folderItem.ShowSubfolderContents, fileInfoList);
+                    var folderDS = getFolderDS(DirectoryHelper.resolvePath(folderItem.Path), folderItem.ShowSubfolderContents, true, ref fileInfoList);
+                    m_dirController.AddDirectory(ref iHandle, sFolder, folderItem.ShowSubfolderContents, fileInfoList);
                     wfw = new WatchedFolderWrapper(folderItem, iHandle, folderDS, isWebDriveFolder);
                     m_hshDSByHandle[wfw.DirWatchHandle] = wfw;
                     m_hshDSByID[wfw.ID] = wfw;
-                    m_hshDSByPath[sFolder] = wfw;
+                    m_hshDSByPath[sFolder.ToLower()] = wfw;
                 }
             }
             else
