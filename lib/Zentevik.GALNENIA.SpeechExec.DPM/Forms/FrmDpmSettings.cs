@@ -85,6 +85,11 @@ namespace Zentevik.GALNENIA.SpeechExec.DPM.Forms
             if (!m_handler.SettingsReadOnly)
             {
                 applyGrid();
+                // a connected DPM4 device gets its settings from the dialog directly (its host transfers none afterwards)
+                if (m_args.DeviceType.IsDpm4() && m_handler.IsReady && !m_handler.TransferSettingsToDevice())
+                {
+                    return;
+                }
             }
             DialogResult = DialogResult.OK;
         }

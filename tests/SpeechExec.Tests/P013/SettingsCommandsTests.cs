@@ -258,12 +258,14 @@ namespace SpeechExec.Tests.P013
             Assert.Equal(enFootControlPedalStyle.AuthClassic, m_worklist.Run(() => SpeechMike2ConfigHelper.I.FootControlPedalStyle));
         }
 
-        [Fact]
-        public void TheDpmWizard_FromThePreferences_StoresTheSettingsInTheConnectedDevice()
+        [Theory]
+        [InlineData(enDpmDeviceType.DpmDeviceMobileRecorder)]   // the Worklist transfers the settings after the wizard
+        [InlineData(enDpmDeviceType.DpmDeviceMobileRecorder10)] // a DPM4 device: the wizard writes them to the device itself
+        public void TheDpmWizard_FromThePreferences_StoresTheSettingsInTheConnectedDevice(enDpmDeviceType deviceType)
         {
             string drive = Path.Combine(Path.GetTempPath(), "se-dpm-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(drive);
-            File.WriteAllText(Path.Combine(drive, "DPMSETT.INI"), "DeviceType=" + (int)enDpmDeviceType.DpmDeviceMobileRecorder + "\nFirmware=2.1\nDownloadMode=Automatic\n");
+            File.WriteAllText(Path.Combine(drive, "DPMSETT.INI"), "DeviceType=" + (int)deviceType + "\nFirmware=2.1\nDownloadMode=Automatic\n");
             Environment.SetEnvironmentVariable("DPM_STANDIN_DRIVE", drive);
             try
             {
@@ -281,7 +283,7 @@ namespace SpeechExec.Tests.P013
                     PressButton(preferences, "Cancel");
                 });
                 Assert.StartsWith("FrmDpmSettings: ", seen[0]);
-                Assert.Equal("MessageBoxForm: " + WLStrings.MESSAGE_TITLE_UPLOAD_SETT_TO_DPM, seen[1]);
+                Assert.Equal(deviceType.IsDpm4() ? new string[0] : new[] { "MessageBoxForm: " + WLStrings.MESSAGE_TITLE_UPLOAD_SETT_TO_DPM }, seen.Skip(1));
                 Assert.Contains("DownloadMode=SemiAutomatic", File.ReadAllText(Path.Combine(drive, "DPMSETT.INI")));
             }
             finally
