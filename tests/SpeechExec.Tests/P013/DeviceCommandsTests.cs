@@ -47,7 +47,8 @@ namespace SpeechExec.Tests.P013
                     [nameof(FrmDPMDownloadFileList)] = form =>
                     {
                         listed = form.Controls.Find("gri", true).OfType<UltraGrid>().Single().Rows.Count;
-                        ((Button)form.AcceptButton).PerformClick();
+                        // the download's own windows open from here: the answers' timer must tick again for them
+                        form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
                     },
                 }));
             Assert.StartsWith("FrmDPMDownloadFileList: Download from ", seen[0]);
