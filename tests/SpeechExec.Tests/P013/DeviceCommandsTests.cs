@@ -50,6 +50,9 @@ namespace SpeechExec.Tests.P013
                         // the download's own windows open from here: the answers' timer must tick again for them
                         form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
                     },
+                    // the downloaded dictation's properties are closed without OK, which the user then confirms
+                    ["FrmPropertyList"] = form => form.BeginInvoke((Action)(() => form.DialogResult = DialogResult.Cancel)),
+                    ["MessageBoxForm"] = form => form.DialogResult = DialogResult.OK,
                 }));
             Assert.StartsWith("FrmDPMDownloadFileList: Download from ", seen[0]);
             Assert.Equal(1, listed);

@@ -175,11 +175,20 @@ namespace SpeechExec.Tests.P013
             if (m_startFailure != null)
                 ExceptionDispatchInfo.Capture(m_startFailure).Throw();
             Exception failure = null;
-            T result = (T)Form.Invoke((Func<T>)(() =>
+            IAsyncResult call = Form.BeginInvoke((Func<T>)(() =>
             {
                 try { return code(); }
                 catch (Exception ex) { failure = ex; return default(T); }
             }));
+            if (!call.AsyncWaitHandle.WaitOne(TimeSpan.FromMinutes(5)))
+            {
+                // a window that nobody answers holds the thread: the tests after this one fail at once instead of waiting
+                m_uiThread.IsBackground = true;
+                m_startFailure = new TimeoutException("The window's thread did not come back: "
+                    + string.Join(", ", Application.OpenForms.Cast<Form>().Select(form => form.GetType().Name)));
+                ExceptionDispatchInfo.Capture(m_startFailure).Throw();
+            }
+            T result = (T)Form.EndInvoke(call);
             if (failure != null)
                 ExceptionDispatchInfo.Capture(failure).Throw();
             return result;
