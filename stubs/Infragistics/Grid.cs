@@ -159,7 +159,7 @@ namespace Infragistics.Win.UltraWinGrid
     {
         internal UltraGridLayout Layout;
         public UltraGridBand(string key, int parentIndex) { Key = key; Columns = new ColumnsCollection(this); SortedColumns = new SortedColumnsCollection(this); ColumnFilters = new ColumnFiltersCollection(this); }
-        public string Key { get; }
+        public string Key { get; internal set; }
         public int Index => Layout == null ? 0 : Layout.Bands.IndexOf(this);
         public ColumnsCollection Columns { get; }
         public SortedColumnsCollection SortedColumns { get; }
@@ -751,6 +751,7 @@ namespace Infragistics.Win.UltraWinGrid
             var bands = DisplayLayout.Bands;
             UltraGridBand band = bands[table.TableName] ?? (bands.Count > 0 ? bands[0] : null);
             if (band == null) { band = new UltraGridBand(table.TableName, -1); bands.Add(band); }
+            else if (string.IsNullOrEmpty(band.Key)) band.Key = table.TableName; // the band made before any data takes the data's name
             foreach (DataColumn column in table.Columns)
                 if (!band.Columns.Exists(column.ColumnName)) band.Columns.AddRange(new object[] { new UltraGridColumn(column.ColumnName) });
         }
