@@ -556,7 +556,10 @@ namespace Infragistics.Win.UltraWinToolbars
         internal bool RaiseBeforeDropdown(ToolBase tool)
         {
             var e = new BeforeToolDropdownEventArgs(tool);
-            BeforeToolDropdown?.Invoke(this, e);
+            // no strip is rebuilt while a menu opens: the opening item stands on one (its tools are read as it fills)
+            m_updateLevel++;
+            try { BeforeToolDropdown?.Invoke(this, e); }
+            finally { m_updateLevel--; }
             return e.Cancel;
         }
         internal void RebuildAll() { foreach (var b in Toolbars) b.Rebuild(); }
