@@ -208,7 +208,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
         /// </summary>
         internal override bool refreshInfo()
         {
-            return refreshInfo(default);
+            return refreshInfo((bool?)null);
         }
 
         /// <summary>
@@ -772,7 +772,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
         /// </summary>
         internal override bool refreshInfo()
         {
-            return refreshInfo(default);
+            return refreshInfo((bool?)null);
         }
 
         internal override bool refreshInfo(bool? doesFolderExist)
