@@ -156,8 +156,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 
         public enDictationState State
         {
-            get { return GetEnum<enDictationState>("State"); }
-            set { Set("State", value.ToString()); }
+            get { return GetEnum<enDictationState>("Status"); }
+            set { Set("Status", ((int)value).ToString(CultureInfo.InvariantCulture)); }
         }
 
         public bool Locked

@@ -28,7 +28,7 @@ namespace SpeechExec.Tests.RecognitionUI
                 @"{\*\bkmkstart position_0_1000}{\*\bkmkend position_0_1000}alpha {\*\bkmkstart position_1000_1000}{\*\bkmkend position_1000_1000}beta " +
                 @"{\*\bkmkstart position_2000_1000}{\*\bkmkend position_2000_1000}gamma}");
             File.WriteAllText(Path.ChangeExtension(m_dictation, ".xml"),
-                "<NewDataSet><DictationProperties><PropertyIdentifier>State</PropertyIdentifier><PropertyValue>Done</PropertyValue></DictationProperties></NewDataSet>");
+                "<NewDataSet><DictationProperties><PropertyIdentifier>Status</PropertyIdentifier><PropertyValue>13</PropertyValue></DictationProperties></NewDataSet>");
         }
 
         private static void WriteWav(string path, int milliseconds)

@@ -34,7 +34,7 @@ namespace SpeechExec.Tests.RecognitionUI
             m_dictation = Path.Combine(m_root, "letter.dra");
             File.WriteAllText(m_dictation, "earlier phrase\n");
             File.WriteAllText(Path.ChangeExtension(m_dictation, ".xml"),
-                "<NewDataSet><DictationProperties><PropertyIdentifier>State</PropertyIdentifier><PropertyValue>DictationSuspended</PropertyValue></DictationProperties></NewDataSet>");
+                "<NewDataSet><DictationProperties><PropertyIdentifier>Status</PropertyIdentifier><PropertyValue>1</PropertyValue></DictationProperties></NewDataSet>");
         }
 
         /// <summary>

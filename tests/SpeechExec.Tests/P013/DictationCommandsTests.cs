@@ -88,7 +88,7 @@ namespace SpeechExec.Tests.P013
             string dictation = Path.Combine(folder, "own" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".wav");
             // written beside, then moved in: the folder watcher reads what appears
             string written = Path.GetTempFileName();
-            var properties = new[] { "Author", Environment.UserName, "LastUserName", Environment.UserName, "State", "DictationFinished" };
+            var properties = new[] { "Author", Environment.UserName, "LastUserName", Environment.UserName, "Status", "2" };
             File.WriteAllText(written, "<NewDataSet>" + string.Concat(Enumerable.Range(0, 3).Select(i => "<DictationProperties><PropertyIdentifier>"
                 + properties[2 * i] + "</PropertyIdentifier><PropertyValue>" + properties[2 * i + 1] + "</PropertyValue></DictationProperties>")) + "</NewDataSet>");
             File.Move(written, Path.ChangeExtension(dictation, ".xml"));

@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
+using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 
@@ -57,6 +62,53 @@ namespace SpeechExec.Tests.P013
         private string[] Subfolders(PhysFolderNode node)
         {
             return m_worklist.Run(() => node.Nodes.OfType<PhysFolderNode>().Select(n => n.FolderPath.TrimEnd('/', '\\')).ToArray());
+        }
+
+        /// <summary>A dictation of the user's own (sound and properties) in the folder, listed and selected; its sound file.</summary>
+        private string SelectedDictation(string folderID, string name)
+        {
+            string dictation = Path.Combine(m_worklist.Run(() => UserSettController.I.getFolderItem(folderID).Path), name);
+            File.WriteAllText(Path.ChangeExtension(dictation, ".xml"), "<NewDataSet><DictationProperties><PropertyIdentifier>Author</PropertyIdentifier><PropertyValue>"
+                + Environment.UserName + "</PropertyValue></DictationProperties><DictationProperties><PropertyIdentifier>LastUserName</PropertyIdentifier><PropertyValue>"
+                + Environment.UserName + "</PropertyValue></DictationProperties></NewDataSet>");
+            File.WriteAllBytes(dictation, new byte[64]);
+            SelectedFolder(folderID);
+            Assert.True(m_worklist.WaitFor(() => Row(dictation) != null));
+            m_worklist.Run(() => { ((FileListController)MainGridController.ActiveController).SelectDictationRow(dictation); return 0; });
+            Assert.Equal(dictation, m_worklist.Run(() => ((FileListController)MainGridController.ActiveController).SelectedDictationFileSpec), ignoreCase: true);
+            return dictation;
+        }
+
+        /// <summary>The list's row of the dictation, or null.</summary>
+        private static UltraGridRow Row(string dictation)
+        {
+            return MainGridController.ActiveGrid?.Rows.Cast<UltraGridRow>().FirstOrDefault(row =>
+                string.Equals(((DSFILELIST.DICTATIONRow)((DataRowView)row.ListObject).Row).FILESPEC, dictation, StringComparison.OrdinalIgnoreCase));
+        }
+
+        [Fact]
+        public void SuspendedAndFinishedDictations_ShowTheirStatesInTheList()
+        {
+            string suspended = SelectedDictation(StartedWorklist.DictationsFolderID, "suspended.wav");
+            m_worklist.Run(() => DictationCommandsTests.Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_CHANGE_STATE, new Dictionary<string, Action<Form>>
+            {
+                [nameof(FrmDictationStates)] = form =>
+                {
+                    form.Controls.Find("panRadioButtons", true).Single().Controls.OfType<RadioButton>()
+                        .Single(option => ((DictationStateOption)option.Tag).State == enDictationState.DictationSuspended).PerformClick();
+                    form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
+                },
+                ["MessageBoxForm"] = confirm => confirm.DialogResult = DialogResult.OK,
+            }));
+            // the recorder closes a finished dictation through its properties
+            string finished = SelectedDictation(StartedWorklist.DictationsFolderID, "finished.wav");
+            var properties = new DictationProperty(finished) { State = enDictationState.DictationFinished };
+            properties.SaveDictationProperties();
+            // the list's Status column and the state its rules read
+            Func<string, string> shown = dictation => Row(dictation) == null ? null
+                : Row(dictation).Cells["Status"].Text + " " + ((DSFILELIST.DICTATIONRow)((DataRowView)Row(dictation).ListObject).Row).INNER_STATE;
+            Assert.True(m_worklist.WaitFor(() => shown(suspended) == "1 DictationSuspended" && shown(finished) == "2 DictationFinished"),
+                m_worklist.Run(() => shown(suspended) + ", " + shown(finished)));
         }
 
         [Fact]
