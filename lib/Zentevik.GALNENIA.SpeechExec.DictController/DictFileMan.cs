@@ -47,9 +47,10 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             return helper != null && helper.IsWebDrivePath(path) ? helper : null;
         }
 
+        /// <summary>The special instruction's sound: <name>i<ext> beside the dictation's sound.</summary>
         internal static string GetSpecialInstructionFile(string soundFile)
         {
-            return Path.ChangeExtension(soundFile, ".sin");
+            return Path.ChangeExtension(soundFile, null) + "i" + Path.GetExtension(soundFile);
         }
 
         internal static bool IsLocked(string soundFile)
@@ -223,7 +224,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 
         private static IEnumerable<string> CompanionFiles(string dictFileSpec)
         {
-            return new[] { dictFileSpec, GetXmlFileName(dictFileSpec), GetSpecialInstructionFile(dictFileSpec) }.Where(File.Exists);
+            return new[] { dictFileSpec, GetXmlFileName(dictFileSpec), Path.ChangeExtension(dictFileSpec, ".sin"), GetSpecialInstructionFile(dictFileSpec) }.Where(File.Exists);
         }
     }
 }

@@ -385,9 +385,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
         internal static bool isSpecInstrFile(string fileSpec)
         {
-            string specInstr = null;
-            DictFileMan.GetSpecialInstructionFileName(ref specInstr, Path.ChangeExtension(fileSpec, ".wav"));
-            return string.Equals(Path.GetExtension(fileSpec), Path.GetExtension(specInstr), StringComparison.OrdinalIgnoreCase);
+            // the special instruction of the dictation beside it whose name lacks the last letter
+            string name = Path.GetFileNameWithoutExtension(fileSpec), specInstr = null;
+            string dictation = Path.Combine(Path.GetDirectoryName(fileSpec), name.Substring(0, Math.Max(0, name.Length - 1)) + Path.GetExtension(fileSpec));
+            DictFileMan.GetSpecialInstructionFileName(ref specInstr, dictation);
+            return File.Exists(dictation) && string.Equals(fileSpec, specInstr, StringComparison.OrdinalIgnoreCase);
         }
 
         internal static bool isSpecialInstructionExistsForDictation(IDictationProperty dictProp)

@@ -2065,12 +2065,12 @@
                     if (m_OrigDictFileSpec == "")
                         return;
 
-                    m_OrigDictFileName = DirectoryHelper.getFileNameWithoutExtension(m_OrigDictFileSpec); //filename without extension
-                    m_OrigDictFileFullPath = DirectoryHelper.getDirectory(m_OrigDictFileSpec, true); //pathname
-                    m_OrigDictFileExtension = DirectoryHelper.getFileExtension(m_OrigDictFileSpec, true); //extension
-                    m_OrigDictFileNameWithExtension = DirectoryHelper.getFileName(m_OrigDictFileSpec, true); //filename without path
+                    m_OrigDictFileName = DirectoryHelper.getFileNameWithoutExtension(m_OrigDictFileSpecCaseSensitive); //filename without extension
+                    m_OrigDictFileFullPath = DirectoryHelper.getDirectory(m_OrigDictFileSpecCaseSensitive, true); //pathname
+                    m_OrigDictFileExtension = DirectoryHelper.getFileExtension(m_OrigDictFileSpecCaseSensitive, true); //extension
+                    m_OrigDictFileNameWithExtension = DirectoryHelper.getFileName(m_OrigDictFileSpecCaseSensitive, true); //filename without path
                     m_OrigSpecInstrFileSpec = m_OrigDictFileFullPath + m_OrigDictFileName + "i" + m_OrigDictFileExtension;
-                    m_OrigXmlFileSpec = m_OrigDictFileSpec + ".xml";
+                    m_OrigXmlFileSpec = m_OrigDictFileSpecCaseSensitive + ".xml";
 
                     if (sTempFolder != null && sTempFolder != "")
                     {
@@ -2111,7 +2111,7 @@
 
 
                 /// <summary>
-                /// Dictation file name without extension in lower case
+                /// Dictation file name without extension as written (in lower case when set)
                 /// </summary>
                 internal string OrigDictFileName
                 {
@@ -2126,7 +2126,7 @@
                 }
 
                 /// <summary>
-                /// Dictation file name with extension without path in lower case
+                /// Dictation file name with extension without path as written (in lower case when set)
                 /// </summary>
                 internal string OrigDictFileNameWithExtension
                 {
@@ -2141,7 +2141,7 @@
                 }
 
                 /// <summary>
-                /// Dictation path in lower case
+                /// Dictation path as written (in lower case when set)
                 /// </summary>
                 internal string OrigDictFileFullPath
                 {
@@ -2156,7 +2156,7 @@
                 }
 
                 /// <summary>
-                /// Dictation extension in lower case
+                /// Dictation extension as written (in lower case when set)
                 /// </summary>
                 internal string OrigDictFileExtension
                 {
@@ -2171,7 +2171,7 @@
                 }
 
                 /// <summary>
-                /// Dictation xml filename in lower case
+                /// Dictation xml filename as written (in lower case when set)
                 /// </summary>
                 internal string OrigXmlFileSpec
                 {
@@ -2187,7 +2187,7 @@
 
 
                 /// <summary>
-                /// Special instruction file spec in lower case
+                /// Special instruction file spec as written (in lower case when set)
                 /// </summary>
                 internal string OrigSpecInstrFileSpec
                 {

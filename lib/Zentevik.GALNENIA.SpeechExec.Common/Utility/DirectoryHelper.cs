@@ -345,11 +345,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Common.Utility
             return dot > fileSpec.LastIndexOfAny(new[] { '\\', '/' }) ? fileSpec.Substring(0, dot) : fileSpec;
         }
 
-        /// <summary>The extension of the file, with the dot or (<paramref name="withoutDot"/>) without it.</summary>
-        public static string getFileExtension(string fileSpec, bool withoutDot)
+        /// <summary>The extension of the file, with the dot (<paramref name="withDot"/>, as the callers glue it to names) or without it.</summary>
+        public static string getFileExtension(string fileSpec, bool withDot)
         {
             string ext = Path.GetExtension(fileSpec);
-            return withoutDot ? ext.TrimStart('.') : ext;
+            return withDot ? ext : ext.TrimStart('.');
         }
 
         public static string getDirectory(string fileSpec)

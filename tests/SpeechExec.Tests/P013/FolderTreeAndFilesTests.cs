@@ -16,7 +16,9 @@ using Zentevik.GALNENIA.SpeechExec.Worklist.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 
 namespace SpeechExec.Tests.P013
 {
@@ -64,14 +66,40 @@ namespace SpeechExec.Tests.P013
             return m_worklist.Run(() => node.Nodes.OfType<PhysFolderNode>().Select(n => n.FolderPath.TrimEnd('/', '\\')).ToArray());
         }
 
+        /// <summary>A sound file of silence of the length.</summary>
+        private static void WriteWav(string path, int milliseconds)
+        {
+            const int rate = 8000;
+            int data = rate * 2 * milliseconds / 1000;
+            using (var writer = new BinaryWriter(File.Create(path)))
+            {
+                writer.Write("RIFF".ToCharArray());
+                writer.Write(36 + data);
+                writer.Write("WAVEfmt ".ToCharArray());
+                writer.Write(16);
+                writer.Write((short)1);
+                writer.Write((short)1);
+                writer.Write(rate);
+                writer.Write(rate * 2);
+                writer.Write((short)2);
+                writer.Write((short)16);
+                writer.Write("data".ToCharArray());
+                writer.Write(data);
+                writer.Write(new byte[data]);
+            }
+        }
+
         /// <summary>A dictation of the user's own (sound and properties) in the folder, listed and selected; its sound file.</summary>
         private string SelectedDictation(string folderID, string name)
         {
             string dictation = Path.Combine(m_worklist.Run(() => UserSettController.I.getFolderItem(folderID).Path), name);
+            if (File.Exists(dictation))
+                m_worklist.Run(() => { ((FileListController)MainGridController.ActiveController).SelectDictationRow(dictation); return 0; });
             File.WriteAllText(Path.ChangeExtension(dictation, ".xml"), "<NewDataSet><DictationProperties><PropertyIdentifier>Author</PropertyIdentifier><PropertyValue>"
                 + Environment.UserName + "</PropertyValue></DictationProperties><DictationProperties><PropertyIdentifier>LastUserName</PropertyIdentifier><PropertyValue>"
                 + Environment.UserName + "</PropertyValue></DictationProperties></NewDataSet>");
-            File.WriteAllBytes(dictation, new byte[64]);
+            if (!File.Exists(dictation))
+                File.WriteAllBytes(dictation, new byte[64]);
             SelectedFolder(folderID);
             Assert.True(m_worklist.WaitFor(() => Row(dictation) != null));
             m_worklist.Run(() => { ((FileListController)MainGridController.ActiveController).SelectDictationRow(dictation); return 0; });
@@ -109,6 +137,69 @@ namespace SpeechExec.Tests.P013
                 : Row(dictation).Cells["Status"].Text + " " + ((DSFILELIST.DICTATIONRow)((DataRowView)Row(dictation).ListObject).Row).INNER_STATE;
             Assert.True(m_worklist.WaitFor(() => shown(suspended) == "1 DictationSuspended" && shown(finished) == "2 DictationFinished"),
                 m_worklist.Run(() => shown(suspended) + ", " + shown(finished)));
+        }
+
+        /// <summary>Edit › Rename with the name the user types (pressing OK once the answer has returned, as OK may open a message).</summary>
+        private List<string> Rename(string name)
+        {
+            return m_worklist.Run(() => DictationCommandsTests.Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_RENAME_DICT, new Dictionary<string, Action<Form>>
+            {
+                [nameof(FrmTextInput)] = form =>
+                {
+                    ((FrmTextInput)form).TextInput = name;
+                    // a name refused keeps the window open: the user cancels it then
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        ((Button)form.AcceptButton).PerformClick();
+                        if (form.DialogResult == DialogResult.None)
+                            form.DialogResult = DialogResult.Cancel;
+                    }));
+                },
+                ["MessageBoxForm"] = message => message.DialogResult = DialogResult.OK,
+            }));
+        }
+
+        [Fact]
+        public void Rename_GivesTheDictationTheNewNameWithItsExtension()
+        {
+            Allow(SettingIDs.WL_AllowAuthorToRenameDictManually);
+            string dictation = SelectedDictation(StartedWorklist.OtherFolderID, "memo.wav");
+            Assert.Equal(new[] { "FrmTextInput: " + WLStrings.FORM_TITLE_RENAME_DICTATION }, Rename("letter to smith"));
+            string folder = Path.GetDirectoryName(dictation);
+            Assert.Equal(new[] { "letter to smith.wav", "letter to smith.xml" }, Directory.GetFiles(folder, "letter to smith*").Select(Path.GetFileName).OrderBy(f => f));
+            Assert.False(File.Exists(dictation));
+        }
+
+        [Fact]
+        public void Rename_RefusesAnEmptyName()
+        {
+            Allow(SettingIDs.WL_AllowAuthorToRenameDictManually);
+            string dictation = SelectedDictation(StartedWorklist.OtherFolderID, "note.wav");
+            string[] before = Directory.GetFiles(Path.GetDirectoryName(dictation));
+            List<string> seen = Rename("");
+            // the name's error message, then the window kept open
+            Assert.Equal(2, seen.Count);
+            Assert.StartsWith("MessageBoxForm: ", seen[1]);
+            Assert.Equal(before, Directory.GetFiles(Path.GetDirectoryName(dictation)));
+        }
+
+        [Fact]
+        public void PlaySpecialInstruction_PlaysTheDictationsSpecialInstruction()
+        {
+            string folder = m_worklist.Run(() => UserSettController.I.getFolderItem(StartedWorklist.OtherFolderID).Path);
+            WriteWav(Path.Combine(folder, "report.wav"), 2000);
+            string instruction = Path.Combine(folder, "reporti.wav");
+            WriteWav(instruction, 2000);
+            SelectedDictation(StartedWorklist.OtherFolderID, "report.wav");
+            try
+            {
+                Assert.Empty(m_worklist.Run(() => DictationCommandsTests.Click(MainToolbarInitHelper.MNU_FILE_TOP, FunctionalityID.MNU_FILE_PLAY_SPEC_INSTR)));
+                Assert.Equal(instruction, m_worklist.Run(() => PlayRecController.I.OpenedFileName), ignoreCase: true);
+            }
+            finally
+            {
+                m_worklist.Run(() => { PlayRecController.I.stop(); return 0; });
+            }
         }
 
         [Fact]
