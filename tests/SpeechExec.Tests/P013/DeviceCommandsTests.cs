@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Xunit;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
@@ -26,6 +27,9 @@ namespace SpeechExec.Tests.P013
             Directory.CreateDirectory(m_drive);
             File.WriteAllText(Path.Combine(m_drive, "DPMSETT.INI"), "DeviceType=7\nFirmware=2.1\n");
             File.WriteAllBytes(Path.Combine(m_drive, "dict0001.wav"), new byte[64]);
+            // the dictation's author, as the device keeps it: the author's required property is filled
+            File.WriteAllText(Path.Combine(m_drive, "dict0001.xml"),
+                "<NewDataSet><DictationProperties><PropertyIdentifier>Author</PropertyIdentifier><PropertyValue>JS</PropertyValue></DictationProperties></NewDataSet>");
             Environment.SetEnvironmentVariable("DPM_STANDIN_DRIVE", m_drive);
             Assert.True(m_worklist.WaitFor(() => DPMController.I.IsConnected));
         }
@@ -38,7 +42,7 @@ namespace SpeechExec.Tests.P013
         }
 
         [Fact]
-        public void StartDpmDownload_ListsTheDevicesDictations_ToChooseFrom()
+        public void StartDpmDownload_ListsTheDevicesDictations_AndDownloadsTheChosenOneIntoTheDestinationFolder()
         {
             int listed = 0;
             var seen = m_worklist.Run(() => DictationCommandsTests.Click(MainToolbarInitHelper.MNU_FILE_TOP, FunctionalityID.MNU_FILE_START_DPM_DOWNLOAD,
@@ -53,6 +57,9 @@ namespace SpeechExec.Tests.P013
                 }));
             Assert.StartsWith("FrmDPMDownloadFileList: Download from ", seen[0]);
             Assert.Equal(1, listed);
+            // the download's destination: the author's finished dictations
+            string destination = m_worklist.Run(() => UserSettController.QuickAccess.GetLocalFolderPathForType(FolderType.AUTH_FINISH_FOLDER));
+            Assert.True(m_worklist.WaitFor(() => Directory.GetFiles(destination, "dict0001.wav", SearchOption.AllDirectories).Length == 1), string.Join("; ", seen));
         }
     }
 }
