@@ -10,13 +10,13 @@ using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.DictController;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
-using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 
@@ -89,12 +89,10 @@ namespace SpeechExec.Tests.P013
             }
         }
 
-        /// <summary>A dictation of the user's own (sound and properties) in the folder, listed and selected; its sound file.</summary>
+        /// <summary>A dictation of the user's own (its properties, and a sound unless there is one) in the folder, listed and selected; its sound file.</summary>
         private string SelectedDictation(string folderID, string name)
         {
             string dictation = Path.Combine(m_worklist.Run(() => UserSettController.I.getFolderItem(folderID).Path), name);
-            if (File.Exists(dictation))
-                m_worklist.Run(() => { ((FileListController)MainGridController.ActiveController).SelectDictationRow(dictation); return 0; });
             File.WriteAllText(Path.ChangeExtension(dictation, ".xml"), "<NewDataSet><DictationProperties><PropertyIdentifier>Author</PropertyIdentifier><PropertyValue>"
                 + Environment.UserName + "</PropertyValue></DictationProperties><DictationProperties><PropertyIdentifier>LastUserName</PropertyIdentifier><PropertyValue>"
                 + Environment.UserName + "</PropertyValue></DictationProperties></NewDataSet>");
