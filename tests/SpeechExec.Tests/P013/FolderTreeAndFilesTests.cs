@@ -13,9 +13,7 @@ using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Dictation;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
-using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
@@ -115,21 +113,11 @@ namespace SpeechExec.Tests.P013
         [Fact]
         public void SuspendedAndFinishedDictations_ShowTheirStatesInTheList()
         {
+            // the recorder closes a dictation suspended or finished through its properties
             string suspended = SelectedDictation(StartedWorklist.DictationsFolderID, "suspended.wav");
-            m_worklist.Run(() => DictationCommandsTests.Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_CHANGE_STATE, new Dictionary<string, Action<Form>>
-            {
-                [nameof(FrmDictationStates)] = form =>
-                {
-                    form.Controls.Find("panRadioButtons", true).Single().Controls.OfType<RadioButton>()
-                        .Single(option => ((DictationStateOption)option.Tag).State == enDictationState.DictationSuspended).PerformClick();
-                    form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
-                },
-                ["MessageBoxForm"] = confirm => confirm.DialogResult = DialogResult.OK,
-            }));
-            // the recorder closes a finished dictation through its properties
+            new DictationProperty(suspended) { State = enDictationState.DictationSuspended }.SaveDictationProperties();
             string finished = SelectedDictation(StartedWorklist.DictationsFolderID, "finished.wav");
-            var properties = new DictationProperty(finished) { State = enDictationState.DictationFinished };
-            properties.SaveDictationProperties();
+            new DictationProperty(finished) { State = enDictationState.DictationFinished }.SaveDictationProperties();
             // the list's Status column and the state its rules read
             Func<string, string> shown = dictation => Row(dictation) == null ? null
                 : Row(dictation).Cells["Status"].Text + " " + ((DSFILELIST.DICTATIONRow)((DataRowView)Row(dictation).ListObject).Row).INNER_STATE;
