@@ -213,6 +213,8 @@ namespace Infragistics.Win.UltraWinEditors
 
     public class UltraTextEditor : TextBox, ISupportStyling, ISupportInitialize
     {
+        // the editor takes a transparent back colour, as the designer code gives it
+        public UltraTextEditor() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
         public Appearance Appearance { get; set; } = new Appearance();
