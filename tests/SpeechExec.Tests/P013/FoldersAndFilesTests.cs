@@ -105,7 +105,8 @@ namespace SpeechExec.Tests.P013
                 Directory.Move(staging, manual);
                 string finished = m_worklist.Run(() => UserSettController.QuickAccess.GetLocalFolderPathForType(FolderType.AUTH_FINISH_FOLDER));
                 Assert.True(m_worklist.WaitFor(() => Directory.GetFiles(finished, "dpm0001.wav", SearchOption.AllDirectories).Length == 1));
-                // the progress windows and the download's closing notice
+                // the progress windows and the download's closing notice, which comes after the files (answered, it lets the window close at the end)
+                Assert.True(m_worklist.WaitFor(() => answers.Seen.Exists(seen => seen.StartsWith("FrmDPMDLPartFinished:"))));
                 Assert.All(m_worklist.Run(() => answers.Seen), seen => Assert.Matches("^(FrmProgressWindow|FrmDPMDLPartFinished):", seen));
             }
             finally
