@@ -1011,6 +1011,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             Trace.Log("InitializeWebDriveClientStateController BEGIN");
             WebDriveFunctionality.I.InitializeWebDriveClientStateController(m_Instance._mainToolbarVM);
             Trace.Log("InitializeWebDriveClientStateController end");
+            CopyPasteController.I.Initialize(AudioFormatHelper.AllSubformats.Select(f => "." + f.Extension.ToLower()).Distinct().ToArray());
             Trace.Log("WebDriveQueueUploader.I.Initialize BEGIN");
             WebDriveQueueUploader.I.Initialize(lcr);
             Trace.Log("WebDriveQueueUploader.I.Initialize end");
