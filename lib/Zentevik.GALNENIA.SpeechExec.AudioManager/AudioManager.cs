@@ -190,6 +190,25 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             Open(filePath);
         }
 
+        /// <summary>
+        /// Writes the sound of the source file in the format to the destination file (it may be the source), encoded by the
+        /// codec at the source's length, with its index markers and spoken instructions; false when the destination is the
+        /// source and its sound has that format already.
+        /// </summary>
+        public static bool Convert(string sourceFile, string destinationFile, WAVEFORMATEX format)
+        {
+            DictationSound source = DictationSound.Load(sourceFile);
+            if (string.Equals(Path.GetFullPath(sourceFile), Path.GetFullPath(destinationFile), StringComparison.OrdinalIgnoreCase)
+                && source.BytesPerSecond == format.nAvgBytesPerSec && source.BlockAlign == format.nBlockAlign)
+                return false;
+            DictationSound converted = DictationSound.Create(destinationFile, format);
+            converted.Data.AddRange(Codec.EncodeSilence(source.Length, converted.BytesPerSecond, converted.BlockAlign));
+            converted.IndexMarkers.AddRange(source.IndexMarkers);
+            converted.SpokenInstructions.AddRange(source.SpokenInstructions);
+            converted.Save(destinationFile);
+            return true;
+        }
+
         /// <summary>Opens the dictation file; a read-only file is opened for playback only.</summary>
         public void Open(string filePath)
         {

@@ -1,7 +1,7 @@
 /*
  * The file side of dictations. A dictation is a sound file with a media extension; its properties are in
- * <name>.xml and its spoken instructions in <name>.sin beside it. Sound conversion is the audio engine's
- * work and there is no engine here: Convert refuses. In a web-drive folder (the program's IWebDriveHelper tells
+ * <name>.xml and its spoken instructions in <name>.sin beside it. Convert has the audio engine write the sound
+ * in the other format and takes the properties along. In a web-drive folder (the program's IWebDriveHelper tells
  * which) the properties are in <sound>.xml, and that file stands for the dictation until its sound is downloaded.
  */
 using System;
@@ -156,7 +156,10 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
 
         public void Delete(string dictFileSpec)
         {
-            foreach (string file in CompanionFiles(dictFileSpec))
+            // the property and instruction files stay with a sound of the same name in another format (a conversion's)
+            bool shared = ExtensionConstants.MediaExtensions.Select(e => Path.ChangeExtension(dictFileSpec, e))
+                .Any(f => !string.Equals(f, dictFileSpec, StringComparison.OrdinalIgnoreCase) && File.Exists(f));
+            foreach (string file in shared ? new[] { dictFileSpec } : CompanionFiles(dictFileSpec))
             {
                 CheckDeletable(file);
                 File.Delete(file);
@@ -205,13 +208,25 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             properties.SaveDictationProperties();
         }
 
-        /// <summary>Converts a sound file; a DSS file asked for in DSS throws ExAudioFormatIdentical, any other needs the audio engine.</summary>
+        /// <summary>
+        /// Converts a dictation into the folder in CustomAudioFormat, under the extension of that format, with its properties;
+        /// a sound that has the format already throws ExAudioFormatIdentical, an existing other file ExFileExists unless it may be overwritten.
+        /// </summary>
         public void Convert(string sourceFile, string destinationFolder, enAudioFormat audioFormat, ref string destinationFile, bool allowOverwriting)
         {
-            if (audioFormat == enAudioFormat.enAudFormatOfDSS && string.Equals(Path.GetExtension(sourceFile), ".dss", StringComparison.OrdinalIgnoreCase))
-                throw new ExAudioFormatIdentical(sourceFile);
+            string converted = Path.Combine(destinationFolder, Path.GetFileNameWithoutExtension(sourceFile) + "."
+                + Common.Audio.AudioFormatHelper.getFileExtensionByAudioFormat(CustomAudioFormat).ToLower());
+            bool sameFile = string.Equals(Path.GetFullPath(converted), Path.GetFullPath(sourceFile), StringComparison.OrdinalIgnoreCase);
+            if (!sameFile && !allowOverwriting && File.Exists(converted))
+                throw new ExFileExists();
             ConversionProgressEvent?.Invoke(new ConversionProgressEventArgs(0));
-            throw new ExSPCAPIError("No audio engine is available to convert " + sourceFile, -1);
+            if (!AudioManager.AudioManager.Convert(sourceFile, converted, CustomAudioFormat))
+                throw new ExAudioFormatIdentical(sourceFile);
+            string properties = GetXmlFileName(sourceFile), convertedProperties = GetXmlFileName(converted);
+            if (!string.Equals(properties, convertedProperties, StringComparison.OrdinalIgnoreCase) && File.Exists(properties))
+                File.Copy(properties, convertedProperties, true);
+            destinationFile = converted;
+            ConversionProgressEvent?.Invoke(new ConversionProgressEventArgs(100));
         }
 
         private void CheckDeletable(string file)
