@@ -675,6 +675,8 @@ namespace Infragistics.Win.UltraWinGrid
     public class UltraGrid : DataGridView, ISupportStyling
     {
         object m_dataSource;
+        CurrencyManager m_listManager;
+        List<DataRow> m_keptSelection = new List<DataRow>();
         bool m_bound;
         int m_updateLevel;
         bool m_inSelectChange;
@@ -896,6 +898,7 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             m_bound = true;
+            KeepSelectionOnListChanges();
             base.OnDataBindingComplete(e);
             if (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.PropertyDescriptorChanged)
             {
@@ -1019,8 +1022,37 @@ namespace Infragistics.Win.UltraWinGrid
             if (e.Column.Tag is UltraGridColumn col && m_updateLevel == 0) OnAfterColPosChanged(new AfterColPosChangedEventArgs(col));
         }
 
+        /// <summary>
+        /// The rows of the list keep their selection when the list tells of a change, as in the suite's grid (this grid's
+        /// base selects its first row anew): once the grid has taken the change, the rows selected before that are still there are selected again.
+        /// </summary>
+        void KeepSelectionOnListChanges()
+        {
+            // after the base's own handler, which it adds again at each binding
+            if (m_listManager != null) m_listManager.ListChanged -= OnListManagerChanged;
+            m_listManager = base.DataSource == null ? null : BindingContext?[base.DataSource, DataMember] as CurrencyManager;
+            if (m_listManager != null) m_listManager.ListChanged += OnListManagerChanged;
+        }
+
+        void OnListManagerChanged(object sender, ListChangedEventArgs e)
+        {
+            if (IsHandleCreated) BeginInvoke((Action)SelectKeptRows);
+        }
+
+        void SelectKeptRows()
+        {
+            var rows = base.Rows.Cast<DataGridViewRow>().Where(r => (r.DataBoundItem as DataRowView)?.Row is DataRow d
+                && (d.RowState & (DataRowState.Deleted | DataRowState.Detached)) == 0 && m_keptSelection.Contains(d)).ToList();
+            if (SelectionMode != DataGridViewSelectionMode.FullRowSelect || rows.Count == 0 || rows.SequenceEqual(SelectedGridRows.OrderBy(r => r.Index))) return;
+            ClearSelection();
+            foreach (DataGridViewRow row in rows) row.Selected = true;
+        }
+
         protected override void OnSelectionChanged(EventArgs e)
         {
+            // the first row that a change of the list selects (through the list's manager) is not kept
+            if (!new System.Diagnostics.StackTrace().GetFrames().Any(f => f.GetMethod()?.DeclaringType == typeof(CurrencyManager)))
+                m_keptSelection = SelectedGridRows.Select(r => (r.DataBoundItem as DataRowView)?.Row).Where(r => r != null).ToList();
             base.OnSelectionChanged(e);
             if (m_inSelectChange) return;
             m_inSelectChange = true;

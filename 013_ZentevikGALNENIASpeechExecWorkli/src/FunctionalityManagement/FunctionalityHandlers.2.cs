@@ -490,6 +490,22 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                     return;
                 }
             }
+            else if (e.PressedButton == enDictPropDialogPressedButtonEnum.OK)
+            {
+                // a number outside the Min and Max of the configuration, checked as the recorder panel's fields check it
+                foreach (SpExec.Property.Interface.IDictationProperty field in DictContWrapper.GetProperties(null,
+                    e.Properties.Where(p => !string.IsNullOrEmpty(p.Value)).Select(p => p.UniqueID).ToArray()))
+                {
+                    SpExec.Property.Interface.ValidationResult result = (field.Constraints ?? new List<SpExec.Property.Interface.ValidationConstraint>())
+                        .Select(c => field.PropertyDataType.Validate(e.Properties[field.PropertyId].Value, c)).FirstOrDefault(r => !r.IsValid);
+                    if (result != null)
+                    {
+                        e.Cancel = true;
+                        FormManager.MsgBox(field.PropertyName + ": " + result.ErrorMessage, WLResourcesHelper.FORM_TITLE_APP_ROLE_SPECIFIC, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
+                }
+            }
         }
 
         internal static void showFilterDesignerDialog()
