@@ -50,6 +50,9 @@ namespace SpeechExec.Tests.P013
                         // the download's own windows open from here: the answers' timer must tick again for them
                         form.BeginInvoke((Action)((Button)form.AcceptButton).PerformClick);
                     },
+                    // the downloaded dictation's properties, left with Cancel: that asks, in a window of its own, to go on without the required ones
+                    ["FrmPropertyList"] = form => form.BeginInvoke((Action)(() => form.DialogResult = DialogResult.Cancel)),
+                    ["MessageBoxForm"] = confirm => confirm.DialogResult = DialogResult.OK,
                 }));
             Assert.StartsWith("FrmDPMDownloadFileList: Download from ", seen[0]);
             Assert.Equal(1, listed);

@@ -84,8 +84,13 @@ namespace SpeechExec.Tests.P013
         /// <summary>A finished dictation of the user's own (sound and properties) in the folder, selected in the list.</summary>
         private string OwnDictation(string folderID)
         {
+            return OwnDictation(m_worklist, folderID, ".wav");
+        }
+
+        internal static string OwnDictation(StartedWorklist worklist, string folderID, string extension)
+        {
             string folder = UserSettController.I.getFolderItem(folderID).Path;
-            string dictation = Path.Combine(folder, "own" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".wav");
+            string dictation = Path.Combine(folder, "own" + Guid.NewGuid().ToString("N").Substring(0, 8) + extension);
             // written beside, then moved in: the folder watcher reads what appears
             string written = Path.GetTempFileName();
             var properties = new[] { "Author", Environment.UserName, "LastUserName", Environment.UserName, "State", "DictationFinished" };
@@ -94,12 +99,12 @@ namespace SpeechExec.Tests.P013
             File.Move(written, Path.ChangeExtension(dictation, ".xml"));
             File.WriteAllBytes(written, new byte[64]);
             File.Move(written, dictation);
-            Assert.True(m_worklist.WaitFor(() => FolderTreeController.getNode(folderID).DictationList != null));
-            m_worklist.Run(() => FolderTreeController.getNode(folderID).Selected = true);
-            Assert.True(m_worklist.WaitFor(() => MainGridController.ActiveController is FileListController));
-            m_worklist.Run(() => { FunctionalityHandlers.refreshWithDSReload(); return 0; });
-            Assert.True(m_worklist.WaitFor(() => MainGridController.ActiveController is FileListController));
-            string selected = m_worklist.Run(() =>
+            Assert.True(worklist.WaitFor(() => FolderTreeController.getNode(folderID).DictationList != null));
+            worklist.Run(() => FolderTreeController.getNode(folderID).Selected = true);
+            Assert.True(worklist.WaitFor(() => MainGridController.ActiveController is FileListController));
+            worklist.Run(() => { FunctionalityHandlers.refreshWithDSReload(); return 0; });
+            Assert.True(worklist.WaitFor(() => MainGridController.ActiveController is FileListController));
+            string selected = worklist.Run(() =>
             {
                 var list = (FileListController)MainGridController.ActiveController;
                 list.SelectDictationRow(dictation);
