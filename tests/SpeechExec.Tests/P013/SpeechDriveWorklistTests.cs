@@ -164,6 +164,12 @@ namespace SpeechExec.Tests.P013
             };
         }
 
+        /// <summary>A dictation's name of its own (the server serves the whole test collection).</summary>
+        private static string Unique(string name)
+        {
+            return name + Guid.NewGuid().ToString("N").Substring(0, 8) + ".wav";
+        }
+
         /// <summary>The other client records a finished dictation in the folder and its upload queue sends it.</summary>
         private static void Send(SpeechDriveClient other, Guid folderId, string name)
         {
@@ -196,9 +202,10 @@ namespace SpeechExec.Tests.P013
         public void Connect_GoesOnline_AndTheFolderListsTheDictationAnotherClientSent()
         {
             PhysFolderNode inbox = Folder("Inbox");
-            OtherClient(other => Send(other, SpeechDriveServerFixture.Inbox, "sent.wav"));
+            string sent = Unique("sent");
+            OtherClient(other => Send(other, SpeechDriveServerFixture.Inbox, sent));
 
-            Assert.True(ListShows(inbox, MainFunctionality.WebDriveConnect, "sent.wav"), "not listed: " + string.Join(", ", Directory.GetFiles(inbox.FolderPath)));
+            Assert.True(ListShows(inbox, MainFunctionality.WebDriveConnect, sent), "not listed: " + string.Join(", ", Directory.GetFiles(inbox.FolderPath)));
             Assert.True(m_worklist.Run(() => ObjectFactory.GetInstance<ConnectionManager>().IsOffline == false));
         }
 
@@ -206,8 +213,9 @@ namespace SpeechExec.Tests.P013
         public void BackupEntireSpeechDriveFolder_CopiesItsDictationsIntoTheChosenFolder()
         {
             PhysFolderNode mine = Folder("My dictations");
-            OtherClient(other => Send(other, SpeechDriveServerFixture.MyDictations, "kept.wav"));
-            Assert.True(ListShows(mine, MainFunctionality.Refresh, "kept.wav"));
+            string kept = Unique("kept");
+            OtherClient(other => Send(other, SpeechDriveServerFixture.MyDictations, kept));
+            Assert.True(ListShows(mine, MainFunctionality.Refresh, kept));
             // a folder that the folder dialog's tree holds (under the desktop)
             string target = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "se-sdbackup-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(target);
@@ -225,7 +233,7 @@ namespace SpeechExec.Tests.P013
                         [nameof(TransparentProgress)] = progress => { },
                         ["MessageBoxForm"] = form => form.Close()
                     }));
-                Assert.True(File.Exists(Path.Combine(target, "kept.wav.xml")), string.Join("; ", seen));
+                Assert.True(File.Exists(Path.Combine(target, kept + ".xml")), string.Join("; ", seen));
             }
             finally
             {
