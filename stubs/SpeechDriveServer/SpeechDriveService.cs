@@ -193,14 +193,14 @@ namespace SpeechDriveServer
             return xml == null ? new List<StoredFile>() : folder.Where(f => f.DictationId == xml.DictationId).ToList();
         }
 
-        /// <summary>Each file the client last saw must still be on the server as it saw it, and no other file may have come.</summary>
+        /// <summary>Each file the client last saw must still be on the server as it saw it (a client holds a dictation's other files only once it opened it).</summary>
         private static void CheckUnchangedOnServer(Guid dictationId, Guid folderId, List<StoredFile> onServer, WebDriveFileInfoWithHash[] originals)
         {
             if (originals.Length == 0)
                 return;
             if (onServer.Count == 0)
                 throw Fault(new DictationDeletedOnServerFault());
-            var changed = onServer.Where(f => originals.All(o => Find(new[] { f }, o) == null) || originals.Any(o => Find(new[] { f }, o) != null && !SameHash(f, o))).ToList();
+            var changed = onServer.Where(f => originals.Any(o => Find(new[] { f }, o) != null && !SameHash(f, o))).ToList();
             var deleted = originals.Where(o => Find(onServer, o) == null).ToList();
             if (changed.Count > 0 || deleted.Count > 0)
             {
