@@ -11,11 +11,14 @@ using SpExec.WebDrive.Client.Activation.ClientSettings;
 using SpExec.WebDrive.Client.Controllers;
 using SpExec.WebDrive.Client.Folders.Controls.Treenodes;
 using SpExec.WebDrive.Client.Properties;
+using SpExec.WebDrive.Client.ViewModels;
 using SpExec.WebDrive.Client.ViewModels.SingleDictationOperations;
 using SpExec.WebDrive.LocalCache;
 using SpExec.WebDrive.LocalCache.Interfaces;
 using SpeechExec.Tests.WebDriveClient;
 using Xunit;
+using Zentevik.GALNENIA.SpeechExec.Common.Constants;
+using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms;
 using Zentevik.GALNENIA.SpeechExec.Worklist;
@@ -239,6 +242,38 @@ namespace SpeechExec.Tests.P013
             {
                 Directory.Delete(target, true);
             }
+        }
+
+        [Fact]
+        public void DeletingASpeechDriveDictationNotYetOpened_ReachesTheServer()
+        {
+            PhysFolderNode mine = Folder("My dictations");
+            string doomed = Unique("doomed"), stays = Unique("stays");
+            OtherClient(other =>
+            {
+                Send(other, SpeechDriveServerFixture.MyDictations, doomed);
+                Send(other, SpeechDriveServerFixture.MyDictations, stays);
+            });
+            // the author is allowed to delete dictations (Preferences)
+            m_worklist.Run(() => { UserSettController.I.setBoolItemValue(SettingIDs.WL_AllowAuthorToDeleteDictManually, true); return 0; });
+            Assert.True(ListShows(mine, MainFunctionality.Refresh, doomed));
+
+            var seen = m_worklist.Run(() => DictationCommandsTests.Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_DELETE_DICT,
+                new Dictionary<string, Action<Form>>
+                {
+                    [nameof(TransparentProgress)] = progress => { },
+                    ["MessageBoxForm"] = confirm => confirm.DialogResult = DialogResult.Yes
+                }));
+
+            Assert.Single(seen, window => window.StartsWith("MessageBoxForm"));
+            OtherClient(other =>
+            {
+                other.Use();
+                string folder = other.FolderPath(SpeechDriveServerFixture.MyDictations);
+                var refreshed = new RefreshFolderVM(other.View).Refresh(new[] { folder }, true).Single();
+                Assert.Contains(Path.Combine(folder, stays + ".xml"), refreshed.DownloadedFiles);
+                Assert.DoesNotContain(Path.Combine(folder, doomed + ".xml"), refreshed.DownloadedFiles);
+            });
         }
     }
 }
