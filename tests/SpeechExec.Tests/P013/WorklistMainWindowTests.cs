@@ -175,6 +175,8 @@ namespace SpeechExec.Tests.P013
             if (m_startFailure != null)
                 ExceptionDispatchInfo.Capture(m_startFailure).Throw();
             Exception failure = null;
+            if (!Form.InvokeRequired)
+                return code();
             IAsyncResult call = Form.BeginInvoke((Func<T>)(() =>
             {
                 try { return code(); }
@@ -213,9 +215,15 @@ namespace SpeechExec.Tests.P013
 
         public void Dispose()
         {
-            if (m_startFailure == null && m_uiThread.IsAlive)
-                Form.Invoke((Action)Form.Close);
-            m_uiThread.Join(10000);
+            if (Form != null && Form.IsHandleCreated && m_uiThread.IsAlive)
+                Form.BeginInvoke((Action)Form.Close);
+            // a window that a test left open (a notice, a question) holds the program's end, and a next start beside
+            // this one's window thread stops in the display's calls: such windows are cancelled as their user would
+            for (int wait = 0; wait < 60 && !m_uiThread.Join(500); wait++)
+            {
+                foreach (Form open in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList())
+                    open.BeginInvoke((Action)(() => open.DialogResult = DialogResult.Cancel));
+            }
             UnregisterChannels();
             // the program's registration ends with it: the dictation controller asks it which folders are web-drive ones
             ObjectFactory.UnregisterInstance(typeof(IWebDriveHelper));
