@@ -371,7 +371,7 @@ namespace SpeechExec.Tests.P013
             Assert.True(ShowFolder("a_outbox", 1));
         }
 
-        private sealed class ScriptedWindow : IRecorderWindow
+        internal sealed class ScriptedWindow : IRecorderWindow
         {
             /// <summary>The window while it is open.</summary>
             internal static ScriptedWindow Open;

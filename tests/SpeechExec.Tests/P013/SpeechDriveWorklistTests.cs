@@ -20,10 +20,13 @@ using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Core;
+using Zentevik.GALNENIA.SpeechExec.DictController;
+using Zentevik.GALNENIA.SpeechExec.RecorderController;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms;
 using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 
@@ -273,6 +276,54 @@ namespace SpeechExec.Tests.P013
                 var refreshed = new RefreshFolderVM(other.View).Refresh(new[] { folder }, true).Single();
                 Assert.Contains(Path.Combine(folder, stays + ".xml"), refreshed.DownloadedFiles);
                 Assert.DoesNotContain(Path.Combine(folder, doomed + ".xml"), refreshed.DownloadedFiles);
+            });
+        }
+
+        [Fact]
+        public void ADictationFinishedInASpeechDriveFolder_GoesThroughTheUploadQueue_AndAnotherClientsRefreshReceivesItsSound()
+        {
+            PhysFolderNode mine = Folder("My dictations");
+            var queued = new List<string>();
+            System.Data.DataRowChangeEventHandler shown = (s, e) => queued.Add(e.Row["Filename"] as string);
+            var table = m_worklist.Run(() => FormManager.I.WLMain.UploadQueuePanel.UploadQueue.UploadQueue);
+            table.RowChanged += shown;
+            Func<IRecorderWindow> window = RecorderWindowController.CreateWindow;
+            string dictation = null;
+            try
+            {
+                // a new dictation, suspended, that the author moves into the SpeechDrive folder; he continues and finishes it there
+                RecorderWindowController.CreateWindow = () => new RecorderWorkflowTests.ScriptedWindow(vm => { Thread.Sleep(300); vm.StopCommand.Execute(null); dictation = PlayRecController.I.OpenedFileName; vm.SuspendCommand.Execute(null); });
+                Assert.Empty(Click(MainFunctionality.CreateNewDigitalDictation));
+                // where the Worklist recorded it (this account has no SpeechDrive folder for suspended dictations); a SpeechDrive folder names the property file after the sound
+                string recorded = Path.GetFullPath(dictation), properties = m_worklist.Run(() => DictContWrapper.getDictationPropertyObject(recorded).XMLFileName);
+                Assert.True(m_worklist.WaitFor(() => DictContWrapper.getDictationPropertyObject(recorded).State == enDictationState.DictationSuspended));
+                dictation = Path.Combine(mine.FolderPath, Path.GetFileName(recorded));
+                File.Move(recorded, dictation);
+                File.Move(Path.GetFullPath(properties), dictation + ".xml");
+                Assert.True(m_worklist.WaitFor(() =>
+                {
+                    mine.Selected = true;
+                    (MainGridController.ActiveController as FileListController)?.SelectDictationRow(dictation);
+                    return WorklistMainClass.I.MainToolbarVM[MainFunctionality.Continue].CommandTool.Command.CanExecute(null);
+                }), "not listed");
+                RecorderWindowController.CreateWindow = () => new RecorderWorkflowTests.ScriptedWindow(vm => vm.FinishCommand.Execute(null));
+                Assert.Empty(Click(MainFunctionality.Continue));
+            }
+            finally
+            {
+                RecorderWindowController.CreateWindow = window;
+                table.RowChanged -= shown;
+            }
+            Assert.Contains(Path.GetFileName(dictation) + ".xml", queued);
+            Assert.True(m_worklist.WaitFor(() => table.Rows.Count == 0), "not uploaded");
+            OtherClient(other =>
+            {
+                other.Use();
+                string folder = other.FolderPath(SpeechDriveServerFixture.MyDictations);
+                new RefreshFolderVM(other.View).Refresh(new[] { folder }, true);
+                string received = Path.Combine(folder, Path.GetFileName(dictation));
+                Assert.True(new RecordOrTranscribeDictationVM(other.View).SynchronizeSourceDictation(received));
+                Assert.Equal(File.ReadAllBytes(dictation), File.ReadAllBytes(received));
             });
         }
     }
