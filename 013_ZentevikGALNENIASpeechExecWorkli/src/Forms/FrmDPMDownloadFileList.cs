@@ -210,7 +210,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                                     image = ImageHelper.CutImage(image, image.Width - 16, 0);
                                 }
                                 AddDestinationFolderValueListItem(destinationFolderValueList, physFolderNode.FolderPath.ToLower(),
-                                    row.DPMDL_DESTINATIONFOLDER.ToLower(), physFolderNode.BaseText, image);
+                                    row.DPMDL_DESTINATIONFOLDER, physFolderNode.BaseText, image);
                                 break;
                             }
                         }
@@ -341,7 +341,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                     {
                         DSDPMDL.DPMFILESRow dataRow = gri.getDataRowOfGridRow(row) as DSDPMDL.DPMFILESRow;
 
-                        string destinationFolderPath = GetFolderPathWithSubfolders(args, dataRow).ToLower();
+                        string destinationFolderPath = GetFolderPathWithSubfolders(args, dataRow);
                         row.Cells[m_ds.DPMFILES.DPMDL_DESTINATIONFOLDERColumn.ColumnName].Value = destinationFolderPath;
                         row.Cells[m_ds.DPMFILES.DPMDL_ISWEBDRIVEColumn.ColumnName].Value = isWebDriveSelected;
                         row.Cells[m_ds.DPMFILES.DPMDL_SENDTOEMAILColumn.ColumnName].Activation = isWebDriveSelected ? Activation.NoEdit : Activation.AllowEdit;
@@ -480,7 +480,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             bool alreadyExists = false;
             foreach (ValueListItem item in valueList.ValueListItems)
             {
-                if (item.DataValue.ToString().ToLower() == path)
+                if (item.DataValue.ToString().ToLower() == path.ToLower())
                 {
                     alreadyExists = true;
                     break;
@@ -620,7 +620,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             var fileInfo = new FileInfo(dict.DictationFileName);
             row.DPMDL_ISFILELONGERTHANMAX = fileInfo.Length > UserSettController.QuickAccess.DPM_MaxFileSizeDuringDownload;
             row.DPMDL_TODOWNLOAD = !_downloadSettings.UseFileSizeLimitDuringDownload || !row.DPMDL_ISFILELONGERTHANMAX;
-            row.DPMDL_DESTINATIONFOLDER = DirectoryHelper.addMissingBackslash(destinationFolder).ToLower();
+            row.DPMDL_DESTINATIONFOLDER = DirectoryHelper.addMissingBackslash(destinationFolder);
             row.DPMDL_ISWEBDRIVE = isWebDriveDictation;
             m_ds.DPMFILES.AddDPMFILESRow(row);
             
