@@ -105,7 +105,8 @@ namespace SpeechExec.Tests.P013
                 Directory.Move(staging, manual);
                 string finished = m_worklist.Run(() => UserSettController.QuickAccess.GetLocalFolderPathForType(FolderType.AUTH_FINISH_FOLDER));
                 Assert.True(m_worklist.WaitFor(() => Directory.GetFiles(finished, "dpm0001.wav", SearchOption.AllDirectories).Length == 1));
-                Assert.All(m_worklist.Run(() => answers.Seen), seen => Assert.StartsWith("FrmProgressWindow", seen));
+                // the download's progress windows, and the window that tells the download is finished
+                Assert.All(m_worklist.Run(() => answers.Seen), seen => Assert.Matches("^(FrmProgressWindow|FrmDPMDLPartFinished)", seen));
             }
             finally
             {
