@@ -106,7 +106,7 @@ namespace SpeechExec.Tests.P013
                 string finished = m_worklist.Run(() => UserSettController.QuickAccess.GetLocalFolderPathForType(FolderType.AUTH_FINISH_FOLDER));
                 Assert.True(m_worklist.WaitFor(() => Directory.GetFiles(finished, "dpm0001.wav", SearchOption.AllDirectories).Length == 1));
                 // the download's progress windows, and the window that tells the download is finished
-                Assert.All(m_worklist.Run(() => answers.Seen), seen => Assert.Matches("^(FrmProgressWindow|FrmDPMDLPartFinished)", seen));
+                Assert.All(m_worklist.Run(() => answers.Seen.ToArray()), seen => Assert.Matches("^(FrmProgressWindow|FrmDPMDLPartFinished)", seen));
             }
             finally
             {
