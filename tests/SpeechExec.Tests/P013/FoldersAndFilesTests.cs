@@ -107,7 +107,7 @@ namespace SpeechExec.Tests.P013
                 Assert.True(m_worklist.WaitFor(() => Directory.GetFiles(finished, "dpm0001.wav", SearchOption.AllDirectories).Length == 1));
                 // the progress windows and the download's closing notice, which comes after the files (answered, it lets the window close at the end)
                 Assert.True(m_worklist.WaitFor(() => answers.Seen.Exists(seen => seen.StartsWith("FrmDPMDLPartFinished:"))));
-                Assert.All(m_worklist.Run(() => answers.Seen), seen => Assert.Matches("^(FrmProgressWindow|FrmDPMDLPartFinished):", seen));
+                Assert.All(m_worklist.Run(() => answers.Seen.ToArray()), seen => Assert.Matches("^(FrmProgressWindow|FrmDPMDLPartFinished):", seen));
             }
             finally
             {
