@@ -470,6 +470,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 
         internal void SetCursor(Cursor cursor)
         {
+            // a state change's thread sets the cursor back as it ends, which may come after the window's end
+            if (IsDisposed || Disposing || !IsHandleCreated)
+                return;
             if (InvokeRequired)
                 Invoke((Action<Cursor>)SetCursor, cursor);
             else
