@@ -96,6 +96,8 @@ namespace SpeechExec.Tests.P013
                 typeof(FormManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, windowManager);
             });
             m_uiThread.SetApartmentState(ApartmentState.STA);
+            // a window thread that does not end (its program held by a window) does not keep the test run from ending
+            m_uiThread.IsBackground = true;
             m_uiThread.Start();
             if (!started.WaitOne(TimeSpan.FromMinutes(1)))
                 m_startFailure = new TimeoutException("The start did not end (a message box?).");
@@ -185,7 +187,6 @@ namespace SpeechExec.Tests.P013
             if (!call.AsyncWaitHandle.WaitOne(TimeSpan.FromMinutes(5)))
             {
                 // a window that nobody answers holds the thread: the tests after this one fail at once instead of waiting
-                m_uiThread.IsBackground = true;
                 m_startFailure = new TimeoutException("The window's thread did not come back: "
                     + string.Join(", ", Application.OpenForms.Cast<Form>().Select(form => form.GetType().Name)));
                 ExceptionDispatchInfo.Capture(m_startFailure).Throw();
