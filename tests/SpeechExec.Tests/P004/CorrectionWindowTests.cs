@@ -31,7 +31,8 @@ namespace SpeechExec.Tests.RecognitionUI
                 "<NewDataSet><DictationProperties><PropertyIdentifier>Status</PropertyIdentifier><PropertyValue>13</PropertyValue></DictationProperties></NewDataSet>");
         }
 
-        private static void WriteWav(string path, int milliseconds)
+        /// <summary>A sound file of silence of the length.</summary>
+        internal static void WriteWav(string path, int milliseconds)
         {
             const int rate = 8000;
             int data = rate * 2 * milliseconds / 1000;

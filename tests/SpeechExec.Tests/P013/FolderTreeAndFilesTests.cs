@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
+using SpeechExec.Tests.RecognitionUI;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.IDs;
@@ -62,29 +63,6 @@ namespace SpeechExec.Tests.P013
         private string[] Subfolders(PhysFolderNode node)
         {
             return m_worklist.Run(() => node.Nodes.OfType<PhysFolderNode>().Select(n => n.FolderPath.TrimEnd('/', '\\')).ToArray());
-        }
-
-        /// <summary>A sound file of silence of the length.</summary>
-        private static void WriteWav(string path, int milliseconds)
-        {
-            const int rate = 8000;
-            int data = rate * 2 * milliseconds / 1000;
-            using (var writer = new BinaryWriter(File.Create(path)))
-            {
-                writer.Write("RIFF".ToCharArray());
-                writer.Write(36 + data);
-                writer.Write("WAVEfmt ".ToCharArray());
-                writer.Write(16);
-                writer.Write((short)1);
-                writer.Write((short)1);
-                writer.Write(rate);
-                writer.Write(rate * 2);
-                writer.Write((short)2);
-                writer.Write((short)16);
-                writer.Write("data".ToCharArray());
-                writer.Write(data);
-                writer.Write(new byte[data]);
-            }
         }
 
         /// <summary>A dictation of the user's own (its properties, and a sound unless there is one) in the folder, listed and selected; its sound file.</summary>
@@ -173,9 +151,9 @@ namespace SpeechExec.Tests.P013
         public void PlaySpecialInstruction_PlaysTheDictationsSpecialInstruction()
         {
             string folder = m_worklist.Run(() => UserSettController.I.getFolderItem(StartedWorklist.OtherFolderID).Path);
-            WriteWav(Path.Combine(folder, "report.wav"), 2000);
+            CorrectionWindowTests.WriteWav(Path.Combine(folder, "report.wav"), 2000);
             string instruction = Path.Combine(folder, "reporti.wav");
-            WriteWav(instruction, 2000);
+            CorrectionWindowTests.WriteWav(instruction, 2000);
             SelectedDictation(StartedWorklist.OtherFolderID, "report.wav");
             try
             {
