@@ -62,7 +62,7 @@ namespace SpeechExec.Tests.P013
                 string properties = string.Concat(new[] { "Author", "LastUserName" }.Select(id => "<DictationProperties><PropertyIdentifier>" + id
                     + "</PropertyIdentifier><PropertyValue>" + Environment.UserName + "</PropertyValue></DictationProperties>"));
                 File.WriteAllText(Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Dictations", "own.xml"), "<NewDataSet>" + properties
-                    + "<DictationProperties><PropertyIdentifier>State</PropertyIdentifier><PropertyValue>DictationFinished</PropertyValue></DictationProperties></NewDataSet>");
+                    + "<DictationProperties><PropertyIdentifier>Status</PropertyIdentifier><PropertyValue>2</PropertyValue></DictationProperties></NewDataSet>");
                 File.WriteAllBytes(Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Dictations", "own.wav"), new byte[64]);
             });
         }
