@@ -421,6 +421,8 @@ namespace Infragistics.Win.UltraWinToolbars
         internal void Rebuild()
         {
             if (ToolbarsManager == null || ToolbarsManager.Updating) return;
+            // the suite's toolbars paint on the window's thread: a change made on another thread is shown from there
+            if (Strip != null && Strip.IsHandleCreated && Strip.InvokeRequired) { Strip.BeginInvoke((Action)Rebuild); return; }
             if (Strip == null)
             {
                 Strip = IsMainMenuBar ? new MenuStrip() : new ToolStrip();
