@@ -17,7 +17,7 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
 {
     /// <summary>
     /// The SpeechDrive configuration wizard: signing in to an account (the broker lists its subscriptions), choosing a
-    /// subscription and storing the account. It works on the Worklist's <see cref="AzureController"/>; when it ends
+    /// subscription, whether to use the transcription service, and storing the account. It works on the Worklist's <see cref="AzureController"/>; when it ends
     /// without settings (<see cref="WebDriveSettings"/> stays null) the caller keeps its own, and <see cref="Message"/> tells why.
     /// </summary>
     public class ConfigurationWizardVM : IDisposable
@@ -29,6 +29,7 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
             EncryptedPassword = encryptedPassword;
             Dispatcher = dispatcher;
             Password = string.IsNullOrEmpty(encryptedPassword) ? string.Empty : Encryption.I.DecryptString(encryptedPassword);
+            UseTranscriptionService = ObjectFactory.GetInstance<WebDriveSettingsController>().IsTranscriptionServiceEnabled;
         }
 
         /// <summary>Asked for the account ID of the user signed in to the licence (when opened from the new-user wizard).</summary>
@@ -46,6 +47,9 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
         public SubscriptionContext[] Subscriptions { get; private set; }
 
         public SubscriptionContext SelectedSubscription { get; set; }
+
+        /// <summary>The user's choice on the transcription service page: send dictations for transcription (where the account offers it).</summary>
+        public bool UseTranscriptionService { get; set; }
 
         /// <summary>The settings the wizard configured, or null when it ended without any.</summary>
         public DSAPPSETTINGS WebDriveSettings { get; private set; }
@@ -87,6 +91,7 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
                 azureController.ReinitializeSELiveServiceClients(subscriptionId,
                     new ClientEndpointBehavior(new ClientMessageInspector(new UserAccount(subscriptionId, LoginName, encryptedPassword, UserRole))));
                 var userSettings = azureController.SELiveServiceClient.GetUserSettings(LoginName, UserRole);
+                var transcriptionService = azureController.SELiveServiceClient.GetTranscriptionServiceAccountSettings();
 
                 var settings = new DSAPPSETTINGS();
                 var current = ObjectFactory.GetInstance<WebDriveSettingsController>().Settings;
@@ -98,6 +103,8 @@ namespace SpExec.WebDrive.Client.Activation.ViewModels
                 settings.APPSETTINGS.SetSettingValue("WebDrive_AccountName", LoginName);
                 settings.APPSETTINGS.SetSettingValue("WebDrive_AccountPassword", encryptedPassword);
                 settings.APPSETTINGS.SetSettingValue("WebDrive_BlobPassword", Encryption.I.EncryptString(SelectedSubscription.SessionInfo));
+                settings.APPSETTINGS.SetSettingValue("WebDrive_TranscriptionServiceEnabledInAccount", transcriptionService.IsTranscriptionServiceEnabled);
+                settings.APPSETTINGS.SetSettingValue("WebDrive_UseTranscriptionService", transcriptionService.IsTranscriptionServiceEnabled && UseTranscriptionService);
                 WebDriveSettingsController.SetLiveFolders(settings, subscriptionId, userSettings.FolderConfiguration.Folders);
                 WebDriveSettings = settings;
                 Message = null;
