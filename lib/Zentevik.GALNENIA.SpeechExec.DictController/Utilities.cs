@@ -31,9 +31,10 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             return state == enDictationState.DictationFinished;
         }
 
+        /// <summary>Eligible by its properties (its callers check the state on their own): an encrypted dictation is not.</summary>
         public static bool IsDictationEligibleForTSOrSpeechLiveSR(IDictationProperty dictation)
         {
-            return !dictation.Encrypted && IsDictationEligibleForTSOrSpeechLiveSRByState(dictation.State);
+            return !dictation.Encrypted;
         }
     }
 }
