@@ -357,7 +357,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
             try {
                 string sDictFileSpec = (MainGridController.ActiveController as FileListController)?.SelectedDictationFileSpec;
                 if (!string.IsNullOrEmpty(sDictFileSpec)) {
-                    recordOrTranscribeDictation(sDictFileSpec, recording, enNewDictRecordingState.STOP);
+                    recordOrTranscribeDictation(sDictFileSpec, recording, enNewDictRecordingState.STOP, null, true);
                 }
             } catch (Exception ex) {
                 ErrorHelper.ShowErrorMessage(ex);
@@ -367,10 +367,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
         /// <summary>
         /// Opens the dictation in the recorder (recording) or the player window (transcribing). While the window is open the
         /// dictation is in progress; finish and suspend in the window give it their state, cancel gives it back the state it had.
+        /// A SpeechDrive dictation that is checked out (an existing one) gets its files from the server when it opens.
         /// </summary>
         internal static PlayRecResult recordOrTranscribeDictation(string dictFileSpec, bool recording, enNewDictRecordingState recordingState,
-            SequencedRecorder sequence = null) {
+            SequencedRecorder sequence = null, bool checkOut = false) {
             Trace.LogEnter("FunctionalityHandlers", "recordOrTranscribeDictation", "{0}, {1}", dictFileSpec, recording);
+            var webDriveUtility = ObjectFactory.GetInstance<WebDriveUtility>(false);
+            if (checkOut && webDriveUtility.IsWebDrivePath(dictFileSpec)) {
+                // one listed by its property file (its sound not downloaded yet) opens by its sound's name
+                var checkOutParam = new RecordOrTranscribeDictationThreadParam(webDriveUtility.GetAudioFileNameForDictation(dictFileSpec),
+                    RecordOrTranscribeDictationType.CheckOut);
+                new WebDriveProcess().Start(WorkflowManager.UploadDictationToWebDrive, checkOutParam);
+                if (checkOutParam.IsAborted)
+                    return null;
+                dictFileSpec = checkOutParam.DictationFileSpec;
+            }
             enDictationState closingState = WorkflowManager.setDictationState(dictFileSpec,
                 recording ? enDictationState.DictationInProgress : enDictationState.TranscriptionInProgress, false,
                 UserSettController.QuickAccess.Rules_ActiveAuthorProfileName, false).OldDictationState;

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using System.Windows.Forms;
 using SpExec.Functionality.Main;
 using SpExec.WebDrive.Client;
@@ -23,6 +23,7 @@ using Zentevik.GALNENIA.SpeechExec.Core;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.RecorderController;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms.ProgressForms;
+using SpeechExec.Core.UI.WinForms.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
@@ -38,7 +39,7 @@ namespace SpeechExec.Tests.P013
     /// window does not show under Mono: the user's steps in it (e-mail address, password, Sign in, Finish) take its place.
     /// </summary>
     [Collection("SpeechDrive")]
-    public class SpeechDriveWorklistTests : IClassFixture<StartedWorklist>
+    public partial class SpeechDriveWorklistTests : IClassFixture<StartedWorklist>
     {
         private readonly StartedWorklist m_worklist;
 
@@ -47,12 +48,14 @@ namespace SpeechExec.Tests.P013
             m_worklist = worklist;
         }
 
-        /// <summary>The user's click on the main toolbar's tool; a progress window is watched until it closes, any other is cancelled.</summary>
-        private string[] Click(MainFunctionality tool)
+        /// <summary>The user's click on the main toolbar's tool; a progress window is watched until it closes, any other is cancelled unless the user answers it.</summary>
+        private string[] Click(MainFunctionality tool, Action<Form> user = null)
         {
             Action<Form> answer = form =>
             {
-                if (!(form is TransparentProgress))
+                if (user != null)
+                    user(form);
+                else if (!(form is TransparentProgress))
                     form.DialogResult = DialogResult.Cancel;
             };
             return m_worklist.Run(() =>
@@ -67,8 +70,8 @@ namespace SpeechExec.Tests.P013
             });
         }
 
-        /// <summary>Settings › SpeechDrive; in the wizard the user signs in with each password in turn, then finishes. The wizard's messages.</summary>
-        private List<string> Configure(params string[] passwords)
+        /// <summary>Settings › SpeechDrive; in the wizard the user signs in with each password in turn, sets the transcription service switch, then finishes. The wizard's messages.</summary>
+        private List<string> Configure(bool transcriptionService, params string[] passwords)
         {
             var messages = new List<string>();
             var window = WebDriveSettingsController.ShowWizard;
@@ -82,6 +85,7 @@ namespace SpeechExec.Tests.P013
                     wizard.SignIn();
                     messages.Add(wizard.Message);
                 }
+                wizard.UseTranscriptionService = transcriptionService;
                 if (wizard.Message == null && !wizard.Finish())
                     messages.Add(wizard.Message);
             });
@@ -110,7 +114,7 @@ namespace SpeechExec.Tests.P013
         private PhysFolderNode Folder(string name)
         {
             if (!m_worklist.Run(() => ObjectFactory.GetInstance<WebDriveSettingsController>().IsWebDriveEnabled))
-                Assert.Equal(new string[] { null }, Configure("dictate"));
+                Assert.Equal(new string[] { null }, Configure(false, "dictate"));
             Assert.True(m_worklist.WaitFor(() => TopNode.Nodes.Count == 3), "the folders are not there");
             return m_worklist.Run(() => TopNode.Nodes.OfType<PhysFolderNode>().Single(n => n.Text.StartsWith(name)));
         }
@@ -176,11 +180,13 @@ namespace SpeechExec.Tests.P013
             return name + Guid.NewGuid().ToString("N").Substring(0, 8) + ".wav";
         }
 
-        /// <summary>The other client records a finished dictation in the folder and its upload queue sends it.</summary>
-        private static void Send(SpeechDriveClient other, Guid folderId, string name)
+        /// <summary>The other client records a finished dictation in the folder (with the state given, if any) and its upload queue sends it.</summary>
+        private static void Send(SpeechDriveClient other, Guid folderId, string name, enDictationState? state = null)
         {
             other.Main.TryGoOnline(other.View, ErrorHandlingType.AlwaysShowErrors);
             string sound = other.Record(folderId, name, "Anna");
+            if (state != null)
+                SetStatus(sound, state.Value);
             var view = other.View;
             new RecordOrTranscribeDictationVM(view).FinishOrSuspend(sound);
             foreach (var item in other.Repository.GetUploadQueueContent(view.SubscriptionId, view.UserName, null))
@@ -188,10 +194,47 @@ namespace SpeechExec.Tests.P013
             Assert.Empty(view.Errors);
         }
 
+        /// <summary>The dictation's state in its property file (the Status property's number), or sets it.</summary>
+        private static enDictationState SetStatus(string sound, enDictationState? state = null)
+        {
+            XDocument properties = XDocument.Load(sound + ".xml");
+            XElement status = properties.Root.Elements("DictationProperties").FirstOrDefault(p => (string)p.Element("PropertyIdentifier") == "Status");
+            if (state == null)
+                return (enDictationState)(int)status.Element("PropertyValue");
+            if (status == null)
+                properties.Root.Add(status = new XElement("DictationProperties", new XElement("PropertyIdentifier", "Status"), new XElement("PropertyValue")));
+            status.Element("PropertyValue").Value = ((int)state).ToString();
+            properties.Save(sound + ".xml");
+            return state.Value;
+        }
+
+        /// <summary>
+        /// The state of the dictation in My dictations as another client receives it from the server, after that client
+        /// set it, if given (as the transcription service or another user does).
+        /// </summary>
+        private enDictationState OnServer(string dictation, enDictationState? set = null)
+        {
+            var state = enDictationState.None;
+            OtherClient(other =>
+            {
+                other.Use();
+                string folder = other.FolderPath(SpeechDriveServerFixture.MyDictations), sound = Path.Combine(folder, dictation);
+                new RefreshFolderVM(other.View).Refresh(new[] { folder }, true);
+                if (set != null)
+                {
+                    new WebDriveUtility().ObtainMissingDictationFiles(sound, other.View, true);
+                    SetStatus(sound, set);
+                    other.Main.UploadModifiedXML(other.Main.CreateCacheItemsOfDictation(sound, other.View), other.View);
+                }
+                state = SetStatus(sound);
+            });
+            return state;
+        }
+
         [Fact]
         public void SettingsSpeechDrive_RefusesAWrongPassword_AndFinishesWithTheRightOne_ShowingEachFolderOnce()
         {
-            Assert.Equal(new[] { Resources.LoginErrorUserDoesNotExistOrPasswordIsInvalid, null }, Configure("wrong", "dictate"));
+            Assert.Equal(new[] { Resources.LoginErrorUserDoesNotExistOrPasswordIsInvalid, null }, Configure(false, "wrong", "dictate"));
 
             Assert.True(m_worklist.WaitFor(() => TopNode.Nodes.Count == 3));
             m_worklist.Run(() =>
@@ -288,24 +331,12 @@ namespace SpeechExec.Tests.P013
             var table = m_worklist.Run(() => FormManager.I.WLMain.UploadQueuePanel.UploadQueue.UploadQueue);
             table.RowChanged += shown;
             Func<IRecorderWindow> window = RecorderWindowController.CreateWindow;
-            string dictation = null;
+            string name = Unique("finished"), dictation = Path.Combine(mine.FolderPath, name);
             try
             {
-                // a new dictation, suspended, that the author moves into the SpeechDrive folder; he continues and finishes it there
-                RecorderWindowController.CreateWindow = () => new RecorderWorkflowTests.ScriptedWindow(vm => { Thread.Sleep(300); vm.StopCommand.Execute(null); dictation = PlayRecController.I.OpenedFileName; vm.SuspendCommand.Execute(null); });
-                Assert.Empty(Click(MainFunctionality.CreateNewDigitalDictation));
-                // where the Worklist recorded it (this account has no SpeechDrive folder for suspended dictations); a SpeechDrive folder names the property file after the sound
-                string recorded = Path.GetFullPath(dictation), properties = m_worklist.Run(() => DictContWrapper.getDictationPropertyObject(recorded).XMLFileName);
-                Assert.True(m_worklist.WaitFor(() => DictContWrapper.getDictationPropertyObject(recorded).State == enDictationState.DictationSuspended));
-                dictation = Path.Combine(mine.FolderPath, Path.GetFileName(recorded));
-                File.Move(recorded, dictation);
-                File.Move(Path.GetFullPath(properties), dictation + ".xml");
-                Assert.True(m_worklist.WaitFor(() =>
-                {
-                    mine.Selected = true;
-                    (MainGridController.ActiveController as FileListController)?.SelectDictationRow(dictation);
-                    return WorklistMainClass.I.MainToolbarVM[MainFunctionality.Continue].CommandTool.Command.CanExecute(null);
-                }), "not listed");
+                // a suspended dictation in the SpeechDrive folder, that the author continues and finishes
+                OtherClient(other => Send(other, SpeechDriveServerFixture.MyDictations, name, enDictationState.DictationSuspended));
+                Assert.True(ListShows(mine, MainFunctionality.Refresh, name));
                 RecorderWindowController.CreateWindow = () => new RecorderWorkflowTests.ScriptedWindow(vm => vm.FinishCommand.Execute(null));
                 Assert.Empty(Click(MainFunctionality.Continue));
             }
@@ -314,17 +345,41 @@ namespace SpeechExec.Tests.P013
                 RecorderWindowController.CreateWindow = window;
                 table.RowChanged -= shown;
             }
-            Assert.Contains(Path.GetFileName(dictation) + ".xml", queued);
+            Assert.Contains(name + ".xml", queued);
             Assert.True(m_worklist.WaitFor(() => table.Rows.Count == 0), "not uploaded");
             OtherClient(other =>
             {
                 other.Use();
                 string folder = other.FolderPath(SpeechDriveServerFixture.MyDictations);
                 new RefreshFolderVM(other.View).Refresh(new[] { folder }, true);
-                string received = Path.Combine(folder, Path.GetFileName(dictation));
+                string received = Path.Combine(folder, name);
                 Assert.True(new RecordOrTranscribeDictationVM(other.View).SynchronizeSourceDictation(received));
                 Assert.Equal(File.ReadAllBytes(dictation), File.ReadAllBytes(received));
+                Assert.Equal(enDictationState.DictationFinished, SetStatus(received));
             });
+        }
+
+        [Fact]
+        public void SendForAndRecallFromTheTranscriptionService_ReachTheServer()
+        {
+            PhysFolderNode mine = Folder("My dictations");
+            // Settings › SpeechDrive: the user switches the transcription service on (the account offers it)
+            Assert.Equal(new string[] { null }, Configure(true, "dictate"));
+            Assert.True(m_worklist.Run(() => WorklistMainClass.I.MainToolbarVM[MainFunctionality.WebDriveSendToTS].IsVisible));
+            string dictation = Unique("ts");
+            OtherClient(other => Send(other, SpeechDriveServerFixture.MyDictations, dictation, enDictationState.DictationFinished));
+            Assert.True(ListShows(mine, MainFunctionality.Refresh, dictation));
+            // the user sends it: the question's first choice
+            var seen = Click(MainFunctionality.WebDriveSendToTS, form => (form as FrmTaskDialog)?.ExecuteButtonFunctionality(0));
+            Assert.Equal(nameof(FrmTaskDialog), seen.First().Split(':')[0]);
+            Assert.Equal(enDictationState.Sent, OnServer(dictation));
+
+            // the service takes it up; the user's refresh shows it in transcription, and he recalls it
+            OnServer(dictation, enDictationState.TranscriptionServiceInProgress);
+            Assert.True(ListShows(mine, MainFunctionality.Refresh, dictation));
+            Assert.True(m_worklist.WaitFor(() => WorklistMainClass.I.MainToolbarVM[MainFunctionality.WebDriveRecallFromTS].CommandTool.Command.CanExecute(null)), "recall is not offered");
+            Click(MainFunctionality.WebDriveRecallFromTS);
+            Assert.Equal(enDictationState.TranscriptionInProgress, OnServer(dictation));
         }
     }
 }

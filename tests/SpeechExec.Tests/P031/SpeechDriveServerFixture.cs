@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -161,7 +160,7 @@ namespace SpeechExec.Tests.WebDriveClient
             string folder = FolderPath(folderId);
             Directory.CreateDirectory(folder);
             string sound = Path.Combine(folder, name);
-            File.WriteAllBytes(sound, Enumerable.Range(0, 70000).Select(i => (byte)(i * 7)).ToArray());
+            RecognitionUI.CorrectionWindowTests.WriteWav(sound, 4375);   // a sound the Worklist's player opens
             File.WriteAllText(sound + ".xml", "<NewDataSet><DictationProperties><PropertyIdentifier>Author</PropertyIdentifier><PropertyValue>" + author + "</PropertyValue></DictationProperties></NewDataSet>");
             return sound;
         }
