@@ -809,6 +809,9 @@ namespace Infragistics.Win.UltraWinGrid
             try
             {
                 if (!visible && CurrentRow == row) CurrentCell = null;
+                // the row at the binding's position can't be hidden: the position moves to another shown row first
+                if (!visible && base.DataSource != null && BindingContext?[base.DataSource, DataMember] is CurrencyManager cm && cm.Position == row.Index
+                    && base.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Visible && r != row) is DataGridViewRow shown) cm.Position = shown.Index;
                 row.Visible = visible;
             }
             catch (InvalidOperationException) { }
