@@ -69,6 +69,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
                 m_bPriorityColumnExists = dicTable.Columns.Contains("Priority");
             }
             base.setDS(ds);
+            FolderDSManager.I?.setFileListFilter(FolderDSManager.I.FileListFilter, FolderDSManager.I.FileListFilterString); // the list's filter holds for the new rows
             Controllers.DSFILELIST tmpFileListDS = BoundFileListDS;
             if (tmpFileListDS != null)
             {
@@ -219,14 +220,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
                     {
                         GridFilterItem gridFilter = filter.FilterItems[i];
                         colFilter = DisplayLayout.Bands[0].ColumnFilters[gridFilter.UniqueID];
+                        colFilter.LogicalOperator = m_columnFilterLogicalOperator;
+                        colFilters.Add(colFilter);
+                        m_columnFilters = colFilters.ToArray(); // all of them when the last item is filtered
                         if (i == filter.FilterItems.Length - 1) m_bSetFilter = true; // Last item
 
                         colFilter.FilterConditions.Add(gridFilter.GetFilterCondition(DisplayLayout.Bands[0].Columns[gridFilter.UniqueID]));
-
-                        colFilter.LogicalOperator = m_columnFilterLogicalOperator;
-                        colFilters.Add(colFilter);
                     }
-                    m_columnFilters = colFilters.ToArray();
                 }
             }
             catch (Exception ex)
