@@ -845,7 +845,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         FilterLockType filterLockType = FilterLockType.Enabled;
                         filterLockType = this.GetFilterLockType();
                         UICommon.Filtering.GridFilter defFilter = null;
-                        if (filterLockType == FilterLockType.Enabled)
+                        if (filterLockType == FilterLockType.Enabled || filterLockType == FilterLockType.None)
                         {
                             defFilter = this.getDefaultFilter();
                             if (defFilter != null)

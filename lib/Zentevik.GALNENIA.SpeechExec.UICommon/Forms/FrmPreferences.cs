@@ -14,6 +14,7 @@ using Zentevik.GALNENIA.SpeechExec.Common.SystemSettings.SettingItems;
 using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls;
+using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.Filtering;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsClasses;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Filtering;
 using Page = Zentevik.GALNENIA.SpeechExec.UICommon.Controls.SettingsPanel.TreeNodeKeysEnum;
@@ -30,6 +31,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
     {
         private readonly SettingsPanel m_panel = new SettingsPanel { Dock = DockStyle.Fill };
         private readonly Button m_apply = new Button { Text = "Apply", Enabled = false };
+        private readonly FilterDesigner m_filterDesigner = new FilterDesigner { Dock = DockStyle.Bottom, Visible = false };
         private readonly HashSet<string> m_changedIDs = new HashSet<string>();
         // the settings changed in the dialog, written to the settings object by OK and Apply
         private readonly Dictionary<string, SettingItemBase> m_pending = new Dictionary<string, SettingItemBase>();
@@ -78,7 +80,9 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             AcceptButton = ok;
             CancelButton = cancel;
             Controls.Add(m_panel);
+            Controls.Add(m_filterDesigner);
             Controls.Add(buttons);
+            m_filterDesigner.FiltersChanged += filters => { storeSetting(SettingIDs.WL_Filters, filters); showPage(Page.Filters); };
             m_panel.SelectedPageChanged += (s, e) => showPage(m_panel.SelectedPage);
             m_panel.SettingChanged += (s, e) => onSettingChanged((SettingItemBase)s);
         }
@@ -178,8 +182,12 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Forms
             bool locked = (page == Page.DPM || page == Page.DPM_AdvSettings) && DPMConfigLocked || page == Page.Folders && FolderConfigLocked;
             m_panel.showItems(locked ? items.Select(lockedCopy).ToArray() : items);
             var proxy = new ProxySettings();
+            m_filterDesigner.Visible = page == Page.Filters;
             switch (page)
             {
+                case Page.Filters:
+                    m_filterDesigner.show(current(SettingIDs.WL_Filters)?.Value, SelectableColumns);
+                    break;
                 case Page.General:
                     m_panel.addAction("Check for updates now", () => CheckSpeechExecUpdateNowButtonClicked?.Invoke(new SWUpdaterConfigurationEventArgs(proxy)));
                     m_panel.addAction("Customize toolbar...", customizeToolbar, m_toolbarCustomizingControl != null);
