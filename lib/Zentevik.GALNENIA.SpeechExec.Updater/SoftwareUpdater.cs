@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using UpdateServer;
 using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
@@ -34,17 +35,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Updater
         public UpdaterErrorInformation ErrorInformation { get; private set; }
 
         /// <summary>Whether a newer version of the application is offered.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CheckForUpdates(IWin32Window owner, out bool connectionError)
         {
             connectionError = false;
             ErrorInformation = UpdaterErrorInformation.None;
-            return findApplicationUpdate() != null;
+            return findApplicationUpdate(Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly()) != null;
         }
 
         /// <summary>Downloads a newer version of the application if one is offered and the user agrees; false when there is none.</summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CheckForUpdatesAndDownload(IWin32Window owner)
         {
-            return download(findApplicationUpdate());
+            return download(findApplicationUpdate(Assembly.GetEntryAssembly() ?? Assembly.GetCallingAssembly()));
         }
 
         public bool CheckForDpmFirmwareUpdates(IWin32Window owner, enDpmDeviceType deviceType, string firmware, string firmwareBuild, string macAddress, out bool connectionError)
@@ -74,10 +77,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Updater
             }
         }
 
-        private string findApplicationUpdate()
+        /// <param name="program">The program to update: the process's entry assembly, or the one that asks where the process has
+        /// none (a program run inside another's application domain). Its name, dots and all, is the product unless the update
+        /// configuration file names another.</param>
+        private string findApplicationUpdate(Assembly program)
         {
-            string product = string.IsNullOrEmpty(LocalConfigFile) ? Assembly.GetEntryAssembly()?.GetName().Name : LocalConfigFile;
-            return UpdateServerClient.FindUpdate(product, Assembly.GetEntryAssembly()?.GetName().Version.ToString());
+            string product = string.IsNullOrEmpty(LocalConfigFile) ? program.GetName().Name : Path.GetFileNameWithoutExtension(LocalConfigFile);
+            return UpdateServerClient.FindUpdate(product, program.GetName().Version.ToString());
         }
 
         private string findFirmwareUpdate(enDpmDeviceType deviceType, string firmware, string firmwareBuild)

@@ -22,7 +22,7 @@ namespace UpdateServer
             {
                 newest = new Version(0, 0); // no known version: any offered one is newer
             }
-            string prefix = Path.GetFileNameWithoutExtension(product) + "_";
+            string prefix = product + "_";
             string update = null;
             foreach (string file in Directory.GetFiles(folder, prefix + "*"))
             {

@@ -165,7 +165,8 @@ namespace SpeechExec.Tests.P013
         public void CheckForUpdatesNow_DownloadsTheNewerVersionOffered_AndSaysSoWhenThereIsNone()
         {
             string offered = Path.Combine(Path.GetTempPath(), "se-updates-" + Guid.NewGuid().ToString("N"));
-            string name = Assembly.GetEntryAssembly()?.GetName().Name + "_99.0.exe";
+            // the offer for the program's own name (with the dots of its name)
+            string name = "Zentevik.GALNENIA.SpeechExec.Worklist_99.1.exe";
             string downloaded = Path.Combine(Path.GetTempPath(), name);
             Directory.CreateDirectory(offered);
             File.WriteAllText(Path.Combine(offered, name), "the newer version");
@@ -183,14 +184,22 @@ namespace SpeechExec.Tests.P013
                 Assert.Equal("the newer version", File.ReadAllText(downloaded));
                 File.Delete(downloaded);
 
-                Environment.SetEnvironmentVariable("UPDATE_STANDIN_FOLDER", null);
+                // only an older version is offered
+                File.Delete(Path.Combine(offered, name));
+                File.WriteAllText(Path.Combine(offered, "Zentevik.GALNENIA.SpeechExec.Worklist_0.9.exe"), "an older version");
+                string[] buttons = null;
                 Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
                 {
-                    seen = PressButton(preferences, "Check for updates now", noUpdate => noUpdate.DialogResult = DialogResult.OK);
+                    seen = PressButton(preferences, "Check for updates now", noUpdate =>
+                    {
+                        buttons = PreferencesTests.Descendants(noUpdate).OfType<Button>().Select(b => b.Text).ToArray();
+                        noUpdate.DialogResult = DialogResult.OK;
+                    });
                     PressButton(preferences, "Cancel");
                 });
                 // no question: the message that there is no update
                 Assert.Equal(new[] { "MessageBoxForm: " + WLStrings.FORM_TITLE_CHECKING_FOR_UPDATES }, seen);
+                Assert.Equal(new[] { "OK" }, buttons);
                 Assert.False(File.Exists(downloaded));
             }
             finally

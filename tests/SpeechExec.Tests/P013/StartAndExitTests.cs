@@ -20,7 +20,7 @@ namespace SpeechExec.Tests.P013
         public void TheStart_ChecksForUpdates_WhenTheUsersAutomaticCheckIsOn()
         {
             string offered = Path.Combine(Path.GetTempPath(), "se-updates-" + Guid.NewGuid().ToString("N"));
-            string name = Assembly.GetEntryAssembly()?.GetName().Name + "_99.0.exe";
+            string name = "Zentevik.GALNENIA.SpeechExec.Worklist_99.1.exe";
             Directory.CreateDirectory(offered);
             File.WriteAllText(Path.Combine(offered, name), "the newer version");
             Environment.SetEnvironmentVariable("UPDATE_STANDIN_FOLDER", offered);
