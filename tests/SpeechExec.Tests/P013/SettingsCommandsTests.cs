@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using SpExec.Common.Profiles;
 using SpExec.Common.Profiles.Delivery;
@@ -16,6 +18,7 @@ using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard;
+using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.DPM.Enums;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
@@ -209,6 +212,50 @@ namespace SpeechExec.Tests.P013
                 m_worklist.Run(() => { SWUpdateHelper.initialize(); return 0; });
                 Directory.Delete(offered, true);
                 File.Delete(downloaded);
+            }
+        }
+
+        [Fact]
+        public void StartDpmDownload_FromTheManualPath_BringsTheDictationWithThePropertiesTypedForIt()
+        {
+            string manual = Path.Combine(Path.GetTempPath(), "se-manualdpm-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(manual);
+            File.WriteAllBytes(Path.Combine(manual, "manual0001.wav"), new byte[64]);
+            try
+            {
+                Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
+                {
+                    Edit(preferences, Page.DPM, "DPM_MANUALLY_ASSIGNED_PATH", manual);
+                    Edit(preferences, Page.DPM, "DPM_ENFORCE_TRAN_PENDING_STATE_FOR_DPMDOWNLOADED_FILES", "true");
+                    PressButton(preferences, "OK");
+                });
+                var seen = new List<string>();
+                Click(m_worklist, MainToolbarInitHelper.MNU_FILE_TOP, FunctionalityID.MNU_FILE_START_DPM_DOWNLOAD, Enumerable.Repeat<Action<Form>>(window =>
+                {
+                    seen.Add(window.GetType().Name);
+                    if (window is FrmPropertyList properties)
+                    {
+                        PreferencesTests.Descendants(properties).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+                            .Single(r => (string)r.Cells[0].Value == "Author").Cells[1].Value = "MK";
+                        properties.CloseWithOK();
+                    }
+                    else if (!(window is FrmProgressWindow))
+                        window.DialogResult = DialogResult.OK;
+                }, 20).ToArray());
+
+                Assert.Contains(nameof(FrmPropertyList), seen);
+                // the finished folder lists the dictation with the Author typed and the state the download gives it
+                string finishedID = m_worklist.Run(() => UserSettController.I.getFolderItem(FolderType.AUTH_FINISH_FOLDER).ID);
+                m_worklist.Run(() => FolderTreeController.getNode(finishedID).Selected = true);
+                Func<DSFILELIST.DICTATIONRow> listed = () => m_worklist.Run(() => MainGridController.ActiveGrid.Rows.Cast<UltraGridRow>()
+                    .Select(row => (DSFILELIST.DICTATIONRow)((DataRowView)row.ListObject).Row).FirstOrDefault(row => Path.GetFileName(row.FILESPEC) == "manual0001.wav"));
+                Assert.True(m_worklist.WaitFor(() => listed() != null));
+                Assert.Equal("MK", listed()["Author"]);
+                Assert.Equal(enDictationState.TranscriptionPending, listed().INNER_STATE);
+            }
+            finally
+            {
+                Directory.Delete(manual, true);
             }
         }
 
