@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinToolbars;
 using SpExec.Common.Profiles;
 using SpExec.Common.Profiles.Delivery;
@@ -16,6 +18,7 @@ using Zentevik.GALNENIA.SpeechExec.Common.IDs;
 using Zentevik.GALNENIA.SpeechExec.Common.UserSettings;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard;
+using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.DPM.Enums;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
@@ -165,7 +168,8 @@ namespace SpeechExec.Tests.P013
         public void CheckForUpdatesNow_DownloadsTheNewerVersionOffered_AndSaysSoWhenThereIsNone()
         {
             string offered = Path.Combine(Path.GetTempPath(), "se-updates-" + Guid.NewGuid().ToString("N"));
-            string name = Assembly.GetEntryAssembly()?.GetName().Name + "_99.0.exe";
+            // the offer for the program's own name (with the dots of its name)
+            string name = "Zentevik.GALNENIA.SpeechExec.Worklist_99.1.exe";
             string downloaded = Path.Combine(Path.GetTempPath(), name);
             Directory.CreateDirectory(offered);
             File.WriteAllText(Path.Combine(offered, name), "the newer version");
@@ -183,14 +187,22 @@ namespace SpeechExec.Tests.P013
                 Assert.Equal("the newer version", File.ReadAllText(downloaded));
                 File.Delete(downloaded);
 
-                Environment.SetEnvironmentVariable("UPDATE_STANDIN_FOLDER", null);
+                // only an older version is offered
+                File.Delete(Path.Combine(offered, name));
+                File.WriteAllText(Path.Combine(offered, "Zentevik.GALNENIA.SpeechExec.Worklist_0.9.exe"), "an older version");
+                string[] buttons = null;
                 Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
                 {
-                    seen = PressButton(preferences, "Check for updates now", noUpdate => noUpdate.DialogResult = DialogResult.OK);
+                    seen = PressButton(preferences, "Check for updates now", noUpdate =>
+                    {
+                        buttons = PreferencesTests.Descendants(noUpdate).OfType<Button>().Select(b => b.Text).ToArray();
+                        noUpdate.DialogResult = DialogResult.OK;
+                    });
                     PressButton(preferences, "Cancel");
                 });
                 // no question: the message that there is no update
                 Assert.Equal(new[] { "MessageBoxForm: " + WLStrings.FORM_TITLE_CHECKING_FOR_UPDATES }, seen);
+                Assert.Equal(new[] { "OK" }, buttons);
                 Assert.False(File.Exists(downloaded));
             }
             finally
@@ -200,6 +212,50 @@ namespace SpeechExec.Tests.P013
                 m_worklist.Run(() => { SWUpdateHelper.initialize(); return 0; });
                 Directory.Delete(offered, true);
                 File.Delete(downloaded);
+            }
+        }
+
+        [Fact]
+        public void StartDpmDownload_FromTheManualPath_BringsTheDictationWithThePropertiesTypedForIt()
+        {
+            string manual = Path.Combine(Path.GetTempPath(), "se-manualdpm-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(manual);
+            File.WriteAllBytes(Path.Combine(manual, "manual0001.wav"), new byte[64]);
+            try
+            {
+                Click(m_worklist, MainToolbarInitHelper.MNU_SETTINGS_TOP, FunctionalityID.MNU_SETT_GENERAL, preferences =>
+                {
+                    Edit(preferences, Page.DPM, "DPM_MANUALLY_ASSIGNED_PATH", manual);
+                    Edit(preferences, Page.DPM, "DPM_ENFORCE_TRAN_PENDING_STATE_FOR_DPMDOWNLOADED_FILES", "true");
+                    PressButton(preferences, "OK");
+                });
+                var seen = new List<string>();
+                Click(m_worklist, MainToolbarInitHelper.MNU_FILE_TOP, FunctionalityID.MNU_FILE_START_DPM_DOWNLOAD, Enumerable.Repeat<Action<Form>>(window =>
+                {
+                    seen.Add(window.GetType().Name);
+                    if (window is FrmPropertyList properties)
+                    {
+                        PreferencesTests.Descendants(properties).OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>()
+                            .Single(r => (string)r.Cells[0].Value == "Author").Cells[1].Value = "MK";
+                        properties.CloseWithOK();
+                    }
+                    else if (!(window is FrmProgressWindow))
+                        window.DialogResult = DialogResult.OK;
+                }, 20).ToArray());
+
+                Assert.Contains(nameof(FrmPropertyList), seen);
+                // the finished folder lists the dictation with the Author typed and the state the download gives it
+                string finishedID = m_worklist.Run(() => UserSettController.I.getFolderItem(FolderType.AUTH_FINISH_FOLDER).ID);
+                m_worklist.Run(() => FolderTreeController.getNode(finishedID).Selected = true);
+                Func<DSFILELIST.DICTATIONRow> listed = () => m_worklist.Run(() => MainGridController.ActiveGrid.Rows.Cast<UltraGridRow>()
+                    .Select(row => (DSFILELIST.DICTATIONRow)((DataRowView)row.ListObject).Row).FirstOrDefault(row => Path.GetFileName(row.FILESPEC) == "manual0001.wav"));
+                Assert.True(m_worklist.WaitFor(() => listed() != null));
+                Assert.Equal("MK", listed()["Author"]);
+                Assert.Equal(enDictationState.TranscriptionPending, listed().INNER_STATE);
+            }
+            finally
+            {
+                Directory.Delete(manual, true);
             }
         }
 
