@@ -30,6 +30,7 @@ using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers;
@@ -343,6 +344,59 @@ namespace SpeechExec.Tests.P013
                 Assert.False(tray.TrayIconVisible);
                 return 0;
             });
+        }
+
+        /// <summary>What the window shows at the point of the screen: the topmost visible control there, the deepest down.</summary>
+        private static Control ShownAt(Control control, Point screen)
+        {
+            Control child = control.GetChildAtPoint(control.PointToClient(screen), GetChildAtPointSkip.Invisible);
+            return child == null ? control : ShownAt(child, screen);
+        }
+
+        /// <summary>The user's left click in the middle of the screen's rectangle, on what the window shows there; that control.</summary>
+        private static Control ClickAt(Control window, Rectangle screen)
+        {
+            Point point = new Point(screen.X + screen.Width / 2, screen.Y + screen.Height / 2);
+            Control shown = ShownAt(window, point);
+            var click = new MouseEventArgs(MouseButtons.Left, 1, shown.PointToClient(point).X, shown.PointToClient(point).Y, 0);
+            foreach (string raise in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                typeof(Control).GetMethod(raise, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(shown, new object[] { click });
+            return shown;
+        }
+
+        [Fact]
+        public void TheListShowsItsColumnCaptionsBelowTheFolderBar_AndAClickOnTheAuthorCaptionSortsByAuthor()
+        {
+            string letters = Path.Combine(m_worklist.Run(() => UserSettController.I.getFolderItem(StartedWorklist.EmptyFolderID).Path), "letters");
+            Directory.CreateDirectory(letters);
+            foreach (string author in new[] { "Carol", "Alice", "Bob" })
+            {
+                File.WriteAllText(Path.Combine(letters, author + ".xml"), "<NewDataSet><DictationProperties><PropertyIdentifier>Author</PropertyIdentifier><PropertyValue>"
+                    + author + "</PropertyValue></DictationProperties></NewDataSet>");
+                File.WriteAllBytes(Path.Combine(letters, author + ".wav"), new byte[64]);
+            }
+            Assert.True(m_worklist.WaitFor(() => FolderDSManager.I.getWatchedFolderDS(StartedWorklist.EmptyFolderID) != null));
+            m_worklist.Run(() =>
+            {
+                var empty = (PhysFolderNode)FolderTreeController.getNode(StartedWorklist.EmptyFolderID);
+                empty.ShowSubfoldersInTree = true;
+                empty.refreshInfo();
+                empty.Nodes.OfType<PhysFolderNode>().Single().Selected = true;
+                return DictationCommandsTests.Click(MainToolbarInitHelper.MNU_VIEW_TOP, FunctionalityID.MNU_VIEW_REFRESH_ACTUAL_FOLDER);
+            });
+            Assert.True(m_worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 3));
+            // the user spreads the window over the screen, and the list shows the caption
+            m_worklist.Run(() => m_worklist.Form.Bounds = Screen.PrimaryScreen.WorkingArea);
+            Func<string[]> clickOnAuthor = () => m_worklist.Run(() =>
+            {
+                DataGridView list = MainGridController.ActiveGrid;
+                DataGridViewColumn author = list.Columns.Cast<DataGridViewColumn>().Single(column => column.HeaderText == "Author");
+                Rectangle caption = Rectangle.Intersect(list.RectangleToScreen(list.GetCellDisplayRectangle(author.Index, -1, true)), list.RectangleToScreen(list.ClientRectangle));
+                Assert.Same(list, ClickAt(m_worklist.Form, caption));
+                return list.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[author.Index].FormattedValue.ToString()).ToArray();
+            });
+            Assert.Equal(new[] { "Alice", "Bob", "Carol" }, clickOnAuthor());
+            Assert.Equal(new[] { "Carol", "Bob", "Alice" }, clickOnAuthor());
         }
 
         [Fact]
