@@ -201,7 +201,34 @@ namespace Infragistics.Win.UltraWinDock
 
     /// <summary>The panels that the designer code builds around the docked controls.</summary>
     public class DockContainer : Panel { public UltraDockManager Owner { get; set; } }
-    public class WindowDockingArea : DockContainer { }
+    /// <summary>
+    /// A dock area's container: the windows of its open panes stand one below the other in pane order and share its
+    /// height in the proportion of the panes' sizes, each at least its minimum height where the area has room; the last
+    /// takes what is left. A closed pane's window is hidden and takes no room.
+    /// </summary>
+    public class WindowDockingArea : DockContainer
+    {
+        bool m_arranging;
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            var panes = Owner == null || m_arranging ? null : Owner.ControlPanes.Where(p => p.Host?.Parent == this && !p.Closed).ToList();
+            if (panes?.Count > 0)
+            {
+                m_arranging = true;
+                Rectangle area = DisplayRectangle;
+                int weights = panes.Sum(p => Math.Max(1, p.Size.Height)), top = area.Top;
+                for (int i = 0; i < panes.Count; i++)
+                {
+                    int share = area.Height * Math.Max(1, panes[i].Size.Height) / weights, room = area.Bottom - top;
+                    int height = i == panes.Count - 1 ? room : Math.Min(Math.Max(panes[i].MinimumSize.Height, share), room - panes.Skip(i + 1).Sum(p => p.MinimumSize.Height));
+                    panes[i].Host.SetBounds(area.Left, top, area.Width, Math.Max(0, height));
+                    top += Math.Max(0, height);
+                }
+                m_arranging = false;
+            }
+            base.OnLayout(e);
+        }
+    }
     public class DockableWindow : DockContainer { }
     public class UnpinnedTabArea : DockContainer { public UnpinnedTabArea() { Size = Size.Empty; } }
     public class AutoHideControl : DockContainer { public AutoHideControl() { Size = Size.Empty; Visible = false; } }
@@ -246,14 +273,11 @@ namespace Infragistics.Win.UltraWinDock
             bool hasFill = HostControl != null && HostControl.Controls.Cast<Control>().Any(c => c.Dock == DockStyle.Fill && c.Visible);
             foreach (var area in docked)
             {
-                var windows = area.ControlPanes().Select(p => p.Host).Where(h => h != null).ToList();
-                var container = windows.Select(w => w.Parent).OfType<WindowDockingArea>().FirstOrDefault();
+                var container = area.ControlPanes().Select(p => p.Host?.Parent).OfType<WindowDockingArea>().FirstOrDefault();
                 if (container == null || container.Dock != DockStyle.None) continue;
                 bool fill = !hasFill && area == docked.Last();
                 container.Dock = fill ? DockStyle.Fill : (DockStyle)Enum.Parse(typeof(DockStyle), area.DockedLocation.ToString().Substring(6));
                 if (!fill) container.Size = area.Size;
-                for (int i = 0; i < windows.Count; i++)
-                    if (windows[i].Dock == DockStyle.None) { windows[i].Dock = i == windows.Count - 1 ? DockStyle.Fill : DockStyle.Top; windows[i].Height = area.ControlPanes().ElementAt(i).Size.Height; windows[i].SendToBack(); }
             }
             foreach (var p in ControlPanes) { if (p.Control != null && p.Control.Dock == DockStyle.None) p.Control.Dock = DockStyle.Fill; p.Apply(); }
         }

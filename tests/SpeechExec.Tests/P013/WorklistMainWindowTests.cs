@@ -7,6 +7,7 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.Remoting.Channels;
 using System.Threading;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinDock;
 using Infragistics.Win.UltraWinToolbars;
 using SpExec.Common.Environment;
 using SpExec.Functionality.Main;
@@ -397,6 +398,30 @@ namespace SpeechExec.Tests.P013
             });
             Assert.Equal(new[] { "Alice", "Bob", "Carol" }, clickOnAuthor());
             Assert.Equal(new[] { "Carol", "Bob", "Alice" }, clickOnAuthor());
+        }
+
+        [Fact]
+        public void TheListFillsTheHeightLeftByTheWindow_AndTheDeviceTreeStandsBelowTheFolderTree_OrGivesItsRoomWhenClosed()
+        {
+            m_worklist.Run(() =>
+            {
+                FrmWorkListMain form = m_worklist.Form;
+                Control list = form.Controls.Find("griFileList", true).Single(), folders = form.FolderTree, devices = form.DeviceFolderTree;
+                Rectangle shown(Control control) => control.RectangleToScreen(control.ClientRectangle);
+                Control area(Control control) => control.Parent is WindowDockingArea ? control.Parent : area(control.Parent);
+                form.Size = new Size(900, 600);
+                int listHeight = shown(list).Height;
+                form.Size = new Size(900, 800);
+                Assert.Equal(listHeight + 200, shown(list).Height);
+                Assert.Equal(shown(area(list)).Bottom, shown(list).Bottom);
+                Assert.True(devices.Visible && shown(devices).Top >= shown(folders).Bottom && shown(devices).Bottom == shown(area(folders)).Bottom);
+                DictationCommandsTests.Click(MainToolbarInitHelper.MNU_VIEW_TOP, FunctionalityID.MNU_VIEW_DEVICES_TREE);
+                Assert.False(devices.Visible);
+                Assert.Equal(shown(area(folders)).Bottom, shown(folders).Bottom);
+                DictationCommandsTests.Click(MainToolbarInitHelper.MNU_VIEW_TOP, FunctionalityID.MNU_VIEW_DEVICES_TREE);
+                Assert.True(devices.Visible && shown(devices).Top >= shown(folders).Bottom);
+                return 0;
+            });
         }
 
         [Fact]
