@@ -5,13 +5,17 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Microsoft.Win32;
 using Xunit;
+using Zentevik.GALNENIA.SpeechExec.AudioManager;
+using Zentevik.GALNENIA.SpeechExec.Common.Audio.SupportedFormats;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
+using Zentevik.GALNENIA.SpeechExec.Shared;
 using Zentevik.GALNENIA.SpeechExec.Worklist;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.SR;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
 
 namespace SpeechExec.Tests.P013
 {
@@ -50,22 +54,31 @@ namespace SpeechExec.Tests.P013
     /// <summary>The Worklist started with the speech engine stand-in installed (the start offers external recognition only then).</summary>
     public sealed class WorklistWithSpeechEngine : IDisposable
     {
-        private const string EngineKey = @"SOFTWARE\Dragon Stand-In\Environments\Dragon15";
+        internal const string EngineKey = @"SOFTWARE\Dragon Stand-In\Environments\Dragon15";
 
         public WorklistWithSpeechEngine()
         {
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(EngineKey))
                 key.SetValue("Version", 15);
-            // the user's own finished dictation beside the fixture's two
+            // the user's own finished dictations beside the fixture's two: two of 16 kHz PCM, one DSS (12 kHz), one of 8 kHz PCM
             Worklist = new StartedWorklist(settings =>
             {
                 string properties = string.Concat(new[] { "Author", "LastUserName" }.Select(id => "<DictationProperties><PropertyIdentifier>" + id
                     + "</PropertyIdentifier><PropertyValue>" + Environment.UserName + "</PropertyValue></DictationProperties>"));
-                File.WriteAllText(Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Dictations", "own.xml"), "<NewDataSet>" + properties
-                    + "<DictationProperties><PropertyIdentifier>Status</PropertyIdentifier><PropertyValue>2</PropertyValue></DictationProperties></NewDataSet>");
-                File.WriteAllBytes(Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Dictations", "own.wav"), new byte[64]);
+                var pcm16kHz = new WAVEFORMATEX { wFormatTag = 1, nChannels = 1, nSamplesPerSec = 16000, nAvgBytesPerSec = 32000, nBlockAlign = 2, wBitsPerSample = 16 };
+                foreach (string name in OwnDictations)
+                {
+                    string sound = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Dictations", name);
+                    File.WriteAllText(Path.ChangeExtension(sound, ".xml"), "<NewDataSet>" + properties
+                        + "<DictationProperties><PropertyIdentifier>Status</PropertyIdentifier><PropertyValue>2</PropertyValue></DictationProperties></NewDataSet>");
+                    RecognitionUI.CorrectionWindowTests.WriteWav(sound, 1000);
+                    if (name != OwnDictations[3])
+                        AudioManager.Convert(sound, sound, name.EndsWith(".dss") ? SupportedAudioFormats.STANDARDPLAY.WaveFormatEx : pcm16kHz);
+                }
             });
         }
+
+        internal static readonly string[] OwnDictations = { "own.wav", "own2.wav", "dss.dss", "own8k.wav" };
 
         internal StartedWorklist Worklist { get; }
 
@@ -86,18 +99,38 @@ namespace SpeechExec.Tests.P013
             m_worklist = started.Worklist;
         }
 
-        [Fact]
-        public void ExternalSpeechRecognition_AsksForTheEngine_AndListsTheDictationsItLeavesOut()
+        private static string[] Captions(Form form, string grid)
         {
-            string dictation = Path.Combine(m_worklist.Run(() => DirectoryHelper.USER_ROOT_FOLDER), "Dictations", "own.wav");
+            return ((DataGridView)form.Controls.Find(grid, true).Single()).Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray();
+        }
+
+        [Fact]
+        public void ExternalSpeechRecognition_LeavesOutTheDictationsBelow11kHz_AndTheEngineReceivesTheOthersInPcm()
+        {
+            string folder = Path.Combine(m_worklist.Run(() => DirectoryHelper.USER_ROOT_FOLDER), "Dictations");
+            string[] dictations = WorklistWithSpeechEngine.OwnDictations.Select(name => Path.Combine(folder, name)).ToArray();
             Assert.True(m_worklist.WaitFor(() => FolderTreeController.getNode(StartedWorklist.DictationsFolderID).DictationList != null));
             m_worklist.Run(() => FolderTreeController.getNode(StartedWorklist.DictationsFolderID).Selected = true);
-            Assert.True(m_worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 3));
-            m_worklist.Run(() => { ((FileListController)MainGridController.ActiveController).SelectDictationRow(dictation); return 0; });
+            Assert.True(m_worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 6));
+            Assert.Equal(4, m_worklist.Run(() =>
+            {
+                var list = (FileListController)MainGridController.ActiveController;
+                UltraGridRow[] own = list.Grid.Rows.Cast<UltraGridRow>().Where(row =>
+                {
+                    list.Grid.SelectedRows.Clear();
+                    list.Grid.SelectedRows.Add(row);
+                    return dictations.Contains(list.SelectedDictationFileSpec, StringComparer.OrdinalIgnoreCase);
+                }).ToArray();
+                list.Grid.SelectedRows.Clear();
+                foreach (UltraGridRow row in own)
+                    list.Grid.SelectedRows.Add(row);
+                return own.Length;
+            }));
             Assert.True(m_worklist.Run(() => FunctionalityController.isFunctionalityEnabled(FunctionalityID.MNU_FILE_EXTERNAL_SPEECH_RECOGNITION)));
 
-            bool dragonChosen = false;
-            string[][] leftOut = null;
+            bool dragonChosen = false, recognizeEnabled = false;
+            string[][] toRecognize = null, leftOut = null;
+            string[] availableCaptions = null, leftOutCaptions = null;
             string[] seen = SettingsCommandsTests.Click(m_worklist, MainToolbarInitHelper.MNU_SR_TOP, FunctionalityID.MNU_FILE_EXTERNAL_SPEECH_RECOGNITION,
                 engines =>
                 {
@@ -106,12 +139,29 @@ namespace SpeechExec.Tests.P013
                 },
                 list =>
                 {
+                    toRecognize = HelpCommandsTests.Rows(list, "griAvail");
                     leftOut = HelpCommandsTests.Rows(list, "griExcl");
-                    ((Button)list.CancelButton).PerformClick();
+                    availableCaptions = Captions(list, "griAvail");
+                    leftOutCaptions = Captions(list, "griExcl");
+                    recognizeEnabled = ((Button)list.AcceptButton).Enabled;
+                    ((Button)(recognizeEnabled ? list.AcceptButton : list.CancelButton)).PerformClick();
                 });
-            Assert.Equal(new[] { nameof(FrmChooseSREngine), nameof(FrmSRAvailExcludedDictList) }, seen.Select(s => s.Split(':')[0]));
+            // then the progress of the DSS dictation's copy and conversion, if seen before it closes
+            Assert.Equal(new[] { nameof(FrmChooseSREngine), nameof(FrmSRAvailExcludedDictList) }, seen.Take(2).Select(s => s.Split(':')[0]));
+            Assert.All(seen.Skip(2), s => Assert.StartsWith(nameof(FrmProgressWindow) + ":", s));
             Assert.True(dragonChosen);
-            Assert.Contains(leftOut, row => row.Contains(dictation));
+            Assert.Equal(dictations.Take(3).OrderBy(d => d), toRecognize.Select(row => row.Single(dictations.Contains)).OrderBy(d => d));
+            Assert.Equal(new[] { dictations[3], WLStrings.SR_EXCL_REASON_UNSUPPORTED_AUDIO_FORMAT }, leftOut.Single().Where(cell => cell != "False"));
+            Assert.Equal(new[] { "Selected", "Dictation", "Reason" }, availableCaptions);
+            Assert.Equal(availableCaptions, leftOutCaptions);
+            Assert.True(recognizeEnabled);
+            using (RegistryKey received = Registry.LocalMachine.OpenSubKey(WorklistWithSpeechEngine.EngineKey + @"\Received"))
+            {
+                // the PCM ones as they are, the DSS one as a PCM copy that the Worklist converted for the engine
+                string[] files = received.GetValueNames();
+                Assert.Equal(dictations.Take(2).OrderBy(d => d), files.Where(dictations.Contains).OrderBy(d => d));
+                Assert.Equal(".wav", Path.GetExtension(files.Except(dictations).Single()).ToLower());
+            }
         }
     }
 }
