@@ -209,6 +209,12 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             return true;
         }
 
+        /// <summary>The format of the sound in the dictation file.</summary>
+        public static WAVEFORMATEX FormatOf(string filePath)
+        {
+            return DictationSound.Load(filePath).Format;
+        }
+
         /// <summary>Opens the dictation file; a read-only file is opened for playback only.</summary>
         public void Open(string filePath)
         {

@@ -36,6 +36,9 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
 
         public short Channels { get; private set; }
 
+        /// <summary>The sound's format: a WAV file's header, else the one stored under the file's extension.</summary>
+        public WAVEFORMATEX Format { get; private set; }
+
         public List<byte> Data { get; } = new List<byte>();
 
         public List<int> IndexMarkers { get; } = new List<int>();
@@ -51,7 +54,7 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
         /// <summary>An empty sound of the format; a WAV file keeps the format in its header.</summary>
         public static DictationSound Create(string path, WAVEFORMATEX format)
         {
-            var sound = new DictationSound((int)format.nAvgBytesPerSec, format.nBlockAlign, format.nChannels);
+            var sound = new DictationSound((int)format.nAvgBytesPerSec, format.nBlockAlign, format.nChannels) { Format = format };
             if (IsWav(path))
             {
                 var fmt = new MemoryStream();
@@ -84,7 +87,7 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             else
             {
                 WAVEFORMATEX format = FormatOf(path);
-                sound = new DictationSound((int)format.nAvgBytesPerSec, format.nBlockAlign, format.nChannels);
+                sound = new DictationSound((int)format.nAvgBytesPerSec, format.nBlockAlign, format.nChannels) { Format = format };
                 sound.Data.AddRange(file);
             }
             sound.ReadMarks(MarksFile(path));
@@ -241,6 +244,9 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
                 {
                     var sound = new DictationSound(BitConverter.ToInt32(format, 8), BitConverter.ToInt16(format, 12), BitConverter.ToInt16(format, 2));
                     sound._wavFormat = format;
+                    sound.Format = new WAVEFORMATEX { wFormatTag = BitConverter.ToUInt16(format, 0), nChannels = BitConverter.ToUInt16(format, 2),
+                        nSamplesPerSec = BitConverter.ToUInt32(format, 4), nAvgBytesPerSec = BitConverter.ToUInt32(format, 8), nBlockAlign = BitConverter.ToUInt16(format, 12),
+                        wBitsPerSample = BitConverter.ToUInt16(format, 14), extraInfoSize = format.Length >= 18 ? BitConverter.ToUInt16(format, 16) : (ushort)0 };
                     sound.Data.AddRange(new ArraySegment<byte>(file, offset + 8, size));
                     return sound;
                 }

@@ -5,16 +5,14 @@
  *     <DictationProperties><PropertyIdentifier>Author</PropertyIdentifier><PropertyValue>JS</PropertyValue></DictationProperties>
  *   </NewDataSet>
  * (the form the web-drive client reads). Values are held as text; the typed properties convert them.
- * The audio format is that of the sound file itself, read from its header when it is asked for.
+ * The audio format is that of the sound file itself, as the audio engine reads it when it is asked for.
  */
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Xml;
-using Zentevik.GALNENIA.SpeechExec.Common.Audio.SupportedFormats;
 using Zentevik.GALNENIA.SpeechExec.Shared;
 
 namespace Zentevik.GALNENIA.SpeechExec.DictController
@@ -566,40 +564,17 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             get { return SoundFormat.extraInfoSize; }
         }
 
-        /// <summary>
-        /// The format of the sound file, read each time (a conversion may change it): a WAV file's "fmt " chunk, the
-        /// supported audio format stored under the extension of another file; empty when there is none.
-        /// </summary>
+        /// <summary>The format of the sound file, read each time (a conversion may change it); empty when it has none.</summary>
         private WAVEFORMATEX SoundFormat
         {
             get
             {
-                string soundFile = DictationFileName;
-                string extension = Path.GetExtension(soundFile).TrimStart('.');
-                if (!string.Equals(extension, "wav", StringComparison.OrdinalIgnoreCase))
+                try
                 {
-                    SupportedAudioFormat format = SupportedAudioFormats.All.FirstOrDefault(f => string.Equals(f.Extension, extension, StringComparison.OrdinalIgnoreCase));
-                    return format == null ? WAVEFORMATEX.Empty : format.WaveFormatEx;
+                    return AudioManager.AudioManager.FormatOf(DictationFileName);
                 }
-                using (BinaryReader reader = new BinaryReader(File.OpenRead(soundFile)))
+                catch (InvalidDataException)
                 {
-                    byte[] riff = reader.ReadBytes(12);
-                    if (riff.Length < 12 || Encoding.ASCII.GetString(riff, 0, 4) != "RIFF" || Encoding.ASCII.GetString(riff, 8, 4) != "WAVE")
-                        return WAVEFORMATEX.Empty;
-                    while (reader.BaseStream.Position + 8 <= reader.BaseStream.Length)
-                    {
-                        string chunk = Encoding.ASCII.GetString(reader.ReadBytes(4));
-                        int size = reader.ReadInt32();
-                        if (chunk == "fmt " && size >= 16)
-                        {
-                            WAVEFORMATEX format = new WAVEFORMATEX { wFormatTag = reader.ReadUInt16(), nChannels = reader.ReadUInt16(), nSamplesPerSec = reader.ReadUInt32(),
-                                nAvgBytesPerSec = reader.ReadUInt32(), nBlockAlign = reader.ReadUInt16(), wBitsPerSample = reader.ReadUInt16() };
-                            if (size >= 18)
-                                format.extraInfoSize = reader.ReadUInt16();
-                            return format;
-                        }
-                        reader.BaseStream.Seek(size + (size & 1), SeekOrigin.Current);
-                    }
                     return WAVEFORMATEX.Empty;
                 }
             }
