@@ -44,6 +44,8 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
         public AudioManager()
         {
             _device.Tick += () => { lock (_lock) Advance(); };
+            // the recorder shows the special instruction's states while it runs, and the engine's own again when it stops
+            SpecialInstruction.AudioStateChanged += s => { if (s == AudioState.Stop) AudioStateChanged?.Invoke(_state); };
         }
 
         public event Action<AudioState> AudioStateChanged;
@@ -310,6 +312,7 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             Close();
         }
 
+        /// <summary>Stops the sound; when it is stopped already (a special instruction may run) its state is left as it is.</summary>
         public void Stop()
         {
             lock (_lock)
@@ -317,7 +320,8 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
                 if (_sound == null)
                     return;
                 Halt();
-                SetState(AudioState.Stop);
+                if (_state != AudioState.Stop)
+                    SetState(AudioState.Stop);
             }
         }
 

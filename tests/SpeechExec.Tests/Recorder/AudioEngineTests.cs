@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -180,19 +181,26 @@ namespace SpeechExec.Tests.Recorder
         }
 
         [Fact]
-        public void TheSpecialInstructionIsRecordedIntoItsOwnFile_AndPlaysToItsEnd()
+        public void TheSpecialInstructionIsRecordedIntoItsOwnFile_TheEnginesStopLeavesIt_AndItPlaysToItsEnd()
         {
             var engine = new AudioManager();
+            engine.New(Path.Combine(m_dir, "0001.dss"), SupportedAudioFormats.STANDARDPLAY.WaveFormatEx);
+            var reported = new List<AudioState>();
+            engine.AudioStateChanged += reported.Add;
             string instruction = Path.Combine(m_dir, "0001i.dss");
             string existence = null;
             engine.SpecialInstruction.SpecialInstructionFileExistenceChanged += f => existence = f;
             engine.SpecialInstruction.FileName = instruction;
             engine.SpecialInstruction.Record();
             Thread.Sleep(300);
+            engine.Stop();
+            Assert.Empty(reported);
+            Thread.Sleep(300);
             engine.SpecialInstruction.Stop();
+            Assert.Equal(AudioState.Stop, Assert.Single(reported));
             Assert.True(File.Exists(instruction));
             Assert.Equal(instruction, existence);
-            Assert.InRange(engine.SpecialInstruction.FileLength, 250, 2000);
+            Assert.InRange(engine.SpecialInstruction.FileLength, 550, 2000);
 
             AudioState state = AudioState.Unknown;
             engine.SpecialInstruction.AudioStateChanged += s => state = s;
@@ -200,6 +208,7 @@ namespace SpeechExec.Tests.Recorder
             Assert.Equal(AudioState.SpecialInstructionPlayback, state);
             Thread.Sleep(engine.SpecialInstruction.FileLength + 300);
             Assert.Equal(AudioState.Stop, state);
+            Assert.Equal(2, reported.Count);
             engine.SpecialInstruction.Delete();
             Assert.False(File.Exists(instruction));
         }
