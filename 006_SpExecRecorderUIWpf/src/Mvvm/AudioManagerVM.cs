@@ -933,6 +933,7 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
         private void Stop()
         {
             Trace.LogEnter("AudioManagerVM", "Stop");
+            _audioManager.SpecialInstruction.Stop();
             _audioManager.Stop();
         }
 

@@ -86,8 +86,8 @@ namespace SpeechExec.Tests.P013
             Assert.Empty(seen);
         }
 
-        /// <summary>The command on the dictation, selected in the list of its folder after the list was refreshed.</summary>
-        private void CommandOnSelected(string dictation, Action command, Action<AudioManagerVM> user)
+        /// <summary>Selects the dictation in the list of its folder after the list was refreshed.</summary>
+        private void Select(string dictation)
         {
             Assert.True(m_worklist.WaitFor(() => FolderTreeController.getNode(StartedWorklist.EmptyFolderID).DictationList != null));
             string selected = m_worklist.Run(() =>
@@ -99,6 +99,12 @@ namespace SpeechExec.Tests.P013
                 return list.SelectedDictationFileSpec;
             });
             Assert.Equal(dictation, selected, ignoreCase: true);
+        }
+
+        /// <summary>The command on the dictation, selected in the list of its folder.</summary>
+        private void CommandOnSelected(string dictation, Action command, Action<AudioManagerVM> user)
+        {
+            Select(dictation);
             Command(command, user);
         }
 
@@ -228,6 +234,45 @@ namespace SpeechExec.Tests.P013
                 Assert.Equal(192, vm.SpokenInstructions[0].Start);
                 vm.CloseCommand.Execute(null);
             });
+        }
+
+        [Fact]
+        public void ASpecialInstructionStoppedWithItsToolOrTheStopTool_HoldsTheTimeRecorded_AndFilePlaySpecialInstructionPlaysIt()
+        {
+            string dictation = DictationInAFolder(300, out _);
+            string instruction = Path.Combine(Path.GetDirectoryName(dictation), Path.GetFileNameWithoutExtension(dictation) + "i" + Path.GetExtension(dictation));
+            CommandOnSelected(dictation, Click(MainFunctionality.Continue), vm =>
+            {
+                vm.RecordSpecialInstructionCommand.Execute(null);
+                Assert.Equal(AudioState.SpecialInstructionRecording, vm.State);
+                Thread.Sleep(800);
+                vm.RecordSpecialInstructionCommand.Execute(null);
+                Assert.Equal(AudioState.Stop, vm.State);
+                vm.RecordSpecialInstructionCommand.Execute(null);
+                Thread.Sleep(400);
+                Assert.True(vm.StopCommand.CanExecute(null));
+                vm.StopCommand.Execute(null);
+                Assert.Equal(AudioState.Stop, vm.State);
+                Assert.True(vm.PlaySpecialInstructionCommand.CanExecute(null));
+                Thread.Sleep(1000);
+                vm.SuspendCommand.Execute(null);
+            });
+            var sound = new AudioManager();
+            sound.Open(instruction);
+            Assert.InRange(sound.SoundLength, 1100, 1900);
+
+            Select(dictation);
+            try
+            {
+                Assert.Empty(m_worklist.Run(() => DictationCommandsTests.Click(MainToolbarInitHelper.MNU_FILE_TOP, FunctionalityID.MNU_FILE_PLAY_SPEC_INSTR)));
+                Assert.Equal(instruction, m_worklist.Run(() => PlayRecController.I.OpenedFileName), ignoreCase: true);
+                Assert.Equal(enAudioState.PLAY, m_worklist.Run(() => PlayRecController.I.Dictation.State));
+                Assert.Equal(sound.SoundLength, m_worklist.Run(() => PlayRecController.I.Dictation.FileLength));
+            }
+            finally
+            {
+                m_worklist.Run(() => { PlayRecController.I.stop(); return 0; });
+            }
         }
 
         [Fact]
