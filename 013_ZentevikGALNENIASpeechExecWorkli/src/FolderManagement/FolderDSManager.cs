@@ -658,6 +658,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
         internal void deleteDictationEntries(FilesByFolderCollection filesCollection)
         {
             Trace.LogEnter("FolderDSManager", "deleteDictationEntries");
+            if (invokedOnWindowThread(() => deleteDictationEntries(filesCollection)))
+                return;
 
             if (filesCollection == null || filesCollection.Values == null)
             {
@@ -689,6 +691,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
         internal void deleteDictationEntry(string sSoundFileSpec)
         {
             Trace.LogEnter("FolderDSManager", "deleteDictationEntry", "{0}", new object[] { sSoundFileSpec });
+            if (invokedOnWindowThread(() => deleteDictationEntry(sSoundFileSpec)))
+                return;
 
             innerDeleteDictationEntry(sSoundFileSpec, true);
         }
@@ -795,6 +799,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
                 }
             }
             return wrappers.ToArray();
+        }
+
+        /// <summary>
+        /// Runs the change of the lists on the main window's thread when another thread asks for it: the grid
+        /// shows the lists, and its rows and their selection follow each change only on its own thread.
+        /// </summary>
+        private static bool invokedOnWindowThread(Action change)
+        {
+            Forms.FrmWorkListMain window = Forms.FormManager.I.WLMain;
+            if (window == null || !window.InvokeRequired)
+                return false;
+            window.Invoke(change);
+            return true;
         }
 
         private void fireDictationDeleted(string sPath, ModifiedDictationFolderType folderType,string folderPath)
@@ -912,6 +929,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
 
         private void refreshDictationEntries(IEnumerable objSoundFileSpecs, bool isEncryptRecrypt, bool bUseCache)
         {
+            if (invokedOnWindowThread(() => refreshDictationEntries(objSoundFileSpecs, isEncryptRecrypt, bUseCache)))
+                return;
+
             WatchedFolderWrapper[] arrWrapper = null;
 
             Dictionary<WatchedFolderWrapper, WatchedFolderWrapper> hsh = new Dictionary<WatchedFolderWrapper, WatchedFolderWrapper>(2);

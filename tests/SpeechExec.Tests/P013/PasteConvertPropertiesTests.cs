@@ -7,11 +7,13 @@ using System.Text;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Xunit;
+using SpeechExec.Tests.RecognitionUI;
 using Zentevik.GALNENIA.SpeechExec.Common.Audio.SupportedFormats;
 using Zentevik.GALNENIA.SpeechExec.Common.Property;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 
@@ -45,6 +47,22 @@ namespace SpeechExec.Tests.P013
             Assert.True(File.Exists(dictation));
         }
 
+        /// <summary>Selects the two dictations in the list.</summary>
+        private void SelectBoth(string first, string second)
+        {
+            m_worklist.Run(() =>
+            {
+                MainGridController.ActiveGrid.ClearSelection();
+                foreach (UltraGridRow row in MainGridController.ActiveGrid.Rows)
+                {
+                    string listed = ((DSFILELIST.DICTATIONRow)((DataRowView)row.ListObject).Row).FILESPEC;
+                    row.Selected = string.Equals(listed, first, StringComparison.OrdinalIgnoreCase) || string.Equals(listed, second, StringComparison.OrdinalIgnoreCase);
+                }
+                Assert.Equal(2, MainGridController.ActiveController.SelectedDictationFileSpecs.Length);
+                return 0;
+            });
+        }
+
         [Fact]
         public void Convert_WritesTheDictationInTheChosenFormat_WithItsProperties()
         {
@@ -66,6 +84,35 @@ namespace SpeechExec.Tests.P013
             // the 64 bytes of DSS at 1750 bytes a second are 36 ms: as long at 32000 bytes a second
             Assert.Equal(36 * 32, BitConverter.ToInt32(wav, 40));
             Assert.Equal(Environment.UserName, new DictationProperty(converted).Author);
+        }
+
+        /// <summary>Convert of two selected dictations: both are written in the chosen format, and the list takes them back without an error.</summary>
+        [Fact]
+        public void ConvertOfTwoDictations_WritesBoth_WithoutAnError()
+        {
+            string first = DictationCommandsTests.OwnDictation(m_worklist, StartedWorklist.DictationsFolderID, ".wav");
+            string second = DictationCommandsTests.OwnDictation(m_worklist, StartedWorklist.DictationsFolderID, ".wav");
+            // 8 kHz sound of their own
+            CorrectionWindowTests.WriteWav(first, 500);
+            CorrectionWindowTests.WriteWav(second, 500);
+            SelectBoth(first, second);
+            List<string> seen = Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_FILE_CONVERT, new Dictionary<string, Action<Form>>
+            {
+                [nameof(FrmChooseAudFormatBase)] = form =>
+                {
+                    ListBox formats = form.Controls.OfType<ListBox>().Single();
+                    formats.SelectedItem = formats.Items.Cast<SupportedAudioFormat>().Single(f => f.Name == SupportedAudioFormats.GSM610_11025HZMONO_NAME);
+                    ((Button)form.AcceptButton).PerformClick();
+                },
+            });
+            foreach (string converted in new[] { first, second })
+            {
+                byte[] wav = File.ReadAllBytes(converted);
+                Assert.Equal(new[] { 0x31, 11025 }, new[] { (int)BitConverter.ToInt16(wav, 20), BitConverter.ToInt32(wav, 24) });
+            }
+            Assert.All(seen.Skip(1), window => Assert.StartsWith(nameof(FrmProgressWindow), window));
+            // the converted dictations stay selected
+            Assert.Equal(new[] { first, second }.OrderBy(f => f), m_worklist.Run(() => MainGridController.ActiveController.SelectedDictationFileSpecs).OrderBy(f => f), StringComparer.OrdinalIgnoreCase);
         }
 
         /// <summary>Edit › Properties on the selected dictation: the user types the value of the property and presses OK.</summary>
