@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
@@ -47,6 +48,15 @@ namespace SpeechExec.Tests.P013
             Assert.True(File.Exists(dictation));
         }
 
+        /// <summary>The file names the list of the folder shows, once selected in the tree.</summary>
+        private string[] ListedIn(string folderID)
+        {
+            m_worklist.Run(() => FolderTreeController.getNode(folderID).Selected = true);
+            Assert.True(m_worklist.WaitFor(() => MainGridController.ActiveController is FileListController));
+            return m_worklist.Run(() => MainGridController.ActiveGrid.Rows.Cast<UltraGridRow>()
+                .Select(r => Path.GetFileName(((DSFILELIST.DICTATIONRow)((DataRowView)r.ListObject).Row).FILESPEC)).ToArray());
+        }
+
         /// <summary>Selects the two dictations in the list.</summary>
         private void SelectBoth(string first, string second)
         {
@@ -61,6 +71,42 @@ namespace SpeechExec.Tests.P013
                 Assert.Equal(2, MainGridController.ActiveController.SelectedDictationFileSpecs.Length);
                 return 0;
             });
+        }
+
+        /// <summary>Runs the Edit menu's tool, or presses its keys on the main window.</summary>
+        private List<string> ClickOrPress(FunctionalityID tool, Keys keys, bool press)
+        {
+            if (!press)
+                return Click(MainToolbarInitHelper.MNU_EDIT_TOP, tool);
+            return m_worklist.Run(() =>
+            {
+                using (var modal = new ModalAnswers(Enumerable.Repeat<Action<Form>>(form => { if (!(form is FrmProgressWindow)) form.DialogResult = DialogResult.Cancel; }, 20).ToArray()))
+                {
+                    var message = Message.Create(m_worklist.Form.Handle, 0x100, (IntPtr)(keys & Keys.KeyCode), IntPtr.Zero);
+                    Assert.True((bool)typeof(Form).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m_worklist.Form, new object[] { message, keys }));
+                    return modal.Seen;
+                }
+            });
+        }
+
+        /// <summary>Cut and Paste of two dictations, by the Edit menu or by their keys: each folder's list shows where they are now.</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void CutThenPaste_MovesTheDictationsFromOneFolderListToTheOther(bool keys)
+        {
+            string first = DictationCommandsTests.OwnDictation(m_worklist, StartedWorklist.DictationsFolderID, ".wav");
+            string second = DictationCommandsTests.OwnDictation(m_worklist, StartedWorklist.DictationsFolderID, ".wav");
+            SelectBoth(first, second);
+            ClickOrPress(FunctionalityID.MNU_EDIT_CUT, Keys.Control | Keys.X, keys);
+            m_worklist.Run(() => FolderTreeController.getNode(StartedWorklist.OtherFolderID).Selected = true);
+            List<string> seen = ClickOrPress(FunctionalityID.MNU_EDIT_PASTE, Keys.Control | Keys.V, keys);
+            Assert.All(seen, window => Assert.StartsWith(nameof(FrmProgressWindow), window));
+            string other = m_worklist.Run(() => UserSettController.I.getFolderItem(StartedWorklist.OtherFolderID).Path);
+            string[] names = { Path.GetFileName(first), Path.GetFileName(second) };
+            Assert.True(m_worklist.WaitFor(() => names.All(name => File.Exists(Path.Combine(other, name))) && !File.Exists(first) && !File.Exists(second)));
+            Assert.Equal(names, names.Intersect(ListedIn(StartedWorklist.OtherFolderID)));
+            Assert.Empty(names.Intersect(ListedIn(StartedWorklist.DictationsFolderID)));
         }
 
         [Fact]

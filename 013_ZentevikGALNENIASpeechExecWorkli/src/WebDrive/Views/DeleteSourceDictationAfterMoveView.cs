@@ -16,6 +16,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
         public void DeleteDictation(string dictationFilePath)
         {
             deleteDictation(dictationFilePath);
+            DeleteDictationEntryFromFolder(dictationFilePath);
 
             //Remove empty subfolders from webfolder cache in case it is not root folder
             try
