@@ -149,7 +149,15 @@ namespace Infragistics.Win.UltraWinGrid
     {
         readonly UltraGridLayout m_layout;
         internal BandsCollection(UltraGridLayout layout) { m_layout = layout; }
-        public new void Add(UltraGridBand band) { band.Layout = m_layout; base.Add(band); }
+        /// <summary>A band the designer adds takes the place of the one of that key that the grid made of its data (set before it), so its columns' settings hold; the data's other columns stay.</summary>
+        public new void Add(UltraGridBand band)
+        {
+            band.Layout = m_layout;
+            int made = FindIndex(b => b.MadeOfData && string.Equals(b.Key, band.Key, StringComparison.OrdinalIgnoreCase));
+            if (made < 0) { base.Add(band); return; }
+            foreach (UltraGridColumn column in this[made].Columns.Where(c => !band.Columns.Exists(c.Key)).ToList()) band.Columns.Add(column);
+            this[made] = band;
+        }
         public UltraGridBand this[string key] => this.FirstOrDefault(b => string.Equals(b.Key, key, StringComparison.OrdinalIgnoreCase));
         public bool Exists(string key) => this[key] != null;
         public bool Contains(string key) => Exists(key);
@@ -160,6 +168,7 @@ namespace Infragistics.Win.UltraWinGrid
         internal UltraGridLayout Layout;
         public UltraGridBand(string key, int parentIndex) { Key = key; Columns = new ColumnsCollection(this); SortedColumns = new SortedColumnsCollection(this); ColumnFilters = new ColumnFiltersCollection(this); }
         public string Key { get; internal set; }
+        internal bool MadeOfData;
         public int Index => Layout == null ? 0 : Layout.Bands.IndexOf(this);
         public ColumnsCollection Columns { get; }
         public SortedColumnsCollection SortedColumns { get; }
@@ -307,7 +316,14 @@ namespace Infragistics.Win.UltraWinGrid
             if (m_minWidth > 0) c.MinimumWidth = Math.Max(2, m_minWidth);
             if (m_width > 0 && ((UltraGrid)c.DataGridView).DisplayLayout.AutoFitStyle == AutoFitStyle.None) c.Width = m_width;
             if (m_width > 0) c.FillWeight = m_width;
-            if (Header.StoredPosition >= 0 && Header.StoredPosition < c.DataGridView.ColumnCount) c.DisplayIndex = Header.StoredPosition;
+            if (Header.StoredPosition >= 0 && Header.StoredPosition < c.DataGridView.ColumnCount)
+            {
+                // a position the code sets is no move of the user's: the grid tells of none
+                var grid = (UltraGrid)c.DataGridView;
+                grid.m_positioning++;
+                try { c.DisplayIndex = Header.StoredPosition; }
+                finally { grid.m_positioning--; }
+            }
             c.SortMode = DataGridViewColumnSortMode.Programmatic;
             c.HeaderCell.SortGlyphDirection = m_sort == SortIndicator.Ascending ? SortOrder.Ascending : m_sort == SortIndicator.Descending ? SortOrder.Descending : SortOrder.None;
             if (!string.IsNullOrEmpty(Format)) c.DefaultCellStyle.Format = Format;
@@ -752,7 +768,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (table == null) return;
             var bands = DisplayLayout.Bands;
             UltraGridBand band = bands[table.TableName] ?? (bands.Count > 0 ? bands[0] : null);
-            if (band == null) { band = new UltraGridBand(table.TableName, -1); bands.Add(band); }
+            if (band == null) { band = new UltraGridBand(table.TableName, -1) { MadeOfData = true }; bands.Add(band); }
             else if (string.IsNullOrEmpty(band.Key)) band.Key = table.TableName; // the band made before any data takes the data's name
             foreach (DataColumn column in table.Columns)
                 if (!band.Columns.Exists(column.ColumnName)) band.Columns.AddRange(new object[] { new UltraGridColumn(column.ColumnName) });
@@ -1020,10 +1036,12 @@ namespace Infragistics.Win.UltraWinGrid
             OnAfterSortChange(new BandEventArgs(band));
         }
 
+        internal int m_positioning;
+
         protected override void OnColumnDisplayIndexChanged(DataGridViewColumnEventArgs e)
         {
             base.OnColumnDisplayIndexChanged(e);
-            if (e.Column.Tag is UltraGridColumn col && m_updateLevel == 0) OnAfterColPosChanged(new AfterColPosChangedEventArgs(col));
+            if (e.Column.Tag is UltraGridColumn col && m_updateLevel == 0 && m_positioning == 0) OnAfterColPosChanged(new AfterColPosChangedEventArgs(col));
         }
 
         /// <summary>

@@ -101,7 +101,7 @@ namespace SpeechExec.Tests.P013
 
         private static string[] Captions(Form form, string grid)
         {
-            return ((DataGridView)form.Controls.Find(grid, true).Single()).Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray();
+            return ((DataGridView)form.Controls.Find(grid, true).Single()).Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText).ToArray();
         }
 
         [Fact]
@@ -152,8 +152,9 @@ namespace SpeechExec.Tests.P013
             Assert.True(dragonChosen);
             Assert.Equal(dictations.Take(3).OrderBy(d => d), toRecognize.Select(row => row.Single(dictations.Contains)).OrderBy(d => d));
             Assert.Equal(new[] { dictations[3], WLStrings.SR_EXCL_REASON_UNSUPPORTED_AUDIO_FORMAT }, leftOut.Single().Where(cell => cell != "False"));
-            Assert.Equal(new[] { "Selected", "Dictation", "Reason" }, availableCaptions);
-            Assert.Equal(availableCaptions, leftOutCaptions);
+            // the columns that the window's designer hides stay hidden
+            Assert.Equal(new[] { "Dictation" }, availableCaptions);
+            Assert.Equal(new[] { "Dictation", "Reason" }, leftOutCaptions);
             Assert.True(recognizeEnabled);
             using (RegistryKey received = Registry.LocalMachine.OpenSubKey(WorklistWithSpeechEngine.EngineKey + @"\Received"))
             {
