@@ -14,6 +14,8 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Control = System.Windows.Forms.Control;
+using WindowsFormsSynchronizationContext = System.Windows.Forms.WindowsFormsSynchronizationContext;
 using Microsoft.Win32;
 
 namespace Dragon.Engine
@@ -150,13 +152,16 @@ namespace Dragon.Engine
                 result();
                 DialogEnded?.Invoke();
             };
-            SynchronizationContext context = SynchronizationContext.Current;
+            // the caller's loop through a control of its thread (under Mono the posts of every window thread's
+            // synchronization context go to the first such thread)
+            Control caller = SynchronizationContext.Current is WindowsFormsSynchronizationContext ? new Control() : null;
+            IntPtr created = caller?.Handle ?? IntPtr.Zero;
             Timer timer = null;
             timer = new Timer(_ =>
             {
                 timer.Dispose();
-                if (context != null)
-                    context.Post(__ => action(), null);
+                if (caller != null)
+                    caller.BeginInvoke((Action)(() => { caller.Dispose(); action(); }));
                 else
                     action();
             }, null, 300, Timeout.Infinite);

@@ -1,10 +1,13 @@
 // Stand-in for the sound card's wave devices (recording from the microphone, playback to the speakers): there is
 // no sound hardware here. A started device lets time pass as a real one would; what it "recorded" in that time is
 // silence, and what it "played" is that much of the sound. While it runs it ticks, on the thread that started it
-// when that thread has a synchronization context (a window's message loop), else on a pool thread.
+// when that thread runs windows (through a control of its own: under Mono the posts of every window thread's
+// synchronization context go to the first such thread), else on a pool thread.
 using System;
 using System.Diagnostics;
 using System.Threading;
+using Control = System.Windows.Forms.Control;
+using WindowsFormsSynchronizationContext = System.Windows.Forms.WindowsFormsSynchronizationContext;
 
 namespace SoundCard
 {
@@ -15,7 +18,10 @@ namespace SoundCard
         private readonly Stopwatch _clock = new Stopwatch();
         private long _handedOut;
         private Timer _timer;
-        private SynchronizationContext _context;
+        private Control _windowThread;
+
+        [ThreadStatic]
+        private static Control t_windowThread;
 
         /// <summary>Raised every few milliseconds while the device runs.</summary>
         public event Action Tick;
@@ -29,7 +35,7 @@ namespace SoundCard
         {
             Stop();
             _handedOut = 0;
-            _context = SynchronizationContext.Current;
+            _windowThread = WindowThread();
             _clock.Restart();
             _timer = new Timer(OnTimer, null, TickMilliseconds, TickMilliseconds);
         }
@@ -55,10 +61,21 @@ namespace SoundCard
 
         private void OnTimer(object state)
         {
-            if (_context != null)
-                _context.Post(_ => RaiseTick(), null);
-            else
+            if (_windowThread == null)
                 RaiseTick();
+            else
+                try { _windowThread.BeginInvoke((Action)RaiseTick); } catch (InvalidOperationException) { } // its windows are gone
+        }
+
+        /// <summary>A control of the calling thread when the thread runs windows, else null.</summary>
+        private static Control WindowThread()
+        {
+            if (!(SynchronizationContext.Current is WindowsFormsSynchronizationContext))
+                return null;
+            if (t_windowThread == null || t_windowThread.IsDisposed)
+                t_windowThread = new Control();
+            IntPtr created = t_windowThread.Handle;
+            return t_windowThread;
         }
 
         private void RaiseTick()
