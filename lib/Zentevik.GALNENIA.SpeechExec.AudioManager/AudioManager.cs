@@ -214,7 +214,7 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
         /// <summary>The format of the sound in the dictation file.</summary>
         public static WAVEFORMATEX FormatOf(string filePath)
         {
-            return DictationSound.Load(filePath).Format;
+            return DictationSound.ReadFormat(filePath);
         }
 
         /// <summary>Opens the dictation file; a read-only file is opened for playback only.</summary>

@@ -94,6 +94,17 @@ namespace Zentevik.GALNENIA.SpeechExec.AudioManager
             return sound;
         }
 
+        /// <summary>The format of the file's sound, without reading all of it: a WAV file's header stands in its head.</summary>
+        public static WAVEFORMATEX ReadFormat(string path)
+        {
+            if (!IsWav(path))
+                return FormatOf(path);
+            byte[] head = new byte[64 * 1024];
+            using (FileStream file = File.OpenRead(path))
+                Array.Resize(ref head, file.Read(head, 0, head.Length));
+            return ReadWav(head, path).Format;
+        }
+
         /// <summary>The first supported audio format that is stored under the file's extension.</summary>
         public static WAVEFORMATEX FormatOf(string path)
         {
