@@ -9,6 +9,7 @@ using Infragistics.Win.UltraWinGrid;
 using Zentevik.GALNENIA.SpeechExec.UICommon.Filtering;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools;
+using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 
 namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 {
@@ -370,8 +371,29 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
         #region rows and selection
 
+        /// <summary>
+        /// The commands on the selected rows, which a controller offers by its selection (external speech recognition,
+        /// which the file list withdraws itself where no row is selected, stays offered to the rows added to a selection).
+        /// </summary>
+        private static readonly FunctionalityID[] RowRelatedFunctionalityIDs =
+        {
+            FunctionalityID.MNU_EDIT_DELETE_DICT, FunctionalityID.MNU_EDIT_CUT, FunctionalityID.MNU_EDIT_COPY,
+            FunctionalityID.MNU_EDIT_COPY_TO_FOLDER, FunctionalityID.MNU_EDIT_MOVE_TO_FOLDER, FunctionalityID.MNU_FILE_CONVERT,
+            FunctionalityID.MNU_EDIT_RENAME_DICT, FunctionalityID.MNU_EDIT_DICT_PROPERTIES, FunctionalityID.MNU_EDIT_SHOW_DELIVERY_INFO,
+            FunctionalityID.MNU_EDIT_CHANGE_STATE, FunctionalityID.MNU_EDIT_TAKE_OVER_DICTATION, FunctionalityID.MNU_FILE_OPEN_DICTATION,
+            FunctionalityID.MNU_FILE_CONTINUE_DICTATION, FunctionalityID.MNU_FILE_TRANSCRIBE_DICTATION,
+            FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE, FunctionalityID.MNU_FILE_PLAY_SPEC_INSTR,
+            FunctionalityID.MNU_EDIT_SEND_FOR_TRANSCRIPTION_SERVICE, FunctionalityID.MNU_EDIT_RECALL_FROM_TRANSCRIPTION_SERVICE,
+            FunctionalityID.MNU_EDIT_SEND_FOR_SPEECHLIVE_SPEECH_RECOGNITION, FunctionalityID.MNU_FILE_SEND_EMAIL, FunctionalityID.MNU_FILE_UPLOAD_FTP,
+        };
+
+        /// <summary>Withdraws the row commands; an override then offers those its selection allows.</summary>
         internal virtual void updateRowRelatedFunctionality()
         {
+            foreach (FunctionalityID funcID in RowRelatedFunctionalityIDs)
+            {
+                FunctionalityController.disableFunctionality(funcID);
+            }
         }
 
         internal virtual void redrawSelectedRows()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
@@ -9,6 +10,7 @@ using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
 using SpExec.Common.Profiles;
 using SpExec.Common.Profiles.Delivery;
+using SpExec.Functionality.Main;
 using Xunit;
 using Zentevik.GALNENIA.SpeechExec.Common.Constants;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
@@ -149,6 +151,45 @@ namespace SpeechExec.Tests.P013
             var seen = m_worklist.Run(() => Click(MainToolbarInitHelper.MNU_EDIT_TOP, move ? FunctionalityID.MNU_EDIT_MOVE_TO_FOLDER : FunctionalityID.MNU_EDIT_COPY_TO_FOLDER,
                 new Dictionary<string, Action<Form>> { [nameof(FrmFolderInputTree)] = PickFolder(StartedWorklist.OtherFolderID) }));
             Assert.Equal("FrmFolderInputTree: " + (move ? WLStrings.FORM_TITLE_MOVE_TO_FOLDER : WLStrings.FORM_TITLE_COPY_TO_FOLDER), seen[0]);
+        }
+
+        /// <summary>
+        /// The row commands of the menus and the toolbar follow the list's selection as the user adds and takes away rows:
+        /// a row offers what it allows, a row that allows less leaves the rest withdrawn, no row none; Paste follows the clipboard.
+        /// </summary>
+        [Fact]
+        public void RowCommands_FollowTheListsSelection()
+        {
+            string plain = OwnDictation(StartedWorklist.DictationsFolderID);
+            string instructed = OwnDictation(StartedWorklist.DictationsFolderID);
+            File.WriteAllBytes(Path.ChangeExtension(instructed, null) + "i.wav", new byte[64]);
+            var rowCommands = new[] { (MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_COPY), (MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_DELETE_DICT),
+                (MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_DICT_PROPERTIES), (MainToolbarInitHelper.MNU_FILE_TOP, FunctionalityID.MNU_FILE_PLAY_STOP_DICT_TOGGLE) };
+            var playInstruction = (MainToolbarInitHelper.MNU_FILE_TOP, FunctionalityID.MNU_FILE_PLAY_SPEC_INSTR);
+            m_worklist.Run(() =>
+            {
+                UltraGridRow row(string dictation) => MainGridController.ActiveGrid.Rows
+                    .Single(r => string.Equals(((DSFILELIST.DICTATIONRow)((DataRowView)r.ListObject).Row).FILESPEC, dictation, StringComparison.OrdinalIgnoreCase));
+                bool offered((string menu, FunctionalityID id) tool) =>
+                    ((PopupMenuTool)FormManager.I.WLMain.ToolbarMan.Tools[tool.menu]).Tools.First(t => t.Key == tool.id.ID).SharedProps.Enabled;
+
+                MainGridController.ActiveGrid.ClearSelection();
+                row(instructed).Selected = true;
+                Assert.All(rowCommands.Append(playInstruction), tool => Assert.True(offered(tool), tool.Item2.ID));
+                Assert.True(WorklistMainClass.I.MainToolbarVM.GetFunctionalityEnabled(MainFunctionality.Delete));
+                Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_COPY);
+                row(plain).Selected = true;
+                row(instructed).Selected = false;
+                Assert.Equal(new[] { plain }, MainGridController.ActiveController.SelectedDictationFileSpecs, StringComparer.OrdinalIgnoreCase);
+                Assert.All(rowCommands, tool => Assert.True(offered(tool), tool.Item2.ID));
+                Assert.False(offered(playInstruction));
+
+                row(plain).Selected = false;
+                Assert.All(rowCommands, tool => Assert.False(offered(tool), tool.Item2.ID));
+                Assert.False(WorklistMainClass.I.MainToolbarVM.GetFunctionalityEnabled(MainFunctionality.Delete));
+                Assert.True(offered((MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_PASTE)));
+                return 0;
+            });
         }
 
         [Fact]
