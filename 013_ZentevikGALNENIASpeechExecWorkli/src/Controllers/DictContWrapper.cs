@@ -421,17 +421,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         /// <summary>Moves a dictation with its property and instruction files.</summary>
         internal static void moveDictation(string sourceFileSpec, string destinationFileSpec)
         {
-            string[] files = null;
-            DictFileMan.GetDictationFiles(ref files, sourceFileSpec);
-            string sourceDir = Path.GetDirectoryName(sourceFileSpec);
-            string destDir = Path.GetDirectoryName(destinationFileSpec);
-            string sourceName = Path.GetFileNameWithoutExtension(sourceFileSpec);
-            string destName = Path.GetFileNameWithoutExtension(destinationFileSpec);
-            foreach (string file in files)
-            {
-                string target = Path.Combine(destDir, destName + file.Substring(sourceName.Length));
-                File.Move(Path.Combine(sourceDir, file), target);
-            }
+            forEachDictationFile(sourceFileSpec, destinationFileSpec, File.Move);
             DictPropController.DeleteFileFromCache(sourceFileSpec);
             DictPropController.DeleteFileFromCache(destinationFileSpec);
         }
@@ -439,16 +429,28 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         /// <summary>Copies a dictation with its companions under a new name in its own folder or at a full path.</summary>
         internal static void copyDictationWithNewName(string sourceFileSpec, string targetFileSpec, enDictationRefreshMode refreshMode)
         {
-            string[] files = null;
-            DictFileMan.GetDictationFiles(ref files, sourceFileSpec);
-            string sourceDir = Path.GetDirectoryName(sourceFileSpec);
             string destDir = Path.GetDirectoryName(targetFileSpec);
-            if (string.IsNullOrEmpty(destDir)) destDir = sourceDir;
-            string sourceName = Path.GetFileNameWithoutExtension(sourceFileSpec);
-            string destName = Path.GetFileNameWithoutExtension(targetFileSpec);
-            foreach (string file in files)
-                File.Copy(Path.Combine(sourceDir, file), Path.Combine(destDir, destName + file.Substring(sourceName.Length)), true);
-            DictPropController.DeleteFileFromCache(Path.Combine(destDir, destName + Path.GetExtension(sourceFileSpec)));
+            if (string.IsNullOrEmpty(destDir)) destDir = Path.GetDirectoryName(sourceFileSpec);
+            string target = Path.Combine(destDir, Path.GetFileNameWithoutExtension(targetFileSpec) + Path.GetExtension(sourceFileSpec));
+            forEachDictationFile(sourceFileSpec, target, (source, copy) => File.Copy(source, copy, true));
+            DictPropController.DeleteFileFromCache(target);
+        }
+
+        /// <summary>Hands each existing file of the source dictation on with the target's file of the same role (a web-drive folder names the properties &lt;sound&gt;.xml, a local one &lt;name&gt;.xml).</summary>
+        private static void forEachDictationFile(string sourceFileSpec, string targetFileSpec, Action<string, string> transfer)
+        {
+            string[] sources = dictationFilesByRole(sourceFileSpec), targets = dictationFilesByRole(targetFileSpec);
+            for (int i = 0; i < sources.Length; i++)
+                if (File.Exists(sources[i]))
+                    transfer(sources[i], targets[i]);
+        }
+
+        /// <summary>The dictation's sound file, property file, spoken instructions and special instruction.</summary>
+        private static string[] dictationFilesByRole(string dictFileSpec)
+        {
+            string specInstr = null;
+            DictFileMan.GetSpecialInstructionFileName(ref specInstr, dictFileSpec);
+            return new[] { dictFileSpec, new DictController.Dictation(dictFileSpec).XMLFileName(), Path.ChangeExtension(dictFileSpec, ".sin"), specInstr };
         }
 
         private static string getDisplayName(string propertyID)
