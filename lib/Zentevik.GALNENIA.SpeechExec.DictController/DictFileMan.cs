@@ -237,9 +237,15 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             File.SetAttributes(file, File.GetAttributes(file) & ~FileAttributes.ReadOnly);
         }
 
+        /// <summary>The dictation's files by their role, whether they exist or not: sound, properties, spoken instructions, special instruction.</summary>
+        public static string[] GetDictationFilesByRole(string dictFileSpec)
+        {
+            return new[] { dictFileSpec, GetXmlFileName(dictFileSpec), Path.ChangeExtension(dictFileSpec, ".sin"), GetSpecialInstructionFile(dictFileSpec) };
+        }
+
         private static IEnumerable<string> CompanionFiles(string dictFileSpec)
         {
-            return new[] { dictFileSpec, GetXmlFileName(dictFileSpec), Path.ChangeExtension(dictFileSpec, ".sin"), GetSpecialInstructionFile(dictFileSpec) }.Where(File.Exists);
+            return GetDictationFilesByRole(dictFileSpec).Where(File.Exists);
         }
     }
 }

@@ -439,18 +439,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         /// <summary>Hands each existing file of the source dictation on with the target's file of the same role (a web-drive folder names the properties &lt;sound&gt;.xml, a local one &lt;name&gt;.xml).</summary>
         private static void forEachDictationFile(string sourceFileSpec, string targetFileSpec, Action<string, string> transfer)
         {
-            string[] sources = dictationFilesByRole(sourceFileSpec), targets = dictationFilesByRole(targetFileSpec);
+            string[] sources = DictFileMan.GetDictationFilesByRole(sourceFileSpec), targets = DictFileMan.GetDictationFilesByRole(targetFileSpec);
             for (int i = 0; i < sources.Length; i++)
                 if (File.Exists(sources[i]))
                     transfer(sources[i], targets[i]);
-        }
-
-        /// <summary>The dictation's sound file, property file, spoken instructions and special instruction.</summary>
-        private static string[] dictationFilesByRole(string dictFileSpec)
-        {
-            string specInstr = null;
-            DictFileMan.GetSpecialInstructionFileName(ref specInstr, dictFileSpec);
-            return new[] { dictFileSpec, new DictController.Dictation(dictFileSpec).XMLFileName(), Path.ChangeExtension(dictFileSpec, ".sin"), specInstr };
         }
 
         private static string getDisplayName(string propertyID)
