@@ -104,6 +104,11 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             {
                 return;
             }
+            // the watcher hands its events on in any order (under Mono a move is a Deleted and a Created): the file as it is now tells whether it came or went
+            if (!File.Exists(soundFile))
+                change = WatcherChangeTypes.Deleted;
+            else if (change == WatcherChangeTypes.Deleted)
+                change = WatcherChangeTypes.Created;
             m_owner.RaiseFileEvent(handle, soundFile, change);
         }
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using SpeechExec.Tests.RecognitionUI;
@@ -15,6 +16,7 @@ using Zentevik.GALNENIA.SpeechExec.UICommon.Forms;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controllers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement;
+using Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs;
 using Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers;
 using Zentevik.GALNENIA.SpeechExec.Worklist.Resources;
@@ -132,6 +134,47 @@ namespace SpeechExec.Tests.P013
             string folder = Path.GetDirectoryName(dictation);
             Assert.Equal(new[] { "letter to smith.wav", "letter to smith.xml" }, Directory.GetFiles(folder, "letter to smith*").Select(Path.GetFileName).OrderBy(f => f));
             Assert.False(File.Exists(dictation));
+        }
+
+        /// <summary>How often the list shows each of the named dictations of the folder.</summary>
+        private int[] TimesListed(string folder, params string[] names)
+        {
+            return m_worklist.Run(() => names.Select(name => MainGridController.ActiveGrid.Rows.Count(row =>
+                string.Equals(((DSFILELIST.DICTATIONRow)((DataRowView)row.ListObject).Row).FILESPEC, Path.Combine(folder, name), StringComparison.OrdinalIgnoreCase))).ToArray());
+        }
+
+        /// <summary>The folder watcher's events of a rename and of its name check come in any order: the list still shows the dictation once, under its new name.</summary>
+        [Fact]
+        public void RenamesInARow_EachListTheDictationOnceUnderItsNewName()
+        {
+            Allow(SettingIDs.WL_AllowAuthorToRenameDictManually);
+            string dictation = SelectedDictation(StartedWorklist.OtherFolderID, "draft.wav");
+            string folder = Path.GetDirectoryName(dictation);
+            string[] names = { "draft.wav", "draft to smith.wav" };
+            for (int rename = 1; rename <= 20; rename++)
+            {
+                string from = names[(rename + 1) % 2], to = names[rename % 2];
+                m_worklist.Run(() => { ((FileListController)MainGridController.ActiveController).SelectDictationRow(Path.Combine(folder, from)); return 0; });
+                Rename(Path.GetFileNameWithoutExtension(to));
+                Assert.True(File.Exists(Path.Combine(folder, to)));
+                // the watcher's last events taken
+                Thread.Sleep(300);
+                Assert.True(m_worklist.WaitFor(() => TimesListed(folder, to, from).SequenceEqual(new[] { 1, 0 })), "rename " + rename + ": " + string.Join(", ", TimesListed(folder, to, from)));
+            }
+
+            // another draft.wav pasted over it (the one there moved aside first) is listed once too
+            string other = Path.Combine(m_worklist.Run(() => UserSettController.I.getFolderItem(StartedWorklist.DictationsFolderID).Path), "draft.wav");
+            File.WriteAllBytes(other, new byte[128]);
+            SelectedDictation(StartedWorklist.DictationsFolderID, "draft.wav");
+            m_worklist.Run(() => DictationCommandsTests.Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_COPY));
+            SelectedFolder(StartedWorklist.OtherFolderID);
+            m_worklist.Run(() => DictationCommandsTests.Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_PASTE, new Dictionary<string, Action<Form>>
+            {
+                [nameof(FrmFileOpDlgBase)] = overwrite => PreferencesTests.Descendants(overwrite).OfType<Button>().Single(button => button.Text == "Yes").PerformClick(),
+            }));
+            Assert.Equal(128, new FileInfo(dictation).Length);
+            Thread.Sleep(300);
+            Assert.True(m_worklist.WaitFor(() => TimesListed(folder, "draft.wav").Single() == 1), "pasted over: " + TimesListed(folder, "draft.wav").Single());
         }
 
         [Fact]
