@@ -1058,6 +1058,8 @@ namespace Infragistics.Win.UltraWinGrid
 
         void OnListManagerChanged(object sender, ListChangedEventArgs e)
         {
+            // the base tells of a reset of the list alone by DataBindingComplete: the rows that another change adds or makes anew are filtered here
+            ApplyFilters();
             if (IsHandleCreated) BeginInvoke((Action)SelectKeptRows);
         }
 

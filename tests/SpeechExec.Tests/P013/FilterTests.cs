@@ -136,6 +136,44 @@ namespace SpeechExec.Tests.P013
             }
         }
 
+        /// <summary>A dictation of the author arrives in the user's folder of dictations (written beside, then moved in, as a delivery puts it).</summary>
+        private static void Arrives(string name, string author)
+        {
+            string sound = Path.Combine(DirectoryHelper.USER_ROOT_FOLDER, "Dictations", name + ".wav"), written = Path.GetTempFileName();
+            File.WriteAllText(written, "<NewDataSet><DictationProperties><PropertyIdentifier>Author</PropertyIdentifier><PropertyValue>" + author
+                + "</PropertyValue></DictationProperties></NewDataSet>");
+            File.Move(written, Path.ChangeExtension(sound, ".xml"));
+            File.WriteAllBytes(written, new byte[64]);
+            File.Move(written, sound);
+        }
+
+        [Fact]
+        public void DictationsArrivingInFilteredView_AreShownOnlyWhenTheyMeetTheFilter()
+        {
+            using (var worklist = new StartedWorklist(SmithsDictation))
+            {
+                SelectDictations(worklist);
+                ClickView(worklist, FunctionalityID.MNU_VIEW_EDIT_FILTER, preferences =>
+                {
+                    AddCondition(preferences, "Author", "SMITH");
+                    SaveAsDefault(preferences, "Author is SMITH");
+                    Press(preferences, "OK");
+                });
+                ClickView(worklist, FunctionalityID.MNU_VIEW_FILTERED_VIEW);
+                Assert.Equal(new[] { "SMITH" }, ShownAuthors(worklist));
+
+                Arrives("jones", "JONES");
+                Assert.True(worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 4));
+                Assert.Equal(new[] { "SMITH" }, ShownAuthors(worklist));
+                Arrives("smith2", "SMITH");
+                Assert.True(worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 5));
+                Assert.Equal(new[] { "SMITH", "SMITH" }, ShownAuthors(worklist));
+
+                ClickView(worklist, FunctionalityID.MNU_VIEW_FILTERED_VIEW);
+                Assert.Equal(new[] { "JONES", "JS", "JS", "SMITH", "SMITH" }, ShownAuthors(worklist));
+            }
+        }
+
         [Fact]
         public void AFilterOfAnyCondition_ShowsTheRowsThatMeetOneOfItsConditionsOnDifferentColumns()
         {
