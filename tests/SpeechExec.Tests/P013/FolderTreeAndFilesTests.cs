@@ -143,7 +143,7 @@ namespace SpeechExec.Tests.P013
                 string.Equals(((DSFILELIST.DICTATIONRow)((DataRowView)row.ListObject).Row).FILESPEC, Path.Combine(folder, name), StringComparison.OrdinalIgnoreCase))).ToArray());
         }
 
-        /// <summary>The folder watcher's events of a rename and of its name check come in any order: the list still shows the dictation once, under its new name.</summary>
+        /// <summary>The folder watcher's events of a rename and of its name check come in any order: the list still shows the dictation once, under its new name (and once pasted over, none once deleted).</summary>
         [Fact]
         public void RenamesInARow_EachListTheDictationOnceUnderItsNewName()
         {
@@ -175,6 +175,15 @@ namespace SpeechExec.Tests.P013
             Assert.Equal(128, new FileInfo(dictation).Length);
             Thread.Sleep(300);
             Assert.True(m_worklist.WaitFor(() => TimesListed(folder, "draft.wav").Single() == 1), "pasted over: " + TimesListed(folder, "draft.wav").Single());
+
+            // and deleted, it leaves the list
+            Allow(SettingIDs.WL_AllowAuthorToDeleteDictManually, SettingIDs.WL_AllowToDeleteDictManuallyAll);
+            m_worklist.Run(() => { ((FileListController)MainGridController.ActiveController).SelectDictationRow(dictation); return 0; });
+            m_worklist.Run(() => DictationCommandsTests.Click(MainToolbarInitHelper.MNU_EDIT_TOP, FunctionalityID.MNU_EDIT_DELETE_DICT,
+                new Dictionary<string, Action<Form>> { ["MessageBoxForm"] = confirm => confirm.DialogResult = DialogResult.Yes }));
+            Assert.False(File.Exists(dictation));
+            Thread.Sleep(300);
+            Assert.True(m_worklist.WaitFor(() => TimesListed(folder, "draft.wav").Single() == 0));
         }
 
         [Fact]
