@@ -163,7 +163,8 @@ namespace SpeechExec.Tests.P013
                 Assert.Equal(new[] { "SMITH" }, ShownAuthors(worklist));
 
                 Arrives("jones", "JONES");
-                Assert.True(worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 4));
+                Assert.True(worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 4), "listed: "
+                    + worklist.Run(() => string.Join(", ", MainGridController.ActiveGrid.Rows.Select(row => row.Cells["WL_FILENAME"].Value))));
                 Assert.Equal(new[] { "SMITH" }, ShownAuthors(worklist));
                 Arrives("smith2", "SMITH");
                 Assert.True(worklist.WaitFor(() => MainGridController.ActiveGrid.Rows.Count == 5));
