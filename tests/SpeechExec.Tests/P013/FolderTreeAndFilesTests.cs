@@ -86,8 +86,12 @@ namespace SpeechExec.Tests.P013
         /// <summary>The list's row of the dictation, or null.</summary>
         private static UltraGridRow Row(string dictation)
         {
-            return MainGridController.ActiveGrid?.Rows.Cast<UltraGridRow>().FirstOrDefault(row =>
-                string.Equals(((DSFILELIST.DICTATIONRow)((DataRowView)row.ListObject).Row).FILESPEC, dictation, StringComparison.OrdinalIgnoreCase));
+            return MainGridController.ActiveGrid?.Rows.Cast<UltraGridRow>().FirstOrDefault(row => IsRowOf(row, dictation));
+        }
+
+        private static bool IsRowOf(UltraGridRow row, string dictation)
+        {
+            return string.Equals(((DSFILELIST.DICTATIONRow)((DataRowView)row.ListObject).Row).FILESPEC, dictation, StringComparison.OrdinalIgnoreCase);
         }
 
         [Fact]
@@ -139,8 +143,7 @@ namespace SpeechExec.Tests.P013
         /// <summary>How often the list shows each of the named dictations of the folder.</summary>
         private int[] TimesListed(string folder, params string[] names)
         {
-            return m_worklist.Run(() => names.Select(name => MainGridController.ActiveGrid.Rows.Count(row =>
-                string.Equals(((DSFILELIST.DICTATIONRow)((DataRowView)row.ListObject).Row).FILESPEC, Path.Combine(folder, name), StringComparison.OrdinalIgnoreCase))).ToArray());
+            return m_worklist.Run(() => names.Select(name => MainGridController.ActiveGrid.Rows.Count(row => IsRowOf(row, Path.Combine(folder, name)))).ToArray());
         }
 
         /// <summary>The folder watcher's events of a rename and of its name check come in any order: the list still shows the dictation once, under its new name (and once pasted over, none once deleted).</summary>
