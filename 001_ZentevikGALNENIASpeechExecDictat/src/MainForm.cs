@@ -212,8 +212,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DictationPropertyConfigurationUpdater
         }
 
         /// <summary>
-        /// The lists of added entries and any exception are discarded, so a command-line run
-        /// reports nothing.
+        /// The lists of added entries are discarded; a failure is written to standard error and
+        /// sets a non-zero exit code.
         /// </summary>
         private static void CheckAndUpdateDictPropConfigFile(string fileName, string languageCode, bool bSilentMode)
         {
@@ -224,8 +224,12 @@ namespace Zentevik.GALNENIA.SpeechExec.DictationPropertyConfigurationUpdater
             {
                 propUpdater.Update(fileName, languageCode, out collAddedProperties, out collAddedEnums);
             }
-            catch
-            {}
+            catch(Exception ex)
+            {
+                Environment.ExitCode = 1;
+                Console.Error.WriteLine(String.Format(Strings.FAIL, fileName)
+                    + "\n" + ex.GetType().ToString() + ":" + ex.Message);
+            }
         }
 
         private void btnBrowse_Click(object sender, EventArgs e)
