@@ -74,6 +74,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Helpers
             }
 
             _deviceEventTimer.Interval = RecognitionSpeechMikeHelper.DEVICE_EVENT_TIMER_INTERVAL;
+            _deviceEventTimer.Elapsed -= DeviceEventTimer_Elapsed;
             _deviceEventTimer.Elapsed += DeviceEventTimer_Elapsed;
         }
 
