@@ -578,6 +578,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                     // We need at least two positions in the rewind list to rewind the audio, otherwise we should only stop
                     if (_rewindSoundPositions.GetLength(1) == 1 && _rewindSoundPositions[0, 0] == _rewindSoundPositions[1, 0])
                     {
+                        _isProcessing = false;
                         Stop(true);
                         OnAudioStateChange();
                         return;
@@ -625,6 +626,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
                     // We need at least two positions in the playlist to fastforward the audio, otherwise we should only stop
                     if (_soundPlayList.GetLength(1) == 1 && _soundPlayList[0, 0] == _soundPlayList[1, 0])
                     {
+                        _isProcessing = false;
                         Stop(true);
                         OnAudioStateChange();
                         return;
