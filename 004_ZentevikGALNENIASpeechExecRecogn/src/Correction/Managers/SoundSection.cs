@@ -101,10 +101,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
             }
             else
             {
-                return new List<SoundSection>
-                {
-                    new SoundSection(a.Start, a.End)
-                };
+                return new List<SoundSection>();
             }
         }
     }
