@@ -174,6 +174,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.Managers
             }
             catch
             {
+                _correctionControl.DeselectText(false);
+                _correctionControl.SetAbsoluteCursorPosition(originalCursorPos, true);
+                return _recognizedWordList;
             }
 
             _correctionControl.DeselectText(false);
