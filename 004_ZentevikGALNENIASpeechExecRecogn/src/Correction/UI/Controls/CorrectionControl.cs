@@ -410,7 +410,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                     }
                     catch { }
 
-                    ppreview.Icon = frmCorrection.Icon;
+                    if (frmCorrection != null)
+                    {
+                        ppreview.Icon = frmCorrection.Icon;
+                    }
                     // The close handler is what enables the parent again and saves the dialog's
                     // settings, so it has to be attached before Show.
                     ppreview.FormClosed += OnPrintPreviewDialogClosed;
