@@ -127,9 +127,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
                 if (_frmSpMikeOutOfRange == null)
                 {
                     _frmSpMikeOutOfRange = new FrmSpeechMikeOutOfRange();
+                    FrmSpeechMikeOutOfRange frmOutOfRange = _frmSpMikeOutOfRange;
                     _frmSpMikeOutOfRange.TopMost = true;
                     _frmSpMikeOutOfRange.ShowDialog(this);
                     _frmSpMikeOutOfRange = null;
+                    frmOutOfRange.Dispose();
                 }                
             }
             catch { }
@@ -187,6 +189,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
 
             // Start processing
             frmProgress.ShowDialog(this);
+            frmProgress.Dispose();
         }
 
         internal void EnableSMSupport()
@@ -297,6 +300,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
                                     d.DialogResult = DialogResult.Yes;
                                     d.Close();
                                 }
+                                saveFileDialog.Dispose();
                             }
                             );
                             dialog.SetButtonOptions(2, SRUIStrings.TEXT_DO_NOT_EXPORT, SRUIStrings.TEXT_DO_NOT_EXPORT_DESCRIPTION, 7, null);
