@@ -187,10 +187,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms
       {
         if (_frmSpMikeOutOfRange == null)
         {
-          _frmSpMikeOutOfRange = new FrmSpeechMikeOutOfRange();
+          var frmOutOfRange = _frmSpMikeOutOfRange = new FrmSpeechMikeOutOfRange();
           _frmSpMikeOutOfRange.TopMost = true; // don't love it, but it's the easiest way for it to work correctly 
           _frmSpMikeOutOfRange.ShowDialog(this);
           _frmSpMikeOutOfRange = null;
+          frmOutOfRange.Dispose();
         }
       }
       catch
@@ -228,10 +229,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms
       LogEnter("FrmRecognition", "_onlineVM_PreviewStop");
 
       Point pLocation = _statusBar.PointToScreen(new Point(0, 0));
-      _frmStopping = new FrmStoppingRecognition(pLocation, _statusBar.Width, _statusBar.Height);
+      var frmStopping = _frmStopping = new FrmStoppingRecognition(pLocation, _statusBar.Width, _statusBar.Height);
 
       _frmStopping.Shown += _frmStopping_Shown;
       _frmStopping.ShowDialog(this);
+      frmStopping.Dispose();
     }
 
     private void _frmStopping_Shown(object sender, EventArgs e)
