@@ -58,6 +58,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms
                     this.DialogResult = System.Windows.Forms.DialogResult.OK;
                     this.Close();
                 }
+                sfd.Dispose();
             }
             else
             {
