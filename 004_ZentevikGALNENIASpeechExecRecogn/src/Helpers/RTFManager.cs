@@ -24,6 +24,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
       {
         if (!char.IsLetterOrDigit(text[selStart - 1]))
         {
+          if (selStart >= text.Length)
+            return;
           selLength = 1;
           selText = text.Substring(selStart, 1).ToUpperInvariant();
           return;
@@ -155,7 +157,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
         if (done)
         {
           selStart = start + selEnd;
-          selLength = len == 0 ? ntext.Length : len;
+          selLength = len == 0 ? ntext.Length - start : len;
         }
         else
         {
