@@ -340,6 +340,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers
             }
             finally
             {
+                if (_frmProgress != null)
+                {
+                    _frmProgress.Dispose();
+                }
+
                 _frmProgress = null;
             }
 
@@ -436,6 +441,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers
             }
             finally
             {
+                if (_frmProgress != null)
+                {
+                    _frmProgress.Dispose();
+                }
+
                 _frmProgress = null;
             }
 
@@ -467,6 +477,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers
             }
             finally
             {
+                if (_frmProgress != null)
+                {
+                    _frmProgress.Dispose();
+                }
+
                 _frmProgress = null;
             }
         }
@@ -639,14 +654,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers
                             {
                                 if (i == 0)
                                 {
-                                    SmAudio.DeleteFromTo(0, sil[0, lastNotSilIndex]);
+                                    SmAudio.DeleteFromTo(0, lastNotSilIndex == -1 ? SmAudio.SoundLength : sil[0, lastNotSilIndex]);
                                 }
                             }
                             else
                             {
                                 if (lastNotSilIndex == -1)
                                 {
-                                    SmAudio.DeleteFromTo(sil[1, lastSpokenInstructionIndex], SmAudio.SoundLength);
+                                    SmAudio.DeleteFromTo(sil[1, i], SmAudio.SoundLength);
                                 }
                                 else
                                 {
