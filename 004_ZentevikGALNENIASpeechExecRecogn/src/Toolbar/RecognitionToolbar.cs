@@ -1149,7 +1149,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
             // Draws a 4-pixel-wide line in the selected color from (0,14) to (15,14) on the font
             // color image. The result is then set as both the large and the small toolbar image.
             Bitmap icon = (Bitmap)ToolbarImages.FontColor;				// default icon
-            Pen pen = new Pen(_pcpFontColor.SelectedColor, 4);			// draw a pen
+            using (Pen pen = new Pen(_pcpFontColor.SelectedColor, 4))			// draw a pen
             using (var g = Graphics.FromImage(icon))
             {
                 g.DrawLine(pen, 0, 14, 15, 14);				// with selected color
@@ -1649,8 +1649,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
                 try
                 {
                     // Follows the same detach, set and reattach pattern for the priority button;
-                    // only the manager-level handler is detached.
+                    // the button's own handler is detached as well.
                     _tm.ToolClick -= _tm_ToolClick;
+                    _btnPriority.ToolClick -= _btnPriority_ToolClick;
                 }
                 catch
                 {
@@ -1659,6 +1660,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Toolbar
                 _btnPriority.Checked = value;
 
                 _tm.ToolClick += _tm_ToolClick;
+                _btnPriority.ToolClick += _btnPriority_ToolClick;
             }
         }
 
