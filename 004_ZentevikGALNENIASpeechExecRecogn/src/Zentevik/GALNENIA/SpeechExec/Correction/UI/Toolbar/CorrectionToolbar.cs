@@ -1077,7 +1077,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar
         fontValues.ValueListItems.Add(valueListItem);
       }
       _cbFontSize.ValueList = fontValues;
-      _cbFontSize.InstanceProps.ButtonGroup = "font";
+      _cbFontSize.InstanceProps.ButtonGroup = ButtonGroup_Font;
       _cbFontSize.InstanceProps.Width = 45;
 
       _dictToolbarItems.Add(_cbFontSize.Key, _cbFontSize);
@@ -1622,7 +1622,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar
       Trace.LogEnter("CorrectionToolbar", "UpdateFontColorToolbarIcon");
       Image image = ToolbarImages.FontColor;
 
-      Pen pen = new Pen(_pcpFontColor.SelectedColor, 4);
+      using (Pen pen = new Pen(_pcpFontColor.SelectedColor, 4))
       using (Graphics g = Graphics.FromImage(image))
       {
         g.DrawLine(pen, 0, 14, 15, 14);
@@ -1959,6 +1959,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Correction.UI.Toolbar
       _recordingToolbar.Tools.Clear();
       _menuDictation.Tools.Clear();
       _menuFile.Tools.Clear();
+      _menuEdit.Tools.Clear();
       _menuHelp.Tools.Clear();
       _menuSettings.Tools.Clear();
       _menuVolume.Tools.Clear();
