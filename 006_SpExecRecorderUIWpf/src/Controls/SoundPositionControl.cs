@@ -68,7 +68,7 @@ namespace SpExec.Recorder.UI.Wpf.Controls
                 "HasSelectionEnd",
                 typeof(bool),
                 typeof(SoundPositionControl),
-                new UIPropertyMetadata(null));
+                new UIPropertyMetadata(false));
 
             SelectionForegroundProperty = DependencyProperty.Register(
                 "SelectionForeground",
