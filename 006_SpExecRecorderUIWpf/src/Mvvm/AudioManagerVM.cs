@@ -177,6 +177,12 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
             }
             catch { }
 
+            try
+            {
+                _audioManager.AudioControlDeviceEventOccured -= AudioManager_AudioControlDeviceEventOccured;
+            }
+            catch { }
+
             #region ContentControl
             try
             {
@@ -205,6 +211,12 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
             try
             {
                 _audioManager.AudioSettingsFeatures.RecordingVolumeChanged -= AudioSettingsFeatures_RecordingVolumeChanged;
+            }
+            catch { }
+
+            try
+            {
+                _audioManager.AudioSettingsFeatures.ChannelModeChanged -= AudioSettingsFeatures_ChannelModeChanged;
             }
             catch { }
 
