@@ -75,9 +75,10 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm.Layout
         {
             Trace.LogEnter("ObservableKeyedCollection<T>", "GetItem");
 
-            if (id != RecorderMenuItem.None)
+            T item;
+            if (id != RecorderMenuItem.None && _keyedCollection.TryGetValue(id, out item))
             {
-                return _keyedCollection[id];
+                return item;
             }
             return null;
         }
