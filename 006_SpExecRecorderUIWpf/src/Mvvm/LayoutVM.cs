@@ -1530,6 +1530,10 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
 				SetMenuItemVisibility(RecorderMenuItem.FileSuspend, !value);
 				SetMenuItemVisibility(RecorderMenuItem.SettingsPlaySpeed, !value);
 				SetMenuItemVisibility(RecorderMenuItem.SettingsPlayTone, !value);
+				if (!value)
+				{
+					_isSimplePlayer = false;
+				}
 				SetMenuItemVisibility(RecorderMenuItem.ToCompactView, !value);
 				SetMenuItemVisibility(RecorderMenuItem.ToExpandedView, !value);
 
