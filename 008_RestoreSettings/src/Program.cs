@@ -58,6 +58,15 @@ namespace RestoreSettings
                 }
                 catch (Exception exception)
                 {
+                    if (executeSystemBack != null)
+                    {
+                        try
+                        {
+                            Directory.Move(executeSystemBack, executeSystem);
+                        }
+                        catch
+                        { }
+                    }
                     ShowMessage(
                         "Restore settings failed because of the following error: " + exception.Message,
                         MessageBoxIcon.Hand
