@@ -47,20 +47,30 @@ namespace SpExec.Common.Tools
         {
             Trace.LogEnter(nameof(Group), nameof(Tools_CollectionChanged));
 
+            if (collectionChangedEventArgs.OldItems is not null)
+            {
+                foreach (ButtonTool tool in collectionChangedEventArgs.OldItems)
+                {
+                    tool.PropertyChanged -= Tool_PropertyChanged;
+                }
+            }
+
             if (collectionChangedEventArgs.NewItems is not null)
             {
                 foreach (ButtonTool tool in collectionChangedEventArgs.NewItems)
                 {
-                    tool.PropertyChanged += (s, e) =>
-                    {
-                        if (e.PropertyName == tool.GetPropertyName(x=>x.IsVisible))
-                        {
-                            RaisePropertyChanged(_IsGroupVisibleChangedArgs);
-                            RaisePropertyChanged(_IsHasNotVisibleItemsChangedArgs);
-                        }
-                    };
+                    tool.PropertyChanged += Tool_PropertyChanged;
                 }
                 RaisePropertyChanged(_ToolsChangedArgs);
+            }
+        }
+
+        private void Tool_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (sender is ButtonTool tool && e.PropertyName == tool.GetPropertyName(x=>x.IsVisible))
+            {
+                RaisePropertyChanged(_IsGroupVisibleChangedArgs);
+                RaisePropertyChanged(_IsHasNotVisibleItemsChangedArgs);
             }
         }
 
