@@ -136,10 +136,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
       string sSELiveSubscriptionId = extractParamSection(sCmdLine, " /subscription:");
       string sSELiveUserInfo   = extractParamSection(sCmdLine, " /extra1:");
 
-      string sSELiveSubscriptionIdWithTags = sSELiveSubscriptionId.Replace(" /subscription:", "");
-      string sSELiveUserInfoWithTags = sSELiveUserInfo.Replace(" /extra1:", "");
+      string sSELiveSubscriptionIdWithTags = sSELiveSubscriptionId.Length > 0 ? sSELiveSubscriptionId.Substring(" /subscription:".Length) : "";
+      string sSELiveUserInfoWithTags = sSELiveUserInfo.Length > 0 ? sSELiveUserInfo.Substring(" /extra1:".Length) : "";
       int iSELiveSubscriptionId;
-      if (int.TryParse(sSELiveSubscriptionIdWithTags, out iSELiveSubscriptionId) && !string.IsNullOrEmpty(sSELiveUserInfo))
+      if (int.TryParse(sSELiveSubscriptionIdWithTags, out iSELiveSubscriptionId) && !string.IsNullOrEmpty(sSELiveUserInfoWithTags))
       {
         SELiveSubscriptionId = iSELiveSubscriptionId;
         SELiveUserInfo = sSELiveUserInfoWithTags;
@@ -154,7 +154,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
 
       if (m_sWaitAtStartupSection != "")
       {
-        m_sWaitAtStartupSection = m_sWaitAtStartupSection.Replace(" /w".Trim(), "");
+        m_sWaitAtStartupSection = m_sWaitAtStartupSection.Substring(" /w".Trim().Length);
 
         if (m_sWaitAtStartupSection != "")
         {
@@ -180,7 +180,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
       m_sUpdateRegKeysXMLPath = extractParamSection(sCmdLine, " /update_regkeys=").Trim();
       if (m_sUpdateRegKeysXMLPath != "")
       {
-        m_sUpdateRegKeysXMLPath = m_sUpdateRegKeysXMLPath.Replace(" /update_regkeys=".Trim(), "");
+        m_sUpdateRegKeysXMLPath = m_sUpdateRegKeysXMLPath.Substring(" /update_regkeys=".Trim().Length);
       }
 
       #endregion Parameters with value
