@@ -248,6 +248,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 if ((dataObj != null) && (dataObj.GetDataPresent("Preferred DropEffect")))
                 {
                     MemoryStream stream = (MemoryStream)dataObj.GetData("Preferred DropEffect");
+                    stream.Position = 0;
                     byte[] bytes = new byte[4];
                     stream.Read(bytes, 0, 4);
                     switch (bytes[0])
