@@ -290,6 +290,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 }
                 try
                 {
+                    m_dpm.DeviceReadyWithAnalyticsInfo -= onDeviceReadyWithAnalyticsInfo;
+                }
+                catch
+                {
+                }
+                try
+                {
                     m_dpm.DeviceDisconnected -= onDeviceDisconnected;
                 }
                 catch
@@ -1305,7 +1312,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         // Reset counter on successful reset
                         m_dpm.PINChangeAttemptNumber = DpmHandler.PIN_CHANGE_MAX_ATTEMPTS_COUNT;
                     }
-                    m_dpm.PINChangeAttemptNumber = dlg.PINChangeAttemptNumber;
+                    else
+                    {
+                        m_dpm.PINChangeAttemptNumber = dlg.PINChangeAttemptNumber;
+                    }
                 }
             }
         }
@@ -1412,6 +1422,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             catch (Exception exc)
             {
                 FormManager.MsgBoxError(exc.Message);
+                return false;
             }
             return true;
         }
@@ -1709,6 +1720,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         private void onDPMSuccessIconDelayerTimer_Elapsed(System.Object sender, System.EventArgs e)
         {
             Trace.LogEnter(GetType().Name, MethodBase.GetCurrentMethod().Name);
+            stopSuccessIconDelayerTimerSafe();
             showSuccessSymbol();
         }
 
