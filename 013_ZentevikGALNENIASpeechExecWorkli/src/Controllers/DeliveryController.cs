@@ -376,6 +376,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             m_sOutbox = "";
             m_sSentItems = "";
 
+            if (m_timDelivery != null)
+            {
+                m_timDelivery.Stop();
+                m_timDelivery.Elapsed -= new System.Timers.ElapsedEventHandler(onDeliveryTimerElapsed);
+            }
+
             try
             {
                 UserSettController.UserSettingsChanged -= 
@@ -673,7 +679,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         return false;
                     }
                     _dlvrPluginID = DeliveryUIHelper.I.getPluginIDFromProfile(_activeMailProfile);
-                    applyEMailConfiguration(m_objDel);
+                    m_objDel.ApplyXMLSettingsString(_dlvrPluginID, _activeMailProfile.SpecialSettingString);
                     return queueDictation(sDictFileSpec, _dlvrPluginID,
                         UserSettController.QuickAccess.Dict_MailContentsXMLWhenDictFinished,
                         UserSettController.QuickAccess.Dict_AlwaysDisplayMailDialogWhenDictFinished);
@@ -805,7 +811,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
             // zum versenden der e-mail bekommt mman den aktiv eingestellten plugin
             // soweit eingestellt
-            applyEMailConfiguration(m_objDel);
+            m_objDel.ApplyXMLSettingsString(_pluginID, _eMailProfile.SpecialSettingString);
 
             return startBatchDelivery(_mailDictItemPathList, true, _pluginID,
                     _forceMailDialog, _preConfEmailContents, false,
@@ -1255,6 +1261,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         catch (Exception ex)
                         {
                             Trace.LogError(ex);
+                            _aborted = true;
+                            throw;
                         }
                     }
 
@@ -1446,6 +1454,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         catch (Exception ex)
                         {
                             Trace.LogError(ex);
+                            _aborted = true;
+                            throw;
                         }
                     }
 
@@ -2163,7 +2173,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                         DeliveryProgressItem _newProgressItemDialUpStop = new DeliveryProgressItem();
                         _newProgressItemDialUpStop.ItemName = WLStrings.DELIVERY_STEP_DIALUP_CONNECT;
                         fireDeliveryProgressItemPrepared(_newProgressItemDialUpStop);
-                        if (!StopRequested)
                         {
                             _newProgressItemDialUpStop.setStatusInProgress();
                             fireDeliveryProgressItemUpdated(_newProgressItemDialUpStop);
@@ -2179,8 +2188,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                                 Trace.LogError(ex);
                             }
                         }
-                        else
-                            _newProgressItemDialUpStop.setStatusCanceled();
                         fireDeliveryProgressItemUpdated(_newProgressItemDialUpStop);
                     }
                 }
