@@ -43,6 +43,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         private static FileListController m_Instance;
         private ToolTip m_ttRowToolTip = new ToolTip();
         private string m_currentProcessingFileName = "";
+        private readonly object m_currentProcessingFileNameLock = new object();
 
         #region constructor and destructor, singleton
 
@@ -297,7 +298,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             }
             set
             {
-                lock (m_currentProcessingFileName)
+                lock (m_currentProcessingFileNameLock)
                 {
                     m_currentProcessingFileName = value;
                 }
@@ -874,7 +875,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     
                     if (isEditGeneralDictationCommandsAllowed)
                     {
-                        FunctionalityController.enableFunctionality(FunctionalityID.MNU_EDIT_PASTE);
+                        if (CopyPasteController.I.HasValidClipboardData())
+                            FunctionalityController.enableFunctionality(FunctionalityID.MNU_EDIT_PASTE);
                         FunctionalityController.enableFunctionality(FunctionalityID.MNU_EDIT_COPY_TO_FOLDER);
                         FunctionalityController.enableFunctionality(FunctionalityID.MNU_EDIT_MOVE_TO_FOLDER);
                     }
@@ -935,7 +937,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         {
             Trace.LogEnter("FileListController", "ResetCurrentProcessingFileName");
 
-            lock (m_currentProcessingFileName)
+            lock (m_currentProcessingFileNameLock)
             {
                 m_currentProcessingFileName = "";
             }
