@@ -288,7 +288,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                 if (node != null)
                 {
                     string folderPath = node.FolderPath.ToLower();
-                    if ((folderPath.IndexOf(directoryName) > -1) || (directoryName.IndexOf(folderPath) > -1))
+                    if ((folderPath.IndexOf(directoryName.ToLower()) > -1) || (directoryName.ToLower().IndexOf(folderPath) > -1))
                     {
                         node.refreshInfo();
                     }
