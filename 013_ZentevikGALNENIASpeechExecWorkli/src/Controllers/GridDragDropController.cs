@@ -234,7 +234,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             m_lastClickPoint = null;
 
             // If the mouse moves outside the drag rectangle, initiate a drag-and-drop operation:
-            if (e.Button == MouseButtons.Left && gc.Grid.GetRowFromPoint(e) != null)
+            if (e.Button == MouseButtons.Left && gc != null && gc.Grid.GetRowFromPoint(e) != null)
             {
                 m_lastClickPoint = new GridHitInfo(new System.Drawing.Point(e.X, e.Y));
             }
