@@ -426,6 +426,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
                 if ((null == e.Items) || (e.Items.Length == 0))
                 {
+                    FunctionalityController.setFunctionalityEnabledState(FunctionalityID.MNU_VIEW_SORT_TOP, sortMenuItems.Tools.Count != 0, true);
                     return;
                 }
 
