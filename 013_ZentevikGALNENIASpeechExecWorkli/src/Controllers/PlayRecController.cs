@@ -846,8 +846,11 @@ public sealed class PlayRecController
 
         PlayRecResult? oRes = showModal(playRecStartInfo.DictationFileSpec,
             playRecStartInfo.WLWindowVisibleBeforeRecStart, true, null, playRecStartInfo.DictationProperty);
-        oRes.DSSPassword = sTempDSSPassword;
-        oRes.DataExchangeFileCreated = playRecStartInfo.CreateDataExchangeFileAtStart;
+        if (oRes != null)
+        {
+            oRes.DSSPassword = sTempDSSPassword;
+            oRes.DataExchangeFileCreated = playRecStartInfo.CreateDataExchangeFileAtStart;
+        }
 
         return oRes;
     } //playFileVisible
