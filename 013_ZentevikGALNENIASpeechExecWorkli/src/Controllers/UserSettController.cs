@@ -598,7 +598,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
         {
             Trace.LogEnter("UserSettController", "OnUserSettingsChanged");
 
-            if (_fireUserSettingsChanged)
+            if (_fireUserSettingsChanged && m_bFireUserSettingsChangedEvent)
             {
                 DeliveryController.disableDeliveryTransfer();
                 DeliveryController.enableDeliverySendNowIfPossible();
