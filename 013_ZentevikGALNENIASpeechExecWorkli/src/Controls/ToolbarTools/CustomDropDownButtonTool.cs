@@ -52,7 +52,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools
         {
           try
           {
-            this.PopupItem.ToolClick -= new ToolClickEventHandler(PopupMenuItem_ToolClick);
+            foreach (ToolBase oldTool in this.PopupItem.Tools)
+              oldTool.ToolClick -= new ToolClickEventHandler(PopupMenuItem_ToolClick);
           }
           catch { ;}
         }
@@ -141,14 +142,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools
       // find the checkedstate popupmenu item
       foreach (ToolBase tool in this.PopupItem.Tools)
       {
-        if (tool.Key == this.Tag as string)
+        if (tool.Key == this.Tag as string && tool.SharedProps.Enabled)
         {
           bCheckedToolFound = true;
           break;
         }
       }
 
-      if (bCheckedToolFound)
+      if (!bCheckedToolFound)
       {
         // first try to find an enabled popup item for showing an icon
         foreach (ToolBase tool in this.PopupItem.Tools)
