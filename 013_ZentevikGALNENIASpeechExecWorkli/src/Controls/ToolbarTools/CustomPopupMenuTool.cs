@@ -106,7 +106,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools
         if (img != null)
         {
           // Copy the image because otherwise all popupmenu items use the same (pointer to the) icon
-          this.SharedProps.AppearancesLarge.Appearance.Image = img.Clone();
+          Image previousClone = this.m_CurrentImageClone;
+          this.m_CurrentImageClone = (Image)img.Clone();
+          this.SharedProps.AppearancesLarge.Appearance.Image = this.m_CurrentImageClone;
+          if (previousClone != null)
+            previousClone.Dispose();
 
           this.Tag = tool.Key;
           this.SharedProps.ToolTipText = tool.CaptionResolved.Replace("&", "");
@@ -193,7 +197,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools
 
             Image img = this.Tools[0].SharedProps.AppearancesLarge.Appearance.Image as Image;
             if (img != null)
-              this.SharedProps.AppearancesLarge.Appearance.Image = img.Clone();
+            {
+              Image previousClone = this.m_CurrentImageClone;
+              this.m_CurrentImageClone = (Image)img.Clone();
+              this.SharedProps.AppearancesLarge.Appearance.Image = this.m_CurrentImageClone;
+              if (previousClone != null)
+                previousClone.Dispose();
+            }
 
             this.Tag = this.Tools[0].Key;
             this.SharedProps.ToolTipText = this.Tools[0].CaptionResolved.Replace("&", "");
@@ -254,6 +264,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools
     #region fields
 
     private ArrayList m_AssociatedChildrenTools;
+
+    private Image m_CurrentImageClone;
 
     #endregion
   }
