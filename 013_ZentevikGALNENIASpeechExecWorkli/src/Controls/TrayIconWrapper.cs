@@ -22,6 +22,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
       {
         m_trayIconControl.DoubleClick -= onTrayIconControl_DoubleClick;
         m_Ctx.Popup -= onCtx_Popup;
+        m_trayIconControl.Dispose();
       }
       m_trayIconControl = new NotifyIcon(components);
       m_trayIconControl.DoubleClick += onTrayIconControl_DoubleClick;
