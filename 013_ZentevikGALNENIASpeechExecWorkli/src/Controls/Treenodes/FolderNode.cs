@@ -896,7 +896,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
             m_sCustomizableName = name;
             // The text is set straight away; setNodeText below prefers this name over the folder
             // name.
-            setNodeText(m_sCustomizableName, doesFolderExist);
+            setNodeText(FolderName, doesFolderExist);
         }
 
         internal virtual string CustomizableName
