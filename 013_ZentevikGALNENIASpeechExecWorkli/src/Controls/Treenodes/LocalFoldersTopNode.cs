@@ -9,7 +9,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.Treenodes
 
         public LocalFoldersTopNode() : base(KEY)
         {
-            this.Text = WLStrings.LOCAL_NETWORK_TOPNODE_TEXT;
+            base.Text = WLStrings.LOCAL_NETWORK_TOPNODE_TEXT;
             this.Override.ShowExpansionIndicator = Infragistics.Win.UltraWinTree.ShowExpansionIndicator.Always;
         }
 
