@@ -300,7 +300,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
                 // layout is being serialized. If the path is still null because LoadDockLayout
                 // never ran, the constructor throws and the catch swallows it, so nothing is
                 // saved.
-                fileLayoutSettingsSave = new FileStream(m_dockableLayoutXmlFilePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                fileLayoutSettingsSave = new FileStream(m_dockableLayoutXmlFilePath, FileMode.Create, FileAccess.ReadWrite, FileShare.None);
                 dockManager.SaveAsXML(fileLayoutSettingsSave);
             }
             catch
