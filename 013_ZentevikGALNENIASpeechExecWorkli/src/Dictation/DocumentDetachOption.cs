@@ -64,7 +64,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Dictation
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return unchecked((this.DestinationState.GetHashCode() * 397) ^ (this.HasWarning ? 2 : 0) ^ (this.RemoveIsSrDictation ? 1 : 0));
         }
     }
 }
