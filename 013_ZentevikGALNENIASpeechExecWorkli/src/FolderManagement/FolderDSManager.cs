@@ -1329,11 +1329,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
         {
             if (FolderContentsChanged != null)
             {
-                m_hshDSByID.ValuesInArray.ForEach(x =>
+                string[] arrIDs = new string[m_hshDSByID.Count];
+                m_hshDSByID.CopyKeys(arrIDs, 0);
+
+                foreach (string id in arrIDs)
                 {
-                    if (x == w)
-                        FolderContentsChanged(x.ID, x.Type);
-                });
+                    WatchedFolderWrapper x;
+                    if (m_hshDSByID.TryGetValue(id, out x) && x == w)
+                        FolderContentsChanged(id, x.Type);
+                }
             }
         }
 
