@@ -40,6 +40,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 
             btnOK.Enabled = false;
             
+            if (m_imgADIcons != null)
+            {
+                m_imgADIcons.Dispose();
+            }
+
             m_imgADIcons = new ImageList();
             m_imgADIcons.Images.Add(WLResources.FolderActiveDirectoryDomain);
             m_imgADIcons.Images.Add(WLResources.FolderActiveDirectoryDomainController);
@@ -121,6 +126,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
                         UltraTreeNode dummyNode = new UltraTreeNode(AD_DUMMY_NODE + Guid.NewGuid().ToString());
                         node.Nodes.Add(dummyNode);
                     }
+                    else
+                    {
+                        dirEntry.Dispose();
+                    }
                 }
             }
             catch (Exception ex)
@@ -135,6 +144,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
             finally
             {
                 tree.EndUpdate();
+                root.Dispose();
             }
         }
 
