@@ -258,10 +258,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 									// get rid of this COM object	
 									deEntry.Dispose();
 								} // if
+								else {
+									deEntry.Dispose();
+								} // else
 							} // if
 						} // foreach
 					} // if
 				} // foreach
+				Results.Dispose();
 			} // if ... == null
 
 			// something special for "Domain user"
@@ -291,9 +295,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 							} // if
 						} // if
 					} // foreach
+					Results.Dispose();
 				} // if ... == null
 			} // if
 			// ** end special handling
+			deSearch.Dispose();
 			return bFoundUsers;
 		}
 
@@ -318,6 +324,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 			}
 			catch(Exception exc)
 			{
+				deSearch.Dispose();
 				// COM failures go to ActiveDirectoryException.ThrowSelf; if that returns, the
 				// original exception is rethrown.
 				if (exc is System.Runtime.InteropServices.COMException) {
@@ -325,14 +332,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 				} // if
 				throw exc;
 			} // CATCH
-			if ((null != results) && (0 < results.Count)) {
-				//Get SAMAccountName
-				try { 
-					return results[0].GetDirectoryEntry().Properties[StringConstants.AD_SAMACCOUNTNAME].Value as string;
-				} // try
-				catch {}
-				return sGroupName;
-			} // if
+			try {
+				if ((null != results) && (0 < results.Count)) {
+					//Get SAMAccountName
+					try { 
+						using (DirectoryEntry deGroup = results[0].GetDirectoryEntry()) {
+							return deGroup.Properties[StringConstants.AD_SAMACCOUNTNAME].Value as string;
+						} // using
+					} // try
+					catch {}
+					return sGroupName;
+				} // if
+			} // try
+			finally {
+				if (null != results)
+					results.Dispose();
+				deSearch.Dispose();
+			} // finally
 
 			return null;
 		}
@@ -398,13 +414,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 			unbindDataSetFromGrid();
 			m_dsADUsers.ADU.Clear();
 			try {
-				// On an empty result, the last combo entry and the last remembered group are
-				// removed together, keeping both lists aligned.
+				// On an empty result, the selected combo entry and the matching remembered group
+				// are removed together, keeping both lists aligned.
 				if (!getADUsersForSpecificGroup()) {
 					FormManager.MsgBoxError(WLStrings.MESSAGE_ERROR_AD_GROUP_IS_EMPTY);
-					if (0 < cmbADGroups.Items.Count) {
-						cmbADGroups.Items.RemoveAt(cmbADGroups.Items.Count - 1);
-						m_collADGroups.RemoveAt(m_collADGroups.Count - 1);
+					int iSelected = cmbADGroups.SelectedIndex;
+					if (0 <= iSelected) {
+						cmbADGroups.Items.RemoveAt(iSelected);
+						m_collADGroups.RemoveAt(iSelected);
 					} // if
 				} // if
 			} // try
@@ -504,12 +521,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 					return;
 				} // catch
 			} // if
-			// Keyed by login name; Dictionary.Add throws if two selected rows carry the same
-			// login.
+			// Keyed by login name; a login carried by two selected rows is stored once.
 			m_collUserNames = new Dictionary<string, string>();
 			foreach(UltraGridRow ugrCurrent in griFoundADUsers.SelectedRows) {
 				if (null != ugrCurrent) {
-					m_collUserNames.Add(ugrCurrent.Cells["ADU_LOGINNAME"].Value as string, ugrCurrent.Cells["ADU_DISPLAYED_NAME"].Value as string);
+					m_collUserNames[ugrCurrent.Cells["ADU_LOGINNAME"].Value as string] = ugrCurrent.Cells["ADU_DISPLAYED_NAME"].Value as string;
 				} // if
 			} // foreach
 			// Setting DialogResult closes the modal dialog, after which the caller reads
@@ -606,6 +622,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
 				if (components != null) 
 				{
 					components.Dispose();
+				}
+				if (m_frmGroups != null)
+				{
+					m_frmGroups.Dispose();
 				}
 			}
 			base.Dispose( disposing );
