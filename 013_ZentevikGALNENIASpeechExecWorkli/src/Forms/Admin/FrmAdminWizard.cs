@@ -1091,10 +1091,17 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Admin
         {
             Trace.LogEnter("FrmAdminWizard", "onSingleUserAdmBeforeGotoNextTab", "{0}", isCanceled);
 
-            onSingleUserAdmBeforeGotoNextTabForDictateAndTranscribe(
-                activeTab,
-                nextTab,
-                ref isCanceled);
+            if (activeTab == tpUserRole.Tab && nextTab == tpSettings.Tab)
+            {
+                isCanceled = CreateAndSetUserSettingsObject();
+            }
+            else
+            {
+                onSingleUserAdmBeforeGotoNextTabForDictateAndTranscribe(
+                    activeTab,
+                    nextTab,
+                    ref isCanceled);
+            }
 
             // going to finish/closing the wizard
             if (activeTab == tpSettings.Tab && nextTab == tpCompletion.Tab)
