@@ -93,6 +93,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.AutoDismiss
             Trace.LogEnter(nameof(FrmAutoDismissBase), nameof(Dispose), "{0}", (object)disposing);
             if (disposing)
             {
+                this.timAutoClose.Elapsed -= new ElapsedEventHandler(this.timAutoClose_Elapsed);
+                this.timAutoClose.Dispose();
                 IContainer components = this.components;
                 if (components != null)
                     components.Dispose();
