@@ -74,7 +74,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.AutoDismiss
                     bm = Bitmap.FromHicon( ic.Handle );
                 }
 
+                Image old = pic.Image;
                 pic.Image = bm;
+                old?.Dispose();
             }
 
         }
@@ -95,6 +97,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.AutoDismiss
             Trace.LogEnter("FrmDPMAutoDismissBase", "Dispose", "{0}", disposing);
             if( disposing )
             {
+                pic?.Image?.Dispose();
                 if (components != null) 
                 {
                     components.Dispose();
