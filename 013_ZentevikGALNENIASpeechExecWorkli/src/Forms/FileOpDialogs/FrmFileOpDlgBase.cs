@@ -136,6 +136,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
                 SetAutoCloseTimer(true, autoDismissTime);
             }
             dr = base.ShowDialog(owner);
+            timerAutoClose.Stop();
             return dr;
         }
 
@@ -191,7 +192,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
                     bmp = Bitmap.FromHicon(ico.Handle);
                 }
 
+                Image old = pic.Image;
                 pic.Image = bmp;
+                if (old != null)
+                    old.Dispose();
             }
         }
 
@@ -230,6 +234,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.FileOpDialogs
             Trace.LogEnter("FrmFileOpDlgBase", "Dispose", "{0}", disposing);
             if (disposing)
             {
+                if (timerAutoClose != null)
+                    timerAutoClose.Dispose();
                 if (components != null)
                 {
                     // Disposes designer components only on an explicit dispose; the base form
