@@ -328,10 +328,19 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             if (closedWindow != null)
             {
                 base.RemoveWindow(closedWindow);
-                // Clears the bit for the closed window's kind, so removing FrmPreferences from
-                // WorklistMain | GeneralSettings leaves WorklistMain; WindowRemoved is raised
-                // after that.
-                CurrentlyOpenFormTypes &= ~FormTypeInfo.GetFormTypeFlag(_knownFormTypes, closedWindow);
+                // Clears the bit for the closed window's kind unless another window of that kind is
+                // still open, so removing FrmPreferences from WorklistMain | GeneralSettings leaves
+                // WorklistMain; WindowRemoved is raised after that.
+                var closedFlag = FormTypeInfo.GetFormTypeFlag(_knownFormTypes, closedWindow);
+                for (int i = 0; i < Count; i++)
+                {
+                    if (FormTypeInfo.GetFormTypeFlag(_knownFormTypes, this[i]) == closedFlag)
+                    {
+                        closedFlag = OpenFormTypes.None;
+                        break;
+                    }
+                }
+                CurrentlyOpenFormTypes &= ~closedFlag;
                 OnWindowRemoved();
             }
         }
@@ -389,7 +398,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                 // BeginInvoke runs the handlers on a thread-pool thread, so RemoveWindow returns
                 // without waiting, and handlers that touch the UI must marshal back to its thread
                 // themselves.
-                WindowRemoved.BeginInvoke(null, null);
+                foreach (Action handler in WindowRemoved.GetInvocationList())
+                {
+                    handler.BeginInvoke(null, null);
+                }
             }
         }
         #endregion Window Manager
