@@ -30,6 +30,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 
     protected override void Dispose(bool disposing)
     {
+      if (disposing)
+      {
+        DPMController.I.DPM.DeviceReady -= new DeviceReadyEvent(this.DPM_DeviceReady);
+        DPMController.I.DPM.DeviceDisconnected -= new DeviceDisconnectedEvent(this.DPM_DeviceDisconnected);
+      }
       if (disposing && (components != null))
       {
         components.Dispose();
