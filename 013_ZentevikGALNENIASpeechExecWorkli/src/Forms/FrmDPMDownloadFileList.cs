@@ -78,6 +78,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         private UltraButton btnSelectAll;
         private Controls.DPMDLGrid gri;
         private ExecCheckBoxCommonStyle chkDeleteDownloadedFiles;
+        private ContextMenu _gridContextMenu;
 
 
         protected FrmDPMDownloadFileList() {
@@ -792,7 +793,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         {
             Trace.LogEnter("FrmDPMDownloadFileList", "gri_RightMouseDown");
 
+            if (_gridContextMenu != null)
+            {
+                _gridContextMenu.Dispose();
+            }
             ContextMenu ctxMenu = new ContextMenu();
+            _gridContextMenu = ctxMenu;
             // menu total # entries in list
             int total = gri.Rows.Count;
             // menu total selected entries in list
@@ -993,6 +999,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
             if (disposing)
             {
                 clearChildBindings(this);
+                if (_gridContextMenu != null)
+                {
+                    _gridContextMenu.Dispose();
+                    _gridContextMenu = null;
+                }
                 if (components != null)
                 {
                     components.Dispose();
