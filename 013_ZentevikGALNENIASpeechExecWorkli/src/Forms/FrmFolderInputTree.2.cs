@@ -308,7 +308,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
      AggregatedClientState clientState = ObjectFactory.GetInstance<ClientStateController>(false).ClientState;
 
      bool bHide2ndClassOfNodes = (folderNodeDisplayType == Zentevik.GALNENIA.SpeechExec.Worklist.Constants.FolderNodeDisplayType.HideAnySpeechDriveNodes ||
-      (folderNodeDisplayType == Zentevik.GALNENIA.SpeechExec.Worklist.Constants.FolderNodeDisplayType.HideOfflineSpeechDriveNodes && clientState == AggregatedClientState.ClientOnline)
+      (folderNodeDisplayType == Zentevik.GALNENIA.SpeechExec.Worklist.Constants.FolderNodeDisplayType.HideOfflineSpeechDriveNodes && clientState == AggregatedClientState.ClientOffline)
       ||
       ((clientState != AggregatedClientState.ClientOnline) &&
       (clientState != AggregatedClientState.ClientOffline)));
@@ -365,7 +365,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
       }
       //preselect node
       if (!string.IsNullOrEmpty(_preselectedValue) &&
-       _preselectedValue.StartsWith(physFolderNodeClone.FolderPath.ToLower()))
+       _preselectedValue.StartsWith(Zentevik.GALNENIA.SpeechExec.Common.Utility.DirectoryHelper.addMissingBackslash(physFolderNodeClone.FolderPath.ToLower())))
       {
        physFolderNodeClone.Selected = true;
       }
