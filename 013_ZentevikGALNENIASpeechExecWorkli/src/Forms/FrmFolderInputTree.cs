@@ -304,7 +304,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 
 				// Prefix match against the lower-cased preselected path, so a parent folder of the
 				// preselected path is selected as well as the folder itself.
-				if(!String.IsNullOrEmpty(this._preselectedValue) && this._preselectedValue.StartsWith(myFolderNode.FolderPath.ToLower()))
+				if(!String.IsNullOrEmpty(this._preselectedValue) && this._preselectedValue.StartsWith(DirectoryHelper.addMissingBackslash(myFolderNode.FolderPath.ToLower())))
 				{
 					myFolderNode.Selected = true;
 				}
