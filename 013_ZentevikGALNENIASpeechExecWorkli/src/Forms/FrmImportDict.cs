@@ -240,6 +240,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         {
           components.Dispose();
         }
+
+        if (m_tt != null)
+        {
+          m_tt.Dispose();
+        }
       }
 
 
