@@ -24,6 +24,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 		/// </summary>
 		private bool		m_bCanClose = false;
 		private bool		m_bCancelButtonEnabled = true;
+		private bool		m_bCancelButtonVisible = true;
 		private int			_cancelButtonHeightAdjustingFactor;
 
 
@@ -144,7 +145,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 						{
 							Invoke(new SetLabelInvoker(DoSetText), new object[] { text });
 						}
-						catch { }
+						catch (Exception ex) when (!(ex is ObjectDisposedException || ex is InvalidOperationException || ex is NullReferenceException)) { }
 					}
 					catch (ObjectDisposedException)
 					{
@@ -303,13 +304,14 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 		{
 			Trace.LogEnter(nameof(FrmProgressWindow), nameof(DoCancelButtonVisible), "{0}", visible);
 
-			if (btnCancel.Visible != visible)
+			if (m_bCancelButtonVisible != visible)
 			{
 				if (visible)
 					this.Height += this._cancelButtonHeightAdjustingFactor;
 				else
 					this.Height -= this._cancelButtonHeightAdjustingFactor;
 				btnCancel.Visible = visible;
+				m_bCancelButtonVisible = visible;
 			}
 		}//CancelButtonVisible
 
@@ -345,6 +347,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
 		{
 			Trace.LogEnter(nameof(FrmProgressWindow), nameof(DoBegin));
 			base.DoBegin();
+			this.abortEvent.Reset();
 			setCancelingControlsEnabled(m_bCancelButtonEnabled);
 		}
 
