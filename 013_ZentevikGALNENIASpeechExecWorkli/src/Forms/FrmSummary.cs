@@ -36,6 +36,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
         /// The dataset for parts of ConfigurationFilesPathsGrid.
         /// </summary>
         private System.Data.DataSet m_ds_confFilesPathsGri; 
+        private ContextMenu m_mnuGrid;
         private Zentevik.GALNENIA.SpeechExec.UICommon.Controls.ExecUltraGrid griConfFilesPaths;
         #endregion member variables
 
@@ -479,7 +480,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                         return;
                     }
 
-                    ContextMenu mnu = new ContextMenu();
+                    if (m_mnuGrid != null)
+                    {
+                        m_mnuGrid.Dispose();
+                    }
+                    ContextMenu mnu = m_mnuGrid = new ContextMenu();
                     mnu.MenuItems.Add(Worklist.Resources.WLStrings.MNU_EDIT_COPY, contextMenuCopyClicked);
                     mnu.Show((sender == gri ? gri : griConfFilesPaths), e.Location);
                 }
@@ -521,6 +526,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms
                 if (components != null)
                 {
                     components.Dispose();
+                }
+                if (m_mnuGrid != null)
+                {
+                    m_mnuGrid.Dispose();
+                    m_mnuGrid = null;
                 }
             }
             base.Dispose(disposing);
