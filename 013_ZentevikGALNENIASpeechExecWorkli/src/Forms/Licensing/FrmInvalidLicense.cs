@@ -25,6 +25,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.Licensing
 		{
 			Trace.LogEnter("FrmInvalidLicense", "FrmInvalidLicense");
 			InitializeComponent();
+			this.Icon = ms_Icon;
 			// The dialog appears in the taskbar only when FormManager.I and its TopMostForm are
 			// both non-null.
 			this.ShowInTaskbar = (FormManager.I != null && FormManager.I.TopMostForm != null);
