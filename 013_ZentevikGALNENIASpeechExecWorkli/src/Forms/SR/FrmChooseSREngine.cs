@@ -88,7 +88,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.SR
                     //previously, Dragon was set and we want to remain with it
                     radDragon.Checked = true;
                 }
-                btnOK.Enabled = false;
+                btnOK.Enabled = DragonSelected || SMSelected;
             }
         }
 
