@@ -133,6 +133,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                     else if (!resultReadOnlyRemoval.ReadOnlyRemoved)
                     {
                         recordFileIsNew = false;
+                        DictContWrapper.DictPropUI.ShowAsLocked = true;
                         break;
                     }
 
@@ -583,6 +584,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
 
                 Zentevik.GALNENIA.SpeechExec.DictController.IDictationProperty dprop = null;
                 bool isLocked = true;
+
+                // adaptation dictations are not sent to SR
+                arrDictFiles = GetNonAdaptationDictations(arrDictFiles);
+                if (arrDictFiles.Length == 0)
+                {
+                    return;
+                }
 
                 dprop = DictContWrapper.getDictationPropertyObject(arrDictFiles[0]);
                 if (dprop != null && Utilities.isAdaptationDictation(dprop.State))
