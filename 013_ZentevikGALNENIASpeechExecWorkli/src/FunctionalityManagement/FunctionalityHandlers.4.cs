@@ -258,7 +258,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
                 PlayRecStartingInfo pInfo = new PlayRecStartingInfo();
                 pInfo.DictationFileSpec = dictFileSpec;
                 pInfo.DictationProperty = DictContWrapper.getDictationPropertyObject(dictFileSpec);
-                string ext = Path.GetExtension(dictFileSpec);
+                string ext = Path.GetExtension(dictFileSpec).ToLowerInvariant();
                 if (ext == ".wav" || ext == ".dss" || ext == ".ds2") {
                     pInfo.SpecialInstructionFileSpec = dictFiles.OrigSpecInstrFileSpec;
                 }
