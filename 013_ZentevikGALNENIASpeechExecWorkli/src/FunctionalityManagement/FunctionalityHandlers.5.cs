@@ -68,6 +68,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
         {
             Trace.LogEnter("FunctionalityHandlers", "deleteDictations", "{0}, {1}", bLockActiveGrid, bDeleteToRecycleBin);
             FilesByFolderCollection lstModifiedFolders = null;
+            bool bGridLocked = false;
             try
             {
                 FormManager.I.TopMostForm.FormCursor = Cursors.WaitCursor;
@@ -93,6 +94,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                 if (bLockActiveGrid && MainGridController.ActiveGrid != null)
                 {
                     MainGridController.ActiveGrid.BeginUpdate();
+                    bGridLocked = true;
                 }
 
                 Trace.Log("deleteDictations - delete entries START:" + DateTime.Now.ToString("HH:mm:ss.fffff"));
@@ -109,7 +111,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
             finally
             {
                 FolderDSManager.I.DictationEventsEnabled = true;
-                if (bLockActiveGrid && MainGridController.ActiveGrid != null)
+                if (bGridLocked && MainGridController.ActiveGrid != null)
                 {
                     MainGridController.ActiveGrid.EndUpdate();
                 }
