@@ -525,6 +525,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                 catch
                 {
                 }
+                finally
+                {
+                    extAppProcess.Dispose();
+                }
             }
         }
  
