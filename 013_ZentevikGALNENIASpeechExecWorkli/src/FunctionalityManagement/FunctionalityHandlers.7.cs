@@ -187,7 +187,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
                             dictationsForRemove.Add(dictSpec);
                         }
                     }
-                    if (success)
+                    if (dictationsForRemove.Count == dictationFileSpecs.Length)
                     {
                         WLMainForm.showMsgBoxInWLThread(bEmail ? WLStrings.MESSAGE_MANUAL_EMAIL_DELIVERY_DONE : WLStrings.MESSAGE_MANUAL_FTP_DELIVERY_DONE, WLResourcesHelper.FORM_TITLE_APP_ROLE_SPECIFIC, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
