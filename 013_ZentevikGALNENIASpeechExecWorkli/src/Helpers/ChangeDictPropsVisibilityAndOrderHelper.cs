@@ -255,7 +255,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
           }
         }
 
-        sortedVisPropInfos.Values.CopyTo(arrShownDictPropInfos, 0);
+        arrShownDictPropInfos = sortedVisPropInfos.Values.ToArray();
       }
       else
       {
@@ -280,7 +280,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
       {
         string propertyToHandle = "";
 
-        for (int orderNum = 0; orderNum < arrDictPropInfos.Length; orderNum++)
+        for (int orderNum = 0; orderNum < propertiesOrder.Count + arrDictPropInfos.Length; orderNum++)
         {
           if (orderNum < propertiesOrder.Count)
           {
