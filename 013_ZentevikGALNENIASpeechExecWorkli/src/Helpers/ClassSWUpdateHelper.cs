@@ -506,7 +506,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                     SWUpdateRetVal suRetVal = suSpeechExec.checkForUpdateAndDownload(threadParam.ShowUIForChecking, false);
 
-                    threadParam.UpdateReturnValues.ConnectionError = suRetVal.ConnectionError;
+                    threadParam.UpdateReturnValues.ConnectionError |= suRetVal.ConnectionError;
                     threadParam.UpdateReturnValues.DetailedErrorInfo = suRetVal.DetailedErrorInfo;
 
                     if (suRetVal.SpeechExecUpdateAvailable)
