@@ -346,6 +346,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                     destinationFile = "";
                     isOverwriteOperationUsed = false;
+                    isDeleteOperationUsed = false;
 
                     if (isProgressCbUsed)
                     {
@@ -582,6 +583,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                 ErrorHelper.ShowErrorMessage(e);
                             }
                         }
+                    }
+                    finally
+                    {
+                        DictContWrapper.DictFileMan.CanDeleteReadOnlyFiles = originalRWblockDeleteAllowed;
                     }
 
                     if (bThreadAborted)
