@@ -512,7 +512,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 }
             }
 
-            bool bSuccess = !bErrOccurred && !(fileOpThreadParams.FilesInOperation.Count > dpmDownloadItems.Length);
+            bool bSuccess = !bErrOccurred && !(fileOpThreadParams.FilesInOperation.Count < dpmDownloadItems.Length);
             if (!bSuccess)
                 DPMController.showFailureSymbolSafe();
             if (fileOpThreadParams.FilesInOperation.Count == 0)
@@ -729,7 +729,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
         private bool DeleteAfterDownloadSettingFromRegistry()
         {
-            RegistryKey regKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Zentevik Speech\\SpeechExec\\", false);
+            using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Zentevik Speech\\SpeechExec\\", false))
             if (regKey != null)
             {
                 int deleteAfterDownload = -1;
@@ -1826,7 +1826,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                         // Bugfix #18821: Don't display error message
                     }
-                    APIHelper.sndPlaySound(audioNotifSetting.Value, sndPlaySoundFlags.SND_ASYNC | sndPlaySoundFlags.SND_NODEFAULT);
+                    else
+                        APIHelper.sndPlaySound(audioNotifSetting.Value, sndPlaySoundFlags.SND_ASYNC | sndPlaySoundFlags.SND_NODEFAULT);
                 }
             }
             catch (Exception exc)
@@ -2073,7 +2074,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                 if (dictObj.EOL) bFilterOk = true;
                                 break;
                             case enDownloadFilter.KeywordMatchEOLOnes:
-                                bFilterOk = (dictObj.Keyword1 == downloadFilterAuthorMatchValue) || (dictObj.Author == downloadFilterAuthorMatchValue);
+                                bFilterOk = dictObj.EOL && ((dictObj.Keyword1 == downloadFilterAuthorMatchValue) || (dictObj.Author == downloadFilterAuthorMatchValue));
                                 break;
                         }
                     }
