@@ -93,7 +93,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             threadParam.DeletedFiles = new FilesByFolderCollection();
 
             if (arrFileSpecs.Length <= 0)
+            {
+                if (threadParam.RunInNewThread)
+                    threadParam.BeginEndCallback.End();
                 return;
+            }
             bool bRunInNewThread = threadParam.RunInNewThread;
             enWebDriveSynchronizationMode webDriveSyncMode = threadParam.WebDriveSynchronizationMode;
 
