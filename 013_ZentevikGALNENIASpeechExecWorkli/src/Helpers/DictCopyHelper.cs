@@ -80,8 +80,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                                    string sProgressDialogText, bool bShowDPMIcons, bool bAutoDismiss, enDictationState eNewDictState,
                                                    enDictationRefreshMode enDictRefreshMode)
     {
-      return copyDictations(sDestFolder, arrFileSpecs, bDeleteSourceFiles, bRunInNewThread, sProgressDialogText, true, false,
-                            eNewDictState, enDictationRefreshMode.REFRESH_ONE_BY_ONE, true);
+      return copyDictations(sDestFolder, arrFileSpecs, bDeleteSourceFiles, bRunInNewThread, sProgressDialogText, bShowDPMIcons, bAutoDismiss,
+                            eNewDictState, enDictRefreshMode, true);
     } // copyDictations
 
     /// <summary>
@@ -93,8 +93,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                                    string sProgressDialogText, bool bShowDPMIcons, bool bAutoDismiss, enDictationState eNewDictState,
                                                    enDictationRefreshMode enDictRefreshMode, bool abortIfErrorHappened)
     {
-      return copyDictations(sDestFolder, arrFileSpecs, bDeleteSourceFiles, bRunInNewThread, sProgressDialogText, true, false,
-                            eNewDictState, enDictationRefreshMode.REFRESH_ONE_BY_ONE, true, enWebDriveSynchronizationMode.Off);
+      return copyDictations(sDestFolder, arrFileSpecs, bDeleteSourceFiles, bRunInNewThread, sProgressDialogText, bShowDPMIcons, bAutoDismiss,
+                            eNewDictState, enDictRefreshMode, abortIfErrorHappened, enWebDriveSynchronizationMode.Off);
     } // copyDictations
 
     /// <summary>
@@ -176,7 +176,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
       }
 
       FileOpThreadParam result = DictCopyHelper.copyDictations(arrUsedFileSpecs, arrDestFolders, bDeleteSourceFiles, enCopyDictationsCreateTargetFolders.NO, bRunInNewThread, sProgressDialogText, bAutoDismiss,
-                                                              eNewDictState, enDictRefreshMode, true, true, webDriveSyncMode, null);
+                                                              eNewDictState, enDictRefreshMode, true, abortIfErrorHappened, webDriveSyncMode, null);
 
       if (bShowDPMIcons && arrUsedFileSpecs.Length > 0)
       {
@@ -244,7 +244,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                                   string sProgressDialogText, bool bAutoDismiss, enDictationState eNewDictState,
                                                   enDictationRefreshMode enDictRefreshMode, bool bShowErrorMessage)
     {
-      return copyDictations(arrFileSpecs, arrDestFolders, bDeleteSourceFiles, enCopyDictationsCreateTargetFolders.NO, bRunInNewThread, sProgressDialogText, bAutoDismiss, eNewDictState, enDictRefreshMode, true, true);
+      return copyDictations(arrFileSpecs, arrDestFolders, bDeleteSourceFiles, enCopyDictationsCreateTargetFolders.NO, bRunInNewThread, sProgressDialogText, bAutoDismiss, eNewDictState, enDictRefreshMode, bShowErrorMessage, true);
     } // copyDictations
 
     /// <summary>
@@ -257,7 +257,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                                   string sProgressDialogText, bool bAutoDismiss, enDictationState eNewDictState,
                                                   enDictationRefreshMode enDictRefreshMode, bool bShowErrorMessage, bool abortIfErrorHappened)
     {
-      return copyDictations(arrFileSpecs, arrDestFolders, bDeleteSourceFiles, enCopyDictationsCreateTargetFolders.NO, bRunInNewThread, sProgressDialogText, bAutoDismiss, eNewDictState, enDictRefreshMode, bShowErrorMessage, abortIfErrorHappened, enWebDriveSynchronizationMode.Off, null);
+      return copyDictations(arrFileSpecs, arrDestFolders, bDeleteSourceFiles, createDestinationFolders, bRunInNewThread, sProgressDialogText, bAutoDismiss, eNewDictState, enDictRefreshMode, bShowErrorMessage, abortIfErrorHappened, enWebDriveSynchronizationMode.Off, null);
     } // copyDictations
 
 
