@@ -117,6 +117,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                         {
                             if (!uploadVM.SynchronizeSourceDictation(currentFileSpec))
                             {
+                                DictContWrapper.DictFileMan.CanDeleteReadOnlyFiles = prevCanDeleteReadOnlyFiles;
                                 return;
                             }
 
@@ -190,6 +191,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 
                     if (bErrorHappened)
                     {
+                        DictContWrapper.DictFileMan.CanDeleteReadOnlyFiles = prevCanDeleteReadOnlyFiles;
                         m_threadParam.UserAborted = fileResult.UserAborted;
                         if (fileResult.UserAborted)
                         {
@@ -365,7 +367,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                 {
                                     if (m_threadParam.WebDriveSynchronizationMode != enWebDriveSynchronizationMode.Off
                                         && webDriveUtility.IsWebDrivePath(sFileToDelete)
-                                        && !webDriveUtility.IsWebDrivePath(fileResult.DestinationFileInfo.FullName))
+                                        && !webDriveUtility.IsWebDrivePath(filesInOperation[sFileToDelete]))
                                     {
                                         var result = deletingVM.Delete(sFileToDelete);
                                         if (result == DeleteResult.ErrorOccured)
@@ -391,6 +393,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                             m_threadParam.SourceFilesWasNotDelete = new Dictionary<string, string>();
                                         }
                                         m_threadParam.SourceFilesWasNotDelete[sFileToDelete] = WLStrings.TEXT_CANNOT_DELETE_DICT_FILE_ACCESS_DENIED;
+                                    }
+                                    else
+                                    {
+                                        Trace.LogError(ex);
+                                        if (m_threadParam.SourceFilesWasNotDelete == null)
+                                        {
+                                            m_threadParam.SourceFilesWasNotDelete = new Dictionary<string, string>();
+                                        }
+                                        m_threadParam.SourceFilesWasNotDelete[sFileToDelete] = ErrorHelper.ErrorString(ex);
                                     }
                                 }
                             }
