@@ -453,8 +453,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.InitHelpers
                 applyImage(tool, funcID.LocalizationID);
             }
             tool.MenuDisplayStyle = props.AppearancesSmall.Appearance.Image == null
-                ? StateButtonMenuDisplayStyle.DisplayToolImage
-                : StateButtonMenuDisplayStyle.DisplayCheckmark;
+                ? StateButtonMenuDisplayStyle.DisplayCheckmark
+                : StateButtonMenuDisplayStyle.DisplayToolImage;
             return tool;
         }
 
