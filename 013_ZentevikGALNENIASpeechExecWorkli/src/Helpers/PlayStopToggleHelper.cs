@@ -182,7 +182,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			{
 				removePlayStopToggleStartStateEvent(true);
 				stop();
-				if (System.IO.Path.GetExtension((MainGridController.ActiveController as FileListController).SelectedDictationFileSpec).ToLower() == ".mp3")
+				if (string.Equals(System.IO.Path.GetExtension(sDictFileSpec), ".mp3", StringComparison.OrdinalIgnoreCase))
 				{
 					Forms.FormManager.MsgBoxError(Zentevik.GALNENIA.SpeechExec.Dictation.Resources.ErrorStrings.CannotPlayVBRMP3File);
 				}
