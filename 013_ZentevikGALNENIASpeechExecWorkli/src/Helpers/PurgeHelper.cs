@@ -48,7 +48,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			for (int i = 0; i < objThreadParam.Folders.Count; i++)
 			{
 				string folderPath = objThreadParam.Folders[i].FolderPath;
-				if (folderPath != null && !DirectoryHelper.directoryExists(folderPath))
+				if (folderPath == null || !DirectoryHelper.directoryExists(folderPath))
 				{
 					Trace.LogWarning(string.Format("PurgeHelper.startPurge: directory \"{0}\" doesn't exist!", folderPath));
 				}
