@@ -188,9 +188,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 						// convert value to string
 						if (oPropValue.GetType() == typeof(DateTime))  // special case for DateTimes
 						{
-							string sDateTimeFormat = @"yyyy{0}MM{0}dd{0}HH{0}mm";
-							sTmp = string.Format(sDateTimeFormat, sSeparator);
-							sTmp = ((DateTime)oPropValue).ToString(sTmp);
+							string sDateTimeFormat = @"{1:yyyy}{0}{1:MM}{0}{1:dd}{0}{1:HH}{0}{1:mm}";
+							sTmp = string.Format(sDateTimeFormat, sSeparator, (DateTime)oPropValue);
 						}
 						else // All other data types can just be converted to string.
 						{
@@ -219,7 +218,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
 			{
 				// construct path
 				string sPath = DirectoryHelper.addMissingBackslash(thisFileInfo.DirectoryName) + sTargetFileName;
-				if (DirectoryHelper.CommonFastFileExists(sPath + thisFileInfo.Extension))
+				if (DirectoryHelper.CommonFastFileExists(sPath + thisFileInfo.Extension)
+					&& !string.Equals(sPath + thisFileInfo.Extension, thisFileInfo.FullName, StringComparison.OrdinalIgnoreCase))
 				{
 					// file already exists in source directory
 
