@@ -323,7 +323,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                     fillDefaultPropertiesFromBase64String(sBase64String);
                 m_currentAuthorName = UserSettController.QuickAccess.Rules_ActiveAuthorProfileName;
             }
-            if (m_hshDefaultValues.Count == 0)
+            if (m_hshDefaultValues.Count == 0 && m_bApplyBuiltInDefaults && RoleInfo.IsAuthor)
                 applyDefaultDictPropertiesForAuthorInHashTable();
         }
 
@@ -338,6 +338,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                 m_hshDefaultValues[sPropID] = sNewValue; // update the hash table cache
 
             authorProfile.DefaultDictationProperties = getBase64StringOfDictationXML(sFileName);
+            DirectoryHelper.deleteFileSafe(sFileName);
         }
         #endregion
     }
