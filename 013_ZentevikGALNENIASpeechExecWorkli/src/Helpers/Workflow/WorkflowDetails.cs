@@ -126,10 +126,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers.Workflow
             return string.Format("{0}, {1}, {2}", _action, _isReadOnly, HasWarningMessage);
         }
 
-        //To make the compiler happy
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = _action.GetHashCode();
+                hash = (hash * 397) ^ _isReadOnly.GetHashCode();
+                hash = (hash * 397) ^ HasWarningMessage.GetHashCode();
+                return hash;
+            }
         }
 
         /// <summary>
