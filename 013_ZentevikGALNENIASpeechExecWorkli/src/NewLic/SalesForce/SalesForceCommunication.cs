@@ -67,7 +67,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.SalesForce
 
             var productKey = productKeyObject as ProductKey;
             
-            _downloaderTask.Wait();
+            try
+            {
+                _downloaderTask.Wait();
+            }
+            catch (AggregateException)
+            {
+            }
             if (_downloaderTask.IsFaulted || _downloaderTask.IsCanceled)
             {
                 LogUsage("Downloading SalesForce schema xml file has been failed.");
@@ -109,11 +115,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.NewLic.SalesForce
             var formContent = new FormUrlEncodedContent(salesForceFields);
             LogUsage("SalesForce contents:\n " + formContent.ReadAsStringAsync().Result);
 
-            var client = new HttpClient();
+            using (var client = new HttpClient())
             try
             {
-                var response = client.PostAsync(salesForceActionUrlString, formContent).Result;
-                response.EnsureSuccessStatusCode();
+                using (var response = client.PostAsync(salesForceActionUrlString, formContent).Result)
+                    response.EnsureSuccessStatusCode();
             }
             catch (Exception ex)
             {
