@@ -44,6 +44,7 @@ namespace SpExec.WebDrive.Client.SalesForce
             }
             catch (System.Exception)
             {
+                throw;
             }
         }
     }
