@@ -408,7 +408,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive.Views
                                 {
                                     fileOperation.CopyFile(item.FullPath, Path.Combine(browser.SelectedPath, item.FileName));
                                 }
-                                catch { }
+                                catch (Exception ex)
+                                {
+                                    Trace.LogError(ex);
+                                    ShowWebDriveErrorSafe(string.Format(Resources.ErrorSpecificMessage, ErrorHelper.ErrorString(ex)));
+                                    return 0;
+                                }
                             }
                             return (int)DictationConflictResolveType.ExportDictationLocally;
                         }
