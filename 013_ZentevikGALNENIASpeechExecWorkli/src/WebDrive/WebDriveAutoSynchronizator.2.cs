@@ -214,6 +214,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                         //Check if the ArchiveFolder first refresh is done yet
                         if (settingsController.FirstArchiveFolderRefreshCompleted)
                         {
+                            if (_currentSynchronizingFolderId == folder.FolderId)
+                                _currentSynchronizingFolderId = Guid.Empty;
                             //Applying the app settings logic for the Archive folders refresh
                             if (settingsController.IsAutoRefreshArchiveFolderEnabled == false)
                             {
@@ -324,7 +326,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                                     x.FolderType == FolderType.DictationFolder ||
                                     x.FolderType == FolderType.SpokenJobs ||
                                     x.FolderType == FolderType.SystemFolder);
-                                sortedFolders.Insert(index < 0 ? 0 : index, folder);
+                                sortedFolders.Insert(index < 0 ? 0 : index + 1, folder);
                             }
                             break;
                     }
