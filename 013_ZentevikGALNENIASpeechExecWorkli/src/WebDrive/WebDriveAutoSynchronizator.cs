@@ -247,6 +247,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.WebDrive
                         // [WL11060 WebDrive Archive Folder Synchronization]
                         if (folder.FolderType == UserFolderType.Archived && appSettings.FirstArchiveFolderRefreshCompleted)
                         {
+                            if (_currentSynchronizingFolderId == folder.FolderId)
+                            {
+                                _currentSynchronizingFolderId = Guid.Empty;
+                            }
                             if (!appSettings.IsAutoRefreshArchiveFolderEnabled)
                             {
                                 // It skips the refresh
