@@ -564,7 +564,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
 
             if(!bQuitAfterPreLoad && performEULAShow(fakeSplash) != EULAAcceptResult.Accepted)
             {
-                fakeSplash.HideAndClose();
+                fakeSplash?.HideAndClose();
                 return false;
             }
 
@@ -753,7 +753,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
                 m_Instance.showSplashScreen(bQuitAfterPreLoad);
             }
 
-            fakeSplash.HideAndClose();
+            fakeSplash?.HideAndClose();
 
             m_Instance.setSplashScreenProgress(WLStrings.SPLASH_LOAD_USER_SETTINGS, 10);
 
@@ -1098,7 +1098,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             if (!udi.AcceptedEULAVersions.Contains("11.8"))
             {
                 var eulaController = new EulaController(WLResourcesHelper.FORM_TITLE_APP_ROLE_SPECIFIC);
-                if(!eulaController.ShowEULAWindow(new WindowInteropHelper(fakeSplash).Handle))
+                if(!eulaController.ShowEULAWindow(fakeSplash != null ? new WindowInteropHelper(fakeSplash).Handle : IntPtr.Zero))
                 {
                     Trace.Log("performEULAShow: declined by user");
                     return EULAAcceptResult.Declined;
@@ -1502,7 +1502,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
             e?.Exception?.Handle(ex =>
             {
                 Trace.LogError(ex);
-                return false;
+                return true;
             });
 
             Trace.Log("Flushing analytics events");
