@@ -80,6 +80,7 @@ namespace SpExec.Property.UI.Controls
         {
             Zentevik.GALNENIA.SpeechExec.Trace.LogEnter("MultiEnumPropertyControlBase", "OnPropertyChanged");
 
+            IList<SelectableEnumValuePair> storedValues = SelectedEnumValues;
             base.OnPropertyChanged(e);
 
             // This override sees every dependency property change, so the name check limits the
@@ -88,7 +89,7 @@ namespace SpExec.Property.UI.Controls
             {
                 // The stored selection, which may have come from an earlier item set, is mapped
                 // onto the new items. The result passed may be null when nothing matches.
-                SetSelectedItems(GetSelectedItemsFromValue(SelectedEnumValues));
+                SetSelectedItems(GetSelectedItemsFromValue(storedValues));
             }
         }
 
@@ -97,7 +98,7 @@ namespace SpExec.Property.UI.Controls
             Zentevik.GALNENIA.SpeechExec.Trace.LogEnter("MultiEnumPropertyControlBase", "GetSelectedItemsFromValue");
 
             List<SelectableEnumValuePair> selItems = new List<SelectableEnumValuePair>();
-            if (SelectedEnumValues != null)
+            if (SelectedEnumValues != null && ItemsSource != null)
             {
                 // Each item of ItemsSource is cast to SelectableEnumValuePair by the typed
                 // foreach, so the items must all be of that type.
