@@ -69,9 +69,9 @@ namespace SpExec.Property.UI.ViewModels
             Trace.LogEnter("DictationProperty", "HasMandatoryError");
             // Reads the virtual Value, so each subclass is judged by its own representation.
             // Equals on boxed values also needs matching types: a stored int 0 does not equal a
-            // default of 0L. Value must be non-null here, which is why the IsMandatory and
-            // Constraints setters skip validation while _Value is null.
-            return IsMandatory && Value.Equals(_dataType.DefaultValue);
+            // default of 0L. A null Value counts as empty. The IsMandatory and Constraints setters
+            // skip validation while _Value is null.
+            return IsMandatory && (Value == null || Value.Equals(_dataType.DefaultValue));
         }
 
         protected virtual void ValidateValue()
