@@ -1,3 +1,4 @@
+using System;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 
@@ -23,7 +24,11 @@ namespace Zentevik.GALNENIA.SpeechExec.SpeechExecConfigurationTool
                 DictationPropertyConfigUpdater dictationPropertyConfigUpdater = new DictationPropertyConfigUpdater();
                 dictationPropertyConfigUpdater.Update(filePath, langID, out _, out _);
             }
-            catch { }
+            catch (Exception exception)
+            {
+                Trace.LogError(exception);
+                Environment.Exit(3);
+            }
         }
     }
 }
