@@ -1327,6 +1327,10 @@ namespace Zentevik.GALNENIA.SpeechExec.DeviceConfigurationWizard
                 {
                     Trace.LogError(ex);
                 }
+                finally
+                {
+                    g.Dispose();
+                }
 
                 // Change the combobox width for extra display
                 frmbox.DropDownWidth = (int)maxWidth;
