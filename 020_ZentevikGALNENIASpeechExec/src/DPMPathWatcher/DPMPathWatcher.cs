@@ -153,10 +153,14 @@ namespace Zentevik.GALNENIA.SpeechExec.DPMPathWatcher
            {
                string spath = value.ToLower();
 
-               if (DPMPath != spath)
+               lock (m_syncDPMPath)
                {
-                   m_sDPMPath = spath;
-                   PreviousCheck = false;
+                   if (DPMPath != spath)
+                   {
+                       m_sDPMPath = spath;
+                       PreviousCheck = false;
+                       PathIsAccessible = false;
+                   }
                }
            }
        }
@@ -268,17 +272,29 @@ namespace Zentevik.GALNENIA.SpeechExec.DPMPathWatcher
         {
             Trace.LogEnter("DPMPathWatcher", "CheckPath");
 
-            if (DirectoryHelper.isPathAccessible(DPMPath))
+            string sPath = DPMPath;
+            bool bAccessible = DirectoryHelper.isPathAccessible(sPath);
+
+            lock (m_syncDPMPath)
             {
-                if (PreviousCheck == false)
+                // the result only applies to the path that is still current
+                if (sPath != m_sDPMPath)
                 {
-                    PathIsAccessible = true;
-                    PreviousCheck = true;
+                    return;
                 }
-            }
-            else
-            {
-                PreviousCheck = false;
+
+                if (bAccessible)
+                {
+                    if (PreviousCheck == false)
+                    {
+                        PathIsAccessible = true;
+                        PreviousCheck = true;
+                    }
+                }
+                else
+                {
+                    PreviousCheck = false;
+                }
             }
         }
 
