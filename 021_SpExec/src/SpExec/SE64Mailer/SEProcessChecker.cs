@@ -42,9 +42,10 @@ namespace SpExec.SE64Mailer
 			Zentevik.GALNENIA.SpeechExec.Trace.LogEnter("SEProcessChecker", "SEProcessChecker", "processId = {0}, processName = {1}", processId, processName);
 			_processId   = processId;
 			_processName = processName;
-			// A due time of 0 runs the first check immediately, then every CheckInterval
-			// milliseconds.
-			_timerCheck  = new Timer(CheckSEExistence, null, 0, CheckInterval);
+			// The timer is armed once assigned; a due time of 0 runs the first check immediately,
+			// then every CheckInterval milliseconds.
+			_timerCheck  = new Timer(CheckSEExistence, null, Timeout.Infinite, CheckInterval);
+			_timerCheck.Change(0, CheckInterval);
 		}
 
 		private void CheckSEExistence(object state)
