@@ -77,9 +77,9 @@ namespace SELive.ActivationStarter.Controls.Pages
                 return;
             }
 
-            // Every call switches the bar from the designer's Marquee style to Blocks, and nothing
-            // shown here switches it back.
-            progProgressBar.Style = ProgressBarStyle.Blocks;
+            // Every call keeps the bar in the designer's Marquee style, so the animation shows
+            // whenever the bar is visible.
+            progProgressBar.Style = ProgressBarStyle.Marquee;
             progProgressBar.Visible = newVisibilityValue;
         }
 
