@@ -45,7 +45,7 @@ namespace SELive.ActivationStarter
           
             try
             {
-                RegistryKey speexRegistry = Registry.ClassesRoot.OpenSubKey("spexec");
+                using (RegistryKey speexRegistry = Registry.ClassesRoot.OpenSubKey("spexec"))
                 if (null != speexRegistry)
                 {
                     language = speexRegistry.GetValue("Language", "en") as string;
