@@ -66,7 +66,7 @@ namespace Zentevik.GALNENIA.SpeechExec.UICommon.Controls
 		protected virtual string untagText(string s)
 		{
 			Trace.LogEnter("ExecLinkLabel", "untagText" , "{0}",s);
-			return s.Replace(START_LINK_TAG, "").Replace(END_LINK_TAG, "");
+			return s == null ? s : s.Replace(START_LINK_TAG, "").Replace(END_LINK_TAG, "");
 		}
 
 		/// <summary>
