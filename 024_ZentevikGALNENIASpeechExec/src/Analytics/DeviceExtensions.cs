@@ -16,7 +16,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Analytics
             try
             {
                 var serialBytes = Encoding.UTF8.GetBytes(serial);
-                SHA256 mySHA256 = SHA256.Create();
+                using SHA256 mySHA256 = SHA256.Create();
                 // Create a fingerprint for serial 
                 var fingerPrintOfSerial = mySHA256.ComputeHash(serialBytes);
 
