@@ -34,12 +34,38 @@ namespace SpExec.Core.UI.Helpers
                 }
                 else
                 {
-                    _preservedDataObject = Clipboard.GetDataObject();
+                    _preservedDataObject = CopyDataObject(Clipboard.GetDataObject());
                 }
             }
             catch
             {
             }
+        }
+
+        private static DataObject CopyDataObject(IDataObject source)
+        {
+            if (source == null)
+            {
+                return null;
+            }
+
+            var copy = new DataObject();
+            foreach (var format in source.GetFormats(false))
+            {
+                try
+                {
+                    var data = source.GetData(format, false);
+                    if (data != null)
+                    {
+                        copy.SetData(format, false, data);
+                    }
+                }
+                catch
+                {
+                }
+            }
+
+            return copy;
         }
 
         private bool IsOnlyPlainTextInClipboard()
