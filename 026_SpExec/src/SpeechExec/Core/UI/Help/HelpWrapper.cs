@@ -40,6 +40,13 @@ namespace SpeechExec.Core.UI.Help
                     //in case of System.ArgumentException -> process is not running
                     m_helpProcHandle = 0;
                 }
+                finally
+                {
+                    if (proc != null)
+                    {
+                        proc.Dispose();
+                    }
+                }
             }
         }
 
@@ -103,7 +110,12 @@ namespace SpeechExec.Core.UI.Help
         private void helpProc_Exited(object sender, EventArgs e)
         {
             Trace.LogEnter("HelpWrapper", "helpProc_Exited");
-            m_helpProcHandle = 0;
+            System.Diagnostics.Process exitedProc = (System.Diagnostics.Process)sender;
+            if (exitedProc.Id == m_helpProcHandle)
+            {
+                m_helpProcHandle = 0;
+            }
+            exitedProc.Dispose();
         }
 
         private void StartHelpProcess(int helpTopic, string helpFile)
@@ -113,6 +125,7 @@ namespace SpeechExec.Core.UI.Help
             System.Diagnostics.Process hwTopic = System.Diagnostics.Process.Start("hh.exe",  "-mapid " + helpTopic.ToString() + " " + helpFile);
             m_helpProcHandle = hwTopic.Id;
             hwTopic.Exited += new EventHandler(helpProc_Exited);
+            hwTopic.EnableRaisingEvents = true;
         }
     }
 }
