@@ -266,9 +266,9 @@ namespace SpeechExec.Core.UI.WinForms.Controls
         {
             if (over)
             {
-                if (roundedPanel.BackColor != StyleConstants.DefaultGradientStartColor)
+                if (roundedPanel.BackColor != this._hotTrackColor)
                 {
-                    roundedPanel.BackColor = StyleConstants.DefaultGradientStartColor;
+                    roundedPanel.BackColor = this._hotTrackColor;
                     roundedPanel.BackColor2 = StyleConstants.DefaultGradientEndColor;
                     roundedPanel.Invalidate();
                 }
