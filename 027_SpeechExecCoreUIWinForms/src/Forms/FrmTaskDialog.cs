@@ -15,6 +15,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Linq;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 using SpeechExec.Core.UI.WinForms.Controls;
 using SpeechExec.Core.UI.WinForms.Styling;
 using SpeechExec.Core.UI.WinForms.Properties;
@@ -81,6 +82,9 @@ namespace SpeechExec.Core.UI.WinForms.Forms
 
         #region Private Methods
 
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         private void InitializeUI()
         {
             Trace.LogEnter(nameof(FrmTaskDialog), nameof(InitializeUI));
@@ -105,7 +109,15 @@ namespace SpeechExec.Core.UI.WinForms.Forms
             // OnPropertyChanged writes the checkbox state into DoNotShowAgain as soon as Checked
             // changes, without waiting for validation.
             chkDoNotShowAgain.DataBindings.Add("Checked", this, "DoNotShowAgain").DataSourceUpdateMode = DataSourceUpdateMode.OnPropertyChanged;
-            uacProvider.Icon = System.Drawing.Icon.FromHandle(Resources.vista_shield_A_16x16.GetHicon());
+            using (Bitmap shieldBitmap = Resources.vista_shield_A_16x16)
+            {
+                IntPtr shieldHicon = shieldBitmap.GetHicon();
+                using (System.Drawing.Icon shieldIcon = System.Drawing.Icon.FromHandle(shieldHicon))
+                {
+                    uacProvider.Icon = (System.Drawing.Icon)shieldIcon.Clone();
+                }
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT) DestroyIcon(shieldHicon);
+            }
 
             // Both stay hidden until DoNotShowCheckBoxText, SetNumberOfSpeakers or
             // SetVoiceRecognitionLanguages makes them visible.
