@@ -30,6 +30,10 @@ namespace SpExec.Recorder.Extended.UI.Wpf.ViewModels
                     {
                         SelectedFolder = Folders[0];
                     }
+                    else
+                    {
+                        SelectedFolder = null;
+                    }
 
                     RaisePropertyChanged(_FoldersChangedArgs);
                 }
