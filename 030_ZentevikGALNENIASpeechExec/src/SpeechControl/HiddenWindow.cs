@@ -58,7 +58,7 @@ namespace Zentevik.GALNENIA.SpeechExec.SpeechControl
                                IntPtr wParam, IntPtr lParam, /* out */ ref bool handled)
         {
             // SE isn't closed down cleanly, tell Dragon to end nevertheless
-            if (msg == WM_ENDSESSION)
+            if (msg == WM_ENDSESSION && wParam != IntPtr.Zero)
             {
                 Zentevik.GALNENIA.SpeechExec.Trace.LogDebug("HiddenWindow.WndProc({0})", msg);
                 SpeechControlDragonWrapper.ShutDown(true);
