@@ -26,9 +26,9 @@ namespace SpExec.WebDrive.Client.Advert
     {
         private string appName;
         private string appVersion;
-        private SEAdAppType appType;
+        private SEAdAppType appType = SEAdAppType.Other;
         private string placementName;
-        private SEADPlacementType placementType;
+        private SEADPlacementType placementType = SEADPlacementType.Other;
 
         public SEAd()
         {
