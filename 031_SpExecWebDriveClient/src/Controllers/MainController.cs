@@ -284,7 +284,7 @@ namespace SpExec.WebDrive.Client.Controllers
                 cacheItemsOfDict.Add(cacheItem);
             }
 
-            var documentFileCacheItem = GetCacheItemOfAttachedDocument(dictProp, dictProp.DictationFileName, subscriptionId, webFolderId, subfolderHierarchy);
+            var documentFileCacheItem = GetCacheItemOfAttachedDocument(dictProp, String.IsNullOrEmpty(dictProp.DictationFileName) ? xmlFilePath : dictProp.DictationFileName, subscriptionId, webFolderId, subfolderHierarchy);
             if (documentFileCacheItem != null)
                 cacheItemsOfDict.Add(documentFileCacheItem);
 
