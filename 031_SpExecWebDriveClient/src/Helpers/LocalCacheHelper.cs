@@ -256,8 +256,10 @@ namespace SpExec.WebDrive.Client.Helpers
 						{
 								filesInSubfolder = ioOperation.GetFilesInDirectory(subFolderPath);
 						}
-						catch
+						catch (Exception exception)
 						{
+								Trace.LogError(exception);
+								return;
 						}
 
 						if ((filesInSubfolder == null) || (filesInSubfolder.Length == 0))
