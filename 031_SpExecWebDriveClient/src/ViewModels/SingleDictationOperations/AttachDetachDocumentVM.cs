@@ -133,6 +133,7 @@ namespace SpExec.WebDrive.Client.ViewModels.SingleDictationOperations
             {
                 (_webDriveViewBase as IAttachDetachDocumentView).DetachDocument(dictationFilePath);
                 
+                tempCacheItems = ObjectFactory.GetInstance<MainController>().CreateCacheItemsOfDictation(dictationFilePath, _webDriveViewBase, RecalculateHashFileTypes.Xml | RecalculateHashFileTypes.Audio);
                 localCacheHelper.UpdateDictationInLocalCache(tempCacheItems.GetDictationId(), tempCacheItems);
                 return true;
             }
