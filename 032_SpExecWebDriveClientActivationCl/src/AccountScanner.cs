@@ -42,7 +42,7 @@ namespace SpExec.WebDrive.Client.Activation.ClientSettings
 	            var isTranscriptionServiceEnabledInAccount = wds.Settings.APPSETTINGS.GetSettingValue("WebDrive_TranscriptionServiceEnabledInAccount", false);
 	            // Once the scanner has stored the transcription flag as true, later calls see it
 	            // and start no thread.
-	            if (isWebDriveEnabled && !isTranscriptionServiceEnabledInAccount)
+	            if (isWebDriveEnabled && !isTranscriptionServiceEnabledInAccount && (_scannerThread == null || !_scannerThread.IsAlive))
                 {
                     _scannerThread = new Thread(QueryThreadProc);
                     _scannerThread.Priority = ThreadPriority.BelowNormal;
