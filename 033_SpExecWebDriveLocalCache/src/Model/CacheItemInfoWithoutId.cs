@@ -38,7 +38,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
         }
 
         public override int GetHashCode() {
-            return string.Join(";", new object[] { FileName, Hierarchy, WebDriveFolderId, SubscriptionId }).GetHashCode();
+            return StringComparer.CurrentCultureIgnoreCase.GetHashCode(string.Join(";", new object[] { FileName, Hierarchy, WebDriveFolderId, SubscriptionId }));
         }
     }
 }
