@@ -495,17 +495,19 @@ namespace SpExec.WebDrive.LocalCache.Repositories
             Trace.LogEnter(nameof(LocalCacheRepository), nameof(GenerateSQLiteUpdateScript));
             LocalCacheFolderPathProvider lcfpp = ObjectFactory.GetInstance<LocalCacheFolderPathProvider>(false);
 
-            Process process = new Process();
-            process.StartInfo.CreateNoWindow = true;
-            process.StartInfo.ErrorDialog = false;
-            process.StartInfo.UseShellExecute = false;
-            process.StartInfo.FileName = "SqlCEScriptCreator\\SqlCEScriptCreator.exe";
-            process.StartInfo.Arguments = @"""" + _SQLCEDbFilePath + @""" """ + _SQLiteDbFilePath + @"""";
+            using (Process process = new Process())
+            {
+                process.StartInfo.CreateNoWindow = true;
+                process.StartInfo.ErrorDialog = false;
+                process.StartInfo.UseShellExecute = false;
+                process.StartInfo.FileName = "SqlCEScriptCreator\\SqlCEScriptCreator.exe";
+                process.StartInfo.Arguments = @"""" + _SQLCEDbFilePath + @""" """ + _SQLiteDbFilePath + @"""";
 
-            process.Start();
-            process.WaitForExit();
+                process.Start();
+                process.WaitForExit();
 
-            return process.ExitCode;
+                return process.ExitCode;
+            }
         }
 
         /// <summary>
@@ -1272,6 +1274,7 @@ namespace SpExec.WebDrive.LocalCache.Repositories
                             if (!item.FileName.EndsWith(".xml") && !ExtensionConstants.fileHasMediaExtension(item.FileName))
                             {
                                 ctx.CacheItems.Remove(item);
+                                deletedItems.Add(item.GetItemChangeInfoFromCacheItem().CacheItemInfoWithHash);
                                 break;
                             }
                             item.BeginUploadStarted = null;
@@ -1312,6 +1315,7 @@ namespace SpExec.WebDrive.LocalCache.Repositories
             command.Parameters.Add(new SQLiteParameter("@subscriptionid", cacheItemId.SubscriptionId));
             command.Parameters.Add(new SQLiteParameter("@hierarchy", cacheItemId.Hierarchy));
 
+            using (command)
             using (SQLiteDataReader reader = command.ExecuteReader(CommandBehavior.SingleResult))
             {
                 if (!reader.Read())
@@ -1345,6 +1349,7 @@ namespace SpExec.WebDrive.LocalCache.Repositories
             command.Parameters.Add(new SQLiteParameter("@subscriptionid", cacheItemId.SubscriptionId));
             command.Parameters.Add(new SQLiteParameter("@hierarchy", cacheItemId.Hierarchy));
 
+            using (command)
             using (SQLiteDataReader reader = command.ExecuteReader(CommandBehavior.SingleResult))
             {
                 if (!reader.Read())
@@ -1635,6 +1640,7 @@ namespace SpExec.WebDrive.LocalCache.Repositories
                 command.Parameters.Add(new SQLiteParameter("@subscriptionid", cacheItemId.SubscriptionId));
                 command.Parameters.Add(new SQLiteParameter("@hierarchy", cacheItemId.Hierarchy));
 
+                using (command)
                 using (SQLiteDataReader reader = command.ExecuteReader(CommandBehavior.SingleResult))
                 {
                     if (!reader.Read())
@@ -1729,6 +1735,7 @@ namespace SpExec.WebDrive.LocalCache.Repositories
                     command.Parameters.Add(new SQLiteParameter("@hierarchy", cacheItemId.Hierarchy));
                 }
 
+                using (command)
                 using (SQLiteDataReader reader = command.ExecuteReader(CommandBehavior.SingleResult))
                 {
                     if (!reader.Read())
@@ -1743,9 +1750,10 @@ namespace SpExec.WebDrive.LocalCache.Repositories
                 }
                 return CacheItemStateInUploadQueue.ExistsOnServer;
             }
-            catch
+            catch (Exception ex)
             {
-                return CacheItemStateInUploadQueue.NotInUploadQueue;
+                Trace.LogErrorC(ex, nameof(GetCacheItemStateInUploadQueue));
+                throw;
             }
         }
 
