@@ -67,7 +67,8 @@ namespace SpExec.WebDrive.Client.Folders.Controls.Treenodes
                     return isIndented ? WebDrive_Suspended_Offline_Indented.Value : WebDrive_Suspended_Offline.Value;
                 }
             }
-            else if (folderType == FolderType.AUTH_FINISH_FOLDER)
+            else if ((folderType == FolderType.AUTH_FINISH_FOLDER) ||
+                     (folderType == FolderType.TRANSCRIBE_FINISHED_FOLDER))
             {
                 return isOnline ? WebDrive_Finish_Online.Value : WebDrive_Finish_Offline.Value;
             }
