@@ -153,7 +153,7 @@ namespace SpExec.WebDrive.Client.Folders.FolderTree
                 return false;
             }
             var selectable = node.IsSelectable;
-            if (!node.Visible)
+            if (!node.Visible || !selectable)
                 return false;
             if (node.Key != StoredSelection.SelectedNodeKey)
                 return false;
