@@ -52,7 +52,10 @@ namespace SpExec.WebDrive.Client
         public virtual byte[] ComputeHash(Stream fileStream)
         {
             Trace.LogEnter("WebDriveUtility", "ComputeHash");
-            return new SHA256Managed().ComputeHash(fileStream);
+            using (SHA256Managed sha256 = new SHA256Managed())
+            {
+                return sha256.ComputeHash(fileStream);
+            }
         }
 
         /// <summary>
