@@ -138,6 +138,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
                 if (tmp != null)
                 {
+                    tmp.Position = 0;
                     var data = tmp.ReadByte();
                     if (data != -1)
                     {
