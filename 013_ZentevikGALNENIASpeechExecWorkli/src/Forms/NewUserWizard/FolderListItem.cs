@@ -66,7 +66,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
 		/// <returns></returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return m_FolderItem != null ? m_FolderItem.GetHashCode() : 0;
 		}
 
 		/// <summary>
