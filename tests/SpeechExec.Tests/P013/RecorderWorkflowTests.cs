@@ -236,6 +236,21 @@ namespace SpeechExec.Tests.P013
             });
         }
 
+        /// <summary>Open of a dictation whose extension is in capitals gives the player its special instruction.</summary>
+        [Fact]
+        public void OpenDictation_WithItsExtensionInCapitals_OffersItsSpecialInstruction()
+        {
+            string recorded = DictationInAFolder(300, out _);
+            string extension = Path.GetExtension(recorded).ToUpperInvariant(), dictation = Path.ChangeExtension(recorded, extension);
+            File.Move(recorded, dictation);
+            File.Copy(dictation, Path.ChangeExtension(recorded, null) + "i" + extension);
+            CommandOnSelected(dictation, Click(MainFunctionality.OpenDictation), vm =>
+            {
+                Assert.True(vm.PlaySpecialInstructionCommand.CanExecute(null));
+                vm.CloseCommand.Execute(null);
+            });
+        }
+
         [Fact]
         public void ASpecialInstructionStoppedWithItsToolOrTheStopTool_HoldsTheTimeRecorded_AndFilePlaySpecialInstructionPlaysIt()
         {
