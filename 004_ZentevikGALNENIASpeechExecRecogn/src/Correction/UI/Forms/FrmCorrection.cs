@@ -74,7 +74,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
 
                 CorrectionViewModel.Initialize(CorrectionControl);
 
-                //#9295
                 this.HelpWrapperObject = new HelpWrapper(DirectoryHelper.getSpeechExecAppDirectoryForActualLanguage(), "SpeechExecRecognizer.chm");
                 this.HelpID = 2;
 
@@ -98,10 +97,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
         {
             Trace.LogEnter("FrmCorrection", "customControlInitialize");
 
-            _statusBar.StyleLibraryName = StyleConstants.NEWSTYLESET;                                              // #13526
-            _statusBar.StyleSetName = RecognitionUIStyleConstants.CORRED_ULTRASTATUSBAR;    // #12424
+            _statusBar.StyleLibraryName = StyleConstants.NEWSTYLESET;
+            _statusBar.StyleSetName = RecognitionUIStyleConstants.CORRED_ULTRASTATUSBAR;
 
-            // set min size #9888
+            // set min size
             this.MinimumSize = new Size(785, 510);
         }
 
@@ -509,7 +508,6 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Forms
             set { _correctionViewModel.IsReadOnly = value; }
         }
         
-        // #9876
         public string RTF
         {
             get { return _RTFText; }
