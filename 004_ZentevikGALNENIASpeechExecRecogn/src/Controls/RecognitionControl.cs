@@ -477,11 +477,11 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
         /// <summary>
         /// Handles the FontColorChanged event of the recognitionToolbar1 control.
         /// </summary>
-        /// <param name="obj">The <see cref="System.Drawing.Color"/> instance containing the event data.</param>
-        private void recognitionToolbar1_FontColorChanged(Color obj)
+        /// <param name="color">The <see cref="System.Drawing.Color"/> instance containing the event data.</param>
+        private void recognitionToolbar1_FontColorChanged(Color color)
         {
             Trace.LogEnter("RecognitionControl", "recognitionToolbar1_FontColorChanged");
-            _rtf.SelColor = obj;
+            _rtf.SelColor = color;
         }
 
         /// <summary>

@@ -648,15 +648,15 @@ namespace SpExec.Recorder.UI.Wpf.Mvvm
         /// <summary>
         /// Event handler, fires each time the value of tone was changed.
         /// </summary>
-        /// <param name="obj">New tone.</param>
+        /// <param name="tone">New tone.</param>
         /// <remarks>Is valid for all versions.</remarks>
-        private void AudioSettingsFeatures_ToneChanged(int obj)
+        private void AudioSettingsFeatures_ToneChanged(int tone)
         {
-            Trace.LogEnter("AudioManagerVM", "AudioSettingsFeatures_ToneChanged", "{0}", obj);
+            Trace.LogEnter("AudioManagerVM", "AudioSettingsFeatures_ToneChanged", "{0}", tone);
             RaisePropertyChanged(_ToneChangedArgs);
         }
 
-        private void AudioSettingsFeatures_ChannelModeChanged(AudioChannelMode obj)
+        private void AudioSettingsFeatures_ChannelModeChanged(AudioChannelMode channelMode)
         {
             Trace.LogEnter("AudioManagerVM", "AudioSettingsFeatures_ChannelModeChanged");
             RaisePropertyChanged(_ChannelModeChangedArgs);

@@ -1156,13 +1156,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
             }
         }
 
-        private void correctionToolbar_FontColorChanged(Color obj)
+        private void correctionToolbar_FontColorChanged(Color color)
         {
             // The flag changes only if SetTerColor succeeds. It then becomes the opposite of
             // read-only: true when editable, and false when read-only, which overwrites any
             // earlier true.
             Trace.LogEnter();
-            if (_tern.SetTerColor(obj, true))
+            if (_tern.SetTerColor(color, true))
             {
                 IsRTFModified = IsRTFReadOnly == false;
             }
