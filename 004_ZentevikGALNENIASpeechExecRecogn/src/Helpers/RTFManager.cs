@@ -91,23 +91,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Helpers
         int start = 0;
         int len = 0;
 
-        char nextWordChar1;
+        char prevWordChar;
         if (selEnd > 0)
         {
           if (selEnd > text.Length)
           {
-            nextWordChar1 = text[text.Length - 1];
+            prevWordChar = text[text.Length - 1];
           }
           else
-            nextWordChar1 = text[selEnd - 1];
+            prevWordChar = text[selEnd - 1];
         }
         else
-          nextWordChar1 = '.';
-        char nextWordChar2 = text.Length > selEnd ? text[selEnd] : '.';
+          prevWordChar = '.';
+        char nextWordChar = text.Length > selEnd ? text[selEnd] : '.';
         bool again = false;
         bool done = false;
 
-        if (char.IsLetterOrDigit(nextWordChar1) && char.IsLetterOrDigit(nextWordChar2))
+        if (char.IsLetterOrDigit(prevWordChar) && char.IsLetterOrDigit(nextWordChar))
         {
           again = false;
           done = false;

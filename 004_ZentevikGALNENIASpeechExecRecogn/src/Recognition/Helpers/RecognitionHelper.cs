@@ -631,15 +631,15 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Recognition.Helpers
                             }
                         }
 
-                        int si1length = SmAudio.SoundLength;
-                        if (si1length == 0)
+                        int newDictationLength = SmAudio.SoundLength;
+                        if (newDictationLength == 0)
                         {
                             args.IsDictationLengthNullAfterSeparation = true;
                             return;
                         }
                         else
                         {
-                            args.NewDictationLength = si1length;
+                            args.NewDictationLength = newDictationLength;
                         }
 
                         SmAudio.SaveFile();

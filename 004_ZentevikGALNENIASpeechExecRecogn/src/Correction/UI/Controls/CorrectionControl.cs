@@ -860,7 +860,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
         internal void IncreaseDecreaseAudio(RecorderToolbarItems key)
         {
             // Steps volume, speed or tone by 5 and clamps to 0..100. Each case reads the current
-            // value inside a try; if the read fails, nTemp stays 0, so an up step writes 5 and a
+            // value inside a try; if the read fails, currentValue stays 0, so an up step writes 5 and a
             // down step writes 0. The write is outside the try, so a failing setter throws to the
             // caller. Items other than these six change nothing.
             Trace.LogEnter();
@@ -869,10 +869,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                 // Volume-Up
                 case RecorderToolbarItems.volumeIncrease:
                     {
-                        int nTemp = 0;
+                        int currentValue = 0;
                         try
                         {
-                            nTemp = PlayManager.I.AudioManager.SmAudio.GlobalWaveVolume;
+                            currentValue = PlayManager.I.AudioManager.SmAudio.GlobalWaveVolume;
                         }
                         catch
                         {
@@ -880,13 +880,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                         }
                         // Example: volume 97 up gives 102 > 100, so 100 is written; volume 40 up
                         // writes 45.
-                        if ((nTemp + VOLUME_INTERVAL) > MAX_VOLUME)
+                        if ((currentValue + VOLUME_INTERVAL) > MAX_VOLUME)
                         {
                             PlayManager.I.AudioManager.SmAudio.GlobalWaveVolume = MAX_VOLUME;
                         }
                         else
                         {
-                            PlayManager.I.AudioManager.SmAudio.GlobalWaveVolume = nTemp + VOLUME_INTERVAL;
+                            PlayManager.I.AudioManager.SmAudio.GlobalWaveVolume = currentValue + VOLUME_INTERVAL;
                         }
                     }
                     break;
@@ -894,10 +894,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                 // Volume-Down
                 case RecorderToolbarItems.volumeDecrease:
                     {
-                        int nTemp = 0;
+                        int currentValue = 0;
                         try
                         {
-                            nTemp = PlayManager.I.AudioManager.SmAudio.GlobalWaveVolume;
+                            currentValue = PlayManager.I.AudioManager.SmAudio.GlobalWaveVolume;
                         }
                         catch
                         {
@@ -905,13 +905,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                         }
                         // Example: volume 3 down gives -2 < 0, so 0 is written; volume 8 down
                         // writes 3.
-                        if ((nTemp - VOLUME_INTERVAL) < MIN_VOLUME)
+                        if ((currentValue - VOLUME_INTERVAL) < MIN_VOLUME)
                         {
                             PlayManager.I.AudioManager.SmAudio.GlobalWaveVolume = MIN_VOLUME;
                         }
                         else
                         {
-                            PlayManager.I.AudioManager.SmAudio.GlobalWaveVolume = nTemp - VOLUME_INTERVAL;
+                            PlayManager.I.AudioManager.SmAudio.GlobalWaveVolume = currentValue - VOLUME_INTERVAL;
                         }
                     }
                     break;
@@ -919,10 +919,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                 // Speed-Up
                 case RecorderToolbarItems.speedIncrease:
                     {
-                        int nTemp = 0;
+                        int currentValue = 0;
                         try
                         {
-                            nTemp = PlayManager.I.AudioManager.SmAudio.GlobalPlaybackSpeed;
+                            currentValue = PlayManager.I.AudioManager.SmAudio.GlobalPlaybackSpeed;
                         }
                         catch
                         {
@@ -930,13 +930,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                         }
                         // The same clamp for speed: speed 98 up writes 100, and speed 50 up writes
                         // 55.
-                        if ((nTemp + SPEED_INTERVAL) > MAX_SPEED)
+                        if ((currentValue + SPEED_INTERVAL) > MAX_SPEED)
                         {
                             PlayManager.I.AudioManager.SmAudio.GlobalPlaybackSpeed = MAX_SPEED;
                         }
                         else
                         {
-                            PlayManager.I.AudioManager.SmAudio.GlobalPlaybackSpeed = nTemp + SPEED_INTERVAL;
+                            PlayManager.I.AudioManager.SmAudio.GlobalPlaybackSpeed = currentValue + SPEED_INTERVAL;
                         }
                     }
                     break;
@@ -944,23 +944,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                 // Speed-Down
                 case RecorderToolbarItems.speedDecrease:
                     {
-                        int nTemp = 0;
+                        int currentValue = 0;
                         try
                         {
-                            nTemp = PlayManager.I.AudioManager.SmAudio.GlobalPlaybackSpeed;
+                            currentValue = PlayManager.I.AudioManager.SmAudio.GlobalPlaybackSpeed;
                         }
                         catch
                         {
                             // Do nothing.
                         }
                         // Speed 2 down gives -3 < 0, so 0 is written.
-                        if ((nTemp - SPEED_INTERVAL) < MIN_SPEED)
+                        if ((currentValue - SPEED_INTERVAL) < MIN_SPEED)
                         {
                             PlayManager.I.AudioManager.SmAudio.GlobalPlaybackSpeed = MIN_SPEED;
                         }
                         else
                         {
-                            PlayManager.I.AudioManager.SmAudio.GlobalPlaybackSpeed = nTemp - SPEED_INTERVAL;
+                            PlayManager.I.AudioManager.SmAudio.GlobalPlaybackSpeed = currentValue - SPEED_INTERVAL;
                         }
                     }
                     break;
@@ -968,23 +968,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                 // Tone-Up
                 case RecorderToolbarItems.toneIncrease:
                     {
-                        int nTemp = 0;
+                        int currentValue = 0;
                         try
                         {
-                            nTemp = PlayManager.I.AudioManager.SmAudio.GlobalTone;
+                            currentValue = PlayManager.I.AudioManager.SmAudio.GlobalTone;
                         }
                         catch
                         {
                             // Do nothing.
                         }
                         // Tone follows the same rule: tone 99 up writes 100.
-                        if ((nTemp + TONE_INTERVAL) > MAX_TONE)
+                        if ((currentValue + TONE_INTERVAL) > MAX_TONE)
                         {
                             PlayManager.I.AudioManager.SmAudio.GlobalTone = MAX_TONE;
                         }
                         else
                         {
-                            PlayManager.I.AudioManager.SmAudio.GlobalTone = nTemp + TONE_INTERVAL;
+                            PlayManager.I.AudioManager.SmAudio.GlobalTone = currentValue + TONE_INTERVAL;
                         }
                     }
                     break;
@@ -992,23 +992,23 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
                 // Tone-Down
                 case RecorderToolbarItems.toneDecrease:
                     {
-                        int nTemp = 0;
+                        int currentValue = 0;
                         try
                         {
-                            nTemp = PlayManager.I.AudioManager.SmAudio.GlobalTone;
+                            currentValue = PlayManager.I.AudioManager.SmAudio.GlobalTone;
                         }
                         catch
                         {
                             // Do nothing.
                         }
                         // Tone 4 down gives -1 < 0, so 0 is written.
-                        if ((nTemp - TONE_INTERVAL) < MIN_TONE)
+                        if ((currentValue - TONE_INTERVAL) < MIN_TONE)
                         {
                             PlayManager.I.AudioManager.SmAudio.GlobalTone = MIN_TONE;
                         }
                         else
                         {
-                            PlayManager.I.AudioManager.SmAudio.GlobalTone = nTemp - TONE_INTERVAL;
+                            PlayManager.I.AudioManager.SmAudio.GlobalTone = currentValue - TONE_INTERVAL;
                         }
                     }
                     break;
