@@ -243,7 +243,7 @@ namespace Zentevik.GALNENIA.SpeechMagic.SmXAudioLib
             m_ConnectionPointContainer.FindConnectionPoint(ref IID_DSmAudioEvents, out retVal);
             // The result is stored so that later add and remove calls all reuse this one
             // connection point.
-            m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)retVal;
+            m_ConnectionPoint = retVal;
             // The list is created only after the lookup returns. If FindConnectionPoint throws,
             // the connection point stays null and the next add tries Init again.
             m_aEventSinkHelpers = new System.Collections.ArrayList();

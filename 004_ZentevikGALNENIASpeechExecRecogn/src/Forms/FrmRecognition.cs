@@ -553,7 +553,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Forms
 
             if (lmaex != null)
             {
-              message = ((SpeechExecLocalizedException)lmaex).LocalizedMessage;
+              message = lmaex.LocalizedMessage;
             }
 
             if (ex.InnerException != null && !string.IsNullOrEmpty(ex.InnerException.Message))

@@ -14,7 +14,7 @@ namespace SpExec.Recorder.UI.Wpf.Controls
         {
             get
             {
-                return (object)this.GetValue(RecorderControl.ExtendedCustomControlProperty);
+                return this.GetValue(RecorderControl.ExtendedCustomControlProperty);
             }
 
             set
@@ -28,7 +28,7 @@ namespace SpExec.Recorder.UI.Wpf.Controls
         {
             get
             {
-                return (object)this.GetValue(DictationPropertyPanelProperty);
+                return this.GetValue(DictationPropertyPanelProperty);
             }
 
             set

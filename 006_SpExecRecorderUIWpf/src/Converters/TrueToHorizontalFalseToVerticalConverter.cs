@@ -11,7 +11,7 @@ namespace SpExec.Recorder.UI.Wpf.Converters
         {
             Trace.LogEnter("TrueToHorizontalFalseToVerticalConverter", "Convert");
 
-            return (Orientation)((bool)value ? Orientation.Horizontal : Orientation.Vertical);
+            return (bool)value ? Orientation.Horizontal : Orientation.Vertical;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
