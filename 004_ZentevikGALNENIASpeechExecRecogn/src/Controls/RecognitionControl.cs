@@ -1466,7 +1466,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             try
             {
                 int currentValue = SingletonManager.DragonWrapper.SmAudio.DefaultPlaybackDeviceVolume;
-                int newValue = increase ? Math.Min(currentValue + CONTROLS_INTERVAL, MAX_VOLUME) : Math.Max(currentValue - CONTROLS_INTERVAL, 0);
+                int newValue = increase ? Math.Min(currentValue + CONTROLS_INTERVAL, MAX_VOLUME) : Math.Max(currentValue - CONTROLS_INTERVAL, MIN_VOLUME);
                 SingletonManager.DragonWrapper.SmAudio.DefaultPlaybackDeviceVolume = newValue;
             }
             catch (Exception ex)

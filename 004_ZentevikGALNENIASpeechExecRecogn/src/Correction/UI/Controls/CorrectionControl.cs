@@ -651,7 +651,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Correction.UI.Controls
 
             upanCommonMenuAndToolbarContainer.UseAppStyling = true;
             upanCommonMenuAndToolbarContainer.StyleLibraryName = StyleConstants.NEWSTYLESET;
-            upanCommonMenuAndToolbarContainer.StyleSetName = "CORRED_MENUBKGRPANEL";
+            upanCommonMenuAndToolbarContainer.StyleSetName = RecognitionUIStyleConstants.CORRED_MENUBKGRPANEL;
 
             lblBottomSeparator.Appearance.BorderAlpha = lblTopSeparator.Appearance.BorderAlpha = Alpha.Opaque;
             lblBottomSeparator.Appearance.BorderColor = lblTopSeparator.Appearance.BorderColor = StyleConstants.DefaultForeColor;
