@@ -22,29 +22,29 @@ namespace RestoreSettings
                 if (args.Length > 0 && String.Compare(args[0], "/s", true) == 0)
                     _silentMode = true;
 
-                string executeSystem = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Zentevik Speech", "SpeechExec");
-                string executeSystemPre = executeSystem + "_pre" + Application.ProductVersion;
+                string settingsFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Zentevik Speech", "SpeechExec");
+                string preUpgradeSettingsFolder = settingsFolder + "_pre" + Application.ProductVersion;
 
-                if (!Directory.Exists(executeSystemPre))
+                if (!Directory.Exists(preUpgradeSettingsFolder))
                 {
                     ShowMessage("No restore is needed.", MessageBoxIcon.Asterisk);
                     return;
                 }
 
-                string executeSystemBack = null;
-                if (Directory.Exists(executeSystem))
+                string backupSettingsFolder = null;
+                if (Directory.Exists(settingsFolder))
                 {
                     // Create a back-up of the current settings, just in case
-                    executeSystemBack = executeSystem + "_" + Application.ProductVersion;
+                    backupSettingsFolder = settingsFolder + "_" + Application.ProductVersion;
 
                     try
                     {
-                        Directory.Move(executeSystem, executeSystemBack);
+                        Directory.Move(settingsFolder, backupSettingsFolder);
                     }
                     catch
                     {
                         ShowMessage(
-                            executeSystem + " is currently under use. Make sure " +
+                            settingsFolder + " is currently under use. Make sure " +
                             "you have stopped all SpeechExec products including all the services.",
                             MessageBoxIcon.Hand
                             );
@@ -54,15 +54,15 @@ namespace RestoreSettings
 
                 try
                 {
-                    Directory.Move(executeSystemPre, executeSystem);
+                    Directory.Move(preUpgradeSettingsFolder, settingsFolder);
                 }
                 catch (Exception exception)
                 {
-                    if (executeSystemBack != null)
+                    if (backupSettingsFolder != null)
                     {
                         try
                         {
-                            Directory.Move(executeSystemBack, executeSystem);
+                            Directory.Move(backupSettingsFolder, settingsFolder);
                         }
                         catch
                         { }
@@ -74,11 +74,11 @@ namespace RestoreSettings
                     return;
                 }
 
-                if (executeSystemBack != null && Directory.Exists(executeSystemBack))
+                if (backupSettingsFolder != null && Directory.Exists(backupSettingsFolder))
                 {
                     try
                     {
-                        DeleteDirectory(executeSystemBack);
+                        DeleteDirectory(backupSettingsFolder);
                     }
                     catch 
                     { }
