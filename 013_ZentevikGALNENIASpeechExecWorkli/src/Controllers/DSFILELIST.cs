@@ -484,7 +484,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 		internal delegate void DictationDataRowUpdatedEventHandler(DICTATIONRow row);
 		internal event DictationDataRowUpdatedEventHandler DictationDataRowUpdated;
 
-		private DICTATIONDataTable m_D;
+		private DICTATIONDataTable m_tableDICTATION;
 
 		
 
@@ -510,7 +510,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
 		public DICTATIONDataTable DICTATION
 		{
-			get{ return this.m_D; }
+			get{ return this.m_tableDICTATION; }
 		}
 
 		private bool updateRow(DICTATIONRow oldRow, DICTATIONRow newRow)		
@@ -627,13 +627,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 			Trace.LogEnter("DSFILELIST", "initDS" );
 			this.DataSetName = typeof(DSFILELIST).ToString();
 			this.initTables();
-			this.Tables.Add(m_D);
+			this.Tables.Add(m_tableDICTATION);
 		}
 		
 		private void initTables()
 		{
 			Trace.LogEnter("DSFILELIST", "initTables" );
-			m_D = new DICTATIONDataTable();
+			m_tableDICTATION = new DICTATIONDataTable();
 		}
 
 		protected virtual void OnDictationDataRowUpdated(DICTATIONRow row) 

@@ -134,12 +134,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             var op = DragDropEffects.None;
             if (dataObj != null && dataObj.GetDataPresent(CFSTR_PREFERREDDROPEFFECT))
             {
-                var tmp = dataObj.GetData(CFSTR_PREFERREDDROPEFFECT) as MemoryStream;
+                var effectStream = dataObj.GetData(CFSTR_PREFERREDDROPEFFECT) as MemoryStream;
 
-                if (tmp != null)
+                if (effectStream != null)
                 {
-                    tmp.Position = 0;
-                    var data = tmp.ReadByte();
+                    effectStream.Position = 0;
+                    var data = effectStream.ReadByte();
                     if (data != -1)
                     {
                         var origOperation = (DragDropEffects) data;

@@ -126,10 +126,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     }
                 }
 
-                ActiveGridDictationsInfo tmp = getPriorityAndDictLengthInfo();
-                activeGridDictInfo.PriorityDictationCount = tmp.PriorityDictationCount;
-                activeGridDictInfo.LengthOfAllDictations = tmp.LengthOfAllDictations;
-                activeGridDictInfo.LengthOfSelectedDictations = tmp.LengthOfSelectedDictations;
+                ActiveGridDictationsInfo priorityAndLengthInfo = getPriorityAndDictLengthInfo();
+                activeGridDictInfo.PriorityDictationCount = priorityAndLengthInfo.PriorityDictationCount;
+                activeGridDictInfo.LengthOfAllDictations = priorityAndLengthInfo.LengthOfAllDictations;
+                activeGridDictInfo.LengthOfSelectedDictations = priorityAndLengthInfo.LengthOfSelectedDictations;
             }
 
             return activeGridDictInfo;

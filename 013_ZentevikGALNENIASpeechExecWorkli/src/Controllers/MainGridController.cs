@@ -157,10 +157,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
             Trace.LogEnter(nameof(MainGridController), nameof(getActiveGridDictationsInfo));
 
             ActiveGridDictationsInfo ret = new ActiveGridDictationsInfo(false);
-            FileListController prrw = ActiveController as FileListController;
-            if (prrw != null)
+            FileListController fileListController = ActiveController as FileListController;
+            if (fileListController != null)
             {
-                ret = prrw.getGridDictationsInfo();
+                ret = fileListController.getGridDictationsInfo();
             }
             return ret;
         }
