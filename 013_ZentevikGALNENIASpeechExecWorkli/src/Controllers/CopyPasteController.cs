@@ -132,7 +132,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
 
                 /* Also specify desired effect */
                 byte[] bytes = new byte[] { (operation == ClipboardOperation.Copy) ?
-                    (byte)DROPEFFECT_COPY : (byte)DROPEFFECT_MOVE, 0, 0, 0 };
+                    DROPEFFECT_COPY : DROPEFFECT_MOVE, 0, 0, 0 };
                 /* Found somewhere on the internet as the only way to store DropEffect in clipboard */
                 MemoryStream stream = new MemoryStream(bytes);
                 data.SetData("Preferred DropEffect", stream);

@@ -800,7 +800,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controllers
                     {
                         WorklistMainClass.I.MainToolbarVM.CurrentVisibilities = _currentToolbarVisibilities;
 
-                        bool bCurrentSRShowDragonAAWarning = (bool)((BoolSettingItem)frmPref.SettingsObject.getItem(Constants.SettingIDs.SR_ShowDragonAAWarning)).BoolValue;
+                        bool bCurrentSRShowDragonAAWarning = ((BoolSettingItem)frmPref.SettingsObject.getItem(Constants.SettingIDs.SR_ShowDragonAAWarning)).BoolValue;
                         if (bOldSRShowDragonAAWarning != bCurrentSRShowDragonAAWarning)
                             I.save(false);
                     }

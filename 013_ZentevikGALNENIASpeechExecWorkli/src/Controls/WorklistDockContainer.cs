@@ -526,7 +526,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
         /// <returns>New visibility of the pane.</returns>
         internal bool ToggleShowPanel(WorklistPanelType panelType)
         {
-            Trace.LogEnter("WorklistDockContainer", "ToggleShowPanel", "{0}", (object)panelType);
+            Trace.LogEnter("WorklistDockContainer", "ToggleShowPanel", "{0}", panelType);
             // An unknown panel type reports false, the same result as a hidden pane, and nothing
             // is saved.
             if (!dockManager.ControlPanes.Exists(panelType.ToString()))
@@ -586,7 +586,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
         /// <param name="isVisible">The new visibility state of the pane.</param>
         private void UpdatePaneStateToolCheckedState(WorklistPanelType panelType, bool isVisible)
         {
-            Trace.LogEnter("WorklistDockContainer", "UpdatePaneStateToolCheckedState", "panelType = {0}, isVisible = {1}", (object)panelType, (object)isVisible);
+            Trace.LogEnter("WorklistDockContainer", "UpdatePaneStateToolCheckedState", "panelType = {0}, isVisible = {1}", panelType, isVisible);
 
             if (!MainToolbarController.IsAttached)
             {
@@ -624,7 +624,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls
         /// <returns>The functionality ID corresponding to the pane controll.</returns>
         private FunctionalityID GetFuncIDFromPanelType(WorklistPanelType panelType)
         {
-            Trace.LogEnter("WorklistDockContainer", "GetFuncIDFromPanelType", "{0}", (object)panelType);
+            Trace.LogEnter("WorklistDockContainer", "GetFuncIDFromPanelType", "{0}", panelType);
 
             // Only the devices tree, folder tree and upload queue have view menu entries. The main
             // grid, filter, waiting list and speech recognition panes fall to the default case.

@@ -119,9 +119,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
         private void changeActiveTab(object sender, EventArgs e)
         {
             Trace.LogEnter("FrmNewUserWizard", "changeActiveTab");
-            if (sender.Equals((object)this.btnBack))
+            if (sender.Equals(this.btnBack))
                 this.TitleText = this.newUserWizard.ShowPreviousPage();
-            else if (sender.Equals((object)this.btnNext))
+            else if (sender.Equals(this.btnNext))
             {
                 if (newUserWizard.IsLastPage)
                 {

@@ -455,7 +455,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
         // finished folder
         FolderItem objFolderItem = UserSettController.I.getFolderItem(FolderType.AUTH_FINISH_FOLDER);
         int folderLockIcon = GetLockIconForFolder(objFolderItem);
-        ExecListBoxItem objExecListFolderItem = new ExecListBoxItem((object)new FolderListItem(objFolderItem), folderLockIcon);
+        ExecListBoxItem objExecListFolderItem = new ExecListBoxItem(new FolderListItem(objFolderItem), folderLockIcon);
         alFolders.Add(objExecListFolderItem);
       }
       else // Transcription
@@ -470,7 +470,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Forms.NewUserWizard
             if (objFolderItem != null)
             {
               folderLockIcon = GetLockIconForFolder(objFolderItem);
-              ExecListBoxItem objExecListFolderItem = new ExecListBoxItem((object)new FolderListItem(objFolderItem), folderLockIcon);
+              ExecListBoxItem objExecListFolderItem = new ExecListBoxItem(new FolderListItem(objFolderItem), folderLockIcon);
               alFolders.Add(objExecListFolderItem);
             }
           }
