@@ -302,9 +302,9 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
         folderPaths = new string[] { purePhysFolderNode.FolderPath };
       }
       else if (selectedNode is WebDriveToDoFolderNode) {
-        WebDriveSettingsController settingsController1 = ObjectFactory.GetInstance<WebDriveSettingsController>();
-        List<string> allPhysFolderPaths = settingsController1.GetSELiveFolderPaths(WebDriveFolderTypes.Pending);
-        List<string> authorFinishedPhysFolderPaths = settingsController1.GetSELiveFolderPaths(WebDriveFolderTypes.TodoFinish);
+        WebDriveSettingsController settingsController = ObjectFactory.GetInstance<WebDriveSettingsController>();
+        List<string> allPhysFolderPaths = settingsController.GetSELiveFolderPaths(WebDriveFolderTypes.Pending);
+        List<string> authorFinishedPhysFolderPaths = settingsController.GetSELiveFolderPaths(WebDriveFolderTypes.TodoFinish);
         folderPaths = allPhysFolderPaths.Union(authorFinishedPhysFolderPaths).ToArray();
       }
       else if (selectedNode is WebDriveSpecialPhysFolderNode specialPhysFolderNode) {
@@ -322,16 +322,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement {
         refreshFolderThreadParam.ProgressForm.Begin();
 
         AzureController azureController = ObjectFactory.GetInstance<AzureController>();
-        WebDriveSettingsController settingsController2 = ObjectFactory.GetInstance<WebDriveSettingsController>();
+        WebDriveSettingsController settingsController = ObjectFactory.GetInstance<WebDriveSettingsController>();
 
-        if (string.IsNullOrWhiteSpace(settingsController2.Settings.APPSETTINGS.GetSettingValue("WebDrive_SubscriptionName", (string)null))) {
+        if (string.IsNullOrWhiteSpace(settingsController.Settings.APPSETTINGS.GetSettingValue("WebDrive_SubscriptionName", (string)null))) {
           // Must be called before the service client initialization since they depend on it.
           try {
             refreshFolderThreadParam.ProgressForm.SetProgressLabel(SpExec.WebDrive.Client.Properties.Resources.ConnectingToWebDrive);
 
-            int subscriptionId = settingsController2.Settings.APPSETTINGS.GetSettingValue("WebDrive_SubscriptionId", 0);
-            string accountName = settingsController2.Settings.APPSETTINGS.GetSettingValue("WebDrive_AccountName", (string)null);
-            string encryptedAccountPassword = settingsController2.Settings.APPSETTINGS.GetSettingValue("WebDrive_AccountPassword", (string)null);
+            int subscriptionId = settingsController.Settings.APPSETTINGS.GetSettingValue("WebDrive_SubscriptionId", 0);
+            string accountName = settingsController.Settings.APPSETTINGS.GetSettingValue("WebDrive_AccountName", (string)null);
+            string encryptedAccountPassword = settingsController.Settings.APPSETTINGS.GetSettingValue("WebDrive_AccountPassword", (string)null);
             SpExec.WebDrive.Client.WebDriveServer.UserRole useRole = RoleInfo.IsAuthor ? SpExec.WebDrive.Client.WebDriveServer.UserRole.Author : SpExec.WebDrive.Client.WebDriveServer.UserRole.Secretary;
 
             IEnumerable<SpExec.WebDrive.Client.Broker.SubscriptionContext> associatedSubscriptions =
