@@ -309,7 +309,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
                 {
                     if (wrapper != null && wrapper.IsTypistTrayInputFolder && isToDoSourceFunc(wrapper))
                     {
-                        list.Add((DataSet)wrapper.FolderDataSet);
+                        list.Add(wrapper.FolderDataSet);
                     }
                 }
             }
@@ -339,7 +339,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FolderManagement
                 foreach (WatchedFolderWrapper wrapper in m_hshDSByHandle.Values)
                 {
                     if (wrapper.Type == folderType)
-                        list.Add((DataSet)wrapper.FolderDataSet);
+                        list.Add(wrapper.FolderDataSet);
                 }
             }
 

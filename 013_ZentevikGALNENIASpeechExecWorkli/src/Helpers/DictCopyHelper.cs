@@ -142,7 +142,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
             }
           }
           else
-            unencrypedDictationFiles.Add((String)sDictSpec);
+            unencrypedDictationFiles.Add(sDictSpec);
         } // foreach
 
         if (bDS2DictInSelection && !dPM4Active)
