@@ -29,15 +29,13 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.FunctionalityManagement
         public static bool HasFunctionalityBinding(string functionalityID)
         {
             Trace.LogEnter(nameof(FolderToolbarFunctionalityBindings), nameof(HasFunctionalityBinding), "{0}", functionalityID);
-            int iCount = FunctionalityBindings.Where(x => x.Value.FunctionalityID == functionalityID).Count();
-            return iCount > 0;
+            return FunctionalityBindings.Where(x => x.Value.FunctionalityID == functionalityID).Count() > 0;
         }
 
         public static SpExec.Functionality.Main.MainFunctionality GetFunctionality(string functionalityID)
         {
             Trace.LogEnter(nameof(FolderToolbarFunctionalityBindings), nameof(GetFunctionality), "{0}", functionalityID);
-            SpExec.Functionality.Main.MainFunctionality eFunctionality = FunctionalityBindings.Where(x => x.Value.FunctionalityID == functionalityID).First().Key;
-            return eFunctionality;
+            return FunctionalityBindings.Where(x => x.Value.FunctionalityID == functionalityID).First().Key;
         }
     }
 }

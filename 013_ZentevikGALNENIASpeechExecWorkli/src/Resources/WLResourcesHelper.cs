@@ -43,8 +43,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Resources {
         /// </summary>
         /// <param name="resID">resource identifier of the image</param>
         internal static System.Drawing.Image GetImage(string resID) {
-            System.Drawing.Image img = WLResources.ResourceManager.GetObject(resID) as System.Drawing.Image;
-            return img;
+            return WLResources.ResourceManager.GetObject(resID) as System.Drawing.Image;
         }
 
         /// <summary>

@@ -692,8 +692,7 @@
                 if (dictPropObj == null)
                     throw new ExInternalError("Cannot get dictation properties!");
 
-                bool bDictEncrypted = dictPropObj.Encrypted;
-                return bDictEncrypted;
+                return dictPropObj.Encrypted;
             }
 
             internal static bool isDictationReadOnly(string sDictFileSpec)
