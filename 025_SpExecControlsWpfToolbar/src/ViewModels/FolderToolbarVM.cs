@@ -53,7 +53,7 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
                 // The resource key is the FunctionalityID with its last 33 characters removed; an
                 // ID shorter than that makes Remove throw. Each & is turned into _, the character
                 // WPF uses to mark an access key.
-                text = _textResourceManager.GetString(functionalityBinding.FunctionalityID.Remove(functionalityBinding.FunctionalityID.Length - 33)).Replace("&", "_");
+                text = _textResourceManager.GetString(functionalityBinding.FunctionalityID.Remove(functionalityBinding.FunctionalityID.Length - MainToolbarVM.GUIDSuffixLength)).Replace("&", "_");
             }
             // CanExecute is evaluated each time WPF queries it, so it always reads the current
             // dictionary entry rather than a captured value.

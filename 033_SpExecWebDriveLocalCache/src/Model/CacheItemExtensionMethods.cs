@@ -44,7 +44,7 @@ namespace SpExec.WebDrive.LocalCache.Model {
                 WebDriveFolderId = cacheItemInfo.WebDriveFolderId,
                 SubscriptionId = cacheItemInfo.SubscriptionId,
                 Hash = hash,
-                Operation = (byte)0,
+                Operation = (byte)LocalCacheOperation.New,
                 IsDirty = false,
                 IsNewlyArrived = setNewlyArrivedFlag,
                 IsBackgroundProcessed = isBackgroundProcessed
