@@ -114,8 +114,7 @@ namespace SpExec.WebDrive.LocalCache.Repositories
         {
             Trace.LogEnter(nameof(LocalCacheRepository), nameof(GetCacheItem));
 
-            CacheItem cacheItem = ctx.CacheItems.Where(i => i.DictationId == dictationId).FirstOrDefault();
-            return cacheItem;
+            return ctx.CacheItems.Where(i => i.DictationId == dictationId).FirstOrDefault();
         }
 
         /// <summary>
@@ -158,8 +157,7 @@ namespace SpExec.WebDrive.LocalCache.Repositories
         {
             Trace.LogEnter(nameof(LocalCacheRepository), nameof(GetCacheItemToUpload));
 
-            CacheItemToUpload cacheItem = ctx.CacheItemToUploads.Where(i => i.DictationId == dictationId).FirstOrDefault();
-            return cacheItem;
+            return ctx.CacheItemToUploads.Where(i => i.DictationId == dictationId).FirstOrDefault();
         }
 
         /// <summary>
@@ -172,8 +170,7 @@ namespace SpExec.WebDrive.LocalCache.Repositories
         {
             Trace.LogEnter(nameof(LocalCacheRepository), nameof(GetOldCacheItemBeforeUpdate));
 
-            OldCacheItemBeforeUpdate oldItem = ctx.OldCacheItemBeforeUpdates.Where(i => i.DictationId == dictationId).FirstOrDefault();
-            return oldItem;
+            return ctx.OldCacheItemBeforeUpdates.Where(i => i.DictationId == dictationId).FirstOrDefault();
         }
 
         /// <summary>
