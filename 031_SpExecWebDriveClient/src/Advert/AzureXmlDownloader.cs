@@ -70,7 +70,7 @@ namespace SpExec.WebDrive.Client.Advert
                                              },
                                 TaskContinuationOptions.OnlyOnFaulted);
 
-            helper.StartTask((Task)downloadTask);
+            helper.StartTask(downloadTask);
 
             return (processXml == null) ? downloadTask : processTask;
         }
