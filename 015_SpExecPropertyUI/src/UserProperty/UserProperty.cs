@@ -121,7 +121,7 @@ namespace SpExec.Property.UI.UserProperty
                             case UserPropertyValidationKey.PasswordSyntaxForSpeechProfile:
                                 if (valueText.Length < PasswordMinimumLength ||
                                     !Regex.Match(valueText, @"^(?=.*[a-z])(?=.*[A-Z])(?=.*[0-9]).+$").Success ||
-                                    valueText.Contains(';') )  // SAA-9154
+                                    valueText.Contains(';') )
                                 {
                                     var msg = constraint.ValidationKey == UserPropertyValidationKey.PasswordSyntaxForSpeechProfile ? CommonErrorStrings.ErrorInvalidPasswordSyntaxForSpeechProfile : CommonErrorStrings.ErrorInvalidPasswordSyntax;
                                     result = new UserPropertyValidationResult(false, msg );
