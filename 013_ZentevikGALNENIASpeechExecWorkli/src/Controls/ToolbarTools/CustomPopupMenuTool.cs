@@ -106,11 +106,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools
         if (img != null)
         {
           // Copy the image because otherwise all popupmenu items use the same (pointer to the) icon
-          Image previousClone = this.m_CurrentImageClone;
-          this.m_CurrentImageClone = (Image)img.Clone();
-          this.SharedProps.AppearancesLarge.Appearance.Image = this.m_CurrentImageClone;
-          if (previousClone != null)
-            previousClone.Dispose();
+          setLargeImageClone(img);
 
           this.Tag = tool.Key;
           this.SharedProps.ToolTipText = tool.CaptionResolved.Replace("&", "");
@@ -197,13 +193,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools
 
             Image img = this.Tools[0].SharedProps.AppearancesLarge.Appearance.Image as Image;
             if (img != null)
-            {
-              Image previousClone = this.m_CurrentImageClone;
-              this.m_CurrentImageClone = (Image)img.Clone();
-              this.SharedProps.AppearancesLarge.Appearance.Image = this.m_CurrentImageClone;
-              if (previousClone != null)
-                previousClone.Dispose();
-            }
+              setLargeImageClone(img);
 
             this.Tag = this.Tools[0].Key;
             this.SharedProps.ToolTipText = this.Tools[0].CaptionResolved.Replace("&", "");
@@ -260,6 +250,16 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Controls.ToolbarTools
     }
 
     #endregion
+
+    /// <summary>Shows a copy of the image as the large image; the copy shown before is disposed.</summary>
+    private void setLargeImageClone(Image img)
+    {
+      Image previousClone = this.m_CurrentImageClone;
+      this.m_CurrentImageClone = (Image)img.Clone();
+      this.SharedProps.AppearancesLarge.Appearance.Image = this.m_CurrentImageClone;
+      if (previousClone != null)
+        previousClone.Dispose();
+    }
 
     #region fields
 
