@@ -386,23 +386,21 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                 }
                                 catch (Exception ex)
                                 {
+                                    string reason;
                                     if (ex is ExIOError && ((ExIOError)ex).InnerException is UnauthorizedAccessException)
                                     {
-                                        if (m_threadParam.SourceFilesWasNotDelete == null)
-                                        {
-                                            m_threadParam.SourceFilesWasNotDelete = new Dictionary<string, string>();
-                                        }
-                                        m_threadParam.SourceFilesWasNotDelete[sFileToDelete] = WLStrings.TEXT_CANNOT_DELETE_DICT_FILE_ACCESS_DENIED;
+                                        reason = WLStrings.TEXT_CANNOT_DELETE_DICT_FILE_ACCESS_DENIED;
                                     }
                                     else
                                     {
                                         Trace.LogError(ex);
-                                        if (m_threadParam.SourceFilesWasNotDelete == null)
-                                        {
-                                            m_threadParam.SourceFilesWasNotDelete = new Dictionary<string, string>();
-                                        }
-                                        m_threadParam.SourceFilesWasNotDelete[sFileToDelete] = ErrorHelper.ErrorString(ex);
+                                        reason = ErrorHelper.ErrorString(ex);
                                     }
+                                    if (m_threadParam.SourceFilesWasNotDelete == null)
+                                    {
+                                        m_threadParam.SourceFilesWasNotDelete = new Dictionary<string, string>();
+                                    }
+                                    m_threadParam.SourceFilesWasNotDelete[sFileToDelete] = reason;
                                 }
                             }
                         }
