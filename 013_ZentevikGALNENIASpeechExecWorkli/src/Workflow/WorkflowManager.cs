@@ -565,10 +565,10 @@
                                     // do the copy work:
 
                                     //    (1) create temp directory
-                                    sTempFolder = Path.Combine(DirectoryHelper.getTempDirectory(), System.Guid.NewGuid().ToString());
-                                    if (!Directory.Exists(sTempFolder))
-                                        Directory.CreateDirectory(sTempFolder);
-                                    sTempFolder = Path.Combine(sTempFolder, Path.GetFileName(sTargetName));
+                                    string sTempDirectory = Path.Combine(DirectoryHelper.getTempDirectory(), System.Guid.NewGuid().ToString());
+                                    if (!Directory.Exists(sTempDirectory))
+                                        Directory.CreateDirectory(sTempDirectory);
+                                    sTempFolder = Path.Combine(sTempDirectory, Path.GetFileName(sTargetName));
 
                                     // perform webdrive copy overwrite preprocess
                                     if (boolWebDriveFlagForOneFile && DirectoryHelper.CommonFastFileExists(sTargetName + ".xml") && !Thread.CurrentThread.IsBackground)
