@@ -527,8 +527,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
             Trace.LogEnter("RecognitionControl", "recognitionToolbar1_RecordingToolClick");
             SingletonManager.DragonWrapper.HideDragonCorrectionWindow();
             if (item == RecorderToolbarItems.Volume) ShowSliderCtrl(enAudioType.TYPEVOLUME);
-            else if (item == RecorderToolbarItems.DecreaseVolume) SetGlobalWaveVolumeSafe(true);
-            else if (item == RecorderToolbarItems.IncreaseVolume) SetGlobalWaveVolumeSafe(false);
+            else if (item == RecorderToolbarItems.DecreaseVolume) SetGlobalWaveVolumeSafe(false);
+            else if (item == RecorderToolbarItems.IncreaseVolume) SetGlobalWaveVolumeSafe(true);
             else if (item == RecorderToolbarItems.DebugCopyIdxFile)
             {
                 IsDebugCopyIdxFile = GetChecked(RecorderToolbarItems.DebugCopyIdxFile);
