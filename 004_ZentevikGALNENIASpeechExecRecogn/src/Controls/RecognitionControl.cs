@@ -2105,6 +2105,8 @@ namespace Zentevik.GALNENIA.SpeechExec.Recognition.UI.Controls
                 StopAutoSaveTimer();
             }
             catch { }
+            OnlineRecognizerModel.I.BeforeShowCorrectionDialog -= OnBeforeShowCorrectionDialog;
+            OnlineRecognizerModel.I.AfterShowCorrectionDialog -= OnAfterShowCorrectionDialog;
             base.Dispose(disposing);
         }
 

@@ -82,6 +82,8 @@ namespace SpeechExec.Tests.RecognitionUI
             Assert.Contains("hello world", File.ReadAllText(Path.ChangeExtension(m_dictation, ".rtf")));
             Assert.Equal(new[] { "earlier phrase", "hello world" }, File.ReadAllLines(m_dictation));
             Assert.Equal(enDictationState.DictationSuspended, StateOfDictation());
+            // the closed window's editor no longer hears the engine's correction dialog
+            Assert.Null(typeof(OnlineRecognizerModel).GetField("BeforeShowCorrectionDialog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(OnlineRecognizerModel.I));
         }
 
         [Fact]
