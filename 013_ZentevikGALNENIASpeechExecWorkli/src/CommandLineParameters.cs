@@ -177,7 +177,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
         }
       }
 
-      m_sUpdateRegKeysXMLPath = extractParamSection(sCmdLine, " /update_regkeys=").Trim();
+      m_sUpdateRegKeysXMLPath = extractParamSection(sCmdLine, " /update_regkeys=", " /").Trim();
       if (m_sUpdateRegKeysXMLPath != "")
       {
         m_sUpdateRegKeysXMLPath = m_sUpdateRegKeysXMLPath.Substring(" /update_regkeys=".Trim().Length);
@@ -191,7 +191,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
       return extractParamSection(sCmdLine, sParam) != "";
     }
 
-    private string extractParamSection(string sCmdLine, string sParam)
+    private string extractParamSection(string sCmdLine, string sParam, string sParamEnd = " ")
     {
       if (sCmdLine.Length == 0)
         return "";
@@ -200,7 +200,7 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist
       if (iParamStart == -1)
         return "";
 
-      int iParamEnd = sCmdLine.IndexOf(" ", iParamStart + 1, StringComparison.InvariantCultureIgnoreCase);
+      int iParamEnd = sCmdLine.IndexOf(sParamEnd, iParamStart + 1, StringComparison.InvariantCultureIgnoreCase);
       if (iParamEnd == -1)
         iParamEnd = sCmdLine.Length - 1;
 

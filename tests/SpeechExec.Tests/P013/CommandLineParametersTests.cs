@@ -37,5 +37,14 @@ namespace SpeechExec.Tests.P013
             Assert.False(info.ActivateSELive);
             Assert.False(info.WaitAtStartup);
         }
+
+        [Fact]
+        public void RegistryKeysFileInAFolderWithASpace_IsTakenWhole()
+        {
+            CommandLineParameters info = Parse("/update_regkeys=C:\\Reg Keys\\keys.xml", "/h");
+
+            Assert.Equal("C:\\Reg Keys\\keys.xml", info.UpdateRegKeysXMLPath);
+            Assert.True(info.Hidden);
+        }
     }
 }
