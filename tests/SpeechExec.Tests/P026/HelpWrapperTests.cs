@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using SpeechExec.Core.UI.Help;
 using Xunit;
 
@@ -50,6 +52,35 @@ namespace SpeechExec.Tests.CoreUI
             help.NotFound = null;
             Assert.ThrowsAny<Exception>(() => help.Help(12));
             Assert.Null(help.NotFound);
+        }
+
+        [Fact]
+        public void AHelpFileInAFolderWithASpace_ReachesTheViewerAsOnePath()
+        {
+            string helpDir = Path.Combine(m_dir, "Help Files");
+            string viewerDir = Path.Combine(m_dir, "viewer");
+            string argsFile = Path.Combine(m_dir, "args.txt");
+            Directory.CreateDirectory(helpDir);
+            Directory.CreateDirectory(viewerDir);
+            File.WriteAllText(Path.Combine(helpDir, HelpWrapper.RecognitionWindowHelpFileName), "");
+            // A viewer that writes each argument it is given on a line of its own.
+            string viewer = Path.Combine(viewerDir, "hh.exe");
+            File.WriteAllText(viewer, "#!/bin/sh\nprintf '%s\\n' \"$@\" > '" + argsFile + ".tmp'\nmv '" + argsFile + ".tmp' '" + argsFile + "'\n");
+            Process.Start("chmod", "+x \"" + viewer + "\"").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", viewerDir + Path.PathSeparator + path);
+            try
+            {
+                new RecordingHelpWrapper(helpDir).Help(12);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+
+            for (int i = 0; i < 100 && !File.Exists(argsFile); i++)
+                Thread.Sleep(100);
+            Assert.Equal(new[] { "-mapid", "12", Path.Combine(helpDir, HelpWrapper.RecognitionWindowHelpFileName) }, File.ReadAllLines(argsFile));
         }
     }
 }

@@ -122,7 +122,7 @@ namespace SpeechExec.Core.UI.Help
         {
             Trace.LogEnter("HelpWrapper", "StartHelpProcess", "{0}, {1}", new object[] { helpTopic, helpFile });
             KillHelpProcessIfExists();
-            System.Diagnostics.Process hwTopic = System.Diagnostics.Process.Start("hh.exe",  "-mapid " + helpTopic.ToString() + " " + helpFile);
+            System.Diagnostics.Process hwTopic = System.Diagnostics.Process.Start("hh.exe",  "-mapid " + helpTopic.ToString() + " \"" + helpFile + "\"");
             m_helpProcHandle = hwTopic.Id;
             hwTopic.Exited += new EventHandler(helpProc_Exited);
             hwTopic.EnableRaisingEvents = true;
