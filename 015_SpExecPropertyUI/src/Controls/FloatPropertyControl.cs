@@ -75,16 +75,13 @@ namespace SpExec.Property.UI.Controls
                 switch (constraint.ValidationKey)
                 {
                     case ValidationKey.MinValue:
-                        // The editor limits are exclusive, so one is subtracted to keep the stated
-                        // minimum itself enterable. For example, a MinValue of 0 gives
-                        // MinExclusive -1.
-                        vc.MinExclusive = ((double)constraint.ValidationValue) - 1d;
+                        // The limits are inclusive: the stated minimum itself is enterable, any
+                        // value below it, however close, is not.
+                        vc.MinInclusive = (double)constraint.ValidationValue;
                         break;
                     case ValidationKey.MaxValue:
-                        // A MaxValue equal to float.MaxValue is used unchanged rather than raised
-                        // by one. Any other maximum is raised by one so it stays enterable; for
-                        // example, 100 gives MaxExclusive 101.
-                        vc.MaxExclusive = ((double)constraint.ValidationValue == float.MaxValue) ? float.MaxValue : ((double)constraint.ValidationValue) + 1d;
+                        // Likewise the stated maximum is the largest enterable value.
+                        vc.MaxInclusive = (double)constraint.ValidationValue;
                         break;
                 }
             }
