@@ -118,7 +118,7 @@ namespace SpExec.Controls.Wpf.Toolbar.ViewModels
               break;
             case MainFunctionality.SpeechMicrophoneHD:
               item.IsVisible = (ApplicationInfo.I.Level != ApplicationLevel.Enterprise ||
-                                ApplicationInfo.I.Role == Role.Transcriptionist) && !IsInAdminMode && AudioManager.SpeechMikeManager.I.GetNumberOfDevices(AudioManager.Enums.SpeechMikeDeviceType.PocketMemo) > 0;
+                                ApplicationInfo.I.Role == Role.Author) && !IsInAdminMode && AudioManager.SpeechMikeManager.I.GetNumberOfDevices(AudioManager.Enums.SpeechMikeDeviceType.PocketMemo) > 0;
               break;
             case MainFunctionality.InsertPreprocessingTags:
               item.IsVisible = ApplicationInfo.I.Level != ApplicationLevel.Enterprise && ApplicationInfo.I.Role == Role.Author && !IsInAdminMode && AudioManager.SpeechMikeManager.I.GetNumberOfDevices(AudioManager.Enums.SpeechMikeDeviceType.All) > 0;
