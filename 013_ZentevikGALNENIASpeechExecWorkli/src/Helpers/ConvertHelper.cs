@@ -447,12 +447,12 @@ namespace Zentevik.GALNENIA.SpeechExec.Worklist.Helpers
                                             // if we try to convert selected file to other destination, which is the same as source file is, file and sidecars are moved away
                                             if (isOverwriteOperationUsed && destinationFileSpec.CommonFastFileExists())
                                             {
-                                                fileSpecTemp = Path.Combine(DirectoryHelper.getTempDirectory(), Guid.NewGuid().ToString());
-                                                if (!Directory.Exists(fileSpecTemp))
+                                                string tempDirectory = Path.Combine(DirectoryHelper.getTempDirectory(), Guid.NewGuid().ToString());
+                                                if (!Directory.Exists(tempDirectory))
                                                 {
-                                                    Directory.CreateDirectory(fileSpecTemp);
+                                                    Directory.CreateDirectory(tempDirectory);
                                                 }
-                                                fileSpecTemp = Path.Combine(fileSpecTemp, Path.GetFileName(destinationFileSpec));
+                                                fileSpecTemp = Path.Combine(tempDirectory, Path.GetFileName(destinationFileSpec));
                                                 DictContWrapper.moveDictation(destinationFileSpec, fileSpecTemp);
                                             }
                                             innerConvertDictation(wbdSourceDictationFileSpec, Path.GetFileName(convertedFileName), destinationFolder, enAudioFormat.enAudFormatOfDSS,
